@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Installs the data files the add-ins read where they look for them (the product's installer did this):
+# the machine's application-data folder, which Mono maps to /usr/share.
+set -euo pipefail
+cd "$(dirname "$0")"
+base="/usr/share/MDG Integration for Microsoft Office"
+mkdir -p "$base/Visio"
+cp -r 005_VisioImport/data/xml "$base/Visio/"

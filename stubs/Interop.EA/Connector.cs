@@ -1,0 +1,55 @@
+// Stand-in for the modelling tool's automation API (namespace EA): a connector, one row of
+// t_connector; its two ends are views on the same row.
+namespace EA
+{
+    public class Connector : RowObject
+    {
+        internal Connector(Repository repo) : base(repo, "t_connector", "Connector_ID", "Name", true) { }
+
+        internal static Connector New(Repository repo, string name, string type, int clientId)
+        {
+            var c = new Connector(repo);
+            c.Set("Name", name);
+            c.Set("Connector_Type", type);
+            c.Set("Direction", "Unspecified");
+            c.Set("Stereotype", "");
+            c.Set("Start_Object_ID", clientId);
+            c.Set("End_Object_ID", 0);
+            c.Set("RouteStyle", 0);
+            c.Set("SourceCard", "");
+            c.Set("DestCard", "");
+            c.Set("SourceRole", "");
+            c.Set("DestRole", "");
+            return c;
+        }
+
+        public int ConnectorID => RowId;
+        public string ConnectorGUID => Str("ea_guid");
+        public string Name { get => Str("Name"); set => Set("Name", value); }
+        public string Type { get => Str("Connector_Type"); set => Set("Connector_Type", value); }
+        public string Stereotype { get => Str("Stereotype"); set => Set("Stereotype", value); }
+        public string Direction { get => Str("Direction"); set => Set("Direction", value); }
+        public int RouteStyle { get => Int("RouteStyle"); set => Set("RouteStyle", value); }
+        public int ClientID { get => Int("Start_Object_ID"); set => Set("Start_Object_ID", value); }
+        public int SupplierID { get => Int("End_Object_ID"); set => Set("End_Object_ID", value); }
+
+        /// <summary>The source end; its changes are stored by the connector's Update().</summary>
+        public ConnectorEnd ClientEnd => new ConnectorEnd(this, "Source");
+        /// <summary>The target end; its changes are stored by the connector's Update().</summary>
+        public ConnectorEnd SupplierEnd => new ConnectorEnd(this, "Dest");
+    }
+
+    public class ConnectorEnd
+    {
+        private readonly Connector owner;
+        private readonly string prefix;
+
+        internal ConnectorEnd(Connector owner, string prefix)
+        {
+            this.owner = owner; this.prefix = prefix;
+        }
+
+        public string Cardinality { get => owner.Str(prefix + "Card"); set => owner.Set(prefix + "Card", value); }
+        public string Role { get => owner.Str(prefix + "Role"); set => owner.Set(prefix + "Role", value); }
+    }
+}

@@ -1,0 +1,181 @@
+// Stand-in for the modelling tool's automation API (namespace EA): the repository, which keeps its
+// model in an SQLite file, and the application/project objects reached from it.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using Mono.Data.Sqlite;
+
+namespace EA
+{
+    public class Repository
+    {
+        private SqliteConnection conn;
+
+        /// <summary>Set by the host runner: the ID of the package selected in the project tree (0 = none).</summary>
+        public int TreeSelectedPackageID { get; set; }
+
+        public bool SuppressEADialogs { get; set; }
+
+        public int LibraryVersion => 1600;
+
+        public App App => new App();
+
+        /// <summary>Opens the model file; creates the file and its tables when absent.</summary>
+        public bool OpenFile(string FilePath)
+        {
+            CloseFile();
+            conn = new SqliteConnection("Data Source=" + FilePath + ";Version=3");
+            conn.Open();
+            using (var s = typeof(Repository).Assembly.GetManifestResourceStream("EA.schema.sql"))
+            using (var r = new StreamReader(s))
+                Execute(r.ReadToEnd());
+            return true;
+        }
+
+        public void CloseFile()
+        {
+            conn?.Dispose();
+            conn = null;
+        }
+
+        public void Exit() => CloseFile();
+
+        public void CloseAddins() { }
+
+        /// <summary>The root packages (models). Throws when no file is open.</summary>
+        public Collection Models
+        {
+            get
+            {
+                if (conn == null) throw new InvalidOperationException("No project is open.");
+                return new Collection(() => Load(() => new Package(this), "Parent_ID=0"),
+                                      (name, type) => Package.New(this, name, 0));
+            }
+        }
+
+        public dynamic GetTreeSelectedPackage() => GetPackageByID(TreeSelectedPackageID);
+
+        public Package GetPackageByID(int PackageID) => One(() => new Package(this), "Package_ID=@p0", PackageID);
+        public Package GetPackageByGuid(string GUID) => One(() => new Package(this), "ea_guid=@p0", GUID);
+        public Element GetElementByID(int ElementID) => One(() => new Element(this), "Object_ID=@p0", ElementID);
+        public Element GetElementByGuid(string GUID) => One(() => new Element(this), "ea_guid=@p0", GUID);
+        public Diagram GetDiagramByID(int DiagramID) => One(() => new Diagram(this), "Diagram_ID=@p0", DiagramID);
+        public Connector GetConnectorByID(int ConnectorID) => One(() => new Connector(this), "Connector_ID=@p0", ConnectorID);
+
+        /// <summary>Runs a SELECT and answers in the tool's XML: EADATA/Dataset_0/Data/Row/Column.</summary>
+        public string SQLQuery(string SQL)
+        {
+            var sb = new StringBuilder();
+            using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            using (var c = Command(SQL))
+            using (var r = c.ExecuteReader())
+            {
+                w.WriteStartElement("EADATA");
+                w.WriteAttributeString("version", "1.0");
+                w.WriteStartElement("Dataset_0");
+                w.WriteStartElement("Data");
+                while (r.Read())
+                {
+                    w.WriteStartElement("Row");
+                    for (int i = 0; i < r.FieldCount; i++)
+                        w.WriteElementString(XmlConvert.EncodeLocalName(r.GetName(i)),
+                            r.IsDBNull(i) ? "" : Convert.ToString(r.GetValue(i), CultureInfo.InvariantCulture));
+                    w.WriteEndElement();
+                }
+                w.WriteEndElement();
+                w.WriteEndElement();
+                w.WriteEndElement();
+            }
+            return "<?xml version=\"1.0\"?>" + sb;
+        }
+
+        public void Execute(string SQL)
+        {
+            using (var c = Command(SQL)) c.ExecuteNonQuery();
+        }
+
+        // The stand-in draws nothing: opening, saving and refreshing views have nothing to do.
+        public void OpenDiagram(int DiagramID) { }
+        public void SaveDiagram(int DiagramID) { }
+        public void SaveAllDiagrams() { }
+        public void RefreshModelView(int PackageID) { }
+
+        /// <summary>The licence call. The stand-in refuses the licence: it always answers 0 with 0 days.</summary>
+        public int __TempDebug(int code, DateTime date, out int days)
+        {
+            days = 0;
+            return 0;
+        }
+
+        // ---- storage used by the row objects ----
+
+        internal static string NewGuid() => "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}";
+
+        private SqliteCommand Command(string sql, params object[] args)
+        {
+            if (conn == null) throw new InvalidOperationException("No project is open.");
+            var c = conn.CreateCommand();
+            c.CommandText = sql;
+            for (int i = 0; i < args.Length; i++) c.Parameters.AddWithValue("@p" + i, args[i] ?? DBNull.Value);
+            return c;
+        }
+
+        internal List<T> Load<T>(Func<T> make, string where, params object[] args) where T : RowObject
+        {
+            var list = new List<T>();
+            var probe = make();
+            using (var c = Command("SELECT * FROM " + probe.Table + " WHERE " + where + " ORDER BY " + probe.Order, args))
+            using (var r = c.ExecuteReader())
+                while (r.Read())
+                {
+                    var o = make();
+                    for (int i = 0; i < r.FieldCount; i++) o.Cols[r.GetName(i)] = r.IsDBNull(i) ? null : r.GetValue(i);
+                    list.Add(o);
+                }
+            return list;
+        }
+
+        private T One<T>(Func<T> make, string where, object arg) where T : RowObject =>
+            Load(make, where, arg).FirstOrDefault();
+
+        internal object Scalar(string sql, params object[] args)
+        {
+            using (var c = Command(sql, args)) return c.ExecuteScalar();
+        }
+
+        internal void Run(string sql, params object[] args)
+        {
+            using (var c = Command(sql, args)) c.ExecuteNonQuery();
+        }
+
+        internal void Save(RowObject o)
+        {
+            if (o.HasGuid && o.Str("ea_guid") == "") o.Cols["ea_guid"] = NewGuid();
+            var cols = o.Cols.Keys.Where(k => !k.Equals(o.Key, StringComparison.OrdinalIgnoreCase)).ToList();
+            bool insert = o.RowId == 0;
+            var sql = insert
+                ? "INSERT INTO " + o.Table + " (" + string.Join(",", cols) + ") VALUES (" + string.Join(",", cols.Select((k, i) => "@p" + i)) + ")"
+                : "UPDATE " + o.Table + " SET " + string.Join(",", cols.Select((k, i) => k + "=@p" + i)) + " WHERE " + o.Key + "=@p" + cols.Count;
+            var args = cols.Select(k => o.Cols[k]).ToList();
+            if (!insert) args.Add(o.RowId);
+            Run(sql, args.ToArray());
+            if (insert) o.Cols[o.Key] = Convert.ToInt32(Scalar("SELECT last_insert_rowid()"));
+        }
+    }
+
+    public class App
+    {
+        public Project Project => new Project();
+    }
+
+    public class Project
+    {
+        /// <summary>The stand-in reads no XMI: it answers with the error text, as the tool does on failure.</summary>
+        public string ImportPackageXMI(string PackageGUID, string Filename, int ImportDiagrams, int StripGUIDs) =>
+            "XMI import is not available in this stand-in.";
+    }
+}

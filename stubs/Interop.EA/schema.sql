@@ -1,0 +1,121 @@
+-- Stand-in for the modelling tool's automation API: the model tables it keeps in its SQLite file.
+-- Table and column names follow the tool's own; only the columns the stand-in's members and the
+-- add-ins' SQL use are present.
+CREATE TABLE IF NOT EXISTS t_package (
+  Package_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name TEXT,
+  Parent_ID INTEGER DEFAULT 0,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_object (
+  Object_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_Type TEXT,
+  Name TEXT,
+  Alias TEXT,
+  Note TEXT,
+  Package_ID INTEGER DEFAULT 0,
+  Stereotype TEXT,
+  ParentID INTEGER DEFAULT 0,
+  NType INTEGER DEFAULT 0,
+  GenType TEXT,
+  PDATA1 TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_diagram (
+  Diagram_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Package_ID INTEGER DEFAULT 0,
+  ParentID INTEGER DEFAULT 0,
+  Diagram_Type TEXT,
+  Name TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_diagramobjects (
+  Instance_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Diagram_ID INTEGER DEFAULT 0,
+  Object_ID INTEGER DEFAULT 0,
+  RectTop INTEGER DEFAULT 0,
+  RectLeft INTEGER DEFAULT 0,
+  RectRight INTEGER DEFAULT 0,
+  RectBottom INTEGER DEFAULT 0,
+  Sequence INTEGER DEFAULT 0,
+  ObjectStyle TEXT);
+
+CREATE TABLE IF NOT EXISTS t_diagramlinks (
+  Instance_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  DiagramID INTEGER DEFAULT 0,
+  ConnectorID INTEGER DEFAULT 0,
+  Geometry TEXT,
+  Style TEXT,
+  Hidden INTEGER DEFAULT 0,
+  Path TEXT);
+
+CREATE TABLE IF NOT EXISTS t_connector (
+  Connector_ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Name TEXT,
+  Direction TEXT,
+  Connector_Type TEXT,
+  Stereotype TEXT,
+  Start_Object_ID INTEGER DEFAULT 0,
+  End_Object_ID INTEGER DEFAULT 0,
+  RouteStyle INTEGER DEFAULT 0,
+  SourceCard TEXT,
+  DestCard TEXT,
+  SourceRole TEXT,
+  DestRole TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_connectortag (
+  PropertyID INTEGER PRIMARY KEY AUTOINCREMENT,
+  ElementID INTEGER DEFAULT 0,
+  Property TEXT,
+  VALUE TEXT,
+  NOTES TEXT);
+
+CREATE TABLE IF NOT EXISTS t_attribute (
+  ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Name TEXT,
+  Scope TEXT,
+  Type TEXT,
+  Pos INTEGER DEFAULT 0,
+  IsOrdered INTEGER DEFAULT 0,
+  IsCollection INTEGER DEFAULT 0,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_operation (
+  OperationID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Name TEXT,
+  Scope TEXT,
+  Type TEXT,
+  Pos INTEGER DEFAULT 0,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_objectproperties (
+  PropertyID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Property TEXT,
+  Value TEXT,
+  Notes TEXT,
+  ea_guid TEXT);
+
+-- The stand-in's own table for an element's template parameters.
+CREATE TABLE IF NOT EXISTS t_templateparameter (
+  ParameterID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Name TEXT,
+  Type TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_stereotypes (
+  Stereotype TEXT,
+  AppliesTo TEXT,
+  Description TEXT);
+
+-- A diagram's swimlanes: Name 'Swimlanes', Type 'diagram properties', Client = the diagram's GUID.
+CREATE TABLE IF NOT EXISTS t_xref (
+  XrefID TEXT PRIMARY KEY,
+  Name TEXT,
+  Type TEXT,
+  Client TEXT,
+  Description TEXT);
