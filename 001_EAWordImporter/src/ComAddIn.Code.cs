@@ -15,7 +15,6 @@ using M = DocumentFormat.OpenXml.Math;
 using SD = System.Drawing;
 using System.Web;
 using System.Linq;
-using ClosedXML.Excel;
 
 namespace EAWordImporter
 {

@@ -6,11 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Forms;
-using EAWordImporter.Globals;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using EA = global::EA;
-using Windows = Microsoft.Office.Interop.Word.Windows;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace EAWordImporter

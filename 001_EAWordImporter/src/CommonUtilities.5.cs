@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using EAWordImporter.ExcelExport;
 using Microsoft.Win32;
 using System.Web;
 

@@ -48,6 +48,11 @@ namespace EAWordImporter
         public static string RequirementSheet = "Requirements";
         public static string RequirementMatrixSheet = "Requirement Matrix";
         public static string CredentialsSheet = "Enterprise Architect";
+        // The rule-matrix sheets of the Excel add-in; their backups are "<name>_BackUp".
+        public static string BPMNMapSheet = "BPMN";
+        public static string RuleMatricsSheet = "Matrix";
+        public static List<RMatrixMapping> MatrixInList = new List<RMatrixMapping>();
+        public static List<RMatrixMapping> MatrixContent = new List<RMatrixMapping>();
         public static List<string> ObjectTypes = new List<string>();
         /// <summary>
         /// Filled by ToGetObjectTypeCaseinsensitive. Until that runs it is empty, and
@@ -309,6 +314,8 @@ namespace EAWordImporter
             public string Source { get; set; }
             public string Target { get; set; }
             public bool FormulaExists { get; set; }
+            /// <summary>The action the matrix gives for this source and target ("" for none).</summary>
+            public string Map { get; set; }
         }
 
         public class BpmnMapping

@@ -7,7 +7,6 @@ using System.Data;
 using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
-using EAWordImporter.source.code;
 
 
 

@@ -1,8 +1,6 @@
 using System;
 using System.Web;
 using System.IO;
-using RTF;
-using Validation.Validation;
 
 namespace EAWordImporter
 {

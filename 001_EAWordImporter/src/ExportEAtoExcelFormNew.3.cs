@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using EAWordImporter.UIComponents;
 using DocumentFormat.OpenXml;
 
 

@@ -674,8 +674,8 @@ namespace EAWordImporter
                     excelWorkbook.Close(true);
                     excelApp.Quit();
                     // Releases the COM references so the Excel process can exit after Quit.
-                    EAWI.releaseObject(excelWorkbook);
-                    EAWI.releaseObject(excelApp);
+                    releaseObject(excelWorkbook);
+                    releaseObject(excelApp);
 
                     // The names are read from a copy in the session's temporary folder, opened
                     // read-only, so the user's workbook is not held open by OpenXml.

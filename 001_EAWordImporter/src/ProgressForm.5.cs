@@ -240,16 +240,8 @@ namespace EAWordImporter
 
         public string GetPropertyTempIdById(string PropertyId)
         {
-            // This returns the temporary column id for a property, or an empty string when the
-            // property is unknown.
-            DataRow[] filteredrows = Session.EAElementProperties.Select("PropertyId='" + PropertyId.Replace("'","''") + "'");
-            string PropertyTempId = string.Empty;
-
-            if (filteredrows.Length > 0)
-            {
-                PropertyTempId = filteredrows[0]["PropertyTempId"].ToString();
-            }
-            return PropertyTempId;
+            // The lookup has one body for the suite, in Session.
+            return Session.GetPropertyTempIdById(PropertyId);
         }
 
         #endregion MultipleParentImport

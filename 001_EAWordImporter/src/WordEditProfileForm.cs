@@ -194,103 +194,11 @@ namespace EAWordImporter
         #endregion
 
         /// <summary>
-        /// This maps internal property identifiers to display labels. Identifiers it does not know
-        /// return an empty string, so callers should not rely on it returning the input unchanged.
+        /// The mapping of property identifiers to display labels has one body for the suite, in EAWI.
         /// </summary>
         public string ToGetSelectedMorePropertyFrontEndName(string data)
         {
-            if (data == "Scenario_BasicPath")
-                return "Basic Path";
-            else if (data == "Scenario_BasicPath_Structured")
-                return "Basic path-Structured Specification";
-            else if (data == "Scenario_Alternate")
-                return "Alternate Path";
-            else if (data == "Scenario_Alternate_Structured")
-                return "Alternate Path-Structured Specification";
-            else if (data == "Scenario_Exception")
-                return "Exception Path";
-            else if (data == "Scenario_Exception_Structured")
-                return "Exception Path-Structured Specification";
-            else if (data == "Constraint_Precondition")
-                return "Pre Condition";
-            else if (data == "Constraint_Postcondition")
-                return "Post Condition";
-            else if (data == "Constraint_Process")
-                return "Process";
-            else if (data == "Constraint_Invariant")
-                return "Invariant";
-            else if (data == "Glossary_Term")
-                return "Term";
-            else if (data == "Glossary_Type")
-                return "Type";
-            else if (data == "Glossary_Meaning")
-                return "Meaning";
-            else if (data == "IsCollection")
-                return "IsCollection";
-            else if (data == "IsID")
-                return "IsID";
-            else if (data == "IsDerived")
-                return "IsDerived";
-            else if (data == "IsStatic")
-                return "IsStatic";
-            else if (data == "Containment")
-                return "Containment";
-            else if (data == "Style")
-                return "Style";
-            else if (data == "Default")
-                return "Default";
-            else if (data == "Attribute_Type")
-                return "Attribute_Type";
-            else if (data == "ContainerType")
-                return "ContainerType";
-            else if (data == "Length")
-                return "Length";
-            else if (data == "Behavior")
-                return "Behavior";
-            else if (data == "Code")
-                return "Code";
-            else if (data == "Concurrency")
-                return "Concurrency";
-            else if (data == "IsStatic")
-                return "IsStatic";
-            else if (data == "Abstract")
-                return "Abstract";
-            else if (data == "ReturnType")
-                return "ReturnType";
-            else if (data == "Modifiers")
-                return "Modifiers";
-            else if (data == "MethodName")
-                return "MethodName";
-            else if (data == "MethodParameter_Type")
-                return "MethodParameter_Type";
-            else if (data == "MethodParameter_DefaultValue")
-                return "MethodParameter_DefaultValue";
-            else if (data == "MethodParameter_FixedValue")
-                return "MethodParameter_FixedValue";
-            else if (data == "MethodParameter_Direction")
-                return "MethodParameter_Direction";
-            else if (data == "Test Status")
-                return "Test Status";
-            else if (data == "Test Type")
-                return "Test Type";
-            else if (data == "Class Type")
-                return "Class Type";
-            else if (data == "Run By")
-                return "Run By";
-            else if (data == "Checked By")
-                return "Checked By";
-            else if (data == "Last Run")
-                return "Last Run";
-            else if (data == "Input")
-                return "Input";
-            else if (data == "Acceptance Criteria")
-                return "Acceptance Criteria";
-            else if (data == "Results")
-                return "Results";
-
-            else
-                return string.Empty;
-
+            return EAWI.ToGetSelectedMorePropertyFrontEndName(data);
         }
 
         #region Initializers

@@ -33,7 +33,7 @@ namespace VisioImport
             if (Session.CurrentImport == Globals.ImportType.itVisio)
             {
                 if (!Directory.Exists(Globals.VisioLogDirPath)) Directory.CreateDirectory(Globals.VisioLogDirPath);
-                FileSystem.WriteFile(Globals.VisioLogDirPath + "Error.log", sExceptionDetails, true, false);
+                EAWordImporter.FileSystem.WriteFile(Globals.VisioLogDirPath + "Error.log", sExceptionDetails, true, false);
             }
         }
 
@@ -49,7 +49,7 @@ namespace VisioImport
                 if (Session.CurrentImport == Globals.ImportType.itVisio)
                 {
                     if (!Directory.Exists(Globals.VisioLogDirPath)) Directory.CreateDirectory(Globals.VisioLogDirPath);
-                    FileSystem.WriteFile(Globals.VisioLogDirPath + "Usage.log", sExceptionDetails, true, false);
+                    EAWordImporter.FileSystem.WriteFile(Globals.VisioLogDirPath + "Usage.log", sExceptionDetails, true, false);
                 }
             }
             catch (Exception exception)
@@ -69,7 +69,7 @@ namespace VisioImport
                 if (Session.CurrentImport == Globals.ImportType.itVisio)
                 {
                     if (!Directory.Exists(Globals.VisioLogDirPath)) Directory.CreateDirectory(Globals.VisioLogDirPath);
-                    FileSystem.WriteFile(Globals.VisioLogDirPath + "VisioImportLog.log", sExceptionDetails, true, false);
+                    EAWordImporter.FileSystem.WriteFile(Globals.VisioLogDirPath + "VisioImportLog.log", sExceptionDetails, true, false);
                 }
             }
         }

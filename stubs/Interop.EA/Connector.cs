@@ -28,6 +28,7 @@ namespace EA
         public string Name { get => Str("Name"); set => Set("Name", value); }
         public string Type { get => Str("Connector_Type"); set => Set("Connector_Type", value); }
         public string Stereotype { get => Str("Stereotype"); set => Set("Stereotype", value); }
+        public string StereotypeEx { get => Str("Stereotype"); set => Set("Stereotype", value); }
         public string Direction { get => Str("Direction"); set => Set("Direction", value); }
         public int RouteStyle { get => Int("RouteStyle"); set => Set("RouteStyle", value); }
         public int ClientID { get => Int("Start_Object_ID"); set => Set("Start_Object_ID", value); }
@@ -51,5 +52,7 @@ namespace EA
 
         public string Cardinality { get => owner.Str(prefix + "Card"); set => owner.Set(prefix + "Card", value); }
         public string Role { get => owner.Str(prefix + "Role"); set => owner.Set(prefix + "Role", value); }
+        public string Stereotype { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
+        public string StereotypeEx { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
     }
 }

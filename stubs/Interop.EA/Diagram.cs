@@ -29,6 +29,7 @@ namespace EA
         }
 
         public int DiagramID => RowId;
+        public string DiagramGUID => Str("ea_guid");
         public string Name { get => Str("Name"); set => Set("Name", value); }
         public string Type => Str("Diagram_Type");
         public int PackageID { get => Int("Package_ID"); set => Set("Package_ID", value); }

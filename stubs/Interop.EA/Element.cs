@@ -37,6 +37,17 @@ namespace EA
         public int PackageID { get => Int("Package_ID"); set => Set("Package_ID", value); }
         public int ParentID { get => Int("ParentID"); set => Set("ParentID", value); }
         public bool Locked => false;
+        public string StereotypeEx { get => Str("Stereotype"); set => Set("Stereotype", value); }
+        public string Version { get => Str("Version"); set => Set("Version", value); }
+        public string Status { get => Str("Status"); set => Set("Status", value); }
+        public string Author { get => Str("Author"); set => Set("Author", value); }
+        public string Phase { get => Str("Phase"); set => Set("Phase", value); }
+        public string Complexity { get => Str("Complexity"); set => Set("Complexity", value); }
+        public string Difficulty { get => Str("Difficulty"); set => Set("Difficulty", value); }
+        public string Priority { get => Str("Priority"); set => Set("Priority", value); }
+        public string Visibility { get => Str("Scope"); set => Set("Scope", value); }
+        /// <summary>The element's keywords (t_object.PDATA5, as in the tool).</summary>
+        public string Tag { get => Str("PDATA5"); set => Set("PDATA5", value); }
 
         /// <summary>Connectors at either end of this element; AddNew makes this element the client.</summary>
         public Collection Connectors => new Collection(

@@ -24,12 +24,21 @@ namespace EA
 
         public App App => new App();
 
+        /// <summary>The model file the repository was opened from.</summary>
+        public string ConnectionString { get; private set; } = "";
+
+        /// <summary>The tagged-value types defined in the model (t_propertytypes).</summary>
+        public Collection PropertyTypes => new Collection(
+            () => Load(() => new PropertyType(this), "1=1"),
+            (name, type) => PropertyType.New(this, name, type));
+
         /// <summary>Opens the model file; creates the file and its tables when absent.</summary>
         public bool OpenFile(string FilePath)
         {
             CloseFile();
             conn = new SqliteConnection("Data Source=" + FilePath + ";Version=3");
             conn.Open();
+            ConnectionString = FilePath;
             using (var s = typeof(Repository).Assembly.GetManifestResourceStream("EA.schema.sql"))
             using (var r = new StreamReader(s))
                 Execute(r.ReadToEnd());
@@ -103,6 +112,22 @@ namespace EA
         public void SaveDiagram(int DiagramID) { }
         public void SaveAllDiagrams() { }
         public void RefreshModelView(int PackageID) { }
+        public void ReloadDiagram(int DiagramID) { }
+
+        public Project GetProjectInterface() => new Project();
+
+        /// <summary>
+        /// A notes field in another format. The tool keeps notes as its own markup (HTML-like tags
+        /// and entities); "TXT" gives the plain text: tags dropped, line breaks kept, entities decoded.
+        /// </summary>
+        public string GetFormatFromField(string Format, string Text)
+        {
+            if (Text == null) return "";
+            if (!string.Equals(Format, "TXT", StringComparison.OrdinalIgnoreCase)) return Text;
+            var plain = System.Text.RegularExpressions.Regex.Replace(Text, @"<br\s*/?>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            plain = System.Text.RegularExpressions.Regex.Replace(plain, "<[^>]+>", "");
+            return System.Net.WebUtility.HtmlDecode(plain);
+        }
 
         /// <summary>The licence call. The stand-in refuses the licence: it always answers 0 with 0 days.</summary>
         public int __TempDebug(int code, DateTime date, out int days)
@@ -177,5 +202,27 @@ namespace EA
         /// <summary>The stand-in reads no XMI: it answers with the error text, as the tool does on failure.</summary>
         public string ImportPackageXMI(string PackageGUID, string Filename, int ImportDiagrams, int StripGUIDs) =>
             "XMI import is not available in this stand-in.";
+
+        /// <summary>The stand-in draws nothing: it writes no diagram image and answers false.</summary>
+        public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type) => false;
+    }
+
+    /// <summary>A tagged-value type of the model, one row of t_propertytypes.</summary>
+    public class PropertyType : RowObject
+    {
+        internal PropertyType(Repository repo) : base(repo, "t_propertytypes", "PropertyID", "Property", false) { }
+
+        internal static PropertyType New(Repository repo, string tag, string description)
+        {
+            var p = new PropertyType(repo);
+            p.Set("Property", tag);
+            p.Set("Description", description);
+            p.Set("Notes", "");
+            return p;
+        }
+
+        public string Tag { get => Str("Property"); set => Set("Property", value); }
+        public string Description { get => Str("Description"); set => Set("Description", value); }
+        public string Detail { get => Str("Notes"); set => Set("Notes", value); }
     }
 }

@@ -19,6 +19,16 @@ CREATE TABLE IF NOT EXISTS t_object (
   NType INTEGER DEFAULT 0,
   GenType TEXT,
   PDATA1 TEXT,
+  PDATA5 TEXT,
+  Version TEXT,
+  Status TEXT,
+  Author TEXT,
+  Phase TEXT,
+  Complexity TEXT,
+  Scope TEXT,
+  -- The stand-in's own columns for Element.Difficulty and Element.Priority.
+  Difficulty TEXT,
+  Priority TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_diagram (
@@ -62,6 +72,8 @@ CREATE TABLE IF NOT EXISTS t_connector (
   DestCard TEXT,
   SourceRole TEXT,
   DestRole TEXT,
+  SourceStereotype TEXT,
+  DestStereotype TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_connectortag (
@@ -80,6 +92,14 @@ CREATE TABLE IF NOT EXISTS t_attribute (
   Pos INTEGER DEFAULT 0,
   IsOrdered INTEGER DEFAULT 0,
   IsCollection INTEGER DEFAULT 0,
+  Notes TEXT,
+  Style TEXT,
+  Containment TEXT,
+  IsStatic INTEGER DEFAULT 0,
+  Const INTEGER DEFAULT 0,
+  Stereotype TEXT,
+  -- The tool's column "Default", renamed: the stand-in's SQL does not quote names.
+  DefaultValue TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_operation (
@@ -89,6 +109,11 @@ CREATE TABLE IF NOT EXISTS t_operation (
   Scope TEXT,
   Type TEXT,
   Pos INTEGER DEFAULT 0,
+  Notes TEXT,
+  Style TEXT,
+  IsStatic INTEGER DEFAULT 0,
+  Abstract INTEGER DEFAULT 0,
+  Stereotype TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_objectproperties (
@@ -98,6 +123,48 @@ CREATE TABLE IF NOT EXISTS t_objectproperties (
   Value TEXT,
   Notes TEXT,
   ea_guid TEXT);
+
+-- An operation's parameters; ParamID is the stand-in's own key.
+CREATE TABLE IF NOT EXISTS t_operationparams (
+  ParamID INTEGER PRIMARY KEY AUTOINCREMENT,
+  OperationID INTEGER DEFAULT 0,
+  Name TEXT,
+  Type TEXT,
+  Pos INTEGER DEFAULT 0,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_attributetag (
+  PropertyID INTEGER PRIMARY KEY AUTOINCREMENT,
+  ElementID INTEGER DEFAULT 0,
+  Property TEXT,
+  VALUE TEXT,
+  NOTES TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_operationtag (
+  PropertyID INTEGER PRIMARY KEY AUTOINCREMENT,
+  ElementID INTEGER DEFAULT 0,
+  Property TEXT,
+  VALUE TEXT,
+  NOTES TEXT,
+  ea_guid TEXT);
+
+-- Settings of the model; the auto-numbering of element types is kept here with Description
+-- 'Autocount' (TRX = the element type, Notes = "active=1;prefix=…;suffix=…;counter=…;…").
+CREATE TABLE IF NOT EXISTS t_trxtypes (
+  ID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Description TEXT,
+  Notes TEXT,
+  Style TEXT,
+  TRX TEXT,
+  TRX_ID INTEGER DEFAULT 0);
+
+-- Tagged-value types: Notes holds the type's detail ("Type=Memo;" …).
+CREATE TABLE IF NOT EXISTS t_propertytypes (
+  PropertyID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Property TEXT,
+  Description TEXT,
+  Notes TEXT);
 
 -- The stand-in's own table for an element's template parameters.
 CREATE TABLE IF NOT EXISTS t_templateparameter (

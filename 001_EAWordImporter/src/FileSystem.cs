@@ -3,7 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace VisioImport
+namespace EAWordImporter
 {
     public static class FileSystem
     {
