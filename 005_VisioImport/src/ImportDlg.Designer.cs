@@ -204,14 +204,14 @@ namespace VisioImport
                         if (s.Substring(0, 10) == "Importing ")
                         {
                             string s1 = s.Substring(10);
-                            DocReport report = m_Reports[i];
+                            DocReport report = m_Reports[List1.Items.Cast<object>().Take(i).Count(x => List1.GetItemText(x).StartsWith("Importing "))];
                             string s2 = System.IO.Path.GetTempPath() + "\\Import.htm";
                             report.WriteHTMLReport(s2);
                             System.Diagnostics.Process.Start(s2);
                             break;
                         }
                         ;
-                        i++;
+                        i--;
                     }
                 }
             }
@@ -962,6 +962,8 @@ namespace VisioImport
                         importer.m_CurrentDocReport = m_Reports[m_Reports.Length - 1];
                         newDiagram = importer.ImportDiagram(p, Doc, sGuid, progressBar1, DiagramSubCount, proCurVal);
                         proCurVal = proCurVal + DiagramSubCount;
+                        if (newDiagram == null)
+                            continue;
                         if (newDiagram.Type == "Timing")
                         {
                             newDiagram.Update();

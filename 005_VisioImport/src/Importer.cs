@@ -2636,12 +2636,13 @@ namespace VisioImport
 
         private void Progress(string msg)
         {
-            if (m_ImportForm != null) m_ImportForm.ProgressTitle(msg);
+            if (m_ImportForm != null) m_ImportForm.Progress(msg);
         }
 
         private void AddWarning(string Description, Shape shape)
         {
-            if (m_ImportForm != null) m_ImportForm.AddWarning(Description, shape);
+            if (m_ImportForm != null && shape != null) m_ImportForm.AddWarning(Description, shape);
+            else Progress("\tWarning: " + Description);
             // Logged even without a form. A null shape is concatenated as empty text.
             ErrorLogs.LogUsage(Description + shape);
         }

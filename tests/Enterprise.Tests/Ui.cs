@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -18,15 +19,14 @@ namespace Enterprise.Tests
             var seen = new List<Form>();
             var done = new HashSet<Form>();
             var timer = new Timer { Interval = 150 };
+            // The answer runs outside the tick, so that the timer still ticks in a dialog the answer opens.
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                {
-                    if (!f.Visible || done.Contains(f)) continue;
-                    if (!seen.Contains(f)) seen.Add(f);
-                    if (answer(f)) done.Add(f);
-                    break;
-                }
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && !done.Contains(x));
+                if (f == null) return;
+                if (!seen.Contains(f)) seen.Add(f);
+                done.Add(f);
+                f.BeginInvoke(new Action(() => { if (!answer(f)) done.Remove(f); }));
             };
             timer.Start();
             try { action(); }
@@ -34,13 +34,30 @@ namespace Enterprise.Tests
             return seen;
         }
 
-        /// <summary>Every text shown in the form and its controls.</summary>
+        /// <summary>Every text shown in the form and its controls (a message box draws its message itself).</summary>
         public static string Texts(Control c) =>
-            c.Text + "\n" + string.Join("\n", c.Controls.Cast<Control>().Select(Texts));
+            c.Text + "\n" + c.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(c)
+            + string.Join("\n", c.Controls.Cast<Control>().Select(Texts));
 
         public static T Find<T>(Control c, Func<T, bool> match = null) where T : Control =>
             c.Controls.Cast<Control>().Select(x => x as T != null && (match == null || match((T)x)) ? (T)x : Find(x, match))
                 .FirstOrDefault(x => x != null);
+
+        /// <summary>Picks the files in an open-file dialog; false when the form is no file dialog.</summary>
+        public static bool ChooseFiles(Form f, params string[] paths)
+        {
+            var name = Find<ComboBox>(f, c => c.DropDownStyle != ComboBoxStyle.DropDownList);
+            var open = Find<Button>(f, b => b.Text == "Open");
+            if (name == null || open == null) return false;
+            name.Text = string.Join(" ", paths.Select(p => "\"" + p + "\""));
+            open.PerformClick();
+            return true;
+        }
+
+        public static string Data(string file) =>
+            System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../data", file));
+
+        public static bool PerformClickAndTrue(this Button b) { b.PerformClick(); return true; }
 
         /// <summary>Closes the form after reading it.</summary>
         public static bool Close(Form f) { f.Close(); return true; }

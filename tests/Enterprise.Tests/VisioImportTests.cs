@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -21,7 +22,7 @@ namespace Enterprise.Tests
         public void Dispose()
         {
             repository.CloseFile();
-            File.Delete(file);
+            File.Copy(file, "/tmp/last.qea", true); File.Delete(file);
         }
 
         [Fact]
@@ -34,6 +35,133 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "-", "&Help", "&About" }, items.Skip(1));
             var enabled = items.Where(i => i != "-").Where(i => EAHost.Program.IsEnabled(addin, repository, root, i));
             Assert.Equal(new[] { "&Help", "&About" }, enabled);
+        }
+
+        const string Root = "-&Visio Importer", Import = "&Import Visio Drawing(s)...";
+
+        /// <summary>Clicks Import (behind the licence check), picks the drawings and answers the dialogs; returns the texts of the message boxes.</summary>
+        List<string> RunImport(Func<Form, bool> other, params string[] drawings)
+        {
+            bool chosen = false;
+            var messages = new List<string>();
+            Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", Root, Import), f =>
+            {
+                if (!chosen && Ui.ChooseFiles(f, drawings.Select(Ui.Data).ToArray())) return chosen = true;
+                if (f is VisioImport.ImportDlg && !chosen) return false;
+                if (other != null && other(f)) return true;
+                if (f is VisioImport.ImportDlg) return Ui.Close(f);
+                messages.Add(Ui.Texts(f));
+                return Ui.Close(f);
+            });
+            return messages;
+        }
+
+        EA.Package Imported(string name) => ((EA.Package)repository.GetTreeSelectedPackage()).Packages.GetByName(name);
+
+        [Fact]
+        public void ImportMakesAPackageWithTheDrawingsPageElementsAndConnectors()
+        {
+            var messages = RunImport(null, "flowchart.vsdx");
+
+            Assert.Empty(messages);
+            EA.Package package = Imported("flowchart.vsdx");
+            EA.Diagram diagram = package.Diagrams.GetByName("Page-1");
+            Assert.Equal("Activity", diagram.Type);
+            var elements = package.Elements.Cast<EA.Element>().ToDictionary(e => e.Name, e => e.Type);
+            Assert.Equal("StateNode", elements["Start"]);
+            Assert.Equal("Action", elements["Process order"]);
+            Assert.Equal("Decision", elements["Valid?"]);
+            Assert.Equal(4, diagram.DiagramObjects.Count);
+            EA.Element start = package.Elements.GetByName("Start");
+            Assert.Equal("Start/End", ((EA.TaggedValue)start.TaggedValues.GetByName("visio_master")).Value);
+            var placed = diagram.DiagramObjects.Cast<EA.DiagramObject>().Single(o => o.ElementID == start.ElementID);
+            Assert.Equal(new[] { 450, -97, 570, -142 }, new[] { placed.left, placed.top, placed.right, placed.bottom });
+            var flows = diagram.DiagramLinks.Cast<EA.DiagramLink>().Select(l => repository.GetConnectorByID(l.ConnectorID))
+                .Where(c => c.Type == "ControlFlow").Select(c => repository.GetElementByID(c.ClientID).Name + " -> " + repository.GetElementByID(c.SupplierID).Name);
+            Assert.Equal(new[] { "Start -> Process order", "Process order -> Valid?" }, flows.OrderBy(x => x.Length));
+        }
+
+        [Fact]
+        public void UnknownTemplateTakesTheConversionChosenInTheDialog()
+        {
+            var messages = RunImport(f =>
+            {
+                if (!(f is VisioImport.DefaultDiagramsDlg d)) return false;
+                d.List1.SelectedIndex = 3; // Class
+                d.cmdOK.PerformClick();
+                return true;
+            }, "unknown.vsdx");
+
+            Assert.Empty(messages);
+            EA.Package package = Imported("unknown.vsdx");
+            Assert.Equal("Class", ((EA.Diagram)package.Diagrams.GetAt(0)).Type);
+            Assert.Equal("Class", ((EA.Element)package.Elements.GetByName("Customer")).Type);
+            EA.Connector places = ((EA.Element)package.Elements.GetByName("Customer")).Connectors.GetByName("places");
+            Assert.Equal("Association", places.Type);
+            Assert.Equal("Order", repository.GetElementByID(places.SupplierID).Name);
+        }
+
+        [Fact]
+        public void CancellingTheConversionSkipsTheDrawing()
+        {
+            RunImport(f => f is VisioImport.DefaultDiagramsDlg d && d.cmdCancel.PerformClickAndTrue(), "unknown.vsdx");
+
+            Assert.Null(Imported("unknown.vsdx"));
+        }
+
+        [Fact]
+        public void ReportOfTheSecondDrawingListsItsShapes()
+        {
+            string report = Path.GetTempPath() + "Import.htm";
+            File.Delete(report);
+            RunImport(f =>
+            {
+                if (!(f is VisioImport.ImportDlg)) return false;
+                var list = Ui.Find<ListBox>(f);
+                list.SelectedIndex = list.Items.Cast<string>().ToList().FindLastIndex(s => s.StartsWith("Importing "));
+                ((VisioImport.ImportDlg)f).cmdReport.PerformClick();
+                return Ui.Close(f);
+            }, "flowchart.vsdx", "dangling.vsdx");
+
+            string html = File.ReadAllText(report);
+            Assert.Contains("dangling.vsdx", html);
+            Assert.Contains("Dangling connector", html);
+            Assert.DoesNotContain("Process order", html);
+        }
+
+        [Fact]
+        public void ShowErrorOpensTheWarningsDrawingAndNamesTheShape()
+        {
+            var messages = RunImport(f =>
+            {
+                if (!(f is VisioImport.ImportDlg)) return false;
+                var list = Ui.Find<ListBox>(f);
+                list.SelectedIndex = list.Items.Cast<string>().ToList().FindIndex(s => s.Contains("Warning: Dangling connector"));
+                ((VisioImport.ImportDlg)f).cmdShow.PerformClick();
+                return Ui.Close(f);
+            }, "dangling.vsdx");
+
+            Assert.Contains(messages, m => m.Contains("Shape with ID: = 1 can't be correctly imported"));
+            Assert.Empty(Imported("dangling.vsdx").Elements.Cast<EA.Element>());
+        }
+
+        [Fact]
+        public void HelpHandsTheHelpFileToTheDesktopsOpener()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string opened = Path.Combine(folder, "opened");
+            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Mono.Unix.Native.Syscall.chmod(Path.Combine(folder, "xdg-open"), Mono.Unix.Native.FilePermissions.ACCESSPERMS);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                addin.EA_MenuClick(repository, "TreeView", Root, "&Help");
+                for (int i = 0; i < 50 && !File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+
+            Assert.Equal("/usr/share/MDG Integration for Microsoft Office/Visio/VisioImport.chm", File.ReadAllText(opened).Trim());
         }
 
         [Fact]
