@@ -114,7 +114,9 @@ namespace VisioImport
 
         public void ShowHelp(Control ctrl, HelpNavigator hn, object oKeyword)
         {
-            Help.ShowHelp(ctrl, sHelpFileName, hn, oKeyword);
+            // The help control shows the table of contents, as Windows Forms' Help does for a
+            // .chm (Mono's Help opens no viewer).
+            HtmlHelp(ctrl.Handle, sHelpFileName, HH_DISPLAY_TOC, IntPtr.Zero);
         }
 
         public void ShowContextHelp(uint idString, Control ctrl)

@@ -57,6 +57,24 @@ namespace Enterprise.Tests
         public static string Data(string file) =>
             System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../data", file));
 
+        /// <summary>Runs the action with a desktop opener that records what it is handed; returns that.</summary>
+        public static string Opened(Action action)
+        {
+            string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string opened = System.IO.Path.Combine(folder, "opened"), opener = System.IO.Path.Combine(folder, "xdg-open");
+            System.IO.File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Mono.Unix.Native.Syscall.chmod(opener, Mono.Unix.Native.FilePermissions.ACCESSPERMS);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                action();
+                for (int i = 0; i < 50 && !System.IO.File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            return System.IO.File.Exists(opened) ? System.IO.File.ReadAllText(opened).Trim() : null;
+        }
+
         public static bool PerformClickAndTrue(this Button b) { b.PerformClick(); return true; }
 
         /// <summary>Closes the form after reading it.</summary>

@@ -146,22 +146,11 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void HelpHandsTheHelpFileToTheDesktopsOpener()
+        public void HelpFromTheMenuAndTheDialogReachesTheDesktopsOpener()
         {
-            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            string opened = Path.Combine(folder, "opened");
-            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
-            Mono.Unix.Native.Syscall.chmod(Path.Combine(folder, "xdg-open"), Mono.Unix.Native.FilePermissions.ACCESSPERMS);
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
-            try
-            {
-                addin.EA_MenuClick(repository, "TreeView", Root, "&Help");
-                for (int i = 0; i < 50 && !File.Exists(opened); i++) System.Threading.Thread.Sleep(100);
-            }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
-
-            Assert.Equal("/usr/share/MDG Integration for Microsoft Office/Visio/VisioImport.chm", File.ReadAllText(opened).Trim());
+            const string chm = "/usr/share/MDG Integration for Microsoft Office/Visio/VisioImport.chm";
+            Assert.Equal(chm, Ui.Opened(() => addin.EA_MenuClick(repository, "TreeView", Root, "&Help")));
+            Assert.Equal(chm, Ui.Opened(() => RunImport(f => f is VisioImport.ImportDlg d && d.cmdHelp.PerformClickAndTrue(), "flowchart.vsdx")));
         }
 
         [Fact]
