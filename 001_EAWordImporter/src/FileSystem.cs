@@ -18,6 +18,15 @@ namespace EAWordImporter
         }
 
         /// <summary>
+        /// Reads the file given as a parameter; decrypts its contents only when asked to.
+        /// </summary>
+        public static string ReadFile(string FilePath, bool DecryptDataAfterRead)
+        {
+            var data = File.ReadAllText(FilePath);
+            return DecryptDataAfterRead ? DecryptData(data) : data;
+        }
+
+        /// <summary>
         /// This function writes the contents of the file given in the paramter to the path of the file, after encrypting its contents.
         /// </summary>
 		public static bool WriteFile

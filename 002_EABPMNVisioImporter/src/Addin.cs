@@ -5,12 +5,10 @@ using EAWordImporter;
 using EABPMNVisioImporter.Common;
 using EABPMNVisioImporter.Model;
 using resources = EABPMNVisioImporter.Common.LanguageUtilities;
-using VisioManager = EABPMNVisioImporter.Model.VisioManager;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Visio;
 using System.Data;
 using System.Xml;
-using EAWordImporter.Model.XmlConfiguration;
 using EAObdatoVisioImporter.Model;
 using EAObdatoVisioImporter.Common;
 
@@ -41,6 +39,9 @@ namespace EABPMNVisioImporter
 
 		public string EA_Connect(EA.Repository repository)
 		{
+		        // The menu state and the jobs read the repository from Session; the host does not
+		        // always report a context change before the first click.
+		        EABPMNVisioImporter.Common.Session.Repository = repository;
 		        return string.Empty;
 		}
 		public object EA_GetMenuItems(EA.Repository repository, string location, string menuName)
@@ -105,7 +106,7 @@ namespace EABPMNVisioImporter
 				// null, so the next click tries again.
 				if (m_VisioApp == null)
 				{
-					m_VisioApp = (Microsoft.Office.Interop.Visio.Application)(InvisibleApp)System.Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("000D0A26-0000-0000-C000-000000000046")));
+					m_VisioApp = new InvisibleApp();
 				}
 			}
 			catch(Exception ex)

@@ -1,5 +1,5 @@
 using EABPMNVisioImporter.Common;
-using EABPMNVisioImporter.Common.Profile;
+using static EABPMNVisioImporter.Common.Profile;
 using Microsoft.Office.Interop.Visio;
 using System;
 using System.Collections.Generic;
@@ -194,10 +194,8 @@ namespace EABPMNVisioImporter
 
                 if (Globals.IsSynced)
                 {
-                    // The instance is created from its COM class and cast through InvisibleApp, so
-                    // the sync drawing opens without showing a window.
-                    Type invisibleAppType = Marshal.GetTypeFromCLSID(new Guid("000D0A26-0000-0000-C000-000000000046"));
-                    visioApp = (Microsoft.Office.Interop.Visio.Application)(Microsoft.Office.Interop.Visio.InvisibleApp)Activator.CreateInstance(invisibleAppType);
+                    // An invisible instance, so the sync drawing opens without showing a window.
+                    visioApp = new Microsoft.Office.Interop.Visio.InvisibleApp();
                     doc = visioApp.Documents.Open(EAWordImporter.Session.syncFilePath);
                 }
 
@@ -709,8 +707,9 @@ namespace EABPMNVisioImporter
 
                 // ShowDetails 0 hides element compartments on the diagram.
                 eADiagram.ShowDetails = 0;
-                var dgGuid1 = eADiagram.DiagramGUID;
                 eADiagram.Update();
+                // Read after Update: a new diagram has its GUID once it is stored.
+                var dgGuid1 = eADiagram.DiagramGUID;
 
                 // Stamp the diagram GUID onto the Visio page.
                 if (Globals.IsSynced)

@@ -34,6 +34,20 @@ namespace EA
         public int ClientID { get => Int("Start_Object_ID"); set => Set("Start_Object_ID", value); }
         public int SupplierID { get => Int("End_Object_ID"); set => Set("End_Object_ID", value); }
 
+        /// <summary>Tagged values (t_connectortag); AddNew takes the name and the value.</summary>
+        public Collection TaggedValues => new Collection(
+            () => Children(() => new ConnectorTag(Repo), "ElementID=@p0"),
+            (name, value) => ConnectorTag.New(Repo, name, value, ConnectorID));
+
+        /// <summary>Stores the row; a stereotype of a technology brings its tagged values, as in the tool.</summary>
+        public override bool Update()
+        {
+            base.Update();
+            foreach (var tag in Technology.Tags(Stereotype))
+                if (TaggedValues.GetByName(tag) == null) ConnectorTag.New(Repo, tag, "", ConnectorID).Update();
+            return true;
+        }
+
         /// <summary>The source end; its changes are stored by the connector's Update().</summary>
         public ConnectorEnd ClientEnd => new ConnectorEnd(this, "Source");
         /// <summary>The target end; its changes are stored by the connector's Update().</summary>
@@ -54,5 +68,24 @@ namespace EA
         public string Role { get => owner.Str(prefix + "Role"); set => owner.Set(prefix + "Role", value); }
         public string Stereotype { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
         public string StereotypeEx { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
+    }
+
+    public class ConnectorTag : RowObject
+    {
+        internal ConnectorTag(Repository repo) : base(repo, "t_connectortag", "PropertyID", "Property", false) { }
+
+        internal static ConnectorTag New(Repository repo, string name, string value, int connectorId)
+        {
+            var t = new ConnectorTag(repo);
+            t.Set("ElementID", connectorId);
+            t.Set("Property", name);
+            t.Set("VALUE", value);
+            t.Set("NOTES", "");
+            return t;
+        }
+
+        public string Name { get => Str("Property"); set => Set("Property", value); }
+        public string Value { get => Str("VALUE"); set => Set("VALUE", value); }
+        public string Notes { get => Str("NOTES"); set => Set("NOTES", value); }
     }
 }

@@ -23,7 +23,8 @@ namespace EA
             var d = new Diagram(repo);
             d.Set("Package_ID", packageId);
             d.Set("ParentID", 0);
-            d.Set("Diagram_Type", type);
+            d.Set("Diagram_Type", Technology.DiagramType(type));
+            if (type != Technology.DiagramType(type)) d.Set("StyleEx", "MDGDgm=" + type + ";");
             d.Set("Name", name);
             return d;
         }
@@ -33,6 +34,7 @@ namespace EA
         public string Name { get => Str("Name"); set => Set("Name", value); }
         public string Type => Str("Diagram_Type");
         public int PackageID { get => Int("Package_ID"); set => Set("Package_ID", value); }
+        public int ShowDetails { get => Int("ShowDetails"); set => Set("ShowDetails", value); }
 
         public Collection DiagramObjects => new Collection(
             () => Children(() => new DiagramObject(Repo), "Diagram_ID=@p0"),
@@ -144,5 +146,18 @@ namespace EA
         public string Path { get => Str("Path"); set => Set("Path", value); }
         public string Geometry { get => Str("Geometry"); set => Set("Geometry", value); }
         public bool IsHidden { get => Int("Hidden") != 0; set => Set("Hidden", value); }
+
+        /// <summary>The line style, kept in Style as "TREE=code;" as in the tool.</summary>
+        public LinkLineStyle LineStyle
+        {
+            get => System.Text.RegularExpressions.Regex.IsMatch(Style, "(^|;)TREE=OR;") ? LinkLineStyle.LineStyleOrthogonalRounded : 0;
+            set => Set("Style", System.Text.RegularExpressions.Regex.Replace(Style, "(^|;)TREE=[^;]*;", "$1") +
+                (value == LinkLineStyle.LineStyleOrthogonalRounded ? "TREE=OR;" : ""));
+        }
+    }
+
+    public enum LinkLineStyle
+    {
+        LineStyleOrthogonalRounded = 9
     }
 }

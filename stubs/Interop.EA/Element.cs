@@ -82,6 +82,25 @@ namespace EA
         /// <summary>Tagged values including inherited ones; the stand-in has no inheritance, so the same list.</summary>
         public Collection TaggedValuesEx => TaggedValues;
 
+        /// <summary>Makes the diagram the element's composite diagram: NType 8 and PDATA1 = the diagram's ID, as in the tool.</summary>
+        public bool SetCompositeDiagram(string GUID)
+        {
+            var d = Repo.GetDiagramByGuid(GUID);
+            if (d == null) return false;
+            Set("NType", 8);
+            Set("PDATA1", d.DiagramID.ToString());
+            return true;
+        }
+
+        /// <summary>Stores the row; a stereotype of a technology brings its tagged values, as in the tool.</summary>
+        public override bool Update()
+        {
+            base.Update();
+            foreach (var tag in Technology.Tags(Stereotype))
+                if (TaggedValues.GetByName(tag) == null) TaggedValue.New(Repo, tag, "", ElementID).Update();
+            return true;
+        }
+
         /// <summary>The element's property set, held with this Element object (not stored in the file).</summary>
         public Properties Properties => properties ?? (properties = new Properties());
     }

@@ -68,11 +68,43 @@ namespace EA
 
         public dynamic GetTreeSelectedPackage() => GetPackageByID(TreeSelectedPackageID);
 
+        /// <summary>The tree selection is the selected package (the host selects packages only).</summary>
+        public dynamic GetTreeSelectedObject() => GetTreeSelectedPackage();
+        public ObjectType GetTreeSelectedItemType() => TreeSelectedPackageID != 0 ? ObjectType.otPackage : ObjectType.otNone;
+        /// <summary>The context item is the tree selection.</summary>
+        public ObjectType GetContextItemType() => GetTreeSelectedItemType();
+
+        // The add-in tabs of the main view: name to ProgID, in opening order; the last is in front.
+        private readonly List<string> tabs = new List<string>();
+
+        /// <summary>0 = no such tab, 2 = the tab is in front, 1 = open behind another.</summary>
+        public int IsTabOpen(string TabName) =>
+            !tabs.Contains(TabName) ? 0 : tabs[tabs.Count - 1] == TabName ? 2 : 1;
+
+        /// <summary>Opens the tab in front. No ActiveX control can be created here, so no control is returned.</summary>
+        public object AddTab(string TabName, string ControlID)
+        {
+            tabs.Remove(TabName);
+            tabs.Add(TabName);
+            return null;
+        }
+
+        public bool ActivateTab(string Name)
+        {
+            if (!tabs.Remove(Name)) return false;
+            tabs.Add(Name);
+            return true;
+        }
+
+        public bool RemoveTab(string Name) => tabs.Remove(Name);
+
         public Package GetPackageByID(int PackageID) => One(() => new Package(this), "Package_ID=@p0", PackageID);
         public Package GetPackageByGuid(string GUID) => One(() => new Package(this), "ea_guid=@p0", GUID);
         public Element GetElementByID(int ElementID) => One(() => new Element(this), "Object_ID=@p0", ElementID);
         public Element GetElementByGuid(string GUID) => One(() => new Element(this), "ea_guid=@p0", GUID);
         public Diagram GetDiagramByID(int DiagramID) => One(() => new Diagram(this), "Diagram_ID=@p0", DiagramID);
+        public Diagram GetDiagramByGuid(string GUID) => One(() => new Diagram(this), "ea_guid=@p0", GUID);
+        public Connector GetConnectorByGuid(string GUID) => One(() => new Connector(this), "ea_guid=@p0", GUID);
         public Connector GetConnectorByID(int ConnectorID) => One(() => new Connector(this), "Connector_ID=@p0", ConnectorID);
 
         /// <summary>Runs a SELECT and answers in the tool's XML: EADATA/Dataset_0/Data/Row/Column.</summary>
@@ -107,9 +139,19 @@ namespace EA
             using (var c = Command(SQL)) c.ExecuteNonQuery();
         }
 
-        // The stand-in draws nothing: opening, saving and refreshing views have nothing to do.
+        // The stand-in draws nothing: opening and refreshing views have nothing to do.
         public void OpenDiagram(int DiagramID) { }
-        public void SaveDiagram(int DiagramID) { }
+
+        /// <summary>
+        /// Saving a diagram stores a link for each connector between two of its elements that has
+        /// none yet, as the tool does for the connectors a diagram shows.
+        /// </summary>
+        public void SaveDiagram(int DiagramID) =>
+            Run("INSERT INTO t_diagramlinks (DiagramID, ConnectorID, Geometry, Style, Hidden, Path) " +
+                "SELECT DISTINCT @p0, c.Connector_ID, '', '', 0, '' FROM t_connector c " +
+                "JOIN t_diagramobjects s ON s.Diagram_ID=@p0 AND s.Object_ID=c.Start_Object_ID " +
+                "JOIN t_diagramobjects e ON e.Diagram_ID=@p0 AND e.Object_ID=c.End_Object_ID " +
+                "WHERE NOT EXISTS (SELECT 1 FROM t_diagramlinks l WHERE l.DiagramID=@p0 AND l.ConnectorID=c.Connector_ID)", DiagramID);
         public void SaveAllDiagrams() { }
         public void RefreshModelView(int PackageID) { }
         public void ReloadDiagram(int DiagramID) { }

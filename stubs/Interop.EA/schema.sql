@@ -37,6 +37,8 @@ CREATE TABLE IF NOT EXISTS t_diagram (
   ParentID INTEGER DEFAULT 0,
   Diagram_Type TEXT,
   Name TEXT,
+  ShowDetails INTEGER DEFAULT 0,
+  StyleEx TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_diagramobjects (

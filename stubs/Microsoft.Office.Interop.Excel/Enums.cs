@@ -2,6 +2,7 @@
 // the values of Excel's type library.
 namespace Microsoft.Office.Interop.Excel
 {
+    public enum XlFileFormat { xlOpenXMLWorkbook = 51 }
     public enum XlSearchOrder { xlByRows = 1, xlByColumns = 2 }
     public enum XlSearchDirection { xlNext = 1, xlPrevious = 2 }
     public enum XlSheetVisibility { xlSheetVisible = -1, xlSheetHidden = 0, xlSheetVeryHidden = 2 }

@@ -3,19 +3,43 @@
 // the type library declares them (variant members answer dynamic, as embedded interop types do).
 // Declarations only, so far: the Excel host that implements them is not part of this stand-in yet.
 using System.Collections;
+using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Excel
 {
+    /// <summary>"new Application()" starts Excel, as the type library's co-class does.</summary>
+    [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
     public interface Application
     {
         bool Visible { get; set; }
         int Hwnd { get; }
+        Workbooks Workbooks { get; }
+        XlFileFormat DefaultSaveFormat { get; set; }
+    }
+
+    /// <summary>Starting Excel: it is not part of this stand-in yet, so it fails as on a machine without Excel.</summary>
+    public class ApplicationClass
+    {
+        public ApplicationClass() =>
+            throw new COMException("Class not registered: Excel is not available in this stand-in.", unchecked((int)0x80040154));
+    }
+
+    public interface Workbooks
+    {
+        Workbook Add(object Template = null);
+    }
+
+    public interface Sheets
+    {
+        dynamic Add(object Before = null, object After = null, object Count = null, object Type = null);
     }
 
     public interface Workbook
     {
         Styles Styles { get; }
+        Sheets Worksheets { get; }
+        dynamic ActiveSheet { get; }
         void Protect(object Password = null, object Structure = null, object Windows = null);
         void Unprotect(object Password = null);
     }

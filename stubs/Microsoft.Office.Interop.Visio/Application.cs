@@ -17,6 +17,8 @@ namespace Microsoft.Office.Interop.Visio
 
         public string Version => "16.0";
         public Documents Documents { get; }
+        /// <summary>Nothing is shown; the setting is kept.</summary>
+        public bool Visible { get; set; }
         public Addons Addons { get; }
 
         /// <summary>The document opened last and not yet closed, or null.</summary>

@@ -53,7 +53,13 @@ namespace Microsoft.Office.Interop.Visio
             }
         }
 
-        public string FormulaU => Formula;
+        /// <summary>Setting it stores the formula in the shape's own sheet (and, for Document.Save, in its element).</summary>
+        public string FormulaU { get => Formula; set => shape.SetFormula(Name, value); }
+
+        /// <summary>The name of the cell's row in a Shape Data (Prop) or User section, else "".</summary>
+        public string RowName => Name.StartsWith("Prop.") || Name.StartsWith("User.") ? Name.Split('.')[1] : "";
+
+        public string get_ResultStr(object UnitsNameOrCode) => this[UnitsNameOrCode];
 
         /// <summary>The result as a string (ResultStr); the unit code is not applied.</summary>
         public string this[object UnitsNameOrCode] => V ?? "";

@@ -1,6 +1,6 @@
 // Stand-in for Visio's automation library (Microsoft.Office.Interop.Visio): a document read from
 // a .vsdx package (zip of XML parts) with its pages, masters, colours and fonts. No drawing is
-// rendered; Save/SaveAs are not offered.
+// rendered; Save writes the changed cells of the pages back into the file.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,8 @@ namespace Microsoft.Office.Interop.Visio
     {
         internal readonly List<Master> MasterList = new List<Master>();
         internal readonly Dictionary<int, StyleRec> Styles = new Dictionary<int, StyleRec>();
+        /// <summary>The parts holding the pages and their shapes, by part name, written back by Save.</summary>
+        internal readonly Dictionary<string, XDocument> Parts = new Dictionary<string, XDocument>();
 
         internal Document(Application app, string path)
         {
@@ -50,6 +52,19 @@ namespace Microsoft.Office.Interop.Visio
         public Fonts Fonts { get; }
 
         public void Close() => Application.Open.Remove(this);
+
+        /// <summary>Writes the pages' parts (with the cells set through the automation) back into the file.</summary>
+        public void Save()
+        {
+            using (var zip = new ZipArchive(File.Open(FullName, FileMode.Open, FileAccess.ReadWrite), ZipArchiveMode.Update))
+                foreach (var part in Parts)
+                {
+                    zip.GetEntry(part.Key)?.Delete();
+                    using (var s = zip.CreateEntry(part.Key).Open())
+                        part.Value.Save(s, SaveOptions.DisableFormatting);
+                }
+            Saved = true;
+        }
 
         private void Load(Package pkg)
         {
@@ -94,6 +109,7 @@ namespace Microsoft.Office.Interop.Visio
             if (pagesRel != null)
             {
                 var px = pkg.Xml(pagesRel.Target).Root;
+                Parts[pagesRel.Target] = px.Document;
                 var rels = pkg.Rels(pagesRel.Target);
                 foreach (var p in X.Kids(px, "Page"))
                 {
@@ -101,7 +117,10 @@ namespace Microsoft.Office.Interop.Visio
                     Rel target;
                     XElement content = null;
                     if (rel != null && rels.TryGetValue(X.RelId(rel), out target))
+                    {
                         content = pkg.Xml(target.Target)?.Root;
+                        if (content != null) Parts[target.Target] = content.Document;
+                    }
                     pages.Add(new Page(this, p, content));
                 }
             }
@@ -130,7 +149,10 @@ namespace Microsoft.Office.Interop.Visio
             Doc = doc;
             Name = X.Attr(page, "Name") ?? X.Attr(page, "NameU") ?? "";
             NameU = X.Attr(page, "NameU") ?? Name;
-            PageSheet = new Shape(doc, this, X.Kid(page, "PageSheet"));
+            Background = (short)(X.Attr(page, "Background") == "1" ? 1 : 0);
+            var sheet = X.Kid(page, "PageSheet");
+            if (sheet == null) page.AddFirst(sheet = new XElement(page.Name.Namespace + "PageSheet"));
+            PageSheet = new Shape(doc, this, sheet);
             var list = new List<Shape>();
             foreach (var sx in X.Kids(X.Kid(content, "Shapes"), "Shape"))
                 list.Add(new Shape(doc, this, null, sx));
@@ -145,6 +167,8 @@ namespace Microsoft.Office.Interop.Visio
 
         public string Name { get; }
         public string NameU { get; }
+        /// <summary>Non-zero for a background page.</summary>
+        public short Background { get; }
         public Shape PageSheet { get; }
         public Shapes Shapes { get; }
 

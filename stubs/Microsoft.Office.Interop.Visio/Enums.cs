@@ -8,15 +8,21 @@ namespace Microsoft.Office.Interop.Visio
 
     public enum VisSectionIndices
     {
-        visSectionCharacter = 3, visSectionTextField = 8, visSectionControls = 9,
+        visSectionObject = 1, visSectionCharacter = 3, visSectionTextField = 8, visSectionControls = 9,
         visSectionFirstComponent = 10, visSectionProp = 243
     }
 
     public enum VisCellIndices
     {
         visX = 0, visY = 1, visCtlX = 0, visCtlY = 1, visCustPropsValue = 0, visCustPropsPrompt = 1,
-        visCharacterFont = 0, visCharacterColor = 1, visCharacterStyle = 2, visCharacterSize = 7
+        visCharacterFont = 0, visCharacterColor = 1, visCharacterStyle = 2, visCharacterSize = 7,
+        visXFormPinX = 0, visXFormPinY = 1, visLineColor = 1, visFillForegnd = 0,
+        visCustPropsLabel = 2, visCustPropsInvis = 6
     }
+
+    public enum VisRowTags { visTagDefault = 0 }
+
+    public enum VisRowIndices { visRowCharacter = 0, visRowXFormOut = 1, visRowLine = 2, visRowFill = 3 }
 
     public enum VisUnitCodes { visNoCast = 252 }
 

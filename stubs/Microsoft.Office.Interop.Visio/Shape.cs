@@ -33,6 +33,12 @@ namespace Microsoft.Office.Interop.Visio
         {
             ["Prop"] = "Property", ["User"] = "User", ["Controls"] = "Controls", ["Char"] = "Character"
         };
+        private static readonly Dictionary<short, string[]> ObjectRows = new Dictionary<short, string[]>
+        {
+            [1] = new[] { "PinX", "PinY", "Width", "Height", "LocPinX", "LocPinY", "Angle" },
+            [2] = new[] { "LineWeight", "LineColor", "LinePattern" },
+            [3] = new[] { "FillForegnd", "FillBkgnd", "FillPattern" }
+        };
         private static readonly string[] StyleKinds = { "LineStyle", "FillStyle", "TextStyle" };
 
         internal readonly Document Doc;
@@ -40,6 +46,8 @@ namespace Microsoft.Office.Interop.Visio
         internal Shape Parent;
         internal readonly SheetData Data;
         internal readonly Shapes Subs;
+        /// <summary>The sheet's element in its part; changed cells are written into it for Document.Save.</summary>
+        internal readonly XElement Xml;
         private readonly Master master;
         private readonly Shape masterShape;
         private readonly string nameAttr, nameUAttr, typeAttr;
@@ -56,6 +64,7 @@ namespace Microsoft.Office.Interop.Visio
             nameAttr = X.Attr(x, "Name");
             nameUAttr = X.Attr(x, "NameU");
             typeAttr = X.Attr(x, "Type");
+            Xml = x;
             uniqueId = X.Attr(x, "UniqueID");
             foreach (var k in StyleKinds)
                 if (X.Attr(x, k) != null) styleIds[k] = X.Int(x, k, 0);
@@ -82,6 +91,7 @@ namespace Microsoft.Office.Interop.Visio
             Doc = doc;
             Page = page;
             nameAttr = nameUAttr = "ThePage";
+            Xml = sheet;
             foreach (var k in StyleKinds)
                 if (X.Attr(sheet, k) != null) styleIds[k] = X.Int(sheet, k, 0);
             Data = SheetData.Parse(sheet);
@@ -104,6 +114,8 @@ namespace Microsoft.Office.Interop.Visio
         }
 
         public Master Master => master;
+        /// <summary>The group the shape is in; for a shape at the top of a page, the page sheet.</summary>
+        public Shape ContainingShape => Parent ?? (Page != null && this != Page.PageSheet ? Page.PageSheet : null);
         public Shape MasterShape => masterShape;
         public Page ContainingPage => Page;
         public Document Document => Doc;
@@ -158,6 +170,17 @@ namespace Microsoft.Office.Interop.Visio
         public Cell this[string localeSpecificCellName] =>
             Named(localeSpecificCellName, false) ?? throw NotFound("cell " + localeSpecificCellName);
 
+        /// <summary>Cells by name (the indexed properties Cells[...] and CellsU[...]).</summary>
+        public ShapeCells Cells => new ShapeCells(this);
+        public ShapeCells CellsU => new ShapeCells(this);
+        public Cell get_Cells(string localeSpecificCellName) => this[localeSpecificCellName];
+        public Cell get_CellsU(string localeIndependentCellName) => this[localeIndependentCellName];
+        /// <summary>Cells by section, row and column (the indexed properties CellsSRC[...] and CellsSRCExists[...]).</summary>
+        public ShapeCellsSRC CellsSRC => new ShapeCellsSRC(this);
+        public ShapeCellsSRCExists CellsSRCExists => new ShapeCellsSRCExists(this);
+        public ShapeUniqueID UniqueID => new ShapeUniqueID(this);
+        public Section get_Section(short SectionIndex) => new Section(get_RowCount(SectionIndex));
+
         public short get_CellExistsU(string localeIndependentCellName, short fExistsLocally)
         {
             if (localeIndependentCellName.IndexOf('.') < 0)   // built-in cells always exist, the 1-D ones on 1-D shapes
@@ -202,6 +225,96 @@ namespace Microsoft.Office.Interop.Visio
                 p.LocalBox(out l, out b, out r, out t);
                 lpr8Left += l; lpr8Right += l; lpr8Bottom += b; lpr8Top += b;
             }
+        }
+
+        /// <summary>Converts a point of the shape's own coordinates (from its box's lower left) to page coordinates.</summary>
+        public void XYToPage(double x, double y, out double xPage, out double yPage)
+        {
+            double l, b, r, t;
+            if (OneD != 0)
+            {
+                double w = Number("Width", 0), h = Number("Height", 0);
+                l = Number("PinX", 0) - Number("LocPinX", w * 0.5);
+                b = Number("PinY", 0) - Number("LocPinY", h * 0.5);
+            }
+            else LocalBox(out l, out b, out r, out t);
+            xPage = x + l;
+            yPage = y + b;
+            for (var p = Parent; p != null; p = p.Parent)
+            {
+                p.LocalBox(out l, out b, out r, out t);
+                xPage += l; yPage += b;
+            }
+        }
+
+        /// <summary>Adds a named row to the shape's own Shape Data (Prop) or User section; returns its position.</summary>
+        public short AddNamedRow(short Section, string RowName, short RowTag)
+        {
+            string sn;
+            if (!SectionBySRC.TryGetValue(Section, out sn) || (sn != "Property" && sn != "User"))
+                throw new COMException("Invalid section for a named row: " + Section, unchecked((int)0x86DB0BB8));
+            LocalRow(sn, RowName);
+            return (short)this.Section(sn, 0).Rows.FindIndex(r => string.Equals(r.N, RowName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>Sets a cell's formula ("=" optional); a string constant, plain or under GUARD, also gives the value.</summary>
+        internal void SetFormula(string name, string formula)
+        {
+            string f = (formula ?? "").StartsWith("=") ? formula.Substring(1) : formula ?? "";
+            var lit = Regex.Match(f, @"^(GUARD\()?""((?:[^""]|"""")*)""(?(1)\))$");
+            var rec = lit.Success
+                ? new CellRec { V = lit.Groups[2].Value.Replace("\"\"", "\""), U = "STR", F = lit.Groups[1].Success ? f : null }
+                : new CellRec { V = f, F = f };
+            int dot = name.IndexOf('.');
+            string sn = null;
+            if (dot >= 0 && (!SectionByPrefix.TryGetValue(name.Substring(0, dot), out sn) || (sn != "Property" && sn != "User")))
+                throw NotFound("cell " + name);
+            XElement cellParent;
+            string cellName;
+            if (dot < 0)
+            {
+                Data.Cells[name] = rec;
+                cellParent = Xml;
+                cellName = name;
+            }
+            else
+            {
+                var parts = name.Substring(dot + 1).Split('.');
+                cellName = parts.Length > 1 ? parts[1] : CellNames[sn][0];
+                var row = LocalRow(sn, parts[0]);
+                row.Cells[cellName] = rec;
+                cellParent = XmlKid(XmlKid(Xml, "Section", sn), "Row", row.N);
+            }
+            var c = XmlKid(cellParent, "Cell", cellName);
+            c.SetAttributeValue("V", rec.V);
+            c.SetAttributeValue("U", rec.U);
+            c.SetAttributeValue("F", rec.F);
+        }
+
+        /// <summary>The shape's own row of a section by name, added (in memory and in its element) when absent.</summary>
+        private RowRec LocalRow(string sn, string rowName)
+        {
+            var sect = Data.Section(sn, 0);
+            if (sect == null)
+                Data.Sections.Add(sect = new SectRec { N = sn, IX = 0, Cells = new Dictionary<string, CellRec>(), Rows = new List<RowRec>() });
+            var row = sect.Rows.FirstOrDefault(r => string.Equals(r.N, rowName, StringComparison.OrdinalIgnoreCase));
+            if (row == null)
+                sect.Rows.Add(row = new RowRec { N = rowName, IX = sect.Rows.Count, Cells = new Dictionary<string, CellRec>() });
+            XmlKid(XmlKid(Xml, "Section", sn), "Row", row.N);
+            return row;
+        }
+
+        /// <summary>The child element (Cell, Section or Row) with the name N, added in the schema's order when absent.</summary>
+        private static XElement XmlKid(XElement parent, string tag, string n)
+        {
+            var e = X.Kids(parent, tag).FirstOrDefault(k => string.Equals(X.Attr(k, "N"), n, StringComparison.OrdinalIgnoreCase));
+            if (e != null) return e;
+            e = new XElement(parent.Name.Namespace + tag, new XAttribute("N", n));
+            var after = (tag == "Section" ? X.Kids(parent, "Section").LastOrDefault() : null) ?? X.Kids(parent, "Cell").LastOrDefault();
+            if (tag == "Row" || tag == "Cell" && parent.Name.LocalName == "Row") parent.Add(e);
+            else if (after != null) after.AddAfterSelf(e);
+            else parent.AddFirst(e);
+            return e;
         }
 
         public double get_DistanceFrom(Shape OtherShape, short Flags)
@@ -268,7 +381,7 @@ namespace Microsoft.Office.Interop.Visio
             get
             {
                 var rows = Section("Hyperlink", 0)?.Rows ?? new List<RowRec>();
-                return new Hyperlinks(rows.Select(r => new Hyperlink(Get(r.Cells, "Address")?.V ?? "", Get(r.Cells, "Description")?.V ?? "")).ToList());
+                return new Hyperlinks(rows.Select(r => new Hyperlink(Get(r.Cells, "Address")?.V ?? "", Get(r.Cells, "Description")?.V ?? "", Get(r.Cells, "SubAddress")?.V ?? "")).ToList());
             }
         }
 
@@ -411,6 +524,9 @@ namespace Microsoft.Office.Interop.Visio
 
         private Cell Src(short s, short r, short c, bool localOnly)
         {
+            string[] objectRow;
+            if (s == (short)VisSectionIndices.visSectionObject)   // the single cells, by row of the object section
+                return ObjectRows.TryGetValue(r, out objectRow) && c >= 0 && c < objectRow.Length ? Named(objectRow[c], localOnly) : null;
             string sn;
             int ix;
             if (!SectionOf(s, out sn, out ix) || !CellNames.ContainsKey(sn)) return null;
@@ -557,18 +673,58 @@ namespace Microsoft.Office.Interop.Visio
         private readonly List<Hyperlink> list;
         internal Hyperlinks(List<Hyperlink> list) { this.list = list; }
         public short Count => (short)list.Count;
+        /// <summary>By 0-based index.</summary>
+        public Hyperlink this[int Index] => Index >= 0 && Index < list.Count ? list[Index] : throw Shape.NotFound("hyperlink " + Index);
         public IEnumerator GetEnumerator() => list.GetEnumerator();
     }
 
     public class Hyperlink
     {
-        internal Hyperlink(string address, string description)
+        internal Hyperlink(string address, string description, string subAddress = "")
         {
             Address = address;
             Description = description;
+            SubAddress = subAddress;
         }
 
         public string Address { get; }
+        /// <summary>The place within the target: a page name, or "Page/Shape".</summary>
+        public string SubAddress { get; }
         public string Description { get; }
+    }
+
+    public class ShapeCells
+    {
+        private readonly Shape shape;
+        internal ShapeCells(Shape shape) { this.shape = shape; }
+        public Cell this[string Name] => shape[Name];
+    }
+
+    public class ShapeCellsSRC
+    {
+        private readonly Shape shape;
+        internal ShapeCellsSRC(Shape shape) { this.shape = shape; }
+        public Cell this[short Section, short Row, short Column] => shape.get_CellsSRC(Section, Row, Column);
+    }
+
+    public class ShapeCellsSRCExists
+    {
+        private readonly Shape shape;
+        internal ShapeCellsSRCExists(Shape shape) { this.shape = shape; }
+        public short this[short Section, short Row, short Column, short fExistsLocally] => shape.get_CellsSRCExists(Section, Row, Column, fExistsLocally);
+    }
+
+    public class ShapeUniqueID
+    {
+        private readonly Shape shape;
+        internal ShapeUniqueID(Shape shape) { this.shape = shape; }
+        public string this[short Flags] => shape.get_UniqueID(Flags);
+    }
+
+    public class Section
+    {
+        internal Section(short count) { Count = count; }
+        /// <summary>The number of rows.</summary>
+        public short Count { get; }
     }
 }

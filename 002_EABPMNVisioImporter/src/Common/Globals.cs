@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using Visio = Microsoft.Office.Interop.Visio;
+using Node = EAObdatoVisioImporter.Common.Node;
 
 namespace EABPMNVisioImporter.Common
 {
@@ -852,9 +853,9 @@ namespace EABPMNVisioImporter.Common
             {
                 if (MVisioApp == null)
                 {
-                    // Visio is started by CLSID as an invisible instance, so nothing is shown to
-                    // the user. An existing instance is reused.
-                    MVisioApp = (Visio.Application)(Visio.InvisibleApp)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("000D0A26-0000-0000-C000-000000000046")));
+                    // Visio is started as an invisible instance, so nothing is shown to the user.
+                    // An existing instance is reused.
+                    MVisioApp = new Visio.InvisibleApp();
                 }
                 Doc = MVisioApp.Documents.Open(destFilePath);
                 return destFilePath;

@@ -4,7 +4,7 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Windows;
+using System.Windows.Forms;
 using System.Xml;
 using Excel = Microsoft.Office.Interop.Excel;
 

@@ -1,10 +1,10 @@
 using System;
-using System.Windows.Input;
+using System.Windows.Forms;
 
 namespace EABPMNVisioImporter.Common
 {
     /// <summary>
-    /// Sets the WPF wait cursor for the lifetime of a using block, then restores the cursor that
+    /// Sets the wait cursor for the lifetime of a using block, then restores the cursor that
     /// was active before.
     /// </summary>
     public class WaitCursor : IDisposable
@@ -13,16 +13,16 @@ namespace EABPMNVisioImporter.Common
 
         public WaitCursor()
         {
-            previousCursor = Mouse.OverrideCursor;
+            previousCursor = Cursor.Current;
 
-            Mouse.OverrideCursor = Cursors.Wait;
+            Cursor.Current = Cursors.WaitCursor;
         }
 
         #region IDisposable Members
 
         public void Dispose()
         {
-            Mouse.OverrideCursor = previousCursor;
+            Cursor.Current = previousCursor;
         }
 
         #endregion

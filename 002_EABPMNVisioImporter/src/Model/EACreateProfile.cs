@@ -9,9 +9,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
-using System.Windows.Media;
 using EABPMNVisioImporter.Common;
-using EAWordImporter;
+using Node = EAObdatoVisioImporter.Common.Node;
 
 namespace EABPMNVisioImporter.Model
 {
@@ -564,32 +563,6 @@ namespace EABPMNVisioImporter.Model
             }
         }
 
-        /// <summary>
-        /// Depth-first search of a WPF visual tree; returns the first descendant of type T, or null
-        /// for a null root or no match.
-        /// </summary>
-        private static T FindVisualChild<T>(System.Windows.DependencyObject visual) where T : System.Windows.DependencyObject
-        {
-            if (visual == null)
-            {
-                return null;
-            }
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(visual); i++)
-            {
-                System.Windows.DependencyObject dependencyObject = VisualTreeHelper.GetChild(visual, i);
-                if (dependencyObject is T)
-                {
-                    return (T)dependencyObject;
-                }
-                T val = EACreateProfile.FindVisualChild<T>(dependencyObject);
-                if (val != null)
-                {
-                    return val;
-                }
-            }
-            return null;
-        }
-
         private void btnBrowse_Click(object sender, EventArgs e)
         {
             try
@@ -600,10 +573,10 @@ namespace EABPMNVisioImporter.Model
                 this.gb.ShapesList = new List<Globals.VisioShape>();
                 this.gb.selectedItems = new List<string>();
                 this._nodeList = new ObservableCollection<Node>();
-                Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
                 openFileDialog.Title = "Open Visio Document";
                 openFileDialog.Filter = "Visio Drawing Files (*.vsdx;*.vsd;)|*.vsdx;*.vsd";
-                if (openFileDialog.ShowDialog() == true)
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                     this.txtFileName.Text = openFileDialog.FileName;
@@ -1027,14 +1000,14 @@ namespace EABPMNVisioImporter.Model
             {
                 using (WaitCursor waitCursor = new WaitCursor())
                 {
-                    EAWI.DoHelp("index.html#Edit_profiles");
+                    EAWordImporter.EAWI.DoHelp("index.html#Edit_profiles");
                 }
             }
             else if (this.Text == "Create New Profile")
             {
                 using (WaitCursor waitCursor = new WaitCursor())
                 {
-                    EAWI.DoHelp("index.html#Create_New_BPMN_profile");
+                    EAWordImporter.EAWI.DoHelp("index.html#Create_New_BPMN_profile");
                 }
             }
         }

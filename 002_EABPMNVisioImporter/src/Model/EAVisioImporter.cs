@@ -25,6 +25,8 @@ using ListView = System.Windows.Forms.ListView;
 using System.Diagnostics.Contracts;
 using EA;
 using Image = System.Drawing.Image;
+using Node = EAObdatoVisioImporter.Common.Node;
+using EAUnMappedObjects = EAObdatoVisioImporter.Model.EAObdatoUnMappedObjects;
 
 namespace EABPMNVisioImporter.Model
 {
@@ -120,10 +122,10 @@ namespace EABPMNVisioImporter.Model
 				// The page list is rebuilt for each chosen file, so earlier page selections are
 				// discarded.
 				_nodeList = new ObservableCollection<Node>();
-				Microsoft.Win32.OpenFileDialog openFileDialog1 = new Microsoft.Win32.OpenFileDialog();
+				System.Windows.Forms.OpenFileDialog openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
 				openFileDialog1.Title = "Open Visio Document";
 				openFileDialog1.Filter = "Visio Drawing Files (*.vsdx;*.vsd;)|*.vsdx;*.vsd";
-				if (openFileDialog1.ShowDialog() == true)
+				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 					txtFileName.Text = openFileDialog1.FileName;
@@ -597,7 +599,7 @@ namespace EABPMNVisioImporter.Model
 								// Only unidentified shapes get element rows and connectors get
 								// connector rows. Any other process shape type adds nothing in
 								// this loop.
-								if (ProcessShapeType == ProcessShapeType.StUnidentified)
+								if (ProcessShapeType == ProcessShapeType.StElement)
 								{
 									string _masterName = gb.GetVisioShapeType(_shape);
 									string _eAElementType = string.Empty;

@@ -5,7 +5,8 @@ using System.Linq;
 using System.Web;
 using System.IO;
 using System.Windows.Forms;
-using static EAObdatoVisioImporter.Globals;
+using static EAObdatoVisioImporter.Common.Globals;
+using FileSystem = EAWordImporter.FileSystem;
 using EAObdatoVisioImporter.Model;
 using Microsoft.Win32;
 using System.ComponentModel;
@@ -221,6 +222,9 @@ namespace EAObdatoVisioImporter.Common
 
         public bool IsSelected { get { return _isSelected; } set { _isSelected = value; this.NotifyPropertyChanged("IsSelected"); } }
 
+        /// <summary>The title, as lists of nodes are shown (002's page list joins the nodes' text).</summary>
+        public override string ToString() => Title;
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected void NotifyPropertyChanged(string propertyName)
@@ -304,7 +308,7 @@ namespace EAObdatoVisioImporter.Common
         {
             try
             {
-                Marshal.ReleaseComObject(obj);
+                if (Marshal.IsComObject(obj)) Marshal.ReleaseComObject(obj);
                 // Clearing the parameter affects only this local copy. The caller's reference is
                 // unchanged.
                 obj = null;

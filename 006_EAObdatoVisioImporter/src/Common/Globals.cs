@@ -13,11 +13,8 @@ using System.Security.Policy;
 using System.Text;
 using System.Windows.Forms;
 using Visio = Microsoft.Office.Interop.Visio;
-using EAObdatoVisioImporter.Profile;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Obdato.Talvanex.EA.Import.Common;
-using Obdato.Talvanex.EA.Import.Common.Profile;
 
 namespace EAObdatoVisioImporter.Common
 {
@@ -1032,7 +1029,7 @@ namespace EAObdatoVisioImporter.Common
                     objString.Append(item);
                     objString.Append(", ");
                 }
-                Profile.Profile classProfile = new Profile.Profile
+                Profile classProfile = new Profile
                 {
                     Name = templateName,
                     DocumentPath = filePath,

@@ -153,7 +153,8 @@ namespace EAObdatoVisioImporter.Common
             // The sync document dialog opens after both the completed and the aborted paths.
             if (Globals.IsSynced)
             {
-                OpenSyncDocument open = new OpenSyncDocument();
+                Session.BackUpPath = Session.syncFilePath;
+                EAWordImporter.OpenSyncDocument open = new EAWordImporter.OpenSyncDocument();
                 open.ShowDialog();
             }
         }
@@ -221,9 +222,9 @@ namespace EAObdatoVisioImporter.Common
 
                 if (Globals.IsSynced)
                 {
-                    // Starts a hidden Visio instance from its COM class id so the repository GUIDs
-                    // can be written into the shapes without showing a window.
-                    visioApp = (Microsoft.Office.Interop.Visio.Application)(Microsoft.Office.Interop.Visio.InvisibleApp)Activator.CreateInstance(System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("000D0A26-0000-0000-C000-000000000046")));
+                    // Starts a hidden Visio instance so the repository GUIDs can be written into the
+                    // shapes without showing a window.
+                    visioApp = new Microsoft.Office.Interop.Visio.InvisibleApp();
                     doc = visioApp.Documents.Open(Session.syncFilePath);
                 }
                 int totalcount = 0;

@@ -265,7 +265,7 @@ namespace EAObdatoVisioImporter.Common
 
         public static Dictionary<string, int> DiagramEAID = new Dictionary<string, int>();
 
-        public static string syncFilePath = string.Empty;
+        public static string syncFilePath { get => EAWordImporter.Session.syncFilePath; set => EAWordImporter.Session.syncFilePath = value; }
 
         /// <summary>
         /// Profile Name User requirement
@@ -290,7 +290,7 @@ namespace EAObdatoVisioImporter.Common
         /// <summary>
         /// Indicate that the writing GUID in Back-up Document or not
         /// </summary>
-        public static bool writeGuidinBackupDocument = false;
+        public static bool writeGuidinBackupDocument { get => EAWordImporter.Session.writeGuidinBackupDocument; set => EAWordImporter.Session.writeGuidinBackupDocument = value; }
 
         /// <summary>
         /// In bpmn2.0 while exporting and importing to EA. This GUID of the model package blongs to EA BPMN file. 
@@ -308,7 +308,7 @@ namespace EAObdatoVisioImporter.Common
         /// <summary>
         /// Source Document Path of Backup document
         /// </summary>
-        public static string BackUpPath;
+        public static string BackUpPath { get => EAWordImporter.Session.BackUpPath; set => EAWordImporter.Session.BackUpPath = value; }
 
         /// <summary>
         /// Hold the Unmapped objects

@@ -536,40 +536,6 @@ namespace EAObdatoVisioImporter.Model
         }
 
         /// <summary>
-        /// Finds the visual child.
-        /// </summary>
-        /// <typeparam name="T"></typeparam>
-        /// <param name="visual">The visual.</param>
-        /// <returns>visual</returns>
-        private static T FindVisualChild<T>(System.Windows.DependencyObject visual)
-        where T : System.Windows.DependencyObject
-        {
-            // Searches depth-first and returns the first descendant of type T, or null when the
-            // tree has none.
-            if (visual == null)
-            {
-                return null;
-            }
-
-            for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(visual); i++)
-            {
-                var child = System.Windows.Media.VisualTreeHelper.GetChild(visual, i);
-                if (child != null && child is T)
-                {
-                    return (T)child;
-                }
-
-                var childItem = FindVisualChild<T>(child);
-                if (childItem != null)
-                {
-                    return childItem;
-                }
-            }
-
-            return null;
-        }
-
-        /// <summary>
         /// Handles the Click event of the btnBrowse control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>

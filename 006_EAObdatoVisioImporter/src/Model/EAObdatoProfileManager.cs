@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
+using FileSystem = EAWordImporter.FileSystem;
 
 namespace EAObdatoVisioImporter.Model
 {
@@ -169,8 +170,9 @@ namespace EAObdatoVisioImporter.Model
                 try
                 {
                     // Replace removes every ".profile" in the text, not only the extension. The
-                    // result becomes the displayed profile name.
-                    string fileName = filePath.ToString().Replace(".profile", string.Empty);
+                    // result becomes the displayed profile name. A listed FileInfo prints its bare
+                    // name under .NET but its full path under Mono, so only the name is taken.
+                    string fileName = Path.GetFileName(filePath.ToString()).Replace(".profile", string.Empty);
                     // dirPath is joined by plain concatenation, so the session folder paths must
                     // end with a directory separator. Path.GetFileName drops any folder part of
                     // the listed entry before the join.
@@ -574,7 +576,9 @@ namespace EAObdatoVisioImporter.Model
                     string pMode = "View Profile";
                     EAObdatoCreateProfile createProf = new EAObdatoCreateProfile(ProfileManagerGridView, pMode);
 
-                    createProf.ShowDialog();
+                    // The view form closes (and is disposed) in its constructor when the sample document
+                    // is missing; showing it then would fail (under Mono it breaks the modal loop).
+                    if (!createProf.IsDisposed) createProf.ShowDialog();
                 }
                 else
                 {
@@ -602,7 +606,9 @@ namespace EAObdatoVisioImporter.Model
                 {
                     string pMode = "View Profile";
                     EAObdatoCreateProfile createProf = new EAObdatoCreateProfile(ProfileManagerGridView, pMode);
-                    createProf.ShowDialog();
+                    // The view form closes (and is disposed) in its constructor when the sample document
+                    // is missing; showing it then would fail (under Mono it breaks the modal loop).
+                    if (!createProf.IsDisposed) createProf.ShowDialog();
                 }
                 else
                 {

@@ -88,7 +88,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(gb.MVisioApp);
+                    if (Marshal.IsComObject(gb.MVisioApp)) Marshal.ReleaseComObject(gb.MVisioApp);
                     gb.MVisioApp = null;
                     gb.Doc = null;
                 }
@@ -244,7 +244,7 @@ namespace EAObdatoVisioImporter.Model
                     catch (Exception doc) { ErrorLogs.LogException(doc); }
                     finally
                     {
-                        Marshal.ReleaseComObject(gb.Doc);
+                        if (Marshal.IsComObject(gb.Doc)) Marshal.ReleaseComObject(gb.Doc);
                         gb.Doc = null;
                     }
                     gb.ReleaseCOM();
@@ -667,7 +667,7 @@ namespace EAObdatoVisioImporter.Model
                             ProcessShapeType shapeCheckList = gb.GetProcessShapeType(XMLNode, page);
                             // Each shape is classed once. Elements and connectors take separate
                             // branches, and any other class is ignored.
-                            if (shapeCheckList == ProcessShapeType.StShape)
+                            if (shapeCheckList == ProcessShapeType.StElement)
                             {
                                 ErrorLogs.ImportLog("Element Found: " + shape.Name + " in Page: " + page.Name);
 
@@ -1015,7 +1015,7 @@ namespace EAObdatoVisioImporter.Model
 
                                 gb.connList.Add(new ConnectorList()
                                 {
-                                    ConnectorShapeName = ConnName,
+                                    ConnectorShapeName = shape.Name,
                                     EAGuid = EA_Guid,
                                     ConnectorName = shape.Text,
                                     ConnectorType = conType,
@@ -2382,7 +2382,7 @@ namespace EAObdatoVisioImporter.Model
                 {
                     Previewbtn.Enabled = true;
                     Imrtbtn.Enabled = false;
-                    SyncDocumentSavePath syncDocPath = new SyncDocumentSavePath(true, txtFileName.Text);
+                    EAWordImporter.SyncDocumentSavePath syncDocPath = new EAWordImporter.SyncDocumentSavePath(true, txtFileName.Text);
                     syncDocPath.ShowDialog();
                     if (syncDocPath.DialogResult == DialogResult.Cancel)
                         chkEnableSync.Checked = false;

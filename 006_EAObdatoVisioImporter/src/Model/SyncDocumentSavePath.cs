@@ -108,7 +108,7 @@ namespace EAObdatoVisioImporter.Model
                         {
                             ErrorLogs.LogException(ex);
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(visioapp);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(visioapp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(visioapp);
                     }
                 }
             }
