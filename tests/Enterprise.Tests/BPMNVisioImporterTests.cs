@@ -33,8 +33,11 @@ namespace Enterprise.Tests
             File.Delete(file);
         }
 
-        static T Get<T>(object o, string field) =>
-            (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        static T Get<T>(object o, string field)
+        {
+            for (Type t = o.GetType(); ; t = t.BaseType)
+                if (t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) is FieldInfo f) return (T)f.GetValue(o);
+        }
 
         static void Call(object o, string method, params object[] args) =>
             o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);

@@ -27,6 +27,15 @@ namespace EAObdatoVisioImporter.Model
 
         #region Default Constructor
         /// <summary>
+        /// The profile folders the manager lists and writes, and the create-profile form it opens:
+        /// this importer's; another importer's manager gives its own.
+        /// </summary>
+        protected virtual string VisioProfileDirPath => Session.VisioProfileDirPath;
+        protected virtual string UVisioProfileDirPath => Session.UVisioProfileDirPath;
+        protected virtual Form CreateProfileForm(DataGridView dataGrid, string mode) =>
+            dataGrid == null ? new EAObdatoCreateProfile() : new EAObdatoCreateProfile(dataGrid, mode);
+
+        /// <summary>
         /// Constructor for the EAObdatoProfileManager class
         /// </summary>
         public EAObdatoProfileManager()
@@ -64,7 +73,7 @@ namespace EAObdatoVisioImporter.Model
         {
             try
             {
-                EAObdatoCreateProfile frmprofile = new EAObdatoCreateProfile();
+                Form frmprofile = CreateProfileForm(null, null);
                 frmprofile.ShowDialog();
                 Proflemanagerload();
             }
@@ -82,17 +91,17 @@ namespace EAObdatoVisioImporter.Model
             try
             {
                 //Get the system define Profile path 
-                string systemProfilepath = Session.VisioProfileDirPath;
+                string systemProfilepath = VisioProfileDirPath;
 
                 //Get the user define Profile path 
-                string sessionUVisioProfileDirPath = Session.UVisioProfileDirPath;
+                string sessionUVisioProfileDirPath = UVisioProfileDirPath;
 
                 // Both arrays start empty, so a missing folder just adds no rows instead of
                 // failing.
                 object[] sProfilePath = new object[0];
                 object[] uProfilePath = new object[0];
 
-                if (Directory.Exists(Session.UVisioProfileDirPath))
+                if (Directory.Exists(UVisioProfileDirPath))
                 {
                     // Unlike the system folder, this list is read into sProfilePath, which is
                     // later tagged as system defined. Only the names are crossed; the
@@ -104,7 +113,7 @@ namespace EAObdatoVisioImporter.Model
                 }
 
                 //Check System define Profile path exist or not
-                if (Directory.Exists(Session.VisioProfileDirPath))
+                if (Directory.Exists(VisioProfileDirPath))
                 {
                     //Get the system define Profile path files
                     var sfiles = (from f in new DirectoryInfo(systemProfilepath).GetFiles()
@@ -134,8 +143,8 @@ namespace EAObdatoVisioImporter.Model
                 // User-defined rows are added first and system-defined rows after them. Within
                 // each folder the newest file by creation time comes first, so row 0 is the newest
                 // user profile when one exists.
-                LoadProfilesFromDirectory(uProfilePath, Session.VisioProfileDirPath, Globals.PROFILE_TYPE_USER_DEFINED_DG, dt);
-                LoadProfilesFromDirectory(sProfilePath, Session.UVisioProfileDirPath, Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG, dt);
+                LoadProfilesFromDirectory(uProfilePath, VisioProfileDirPath, Globals.PROFILE_TYPE_USER_DEFINED_DG, dt);
+                LoadProfilesFromDirectory(sProfilePath, UVisioProfileDirPath, Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG, dt);
 
                 // After every reload the first row is selected. Handlers that read SelectedRows[0]
                 // then have a row to work on whenever any profile loaded.
@@ -255,8 +264,8 @@ namespace EAObdatoVisioImporter.Model
                         // The selected profile is looked up in UVisioProfileDirPath first and in
                         // VisioProfileDirPath otherwise. If it is in neither, the read fails and
                         // the outer catch reports that the source profile could not be found.
-                        string selectedFilePath = Path.Combine(Session.UVisioProfileDirPath, profileName + Session.ProfileFileExtension);
-                        string sessionfilePath = Path.Combine(Session.VisioProfileDirPath, profileName + Session.ProfileFileExtension);
+                        string selectedFilePath = Path.Combine(UVisioProfileDirPath, profileName + Session.ProfileFileExtension);
+                        string sessionfilePath = Path.Combine(VisioProfileDirPath, profileName + Session.ProfileFileExtension);
                         if (File.Exists(selectedFilePath))
                         {
                             fileContents = FileSystem.ReadFile(selectedFilePath, true);
@@ -291,12 +300,12 @@ namespace EAObdatoVisioImporter.Model
                                 // Every copy is written to VisioProfileDirPath, the user-defined
                                 // folder, so after the reload it can be edited and deleted. An
                                 // existing file with the same name is replaced by doc.Save.
-                                if (!Directory.Exists(Session.VisioProfileDirPath))
+                                if (!Directory.Exists(VisioProfileDirPath))
                                 {
-                                    System.IO.Directory.CreateDirectory(Session.VisioProfileDirPath);
+                                    System.IO.Directory.CreateDirectory(VisioProfileDirPath);
                                 }
 
-                                string filePath = Path.Combine(Session.VisioProfileDirPath, fileName + Session.ProfileFileExtension);
+                                string filePath = Path.Combine(VisioProfileDirPath, fileName + Session.ProfileFileExtension);
                                 doc.Save(filePath);
 
                                 // The saved XML is read back and written again through
@@ -355,7 +364,7 @@ namespace EAObdatoVisioImporter.Model
                         EAVI.CallMessage("Delete Profile", LanguageUtilities.GetStringValue("SYSTEM_DEFINED_PROFILE_CANNOT_BE_DELETED"), MessageBoxButtons.OK);
                         return;
                     }
-                    string fileName = Path.Combine(Session.VisioProfileDirPath, profileName + Session.ProfileFileExtension);
+                    string fileName = Path.Combine(VisioProfileDirPath, profileName + Session.ProfileFileExtension);
                     // Only VisioProfileDirPath is searched. If the file is already gone, no prompt
                     // is shown and the grid is simply reloaded.
                     if (File.Exists(fileName))
@@ -401,13 +410,13 @@ namespace EAObdatoVisioImporter.Model
                     // A file name that already exists in either profile folder blocks the import,
                     // whatever its contents. This keeps a user profile from shadowing or
                     // duplicating a system one.
-                    if (File.Exists(Session.VisioProfileDirPath + Path.GetFileName(ProfileFilePath)) || File.Exists(Session.UVisioProfileDirPath + Path.GetFileName(ProfileFilePath)))
+                    if (File.Exists(VisioProfileDirPath + Path.GetFileName(ProfileFilePath)) || File.Exists(UVisioProfileDirPath + Path.GetFileName(ProfileFilePath)))
                     {
                         EAVI.CallMessage("Import Profile!", LanguageUtilities.GetStringValue("NOTIFY_PROFILE_ALREADY_EXISTS"), MessageBoxButtons.OK);
                         return;
 
                     }
-                    else if (!File.Exists(Session.VisioProfileDirPath + Path.GetFileName(ProfileFilePath)))
+                    else if (!File.Exists(VisioProfileDirPath + Path.GetFileName(ProfileFilePath)))
                     {
                         string fileContents = FileSystem.ReadFile(ProfileFilePath, true);
                         // This loads into the form-level doc, replacing what it held from any
@@ -425,22 +434,22 @@ namespace EAObdatoVisioImporter.Model
                         {
                             if (doc != null)
                             {
-                                if (!Directory.Exists(Session.VisioProfileDirPath))
+                                if (!Directory.Exists(VisioProfileDirPath))
                                 {
-                                    System.IO.Directory.CreateDirectory(Session.VisioProfileDirPath);
+                                    System.IO.Directory.CreateDirectory(VisioProfileDirPath);
                                 }
 
-                                if (Directory.Exists(Session.VisioProfileDirPath))
+                                if (Directory.Exists(VisioProfileDirPath))
                                 {
                                     // Imported profiles always go into VisioProfileDirPath, so
                                     // they are listed as user defined and keep the name of the
                                     // chosen file.
-                                    doc.Save(Session.VisioProfileDirPath + Path.GetFileName(ProfileFilePath));
+                                    doc.Save(VisioProfileDirPath + Path.GetFileName(ProfileFilePath));
 
                                     // As in Save As, the saved file is rewritten through
                                     // FileSystem.WriteFile after doc.Save.
-                                    string contents = System.IO.File.ReadAllText(Session.VisioProfileDirPath + Path.GetFileName(ProfileFilePath));
-                                    FileSystem.WriteFile(Session.VisioProfileDirPath + Path.GetFileName(ProfileFilePath), contents, false, true);
+                                    string contents = System.IO.File.ReadAllText(VisioProfileDirPath + Path.GetFileName(ProfileFilePath));
+                                    FileSystem.WriteFile(VisioProfileDirPath + Path.GetFileName(ProfileFilePath), contents, false, true);
 
                                     EAVI.CallMessage("Import Profile!", LanguageUtilities.GetStringValue("IMPORT_SUCCESSFULLY"), MessageBoxButtons.OK);
                                     Proflemanagerload();
@@ -493,11 +502,11 @@ namespace EAObdatoVisioImporter.Model
                             // from UVisioProfileDirPath and all others from VisioProfileDirPath.
                             if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)
                             {
-                                sourceProfile = Path.Combine(Session.UVisioProfileDirPath, profile + Session.ProfileFileExtension);                               
+                                sourceProfile = Path.Combine(UVisioProfileDirPath, profile + Session.ProfileFileExtension);                               
                             }
                             else
                             {
-                                sourceProfile = Path.Combine(Session.VisioProfileDirPath, profile + Session.ProfileFileExtension);                                
+                                sourceProfile = Path.Combine(VisioProfileDirPath, profile + Session.ProfileFileExtension);                                
                             }
                             // File.Copy without the overwrite flag throws if the target exists.
                             // The existing file is deleted first so that exporting over it
@@ -544,7 +553,7 @@ namespace EAObdatoVisioImporter.Model
                     }
 
                     string pMode = "Edit Profile";
-                    EAObdatoCreateProfile createProf = new EAObdatoCreateProfile(ProfileManagerGridView, pMode);
+                    Form createProf = CreateProfileForm(ProfileManagerGridView, pMode);
 
                     createProf.ShowDialog();
                     // Only Edit reloads the list afterwards. View and double-click leave the grid
@@ -574,7 +583,7 @@ namespace EAObdatoVisioImporter.Model
                 if (ProfileManagerGridView.SelectedRows.Count > 0)
                 {
                     string pMode = "View Profile";
-                    EAObdatoCreateProfile createProf = new EAObdatoCreateProfile(ProfileManagerGridView, pMode);
+                    Form createProf = CreateProfileForm(ProfileManagerGridView, pMode);
 
                     // The view form closes (and is disposed) in its constructor when the sample document
                     // is missing; showing it then would fail (under Mono it breaks the modal loop).
@@ -605,7 +614,7 @@ namespace EAObdatoVisioImporter.Model
                 if (ProfileManagerGridView.SelectedRows.Count > 0)
                 {
                     string pMode = "View Profile";
-                    EAObdatoCreateProfile createProf = new EAObdatoCreateProfile(ProfileManagerGridView, pMode);
+                    Form createProf = CreateProfileForm(ProfileManagerGridView, pMode);
                     // The view form closes (and is disposed) in its constructor when the sample document
                     // is missing; showing it then would fail (under Mono it breaks the modal loop).
                     if (!createProf.IsDisposed) createProf.ShowDialog();
