@@ -8,3 +8,6 @@ mkdir -p "$base/Visio"
 cp -r 005_VisioImport/data/xml "$base/Visio/"
 mkdir -p "$base/Languages"
 cp 001_EAWordImporter/data/Languages/en.lang "$base/Languages/"
+cp -r 001_EAWordImporter/data/UserGuide "$base/"
+# The help opens its pages with Windows' browser by name: its stand-in goes on the PATH.
+install -m 755 stubs/iexplore/iexplore.exe /usr/local/bin/

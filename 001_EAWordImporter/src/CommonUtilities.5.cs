@@ -541,7 +541,7 @@ namespace EAWordImporter
 
         /// <summary>
         /// Anything not starting with "https" is treated as a local path and opened as an encoded
-        /// file URL. The browser is chosen from the user's default http handler, with Internet
+        /// file URL with forward slashes. The browser is chosen from the user's default http handler, with Internet
         /// Explorer used when none is recognised.
         /// </summary>
         public static void LaunchBrowser(string url)
@@ -550,7 +550,7 @@ namespace EAWordImporter
             {
                 if (!url.StartsWith("https"))
                 {
-                    url = "file:///" + HttpUtility.UrlPathEncode(url);
+                    url = "file:///" + HttpUtility.UrlPathEncode(url.Replace('\\', '/'));
                 }
                 string browserPath = "iexplore.exe";
 

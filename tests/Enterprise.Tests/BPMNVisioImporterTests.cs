@@ -308,6 +308,13 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void HelpOpensTheUserGuideAtItsTopicInTheBrowser()
+        {
+            Assert.Equal(Ui.GuideTopic("Visio_BPMN_Importer"), Ui.Opened(() => addin.EA_MenuClick(repository, "TreeView", Root, "Help")));
+            Assert.Contains("id=\"Visio_BPMN_Importer\"", File.ReadAllText(Ui.GuidePage));
+        }
+
+        [Fact]
         public void AboutShowsTheRefusedLicence()
         {
             string text = null;

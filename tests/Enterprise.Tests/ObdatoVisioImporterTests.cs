@@ -180,6 +180,14 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void HelpOfTheImportDialogOpensItsUserGuideTopicInTheBrowser()
+        {
+            using (var form = new EAObdatoVisioImporterForm())
+                Assert.Equal(Ui.GuideTopic("Visio BPMN Interface"), Ui.Opened(() => Ui.HelpButton(form)));
+            Assert.Contains("id=\"Visio BPMN Interface\"", File.ReadAllText(Ui.GuidePage));
+        }
+
+        [Fact]
         public void MasterNamesMapToBpmnTypesWithPoolLaneAndActivityFamilies()
         {
             var gb = new Globals();

@@ -57,6 +57,14 @@ namespace Enterprise.Tests
         public static string Data(string file) =>
             System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../data", file));
 
+        /// <summary>The user guide the install step puts in the machine's folder, and the address of one of its topics.</summary>
+        public static readonly string GuidePage = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MDG Integration for Microsoft Office/UserGuide/index.html";
+        public static string GuideTopic(string topic) => "file:///" + (GuidePage + "#" + topic).Replace(" ", "%20");
+
+        /// <summary>Clicks the "?" of the form's title bar.</summary>
+        public static void HelpButton(Form f) =>
+            typeof(Form).GetMethod("OnHelpButtonClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { new System.ComponentModel.CancelEventArgs() });
+
         /// <summary>Runs the action with a desktop opener that records what it is handed; returns that.</summary>
         public static string Opened(Action action)
         {

@@ -110,7 +110,7 @@ namespace EABPMNVisioImporter.Common
 
         public static void ShowAbout(int nTrialDays)
         {
-            EAWordImporter.EAWI.ShowAbout(nTrialDays);
+            EAObdatoVisioImporter.Common.EAVI.ShowAbout(nTrialDays);
         }
 
         public static int CheckLicense(EA.Repository Repository)
@@ -119,39 +119,12 @@ namespace EABPMNVisioImporter.Common
         }
 
         /// <summary>
-        /// Fills the bulk-mapping combos: the distinct shape types of the drawing and the object
-        /// types, each under its placeholder caption.
+        /// Fills the bulk-mapping combos through the Obdato importer's: the distinct shape types of
+        /// the drawing and the object types, each under its placeholder caption.
         /// </summary>
         public static void PopulateBulkMappingCombos(List<VisioShape> shapesList, ComboBox cmbBulkVisioShapeType, ComboBox cmbBulkObjectType, Button btnBulkApply = null)
         {
-            try
-            {
-                var uniqueShapeTypes = shapesList
-                    .Select(s => s.ShapeOriginalName)
-                    .Where(s => !string.IsNullOrEmpty(s))
-                    .Distinct()
-                    .OrderBy(s => s)
-                    .ToList();
-                uniqueShapeTypes.Insert(0, "Select Visio Shape Type");
-                cmbBulkVisioShapeType.DataSource = uniqueShapeTypes;
-
-                ObservableCollection<string> ObjectTypes = DataTableColumnToList(ToGetEAObjectType());
-                if (ObjectTypes.Count > 0 && string.IsNullOrEmpty(ObjectTypes[0]))
-                {
-                    ObjectTypes[0] = "Select EA Object Type";
-                }
-                cmbBulkObjectType.DataSource = ObjectTypes;
-                cmbBulkVisioShapeType.Enabled = true;
-                cmbBulkObjectType.Enabled = true;
-                if (btnBulkApply != null)
-                {
-                    btnBulkApply.Enabled = true;
-                }
-            }
-            catch (Exception ex)
-            {
-                ErrorLogs.LogException(ex);
-            }
+            EAObdatoVisioImporter.Common.EAVI.PopulateBulkMappingCombos(shapesList.Select(s => new EAObdatoVisioImporter.Common.Globals.VisioShape { ShapeOriginalName = s.ShapeOriginalName }).ToList(), cmbBulkVisioShapeType, cmbBulkObjectType, btnBulkApply);
         }
 
         /// <summary>

@@ -88,10 +88,10 @@ namespace EAObdatoVisioImporter.Common
             try
             {
                 // Any address not starting with "https" is treated as a local path and turned into
-                // a file URL. Spaces are encoded, and an anchor such as "#VisioSync" is kept.
+                // a file URL with forward slashes. Spaces are encoded, and an anchor such as "#VisioSync" is kept.
                 if (!url.StartsWith("https"))
                 {
-                    url = "file:///" + HttpUtility.UrlPathEncode(url);
+                    url = "file:///" + HttpUtility.UrlPathEncode(url.Replace('\\', '/'));
                 }
                 string browser = "iexplore.exe";
                 // The per-user choice for http decides which executable opens the page. Internet
