@@ -8,9 +8,7 @@ using System.Windows.Forms;
 namespace EAWordImporter
 {
     /// <summary>
-    /// The suite's dialog that picks the backup file written before a document (a drawing, a
-    /// workbook) is synchronized. The same dialog stands in 006 as
-    /// EAObdatoVisioImporter.Model.SyncDocumentSavePath, whose open check starts Visio. The caller reads
+    /// Dialog that picks the backup file written before a diagram is synchronized. The caller reads
     /// the chosen path and the checkbox state from Session after DialogResult.OK.
     /// </summary>
     public class SyncDocumentSavePath : Form
@@ -62,25 +60,72 @@ namespace EAWordImporter
         }
 
         /// <summary>
-        /// True when another program holds the file open (it cannot be opened for exclusive use);
-        /// the path box is then cleared. A file that does not exist is not open.
+        /// Sync has already in use by Visio
         /// </summary>
+        /// <param name="filePath"></param>
+        /// <returns></returns>
         public bool isFileOpen(string filePath)
         {
             try
             {
-                using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.None))
+                // Try to access the full visio file
+                Microsoft.Office.Interop.Visio.Application visioapp = null;
+                try
                 {
+                    visioapp = new Microsoft.Office.Interop.Visio.Application();
+                    visioapp.Visible = false;
+                    // Opening read-only is enough to detect a lock held by another process without
+                    // changing the file. Close releases the document before Visio quits.
+                    visioapp.Documents.OpenEx(filePath, (short)Microsoft.Office.Interop.Visio.VisOpenSaveArgs.visOpenRO).Close();
+                    visioapp.Quit();
                     return false;
                 }
-            }
-            catch (FileNotFoundException)
-            {
-                return false;
+                catch (System.Runtime.InteropServices.COMException ex)
+                {
+                    // The lock is recognised only by the English message text, so a localized COM
+                    // message falls through to the rethrow.
+                    if (ex.Message.Contains("being used by another process") || ex.Message.Contains("is already open"))
+                    {
+                        FileNameTextBox.Text = "";
+                        return true;
+                    }
+                    else
+                        throw;
+                }
+                finally
+                {
+                    // Runs on every path, including the early returns above, so the hidden Visio
+                    // instance is never left running. A failing Quit is only logged so that the
+                    // COM reference is still released.
+                    if (visioapp != null)
+                    {
+                        try
+                        {
+                            visioapp.Quit();
+                        }
+                        catch (Exception ex)
+                        {
+                            ErrorLogs.LogException(ex);
+                        }
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(visioapp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(visioapp);
+                    }
+                }
             }
             catch (Exception ex)
             {
                 ErrorLogs.LogException(ex);
+                // Every exception other than "Could not find file" ends as "open" and clears the
+                // path box, so Apply cannot go on with an unchecked file.
+                if (ex.Message.StartsWith("Could not find file"))
+                {
+                    return false;
+                }
+                else if (ex.Message.StartsWith("The process cannot access the file"))
+                {
+                    var value = ex.Message.EndsWith("because it is being used by another process");
+                    FileNameTextBox.Text = "";
+                    return true;
+                }
                 FileNameTextBox.Text = "";
                 return true;
             }
@@ -96,11 +141,9 @@ namespace EAWordImporter
                     backupdoc.InitialDirectory = System.IO.Path.GetFullPath(path);
                     backupdoc.RestoreDirectory = true;
                 }
-                // The backup is a document of the same kind as the original.
-                string extension = System.IO.Path.GetExtension(originalpath ?? "").TrimStart('.');
-                backupdoc.Title = "Save Document";
-                backupdoc.Filter = extension == "" ? "All files (*.*)|*.*" : "Documents (*." + extension + ")|*." + extension;
-                backupdoc.DefaultExt = extension;
+                backupdoc.Title = "Save Visio Document";
+                backupdoc.Filter = "Visio Documents (*.vsd, *.vsdx)|*.vsd;*.vsdx";
+                backupdoc.DefaultExt = "vsdx";
                 if (backupdoc.ShowDialog() == DialogResult.OK)
                 {
                     // A path is accepted only after the open check. A rejected pick leaves the box
@@ -305,6 +348,7 @@ namespace EAWordImporter
 
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SyncDocumentSavePath));
             this.lblSynctitle = new System.Windows.Forms.Label();
             this.lblFilepath = new System.Windows.Forms.Label();
             this.buttonBrowse = new System.Windows.Forms.Button();
@@ -425,6 +469,7 @@ namespace EAWordImporter
             this.Controls.Add(this.lblSynctitle);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.HelpButton = true;
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Margin = new System.Windows.Forms.Padding(4);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
