@@ -17,6 +17,8 @@ namespace EA
 
         /// <summary>Set by the host runner: the ID of the package selected in the project tree (0 = none).</summary>
         public int TreeSelectedPackageID { get; set; }
+        /// <summary>The diagram in front in the main view, 0 for none (the host sets it).</summary>
+        public int CurrentDiagramID { get; set; }
 
         public bool SuppressEADialogs { get; set; }
 
@@ -65,6 +67,8 @@ namespace EA
                                       (name, type) => Package.New(this, name, 0));
             }
         }
+
+        public Diagram GetCurrentDiagram() => CurrentDiagramID == 0 ? null : GetDiagramByID(CurrentDiagramID);
 
         public dynamic GetTreeSelectedPackage() => GetPackageByID(TreeSelectedPackageID);
 

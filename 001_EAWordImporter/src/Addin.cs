@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace EAWordImporter
+{
+    /// <summary>
+    /// The modelling tool's add-in of this part of the suite: its menu from CommonUtilities' captions,
+    /// each item's state from the licence check, and the jobs behind the items.
+    /// </summary>
+    public class Addin
+    {
+        public string EA_Connect(EA.Repository repository)
+        {
+            Session.Repository = repository;
+            return string.Empty;
+        }
+
+        public object EA_GetMenuItems(EA.Repository repository, string location, string menuName)
+        {
+            switch (menuName)
+            {
+                case "":
+                    return new string[] { CommonUtilities.MenuMicrosoftOffice, "-" + CommonUtilities.ExcelEASync };
+                case CommonUtilities.MenuMicrosoftOffice:
+                    return new string[] { CommonUtilities.ImportWordDocument, CommonUtilities.ImportExcelDocument, CommonUtilities.ExporttoExcel, CommonUtilities.ProfileManagers, CommonUtilities.Help, CommonUtilities.About };
+                case CommonUtilities.ProfileManagers:
+                    return new string[] { CommonUtilities.WordProfiles, CommonUtilities.ExcelProfiles, CommonUtilities.ExportExcelProfiles };
+                case "-" + CommonUtilities.ExcelEASync:
+                    return new string[] { CommonUtilities.ExcelEASyncOpeninExcel };
+            }
+            return "";
+        }
+
+        public void EA_GetMenuState(EA.Repository repository, string location, string menuName, string itemName, ref bool isEnabled, ref bool isChecked)
+        {
+            if (itemName == CommonUtilities.Help || itemName == CommonUtilities.About || itemName.StartsWith("-"))
+            {
+                isEnabled = true;
+                return;
+            }
+            int nDaysRemaining = EAWI.CheckLicense(repository);
+            isEnabled = CommonUtilities.IsProjectOpen(repository) && (nDaysRemaining == -1 || (nDaysRemaining > 0 && nDaysRemaining <= 30));
+        }
+
+        public void EA_MenuClick(EA.Repository repository, string location, string menuName, string itemName)
+        {
+            try
+            {
+                Session.Repository = repository;
+                Session.Package = repository.GetTreeSelectedPackage();
+                Session.diagram = repository.GetCurrentDiagram();
+                Session.isOfficeEAPlugin = false;
+                Session.ImportSessionId = Guid.NewGuid().ToString();
+                switch (itemName)
+                {
+                    case CommonUtilities.ImportWordDocument:
+                        StartJob(Globals.ImportType.itWord, Globals.WTmpDirPath);
+                        break;
+
+                    case CommonUtilities.ImportExcelDocument:
+                        StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        break;
+
+                    case CommonUtilities.ExporttoExcel:
+                        StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        break;
+
+                    case CommonUtilities.WordProfiles:
+                        StartJob(Globals.ImportType.itWord, Globals.WTmpDirPath);
+                        break;
+
+                    case CommonUtilities.ExcelProfiles:
+                        StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        break;
+
+                    case CommonUtilities.ExportExcelProfiles:
+                        StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        break;
+
+                    case CommonUtilities.ExcelEASyncOpeninExcel:
+                        StartJob(Globals.ImportType.itSysMLReqt, Globals.ETmpDirPath);
+                        break;
+
+                    case CommonUtilities.Help:
+                        EAWI.DoHelp("index.html");
+                        break;
+
+                    case CommonUtilities.About:
+                        EAWI.ShowAbout(EAWI.CheckLicense(repository));
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogs.LogException(ex);
+                MessageBox.Show(ex.Message, Session.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>Sets the kind of job that 001's code reads and gives it its temp folder.</summary>
+        private static void StartJob(Globals.ImportType importType, string tmpDirPath)
+        {
+            Session.currentImport = importType;
+            Globals.IsExcel = importType != Globals.ImportType.itWord;
+            Directory.CreateDirectory(tmpDirPath + Session.ImportSessionId);
+        }
+
+        public void EA_Disconnect()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+    }
+}
