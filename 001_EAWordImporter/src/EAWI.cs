@@ -376,6 +376,14 @@ namespace EAWordImporter
             }
         }
 
+        /// <summary>Quits the Word instance a job started, which closes its document; either may be null.</summary>
+        public static void ToCLoseTheWordConnection(Microsoft.Office.Interop.Word.Application app, Microsoft.Office.Interop.Word._Document doc)
+        {
+            object missing = Type.Missing;
+            if (app != null)
+                app.Quit(ref missing, ref missing, ref missing);
+        }
+
         /// <summary>Ends the processes of that name that have no window (Office instances started for a job).</summary>
         public static void KillSpecificExcelFileProcess(string processName)
         {

@@ -810,8 +810,8 @@ namespace EAWordImporter
                                         if (cellValue != "")
                                             cellValue += Environment.NewLine;
 
-                                        if(cellValue.Contains("\r\n"))
-                                            cellValue = cellValue.Replace("\r\n", "");
+                                        if(cellValue.Contains(Environment.NewLine))
+                                            cellValue = cellValue.Replace(Environment.NewLine, "");
                                     }
                                     tableInnerHtml.Append("<td>" + CommonUtilities.EscapeXmlSpecialCharacters(cellValue) + "</td>");
 

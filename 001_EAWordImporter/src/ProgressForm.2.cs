@@ -673,7 +673,7 @@ namespace EAWordImporter
                         if (Session.currentImport == Globals.ImportType.itExcel)
                             eaParentEle = Session.Repository.GetElementByGuid(strParentGuid6);
                         else if (Session.currentImport == Globals.ImportType.itWord)
-                            eaParentEle = Session.Repository.GetElementByGuid("{" + strParentGuid6 + "}");
+                            eaParentEle = Session.Repository.GetElementByGuid("{" + strParentGuid6.Trim('{', '}') + "}");
                     }
                 }
 

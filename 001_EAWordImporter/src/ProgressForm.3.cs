@@ -84,7 +84,7 @@ namespace EAWordImporter
                     if (Session.currentImport == Globals.ImportType.itExcel)
                         tElet = Session.Repository.GetMethodByGuid(strMethodParentGuid);
                     else if (Session.currentImport == Globals.ImportType.itWord)             
-                        tElet = (EA.Method)Session.Repository.GetMethodByGuid("{" + strMethodParentGuid + "}");
+                        tElet = (EA.Method)Session.Repository.GetMethodByGuid("{" + strMethodParentGuid.Trim('{', '}') + "}");
 
                 }
              

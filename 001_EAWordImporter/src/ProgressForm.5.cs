@@ -502,263 +502,7 @@ namespace EAWordImporter
                     precount = 1;
                     postcount = 1;
 
-                    foreach (DataColumn column in dr.Table.Columns)
-                    {
-                        try
-                        {
-                            string ColumnName = column.ColumnName;
-                            bool ISTaggedvalue = Session.GetIsTaggedValueByTempId(ColumnName);
-                            if (ColumnName.StartsWith("PROPERTY_"))
-                            {
-                                string PropName = Session.GetPropertyIdByTempId(ColumnName);
-                                // Parent Name columns only carry the hierarchy and are never
-                                // written as tagged values, whatever the property table says.
-                                if (PropName.StartsWith("Parent Name")) ISTaggedvalue = false;
-                                // Name and Notes were already set on the package itself, so they
-                                // are skipped here.
-                                if (PropName != "Name" && PropName != "Notes")
-                                {
-                                    string DataColumn = dr[ColumnName].ToString();
-                                    //BUGZID: 127892, Method to clean a property value depending on sub text/formatting from copying data from excel
-                                    if (!ISTaggedvalue)
-                                    {
-                                        if (!(string.IsNullOrEmpty(DataColumn)))
-                                        {
-                                            // Multi-line properties keep their formatting. All
-                                            // other properties are cleaned of sub-text and
-                                            // formatting picked up when the data was copied from
-                                            // Excel.
-                                            if (!Session.sMultiLineProps.Contains(PropName))
-                                                DataColumn = CleanPropertyValue(DataColumn);
-
-                                            switch (PropName)
-                                            {
-                                                case "Scenario_Exception":
-                                                    AddElementScenario(element.ElementGUID, "Exception", "Exception", DataColumn);
-                                                    break;
-
-                                                case "Scenario_Exception_Structured":
-                                                    AddElementScenario(element.ElementGUID, "Scenario_Exception_Structured", "Exception", DataColumn);
-                                                    break;
-
-                                                case "Scenario_Alternate":
-                                                    AddElementScenario(element.ElementGUID, "Alternate", "Alternate", DataColumn);
-                                                    break;
-
-                                                case "Scenario_Alternate_Structured":
-                                                    AddElementScenario(element.ElementGUID, "Scenario_Alternate_Structured", "Alternate", DataColumn);
-                                                    break;
-
-                                                case "Scenario_BasicPath":
-                                                    AddElementScenario(element.ElementGUID, "Basic Path", "Basic Path", DataColumn);
-                                                    break;
-
-                                                case "Scenario_BasicPath_Structured":
-                                                    AddElementScenario(element.ElementGUID, "Scenario_BasicPath_Structured", "Basic Path", DataColumn);
-                                                    break;
-
-                                                case "Constraint_Precondition":
-                                                    AddElementConstraint(element.ElementGUID, "Pre-condition", "Pre-condition", DataColumn);
-                                                    break;
-
-                                                case "Constraint_Postcondition":
-                                                    AddElementConstraint(element.ElementGUID, "Post-condition", "Post-condition", DataColumn);
-                                                    break;
-
-                                                case "Constraint_Process":
-                                                    AddElementConstraint(element.ElementGUID, "Process", "Process", DataColumn);
-                                                    break;
-
-                                                case "Constraint_Invariant":
-                                                    AddElementConstraint(element.ElementGUID, "Invariant", "Invariant", DataColumn);
-                                                    break;
-
-                                                case "Complexity":
-                                                    element.Complexity = ToAssignComplexity(DataColumn);
-                                                    break;
-
-                                                case "Resources":
-                                                    AddElementResources(element.ElementGUID, DataColumn);
-                                                    break;
-
-                                                case "Tag":
-                                                    element.Tag = DataColumn;
-                                                    break;
-
-                                                case "GenType":
-                                                    element.Gentype = DataColumn;
-                                                    break;
-
-                                                case "Phase":
-                                                    element.Phase = DataColumn;
-                                                    break;
-
-                                                case "Stereotype":
-                                                    try
-                                                    {
-                                                        if (Update)
-                                                        {
-                                                            string stereo = element.Stereotype;
-                                                            if (stereo.Contains("::"))
-                                                                stereo = stereo.Split(':').LastOrDefault();
-                                                            if (DataColumn.Contains("::"))
-                                                                stereo = element.FQStereotype;
-                                                            if (!CommonUtilities.StereotypeCheckBox && element.Stereotype != "" && stereo.ToLower() != DataColumn.ToLower())
-                                                            {
-                                                                using (StereotypeForm s = new StereotypeForm(element, DataColumn, "Package"))
-                                                                {
-                                                                    // Abort is disabled while the modal stereotype
-                                                                    // dialog is open and re-enabled afterwards. Invoke
-                                                                    // runs this on the thread that owns the label.
-                                                                    this.labelSuccess.Invoke(new Action(() => this.buttonAbort.Enabled = false));
-                                                                    s.ShowDialog();
-                                                                    this.labelSuccess.Invoke(new Action(() => this.buttonAbort.Enabled = true));
-                                                                    if (s.DialogResult == DialogResult.Abort)
-                                                                    {
-                                                                        // An Abort answer in the dialog behaves like
-                                                                        // pressing the form's Abort button. The break leaves
-                                                                        // only the switch; the column loop carries on.
-                                                                        this.labelSuccess.Invoke(new Action(() => this.buttonAbort.PerformClick()));
-                                                                        if (this.AbortSignal)
-                                                                        {
-                                                                            break;
-                                                                        }
-                                                                    }
-                                                                }
-
-                                                            }
-                                                            if (CommonUtilities.Ok)
-                                                            {
-                                                                // When CommonUtilities.Ok is set, the existing
-                                                                // stereotype list is cleared and saved before the
-                                                                // imported ones are applied, so old and new entries
-                                                                // do not mix.
-                                                                element.StereotypeEx = "";
-                                                                element.Update();
-
-                                                            }
-                                                        }
-
-                                                        string[] Stereotype = DataColumn.Split(',');
-                                                        // Stereotypes are applied from the last entry to the
-                                                        // first, so the first comma-separated entry is
-                                                        // written last and ends up as the visible
-                                                        // Stereotype.
-                                                        for (int iter = Stereotype.Length - 1; iter > -1; iter--)
-                                                        {
-                                                            element.Stereotype = Stereotype[iter].ToString();
-                                                            element.Update();
-                                                        }
-                                                    }
-                                                    catch (Exception ex)
-                                                    {
-                                                        ErrorLogs.LogException(ex);
-                                                    }
-                                                    break;
-
-                                                case "Status":
-                                                    element.Status = DataColumn;
-                                                    break;
-
-                                                default:
-                                                    try
-                                                    {
-                                                        // Any property without its own case is set by
-                                                        // reflection under the property's own name. One
-                                                        // failed set is logged, then retried only if such a
-                                                        // public property exists.
-                                                        element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
-                                                    }
-                                                    catch (Exception ex)
-                                                    {
-                                                        ErrorLogs.LogException(ex);
-                                                        if (element.GetType().GetProperty(PropName) != null)
-                                                            element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
-                                                    }
-
-                                                    break;
-                                            }
-                                        }
-                                        else
-                                        {
-                                            // An empty Alias only gets an auto-numbered value for
-                                            // a new package. On update, an empty Alias is written
-                                            // back only when alias auto-counting is off.
-                                            if (PropName == "Alias" && !Update)
-                                            {
-                                                if (Session.isAutoCounterEnabledinRepository && Session.applyAutoCounterForAlias)
-                                                {
-                                                    string val = AutoNumberData.GetNextAliasAuto("Package", subType, DataColumn);
-                                                    if (val != "")
-                                                        element.Alias = val;
-                                                    else
-                                                        element.Alias = DataColumn;
-                                                }
-                                                else
-                                                    element.Alias = DataColumn;
-                                                element.Update();
-                                            }
-                                            else if ((PropName == "Alias" && !Session.applyAutoCounterForAlias) || (Session.applyAutoCounterForAlias && !string.IsNullOrEmpty(DataColumn)))
-                                            {
-                                                element.Alias = DataColumn;
-                                            }
-                                        }
-                                    }
-                                    else
-                                    {
-                                        bool Istaggedvaluepresent = false;
-                                        bool refresh = false;
-                                        foreach (TaggedValue t in element.TaggedValues)
-                                        {
-                                            if (t.Name.ToLower() == PropName.ToLower())
-                                            {
-                                                Istaggedvaluepresent = true;
-                                                // A tagged value over 255 characters is stored as
-                                                // the "<memo>" marker, and the full text is kept in
-                                                // Notes. Notes is always set, whatever the length.
-                                                if (DataColumn.Length > 255)
-                                                { t.Value = "<memo>"; }
-                                                else
-                                                    t.Value = DataColumn;
-                                                t.Notes = DataColumn;
-                                                t.Update();
-                                                refresh = true;
-                                            }
-                                        }
-                                        // The collection is refreshed once after the loop, so it
-                                        // is not reloaded while it is being enumerated.
-                                        if (refresh) element.TaggedValues.Refresh();
-
-                                        if (!(Istaggedvaluepresent))
-                                        {
-                                            TaggedValue TV = element.TaggedValues.AddNew("", "");
-                                            try
-                                            {
-                                                TV.Name = PropName;
-                                                if (DataColumn.Length > 255)
-                                                { TV.Value = "<memo>"; }
-                                                else
-                                                    TV.Value = DataColumn;
-                                                TV.Notes = DataColumn;
-                                                TV.Update();
-                                                element.TaggedValues.Refresh();
-                                            }
-                                            catch (Exception ex)
-                                            {
-                                                ErrorLogs.LogException(ex);
-                                            }
-                                        }
-                                    }
-                                }
-
-                            }
-
-                        }
-                        catch (Exception ex)
-                        {
-                            ErrorLogs.LogException(ex);
-                        }
-                    }
+                    SetElementProperties(dr, element, Update, "Package", subType);
 
                     if (element != null)
                         element.Update();
@@ -784,6 +528,272 @@ namespace EAWordImporter
                 return INSERT_FAILED;
             }
         }
+        /// <summary>
+        /// Writes a row's mapped properties onto an element (a package's own element or an
+        /// imported element): scenarios, constraints, resources, the element's fields, its
+        /// stereotypes and its tagged values. Name and Notes are set by the caller.
+        /// </summary>
+        private void SetElementProperties(DataRow dr, EA.Element element, bool Update, string objectType, string subType)
+        {
+            foreach (DataColumn column in dr.Table.Columns)
+            {
+                try
+                {
+                    string ColumnName = column.ColumnName;
+                    bool ISTaggedvalue = Session.GetIsTaggedValueByTempId(ColumnName);
+                    if (ColumnName.StartsWith("PROPERTY_"))
+                    {
+                        string PropName = Session.GetPropertyIdByTempId(ColumnName);
+                        // Parent Name columns only carry the hierarchy and are never
+                        // written as tagged values, whatever the property table says.
+                        if (PropName.StartsWith("Parent Name")) ISTaggedvalue = false;
+                        // Name and Notes were already set on the package itself, so they
+                        // are skipped here.
+                        if (PropName != "Name" && PropName != "Notes")
+                        {
+                            string DataColumn = dr[ColumnName].ToString();
+                            //BUGZID: 127892, Method to clean a property value depending on sub text/formatting from copying data from excel
+                            if (!ISTaggedvalue)
+                            {
+                                if (!(string.IsNullOrEmpty(DataColumn)))
+                                {
+                                    // Multi-line properties keep their formatting. All
+                                    // other properties are cleaned of sub-text and
+                                    // formatting picked up when the data was copied from
+                                    // Excel.
+                                    if (!Session.sMultiLineProps.Contains(PropName))
+                                        DataColumn = CleanPropertyValue(DataColumn);
+
+                                    switch (PropName)
+                                    {
+                                        case "Scenario_Exception":
+                                            AddElementScenario(element.ElementGUID, "Exception", "Exception", DataColumn);
+                                            break;
+
+                                        case "Scenario_Exception_Structured":
+                                            AddElementScenario(element.ElementGUID, "Scenario_Exception_Structured", "Exception", DataColumn);
+                                            break;
+
+                                        case "Scenario_Alternate":
+                                            AddElementScenario(element.ElementGUID, "Alternate", "Alternate", DataColumn);
+                                            break;
+
+                                        case "Scenario_Alternate_Structured":
+                                            AddElementScenario(element.ElementGUID, "Scenario_Alternate_Structured", "Alternate", DataColumn);
+                                            break;
+
+                                        case "Scenario_BasicPath":
+                                            AddElementScenario(element.ElementGUID, "Basic Path", "Basic Path", DataColumn);
+                                            break;
+
+                                        case "Scenario_BasicPath_Structured":
+                                            AddElementScenario(element.ElementGUID, "Scenario_BasicPath_Structured", "Basic Path", DataColumn);
+                                            break;
+
+                                        case "Constraint_Precondition":
+                                            AddElementConstraint(element.ElementGUID, "Pre-condition", "Pre-condition", DataColumn);
+                                            break;
+
+                                        case "Constraint_Postcondition":
+                                            AddElementConstraint(element.ElementGUID, "Post-condition", "Post-condition", DataColumn);
+                                            break;
+
+                                        case "Constraint_Process":
+                                            AddElementConstraint(element.ElementGUID, "Process", "Process", DataColumn);
+                                            break;
+
+                                        case "Constraint_Invariant":
+                                            AddElementConstraint(element.ElementGUID, "Invariant", "Invariant", DataColumn);
+                                            break;
+
+                                        case "Complexity":
+                                            element.Complexity = ToAssignComplexity(DataColumn);
+                                            break;
+
+                                        case "Resources":
+                                            AddElementResources(element.ElementGUID, DataColumn);
+                                            break;
+
+                                        case "Tag":
+                                            element.Tag = DataColumn;
+                                            break;
+
+                                        case "GenType":
+                                            element.Gentype = DataColumn;
+                                            break;
+
+                                        case "Phase":
+                                            element.Phase = DataColumn;
+                                            break;
+
+                                        case "Stereotype":
+                                            try
+                                            {
+                                                if (Update)
+                                                {
+                                                    string stereo = element.Stereotype;
+                                                    if (stereo.Contains("::"))
+                                                        stereo = stereo.Split(':').LastOrDefault();
+                                                    if (DataColumn.Contains("::"))
+                                                        stereo = element.FQStereotype;
+                                                    if (!CommonUtilities.StereotypeCheckBox && element.Stereotype != "" && stereo.ToLower() != DataColumn.ToLower())
+                                                    {
+                                                        using (StereotypeForm s = new StereotypeForm(element, DataColumn, objectType))
+                                                        {
+                                                            // Abort is disabled while the modal stereotype
+                                                            // dialog is open and re-enabled afterwards. Invoke
+                                                            // runs this on the thread that owns the label.
+                                                            this.labelSuccess.Invoke(new Action(() => this.buttonAbort.Enabled = false));
+                                                            s.ShowDialog();
+                                                            this.labelSuccess.Invoke(new Action(() => this.buttonAbort.Enabled = true));
+                                                            if (s.DialogResult == DialogResult.Abort)
+                                                            {
+                                                                // An Abort answer in the dialog behaves like
+                                                                // pressing the form's Abort button. The break leaves
+                                                                // only the switch; the column loop carries on.
+                                                                this.labelSuccess.Invoke(new Action(() => this.buttonAbort.PerformClick()));
+                                                                if (this.AbortSignal)
+                                                                {
+                                                                    break;
+                                                                }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    if (CommonUtilities.Ok)
+                                                    {
+                                                        // When CommonUtilities.Ok is set, the existing
+                                                        // stereotype list is cleared and saved before the
+                                                        // imported ones are applied, so old and new entries
+                                                        // do not mix.
+                                                        element.StereotypeEx = "";
+                                                        element.Update();
+
+                                                    }
+                                                }
+
+                                                string[] Stereotype = DataColumn.Split(',');
+                                                // Stereotypes are applied from the last entry to the
+                                                // first, so the first comma-separated entry is
+                                                // written last and ends up as the visible
+                                                // Stereotype.
+                                                for (int iter = Stereotype.Length - 1; iter > -1; iter--)
+                                                {
+                                                    element.Stereotype = Stereotype[iter].ToString();
+                                                    element.Update();
+                                                }
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                ErrorLogs.LogException(ex);
+                                            }
+                                            break;
+
+                                        case "Status":
+                                            element.Status = DataColumn;
+                                            break;
+
+                                        default:
+                                            try
+                                            {
+                                                // Any property without its own case is set by
+                                                // reflection under the property's own name. One
+                                                // failed set is logged, then retried only if such a
+                                                // public property exists.
+                                                element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                ErrorLogs.LogException(ex);
+                                                if (element.GetType().GetProperty(PropName) != null)
+                                                    element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
+                                            }
+
+                                            break;
+                                    }
+                                }
+                                else
+                                {
+                                    // An empty Alias only gets an auto-numbered value for
+                                    // a new package. On update, an empty Alias is written
+                                    // back only when alias auto-counting is off.
+                                    if (PropName == "Alias" && !Update)
+                                    {
+                                        if (Session.isAutoCounterEnabledinRepository && Session.applyAutoCounterForAlias)
+                                        {
+                                            string val = AutoNumberData.GetNextAliasAuto(objectType, subType, DataColumn);
+                                            if (val != "")
+                                                element.Alias = val;
+                                            else
+                                                element.Alias = DataColumn;
+                                        }
+                                        else
+                                            element.Alias = DataColumn;
+                                        element.Update();
+                                    }
+                                    else if ((PropName == "Alias" && !Session.applyAutoCounterForAlias) || (Session.applyAutoCounterForAlias && !string.IsNullOrEmpty(DataColumn)))
+                                    {
+                                        element.Alias = DataColumn;
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                bool Istaggedvaluepresent = false;
+                                bool refresh = false;
+                                foreach (TaggedValue t in element.TaggedValues)
+                                {
+                                    if (t.Name.ToLower() == PropName.ToLower())
+                                    {
+                                        Istaggedvaluepresent = true;
+                                        // A tagged value over 255 characters is stored as
+                                        // the "<memo>" marker, and the full text is kept in
+                                        // Notes. Notes is always set, whatever the length.
+                                        if (DataColumn.Length > 255)
+                                        { t.Value = "<memo>"; }
+                                        else
+                                            t.Value = DataColumn;
+                                        t.Notes = DataColumn;
+                                        t.Update();
+                                        refresh = true;
+                                    }
+                                }
+                                // The collection is refreshed once after the loop, so it
+                                // is not reloaded while it is being enumerated.
+                                if (refresh) element.TaggedValues.Refresh();
+
+                                if (!(Istaggedvaluepresent))
+                                {
+                                    TaggedValue TV = element.TaggedValues.AddNew("", "");
+                                    try
+                                    {
+                                        TV.Name = PropName;
+                                        if (DataColumn.Length > 255)
+                                        { TV.Value = "<memo>"; }
+                                        else
+                                            TV.Value = DataColumn;
+                                        TV.Notes = DataColumn;
+                                        TV.Update();
+                                        element.TaggedValues.Refresh();
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        ErrorLogs.LogException(ex);
+                                    }
+                                }
+                            }
+                        }
+
+                    }
+
+                }
+                catch (Exception ex)
+                {
+                    ErrorLogs.LogException(ex);
+                }
+            }
+        }
+
         #endregion MethodToProcess_Packages,Element
     }
 }

@@ -410,7 +410,7 @@ namespace EAWordImporter
                             if (oDoc != null)
                                 oDoc.Save();
                             EAWI.ToCLoseTheWordConnection(newApp, oDoc);
-                            EAWI.KillSpecificExcelFileProcess("WINWIRD");
+                            EAWI.KillSpecificExcelFileProcess("WINWORD");
                         }
                         catch (Exception ex)
                         {

@@ -2,7 +2,7 @@
 // t_connector; its two ends are views on the same row.
 namespace EA
 {
-    public class Connector : RowObject
+    public partial class Connector : RowObject
     {
         internal Connector(Repository repo) : base(repo, "t_connector", "Connector_ID", "Name", true) { }
 
@@ -54,7 +54,7 @@ namespace EA
         public ConnectorEnd SupplierEnd => new ConnectorEnd(this, "Dest");
     }
 
-    public class ConnectorEnd
+    public partial class ConnectorEnd
     {
         private readonly Connector owner;
         private readonly string prefix;
@@ -70,7 +70,7 @@ namespace EA
         public string StereotypeEx { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
     }
 
-    public class ConnectorTag : RowObject
+    public partial class ConnectorTag : RowObject
     {
         internal ConnectorTag(Repository repo) : base(repo, "t_connectortag", "PropertyID", "Property", false) { }
 

@@ -4,7 +4,7 @@
 // (t_templateparameter), one row each.
 namespace EA
 {
-    public class Attribute : RowObject
+    public partial class Attribute : RowObject
     {
         internal Attribute(Repository repo) : base(repo, "t_attribute", "ID", "Name", true) { }
         internal override string Order => "Pos, ID";
@@ -49,7 +49,7 @@ namespace EA
             (name, value) => AttributeTag.New(Repo, name, value, AttributeID));
     }
 
-    public class Method : RowObject
+    public partial class Method : RowObject
     {
         internal Method(Repository repo) : base(repo, "t_operation", "OperationID", "Name", true) { }
         internal override string Order => "Pos, OperationID";
@@ -92,7 +92,7 @@ namespace EA
             (name, value) => MethodTag.New(Repo, name, value, MethodID));
     }
 
-    public class Parameter : RowObject
+    public partial class Parameter : RowObject
     {
         internal Parameter(Repository repo) : base(repo, "t_operationparams", "ParamID", "Name", true) { }
         internal override string Order => "Pos, ParamID";

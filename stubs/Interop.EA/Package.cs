@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace EA
 {
-    public class Package : RowObject
+    public partial class Package : RowObject
     {
         internal Package(Repository repo) : base(repo, "t_package", "Package_ID", "Name", true) { }
 

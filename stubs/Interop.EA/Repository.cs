@@ -11,7 +11,7 @@ using Mono.Data.Sqlite;
 
 namespace EA
 {
-    public class Repository
+    public partial class Repository
     {
         private SqliteConnection conn;
 

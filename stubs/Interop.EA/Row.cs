@@ -52,10 +52,11 @@ namespace EA
     {
         private readonly Func<IList> load;
         private readonly Func<string, string, object> addNew;
+        private readonly Action<short> delete;
 
-        internal Collection(Func<IList> load, Func<string, string, object> addNew)
+        internal Collection(Func<IList> load, Func<string, string, object> addNew, Action<short> delete = null)
         {
-            this.load = load; this.addNew = addNew;
+            this.load = load; this.addNew = addNew; this.delete = delete;
         }
 
         public short Count => (short)load().Count;
@@ -72,6 +73,9 @@ namespace EA
         }
 
         public void Refresh() { }
+
+        /// <summary>Deletes the item at the index (for the collections that allow it).</summary>
+        public void Delete(short index) => delete?.Invoke(index);
 
         public IEnumerator GetEnumerator() => load().GetEnumerator();
     }

@@ -5,6 +5,9 @@ CREATE TABLE IF NOT EXISTS t_package (
   Package_ID INTEGER PRIMARY KEY AUTOINCREMENT,
   Name TEXT,
   Parent_ID INTEGER DEFAULT 0,
+  Notes TEXT,
+  Version TEXT,
+  TreePos INTEGER DEFAULT 0,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_object (
@@ -29,6 +32,8 @@ CREATE TABLE IF NOT EXISTS t_object (
   -- The stand-in's own columns for Element.Difficulty and Element.Priority.
   Difficulty TEXT,
   Priority TEXT,
+  -- The stand-in's own column for the element's linked document.
+  LinkedDocument TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_diagram (
@@ -76,6 +81,39 @@ CREATE TABLE IF NOT EXISTS t_connector (
   DestRole TEXT,
   SourceStereotype TEXT,
   DestStereotype TEXT,
+  Alias TEXT,
+  Notes TEXT,
+  StyleEx TEXT,
+  SourceAlias TEXT,
+  SourceRoleNote TEXT,
+  SourceRoleType TEXT,
+  SourceAccess TEXT,
+  SourceIsNavigable TEXT,
+  SourceConstraint TEXT,
+  SourceQualifier TEXT,
+  SourceChangeable TEXT,
+  SourceContainment TEXT,
+  SourceIsAggregate INTEGER DEFAULT 0,
+  SourceIsOrdered INTEGER DEFAULT 0,
+  SourceAllowDuplicates INTEGER DEFAULT 0,
+  SourceDerived INTEGER DEFAULT 0,
+  SourceDerivedUnion INTEGER DEFAULT 0,
+  SourceOwned INTEGER DEFAULT 0,
+  DestAlias TEXT,
+  DestRoleNote TEXT,
+  DestRoleType TEXT,
+  DestAccess TEXT,
+  DestIsNavigable TEXT,
+  DestConstraint TEXT,
+  DestQualifier TEXT,
+  DestChangeable TEXT,
+  DestContainment TEXT,
+  DestIsAggregate INTEGER DEFAULT 0,
+  DestIsOrdered INTEGER DEFAULT 0,
+  DestAllowDuplicates INTEGER DEFAULT 0,
+  DestDerived INTEGER DEFAULT 0,
+  DestDerivedUnion INTEGER DEFAULT 0,
+  DestOwned INTEGER DEFAULT 0,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_connectortag (
@@ -102,6 +140,11 @@ CREATE TABLE IF NOT EXISTS t_attribute (
   Stereotype TEXT,
   -- The tool's column "Default", renamed: the stand-in's SQL does not quote names.
   DefaultValue TEXT,
+  StyleEx TEXT,
+  Length TEXT,
+  IsID INTEGER DEFAULT 0,
+  Derived INTEGER DEFAULT 0,
+  Container TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_operation (
@@ -116,6 +159,11 @@ CREATE TABLE IF NOT EXISTS t_operation (
   IsStatic INTEGER DEFAULT 0,
   Abstract INTEGER DEFAULT 0,
   Stereotype TEXT,
+  Pure INTEGER DEFAULT 0,
+  Const INTEGER DEFAULT 0,
+  IsQuery INTEGER DEFAULT 0,
+  ReturnArray INTEGER DEFAULT 0,
+  Concurrency INTEGER DEFAULT 0,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_objectproperties (
@@ -133,6 +181,11 @@ CREATE TABLE IF NOT EXISTS t_operationparams (
   Name TEXT,
   Type TEXT,
   Pos INTEGER DEFAULT 0,
+  Notes TEXT,
+  Style TEXT,
+  DefaultValue TEXT,
+  Kind TEXT,
+  Const INTEGER DEFAULT 0,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_attributetag (
@@ -188,3 +241,65 @@ CREATE TABLE IF NOT EXISTS t_xref (
   Type TEXT,
   Client TEXT,
   Description TEXT);
+
+-- What a document import writes besides elements; the ID columns are the stand-in's own keys.
+CREATE TABLE IF NOT EXISTS t_objecttests (
+  TestID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Test TEXT,
+  TestClass INTEGER DEFAULT 1,
+  TestType TEXT,
+  Notes TEXT,
+  Status TEXT,
+  RunBy TEXT,
+  CheckedBy TEXT,
+  DateRun TEXT,
+  InputData TEXT,
+  AcceptanceCriteria TEXT,
+  TestResults TEXT);
+
+CREATE TABLE IF NOT EXISTS t_objectscenarios (
+  ScenarioID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Scenario TEXT,
+  ScenarioType TEXT,
+  Notes TEXT,
+  XMLContent TEXT,
+  ea_guid TEXT);
+
+CREATE TABLE IF NOT EXISTS t_objectconstraint (
+  ConstraintID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  ConstraintName TEXT,
+  ConstraintType TEXT,
+  Notes TEXT,
+  Status TEXT);
+
+CREATE TABLE IF NOT EXISTS t_objectresource (
+  ResourceID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  ResourceName TEXT,
+  Role TEXT,
+  Notes TEXT);
+
+CREATE TABLE IF NOT EXISTS t_glossary (
+  GlossaryID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Term TEXT,
+  Type TEXT,
+  Meaning TEXT);
+
+CREATE TABLE IF NOT EXISTS t_connectorconstraint (
+  ConstraintID INTEGER PRIMARY KEY AUTOINCREMENT,
+  ConnectorID INTEGER DEFAULT 0,
+  ConstraintName TEXT,
+  ConstraintType TEXT,
+  Notes TEXT);
+
+-- Tagged values of parameters: ElementID is the parameter's GUID.
+CREATE TABLE IF NOT EXISTS t_taggedvalue (
+  TagID INTEGER PRIMARY KEY AUTOINCREMENT,
+  ElementID TEXT,
+  BaseClass TEXT,
+  TagName TEXT,
+  TagValue TEXT,
+  ea_guid TEXT);

@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     /// <summary>"new Application()" starts Excel, as the type library's co-class does.</summary>
     [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
-    public interface Application
+    public interface Application : _Application
     {
         bool Visible { get; set; }
         int Hwnd { get; }
@@ -35,7 +35,7 @@ namespace Microsoft.Office.Interop.Excel
         dynamic Add(object Before = null, object After = null, object Count = null, object Type = null);
     }
 
-    public interface Workbook
+    public interface Workbook : _Workbook
     {
         Styles Styles { get; }
         Sheets Worksheets { get; }
@@ -54,7 +54,7 @@ namespace Microsoft.Office.Interop.Excel
         string Name { get; }
     }
 
-    public interface Worksheet
+    public interface Worksheet : _Worksheet
     {
         string Name { get; set; }
         Application Application { get; }
@@ -71,6 +71,23 @@ namespace Microsoft.Office.Interop.Excel
         Range get_Range(object Cell1, object Cell2 = null);
         void Activate();
         void Unprotect(object Password = null);
+    }
+
+    // The type library's underscored interfaces: the members the import's abort and write-back call.
+    public interface _Application
+    {
+        void Quit();
+    }
+
+    public interface _Workbook
+    {
+        void Save();
+        void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
+    }
+
+    public interface _Worksheet
+    {
+        Range Cells { get; }
     }
 
     public interface Range
