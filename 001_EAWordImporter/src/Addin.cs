@@ -68,14 +68,20 @@ namespace EAWordImporter
 
                     case CommonUtilities.WordProfiles:
                         StartJob(Globals.ImportType.itWord, Globals.WTmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExcelProfiles:
                         StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExportExcelProfiles:
                         StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExcelEASyncOpeninExcel:

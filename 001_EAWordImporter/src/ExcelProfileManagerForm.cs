@@ -1,0 +1,94 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace EAWordImporter
+{
+    /// <summary>
+    /// The suite's profile manager: the system and user profiles of the current kind
+    /// (Session.currentImport), and the kind's edit form opened on the chosen one.
+    /// </summary>
+    public class ExcelProfileManagerForm : Form
+    {
+        private DataGridView profilesGridView;
+        private Button buttonEdit;
+        private Button buttonClose;
+
+        public ExcelProfileManagerForm()
+        {
+            InitializeComponent();
+            this.Text = LanguageUtilities.GetStringValue("PROFILE_MANAGER");
+            LoadProfiles();
+        }
+
+        /// <summary>The edit form of the current kind's profiles, opened on the named one; null for a kind without one.</summary>
+        private static Form EditProfileForm(string profileName)
+        {
+            switch (Session.currentImport)
+            {
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>Lists the kind's profiles: those of the system folder, then the user's.</summary>
+        private void LoadProfiles()
+        {
+            DataTable profiles = CommonUtilities.GetProfilesList(false, true);
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Profile Name");
+            dt.Columns.Add("Profile Description");
+            dt.Columns.Add("Profile Type");
+            foreach (DataRow row in profiles.Rows)
+            {
+                string type = row["ProfileType"].ToString() == "1" || row["ProfileType"].ToString() == "3"
+                    ? Globals.PROFILE_TYPE_SYSTEM_DEFINED : Globals.PROFILE_TYPE_USER_DEFINED;
+                dt.Rows.Add(row["ProfileName"], row["ProfileDesc"], type);
+            }
+            profilesGridView.DataSource = dt;
+        }
+
+        private void buttonEdit_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (profilesGridView.CurrentRow == null)
+                {
+                    MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_SELECT_PROFILE"), Session.ProductName);
+                    return;
+                }
+                using (Form editForm = EditProfileForm(profilesGridView.CurrentRow.Cells[0].Value.ToString()))
+                {
+                    if (editForm == null) return;
+                    editForm.ShowDialog(this);
+                }
+                LoadProfiles();
+            }
+            catch (Exception ex)
+            {
+                ErrorLogs.LogException(ex);
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.profilesGridView = new DataGridView
+            {
+                Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(560, 260),
+                Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
+                ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, MultiSelect = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+                RowHeadersVisible = false
+            };
+            this.buttonEdit = new Button { Location = new System.Drawing.Point(416, 282), Size = new System.Drawing.Size(75, 25), Text = "&Edit", Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            this.buttonClose = new Button { Location = new System.Drawing.Point(497, 282), Size = new System.Drawing.Size(75, 25), Text = LanguageUtilities.GetStringValue("CLOSE"), DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            this.buttonEdit.Click += new EventHandler(this.buttonEdit_Click);
+            this.profilesGridView.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) buttonEdit_Click(s, e); };
+            this.Controls.AddRange(new Control[] { profilesGridView, buttonEdit, buttonClose });
+            this.CancelButton = buttonClose;
+            this.ClientSize = new System.Drawing.Size(584, 317);
+            this.MinimizeBox = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+        }
+    }
+}
