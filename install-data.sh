@@ -9,5 +9,8 @@ cp -r 005_VisioImport/data/xml "$base/Visio/"
 mkdir -p "$base/Languages"
 cp 001_EAWordImporter/data/Languages/en.lang "$base/Languages/"
 cp -r 001_EAWordImporter/data/UserGuide "$base/"
+# The shipped (system) Word profile, encrypted as the code writes profiles.
+mkdir -p "$base/Word"
+cp -r 001_EAWordImporter/data/Word/Profiles "$base/Word/"
 # The help opens its pages with Windows' browser by name: its stand-in goes on the PATH.
 install -m 755 stubs/iexplore/iexplore.exe /usr/local/bin/

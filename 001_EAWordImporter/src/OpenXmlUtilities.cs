@@ -808,7 +808,7 @@ namespace EAWordImporter
                                     {
                                         cellValue += GetStyleFromPara(p,hyperlinks);
                                         if (cellValue != "")
-                                            cellValue += Environment.NewLine;
+                                            cellValue += "\r\n";
 
                                         if(cellValue.Contains("\r\n"))
                                             cellValue = cellValue.Replace("\r\n", "");
