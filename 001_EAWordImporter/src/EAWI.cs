@@ -343,6 +343,33 @@ namespace EAWordImporter
             return data;
         }
 
+        /// <summary>
+        /// The Word profile's automatic hierarchy: the styles in the order the document uses them,
+        /// each the child of the one before it (Heading 1, then Heading 2 under it, ...).
+        /// </summary>
+        public static void WordSetAutoHierarchy(DataTable dtHierarchies)
+        {
+            for (int i = 0; i < dtHierarchies.Rows.Count; i++)
+                dtHierarchies.Rows[i]["DocumentStyleParentId"] = i == 0 ? "" : dtHierarchies.Rows[i - 1]["DocumentStyleId"];
+        }
+
+        /// <summary>Every style of the Word profile's hierarchy at the top level.</summary>
+        public static void WordClearHierarchy(DataTable dtHierarchies)
+        {
+            foreach (DataRow row in dtHierarchies.Rows)
+                row["DocumentStyleParentId"] = "";
+        }
+
+        /// <summary>Gives the clicked property combo the current property list, with the tagged values the user added.</summary>
+        public static void ToupdateUserAddedTaggedValueInGridView(DataGridView gridView, DataGridViewCellEventArgs e)
+        {
+            DataGridViewComboBoxColumn column = gridView.Columns[e.ColumnIndex] as DataGridViewComboBoxColumn;
+            if (column == null) return;
+            column.DataSource = Session.EAElementProperties;
+            column.DisplayMember = "PropertyName";
+            column.ValueMember = "PropertyId";
+        }
+
         /// <summary>A new temp folder for the profile being created (Session.CreateProfileSessionId).</summary>
         public static void WordCreateTmpDir()
         {

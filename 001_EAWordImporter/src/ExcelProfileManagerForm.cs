@@ -26,6 +26,8 @@ namespace EAWordImporter
         {
             switch (Session.currentImport)
             {
+                case Globals.ImportType.itWord:
+                    return new WordEditProfileForm(true, profileName);
                 default:
                     return null;
             }

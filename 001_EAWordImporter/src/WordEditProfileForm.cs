@@ -220,9 +220,10 @@ namespace EAWordImporter
                 string sProfileName = "";
                 try
                 {
-                    // The profile metadata is resolved on every Next click, not just in step 1. A
-                    // corrupted profile therefore stops navigation at any step.
-                    sProfileName = CommonUtilities.GetProfileMetaDeta(ProfileNameTextBox.Text.TrimStart(' ').TrimEnd(' '));
+                    // The profile being edited (the one the form was opened on) is read on every
+                    // Next click, not just in step 1; the name box only names the profile to save.
+                    // A corrupted profile therefore stops navigation at any step.
+                    sProfileName = CommonUtilities.GetProfileMetaDeta(profileName.TrimStart(' ').TrimEnd(' '));
                 }
                 catch (Exception ex)
                 {

@@ -25,8 +25,10 @@ namespace EAHost
             var repository = Open(args[0], args[2]);
             object addin = CreateAddin(args[1]);
             Call(addin, "EA_Connect", repository);
-            string root = (string)Call(addin, "EA_GetMenuItems", repository, Location, "");
-            PrintMenu(addin, repository, root, "", args.Length > 3 ? args[3] : null);
+            // The top level is one menu, or several (an array) as the tool accepts.
+            object roots = Call(addin, "EA_GetMenuItems", repository, Location, "");
+            foreach (string root in roots as string[] ?? new[] { (string)roots })
+                PrintMenu(addin, repository, root, "", args.Length > 3 ? args[3] : null);
             Call(addin, "EA_Disconnect");
             if (dump) Dump(repository);
             repository.CloseFile();
