@@ -808,10 +808,10 @@ namespace EAWordImporter
                                     {
                                         cellValue += GetStyleFromPara(p,hyperlinks);
                                         if (cellValue != "")
-                                            cellValue += Environment.NewLine;
+                                            cellValue += "\r\n";
 
-                                        if(cellValue.Contains(Environment.NewLine))
-                                            cellValue = cellValue.Replace(Environment.NewLine, "");
+                                        if(cellValue.Contains("\r\n"))
+                                            cellValue = cellValue.Replace("\r\n", "");
                                     }
                                     tableInnerHtml.Append("<td>" + CommonUtilities.EscapeXmlSpecialCharacters(cellValue) + "</td>");
 
