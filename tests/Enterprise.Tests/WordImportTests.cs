@@ -103,15 +103,13 @@ namespace Enterprise.Tests
         EA.Package Selected => repository.GetTreeSelectedPackage();
 
         [Fact]
-        public void ImportBuildsPackagesAndRequirementsWithTheirPropertiesUnderTheSelectedPackage()
+        public void ImportWithTheSystemProfileBuildsPackagesAndRequirementsUnderTheSelectedPackage()
         {
-            Document("Heading1|Accounts", "Requirement|Open account", "Users open an account online.", new[] { "Priority:|High", "Stereotype:|functional", "Owner:|Ann" },
-                "Requirement|Close account", new[] { "Priority:|Low", "Stereotype:|functional", "Owner:|Bob" },
-                "Heading1|Billing", "Requirement|Send invoice", new[] { "Priority:|Medium", "Stereotype:|business", "Owner:|Cy" });
-            string profile = Profile(new[] { new[] { "Heading1", "Package", "" }, new[] { "Requirement", "Requirement", "Heading1" } },
-                new[] { "Priority", "Priority" }, new[] { "Stereotype", "Stereotype" }, new[] { "Owner", "Owner", "tag" });
+            Document("Heading1|Accounts", "Heading2|Open account", "Users open an account online.", new[] { "Priority:|High", "Status:|Approved" },
+                "Heading2|Close account", new[] { "Priority:|Low", "Status:|Proposed" },
+                "Heading1|Billing", "Heading2|Send invoice", new[] { "Priority:|Medium", "Status:|Approved" });
 
-            var (summary, log) = Import(profile, document);
+            var (summary, log) = Import("Requirements", document);
 
             Assert.Equal(new[] { "Accounts", "Billing" }, Selected.Packages.Cast<EA.Package>().Select(p => p.Name));
             EA.Package accounts = Selected.Packages.GetByName("Accounts");
@@ -119,15 +117,25 @@ namespace Enterprise.Tests
             EA.Element open = accounts.Elements.GetByName("Open account");
             Assert.Equal("Requirement", open.Type);
             Assert.Equal("Users open an account online.", open.Notes);
-            Assert.Equal("functional", open.Stereotype);
             Assert.Equal("High", open.Priority);
-            Assert.Equal("Ann", ((EA.TaggedValue)open.TaggedValues.GetByName("Owner")).Value);
-            EA.Element invoice = Selected.Packages.GetByName("Billing").Elements.GetByName("Send invoice");
-            Assert.Equal("business", invoice.Stereotype);
-            Assert.Equal("Cy", ((EA.TaggedValue)invoice.TaggedValues.GetByName("Owner")).Value);
+            Assert.Equal("Approved", open.Status);
+            Assert.Equal("Medium", Selected.Packages.GetByName("Billing").Elements.GetByName("Send invoice").Priority);
             // In the document, processed, imported, failed.
             Assert.Equal(new[] { "5", "5", "5", "0" }, summary.Split('\n').Where(t => t.All(char.IsDigit) && t != ""));
             Assert.Contains("(Send invoice) - Success", log);
+        }
+
+        [Fact]
+        public void TableEntriesBecomeTheStereotypeAndTaggedValues()
+        {
+            Document("Requirement|Open account", new[] { "Stereotype:|functional", "Owner:|Ann" });
+            string profile = Profile(new[] { new[] { "Requirement", "Requirement", "" } }, new[] { "Stereotype", "Stereotype" }, new[] { "Owner", "Owner", "tag" });
+
+            Import(profile, document);
+
+            EA.Element open = Selected.Elements.GetByName("Open account");
+            Assert.Equal("functional", open.Stereotype);
+            Assert.Equal("Ann", ((EA.TaggedValue)open.TaggedValues.GetByName("Owner")).Value);
         }
 
         [Fact]
