@@ -260,7 +260,7 @@ namespace EA
         public string Notes { get => Str("Notes"); set => Set("Notes", value); }
 
         private List<ScenarioStep> StepList => steps ?? (steps = System.Xml.Linq.XElement.Parse("<path>" + Str("XMLContent") + "</path>")
-            .Elements("step").Select(e => new ScenarioStep(this, (string)e.Attribute("name"), (string)e.Attribute("type")) { Saved = true }).ToList());
+            .Elements("step").Select(e => new ScenarioStep(this, (string)e.Attribute("name"), (string)e.Attribute("type"))).ToList());
 
         /// <summary>The steps; Delete marks a step, which leaves the list at the next Refresh, as in the tool.</summary>
         public Collection Steps => new Collection(
@@ -286,7 +286,7 @@ namespace EA
     public class ScenarioStep
     {
         private readonly Scenario owner;
-        internal bool Saved, Deleted;
+        internal bool Deleted;
 
         internal ScenarioStep(Scenario owner, string name, string type)
         {
@@ -300,7 +300,6 @@ namespace EA
         public bool Update()
         {
             owner.Add(this);
-            Saved = true;
             return true;
         }
     }
