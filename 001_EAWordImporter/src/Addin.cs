@@ -60,6 +60,20 @@ namespace EAWordImporter
 
                     case CommonUtilities.ImportExcelDocument:
                         StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Excel Workbook (*.xlsx)|*.xlsx" })
+                        {
+                            if (dialog.ShowDialog() != DialogResult.OK) break;
+                            string profileName = PreviewForm.ChooseProfile();
+                            if (profileName == null) break;
+                            Session.dtconnectorDefnition = new System.Data.DataTable();
+                            Session.isContainconnectors = false;
+                            Session.excelParentGuid = string.Empty;
+                            Session.enableSync = false;
+                            // The sheet is the profile's.
+                            Session.activeexcelSheetName = string.Empty;
+                            using (PreviewForm preview = new PreviewForm(repository.ConnectionString, Session.Package.Name, profileName, dialog.FileName, false, false))
+                                preview.ShowDialog();
+                        }
                         break;
 
                     case CommonUtilities.ExporttoExcel:

@@ -380,14 +380,14 @@ namespace EAWordImporter
 				{
 					XElement parentxelement = XElement.Parse(xml);
 					XElement doc = parentxelement.Element("Document");
-					IEnumerable<XElement> property = doc.Elements("ConnectorProperty");
+					IEnumerable<XElement> property = doc.Elements("Connector");
 					List<ConnectorProperty> Conproperties = new List<ConnectorProperty>();
 
 					foreach (XElement propertyitem in property.Elements("Property"))
 					{
-						if (propertyitem.Attribute("name") != null && propertyitem.Attribute("elementType") != null && propertyitem.Attribute("elementProperty") != null)
+						if (propertyitem.Attribute("elename") != null && propertyitem.Attribute("linkValue") != null && propertyitem.Attribute("connectorType") != null)
 						{
-							if (FindUseCase(propertyitem.Attribute("elementProperty").Value))
+							if (FindUseCase(propertyitem.Attribute("connectorType").Value))
 								Conproperties.Add(new ConnectorProperty { elename = propertyitem.Attribute("elename").Value, linkValue = propertyitem.Attribute("linkValue").Value, connectorType = propertyitem.Attribute("connectorType").Value, direction = propertyitem.Attribute("direction").Value });
 							else
 								Conproperties.Add(new ConnectorProperty { elename = propertyitem.Attribute("elename").Value, linkValue = propertyitem.Attribute("linkValue").Value, connectorType = propertyitem.Attribute("connectorType").Value, direction = propertyitem.Attribute("direction").Value });

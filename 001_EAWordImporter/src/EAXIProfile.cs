@@ -216,15 +216,15 @@ namespace EAWordImporter
                 XElement ele = XElement.Parse(xml);
                 XElement doc = ele.Element("Document");
                 // A Document is returned only when all these attributes exist. Otherwise the list
-                // is empty, so callers must handle zero results. sheetName and createParentPackage
-                // are optional, which lets older profiles without them still load.
+                // is empty, so callers must handle zero results. sheetName, hasConnectors and
+                // createParentPackage are optional, which lets older profiles without them still load.
                 if ((doc.Attribute("sampleDocumentPath") != null) && (doc.Attribute("hasElementProperties") != null) && (doc.Attribute("hasElementDefinitionsTable") != null) && (doc.Attribute("elementPropertiesContainedIn") != null) && (doc.Attribute("propertyDelimiter") != null) && (doc.Attribute("elementPropertiesTableType") != null) && (doc.Attribute("elementDefinitionsTableType") != null) && (doc.Attribute("hasExcelContainsElementType") != null) && (doc.Attribute("hasExcelContainsHeaders") != null) && (doc.Attribute("LimitParentAsPackage") != null) && (doc.Attribute("ElementTypeColumnNameInExcel") != null))
                 {
                     documents.Add(new Document
                     {
                         sampleDocumentPath = doc.Attribute("sampleDocumentPath").Value,
                         sheetName = doc.Attribute("sheetName") != null ? doc.Attribute("sheetName").Value : "",
-                        hasConnectors = doc.Attribute("hasConnectors").Value,
+                        hasConnectors = doc.Attribute("hasConnectors") != null ? doc.Attribute("hasConnectors").Value : "",
                         hasElementProperties = doc.Attribute("hasElementProperties").Value,
                         hasElementDefinitionsTable = doc.Attribute("hasElementDefinitionsTable").Value,
                         elementPropertiesContainedIn = doc.Attribute("elementPropertiesContainedIn").Value,
@@ -464,8 +464,7 @@ namespace EAWordImporter
             }
 
             /// <summary>
-            /// Mappings are written under a Connector element. Read looks under ConnectorProperty
-            /// instead.
+            /// Mappings are written and read under a Connector element.
             /// </summary>
             public class ConnectorProperty
             {
@@ -491,15 +490,13 @@ namespace EAWordImporter
                 {
                     XElement ele = XElement.Parse(xml);
                     XElement doc = ele.Element("Document");
-                    // Profile.Create never writes a ConnectorProperty element, so for a profile
-                    // written by this class this sequence is empty and Read returns an empty list.
-                    IEnumerable<XElement> list = doc.Elements("ConnectorProperty");
+                    IEnumerable<XElement> list = doc.Elements("Connector");
                     List<EAXIProfile.Document.ConnectorProperty> ConnectorProperties = new List<Document.ConnectorProperty>();
                     foreach (XElement element in list.Elements("Property"))
                     {
-                        if ((element.Attribute("name") != null) && (element.Attribute("elementType") != null) && (element.Attribute("elementProperty") != null))
+                        if ((element.Attribute("elename") != null) && (element.Attribute("linkValue") != null) && (element.Attribute("connectorType") != null))
                         {
-                            if (FindUseCase(element.Attribute("elementProperty").Value))
+                            if (FindUseCase(element.Attribute("connectorType").Value))
                                 ConnectorProperties.Add(new ConnectorProperty
                                 {
                                     elename = element.Attribute("elename").Value,

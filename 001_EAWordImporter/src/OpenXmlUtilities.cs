@@ -3666,9 +3666,7 @@ namespace EAWordImporter
                         dtPropConTempColumnNames.Columns["Name"].SetOrdinal(0);
                         dtPropConTempColumnNames.Columns["Link"].SetOrdinal(1);
 
-                        if (Session.dtconnectorDefnition.Rows.Count == 0)
-                            Session.dtconnectorDefnition = dtPropConTempColumnNames;
-                        else if (Session.dtconnectorDefnition == null)
+                        if (Session.dtconnectorDefnition == null || Session.dtconnectorDefnition.Rows.Count == 0)
                             Session.dtconnectorDefnition = dtPropConTempColumnNames;
                         else
                         {
@@ -3855,9 +3853,7 @@ namespace EAWordImporter
                         dtTemp.Columns.Add(connectorType);
                     }
 
-                    if (Session.dtconnectorDefnition.Rows.Count == 0)
-                        Session.dtconnectorDefnition = dtTemp;
-                    else if (Session.dtconnectorDefnition == null)
+                    if (Session.dtconnectorDefnition == null || Session.dtconnectorDefnition.Rows.Count == 0)
                         Session.dtconnectorDefnition = dtTemp;
                     else
                     {
