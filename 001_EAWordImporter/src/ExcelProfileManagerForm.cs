@@ -26,6 +26,9 @@ namespace EAWordImporter
         {
             switch (Session.currentImport)
             {
+                case Globals.ImportType.itExcel:
+                case Globals.ImportType.itExcelConnector:
+                    return new ExcelCreateProfileForm(profileName);
                 default:
                     return null;
             }

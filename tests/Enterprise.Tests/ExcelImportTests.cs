@@ -110,13 +110,25 @@ namespace Enterprise.Tests
                 new EAXIProfile.Document.TableProperty().Read(xml).Select(t => t.name + "|" + t.elementProperty + "|" + t.isTaggedValue));
             Assert.Contains(profile, EAWI.LoadProfilesList().Rows.Cast<DataRow>().Select(r => r[0].ToString()));
 
-            using (var edit = new ExcelCreateProfileForm(profile))
+            // "Excel Profiles": the manager's Edit opens the profile in Create Profile.
+            DataTable edited = null;
+            object typeColumn = null;
+            Ui.Run(() => addin.EA_MenuClick(repository, "", CommonUtilities.ProfileManagers, CommonUtilities.ExcelProfiles), f =>
             {
-                var rows = (DataTable)Named<DataGridView>(edit, "gridMappings").DataSource;
-                Assert.Equal(new[] { "Name|Name|False", "Type||False", "Notes|Notes|False", "Status|Status|False", "Parent|ParentName|False", "Risk||True" },
-                    rows.Rows.Cast<DataRow>().Select(r => r["Column"] + "|" + r["Property"] + "|" + r["IsTaggedValue"]));
-                Assert.Equal("Type", Named<ComboBox>(edit, "comboBoxTypeColumn").SelectedItem);
-            }
+                if (f is ExcelProfileManagerForm m)
+                {
+                    var grid = Ui.Find<DataGridView>(m);
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == profile).Cells[0];
+                    Ui.Find<Button>(m, b => b.Text == "&Edit").PerformClick();
+                    return Ui.Close(m);
+                }
+                edited = (DataTable)Named<DataGridView>(f, "gridMappings").DataSource;
+                typeColumn = Named<ComboBox>(f, "comboBoxTypeColumn").SelectedItem;
+                return Ui.Close(f);
+            });
+            Assert.Equal(new[] { "Name|Name|False", "Type||False", "Notes|Notes|False", "Status|Status|False", "Parent|ParentName|False", "Risk||True" },
+                edited.Rows.Cast<DataRow>().Select(r => r["Column"] + "|" + r["Property"] + "|" + r["IsTaggedValue"]));
+            Assert.Equal("Type", typeColumn);
         }
 
         [Fact]
