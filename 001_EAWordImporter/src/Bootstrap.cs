@@ -38,6 +38,9 @@ namespace EAWordImporter
             dt.Columns.Add("EAElementId");
             dt.Columns.Add("EAElementType");
             dt.Columns.Add("EAElementParentId");
+            // A connector sheet's rows carry the connector type.
+            if (Session.currentImport == Globals.ImportType.itExcelConnector)
+                dt.Columns.Add("EAConnectorType");
             foreach (string tempId in Session.EAElementProperties.Rows.Cast<DataRow>()
                          .Select(r => r["PropertyTempId"].ToString())
                          .Where(t => t != string.Empty && !dt.Columns.Contains(t)))

@@ -29,7 +29,7 @@ namespace EAWordImporter
 
             // Routing depends only on Session.currentImport at call time, so an exception is filed
             // under whichever import kind is active, not where it was thrown.
-            if (Session.currentImport == Globals.ImportType.itExcel)
+            if (Session.currentImport == Globals.ImportType.itExcel || Session.currentImport == Globals.ImportType.itExcelConnector)
             {
                 // CreateDirectory also creates any missing parent folders. The file name is
                 // appended straight onto the folder path, so each folder path must already end
@@ -139,7 +139,7 @@ namespace EAWordImporter
                 // separated by a tab.
                 string logBuilder = Environment.NewLine + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + notes + Environment.NewLine;
 
-                if (Session.currentImport == Globals.ImportType.itExcel)
+                if (Session.currentImport == Globals.ImportType.itExcel || Session.currentImport == Globals.ImportType.itExcelConnector)
                 {
                     if (!System.IO.Directory.Exists(Globals.ELogDirPath)) System.IO.Directory.CreateDirectory(Globals.ELogDirPath);
                     FileSystem.WriteFile(Globals.ELogDirPath + "ExcelImportLog.log", logBuilder, true, false);

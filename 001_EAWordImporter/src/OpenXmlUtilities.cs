@@ -3818,9 +3818,10 @@ namespace EAWordImporter
                     dtTemp.Columns.Add(direction);
                     List<string> tableColumnnames = new List<string>();
                     // Rows with neither a source nor a target identifier are dropped from the
-                    // connector copy. The column names are bracketed because property names can
-                    // contain spaces.
-                    DataRow[] dr2a = dtTemp.Select("[" + Session.GetPropertyTempIdById("SourceGUID") + "] = '' and [" + Session.GetPropertyTempIdById("TargetGUID") + "] = ''"); // rows without source and target GUID
+                    // connector copy, when the sheet has those columns. The column names are
+                    // bracketed because property names can contain spaces.
+                    DataRow[] dr2a = !dtTemp.Columns.Contains(Session.GetPropertyTempIdById("SourceGUID")) || !dtTemp.Columns.Contains(Session.GetPropertyTempIdById("TargetGUID")) ? new DataRow[0]
+                        : dtTemp.Select("[" + Session.GetPropertyTempIdById("SourceGUID") + "] = '' and [" + Session.GetPropertyTempIdById("TargetGUID") + "] = ''"); // rows without source and target GUID
 
                     foreach (DataRow dr1 in dr2a)
                     {

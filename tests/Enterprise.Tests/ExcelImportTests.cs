@@ -146,6 +146,18 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AConnectorProfilePreviewsTheLinks()
+        {
+            CreateProfile(profile + "-links", "excelimport-links.xlsx", true, "Link Type", null, "Source=Source", "Target=Target", "Label=Name");
+            DataTable shown = null;
+
+            Import("excelimport-links.xlsx", profile + "-links", p => { shown = Rows(p); return Cancel(p); });
+
+            Assert.Equal(new[] { "Password|Login|Dependency|refines", "Lockout|Login|Dependency|extends", "Export|Reports|Realisation|realises" },
+                shown.Rows.Cast<DataRow>().Select(r => string.Join("|", new[] { "Source", "Target", "EAConnectorType", "Name" }.Select(c => r[c]))));
+        }
+
+        [Fact]
         public void AFixedTypeGivesEveryRowThatType()
         {
             CreateProfile(profile, "excelimport-elements.xlsx", false, null, "Issue", "Name=Name", "Notes=Notes");
