@@ -26,6 +26,8 @@ namespace EAWordImporter
         {
             switch (Session.currentImport)
             {
+                case Globals.ImportType.itWord:
+                    return new WordEditProfileForm(true, profileName);
                 case Globals.ImportType.itExcel:
                 case Globals.ImportType.itExcelConnector:
                     return new ExcelCreateProfileForm(profileName);
