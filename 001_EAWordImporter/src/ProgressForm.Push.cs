@@ -47,7 +47,13 @@ namespace EAWordImporter
                     DataRow dr = dt.Rows[i];
                     eleName = dr[SName].ToString();
                     DataRow parentRow = dt.Select("EAElementId = '" + dr["EAElementParentId"].ToString().Replace("'", "''") + "'").FirstOrDefault();
-                    string parentGuid = parentRow != null ? parentRow["EAElementGuid"].ToString() : ParentGuid;
+                    // A row that names its parent (an Excel sheet's ParentName column) goes under
+                    // the row of that name, else under the element of that name in the package's tree.
+                    string parentName = dt.Columns.Contains(SParentName) ? dr[SParentName].ToString() : "";
+                    if (parentRow == null && parentName != "")
+                        parentRow = dt.Select("[" + SName + "] = '" + parentName.Replace("'", "''") + "'").FirstOrDefault();
+                    RepositotyDetails namedParent = parentRow == null && parentName != "" ? RepStrut(parentName, "otElement") : null;
+                    string parentGuid = parentRow != null ? parentRow["EAElementGuid"].ToString() : namedParent != null ? namedParent.ObjGuid : ParentGuid;
                     string type = CommonUtilities.GetObjectTypeCaseInsensitive(dr["EAElementType"].ToString()) ?? dr["EAElementType"].ToString();
                     string result;
                     switch (type)

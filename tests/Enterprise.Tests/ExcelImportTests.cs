@@ -84,6 +84,13 @@ namespace Enterprise.Tests
                     return true;
                 }
                 if (f is PreviewForm p) return preview(p);
+                if (f is ProgressForm)
+                {
+                    Button close = Ui.Find<Button>(f, b => b.Text == LanguageUtilities.GetStringValue("CLOSE"));
+                    if (!close.Enabled) return false;
+                    messages.Add(Ui.Find<RichTextBox>(f).Text);
+                    return close.PerformClickAndTrue();
+                }
                 messages.Add(Ui.Texts(f));
                 return Ui.Close(f);
             });
@@ -93,6 +100,12 @@ namespace Enterprise.Tests
         static DataTable Rows(PreviewForm p) => (DataTable)Ui.Find<DataGridView>(p).DataSource;
 
         static bool Cancel(PreviewForm p) => Named<Button>(p, "buttonCancel").PerformClickAndTrue();
+
+        static bool Ok(PreviewForm p) => Named<Button>(p, "buttonOk").PerformClickAndTrue();
+
+        static string Tag(EA.Element e, string name) => e.TaggedValues.Cast<EA.TaggedValue>().Where(t => t.Name == name).Select(t => t.Value).SingleOrDefault();
+
+        static string Describe(EA.Element e) => e.Name + "|" + e.Type + "|" + e.Notes + "|" + e.Status + "|" + Tag(e, "Risk") + "[" + string.Join(",", e.Elements.Cast<EA.Element>().Select(Describe)) + "]";
 
         EA.Package Package => repository.GetTreeSelectedPackage();
 
@@ -129,6 +142,18 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "Name|Name|False", "Type||False", "Notes|Notes|False", "Status|Status|False", "Parent|ParentName|False", "Risk||True" },
                 edited.Rows.Cast<DataRow>().Select(r => r["Column"] + "|" + r["Property"] + "|" + r["IsTaggedValue"]));
             Assert.Equal("Type", typeColumn);
+        }
+
+        [Fact]
+        public void ImportCreatesTheElementsWithTheirPropertiesTagsAndHierarchy()
+        {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
+
+            var messages = Import("excelimport-elements.xlsx", profile, Ok);
+
+            Assert.Equal(new[] { "Login|Requirement|Users sign in|Approved|High[Password|Requirement|Password rules|Proposed|Medium[],Lockout|Requirement|Lock after three failures|Proposed|Low[]]",
+                                 "Reports|Feature|Monthly reports|Approved|Medium[Export|UseCase|Export a report|Mandatory|High[]]" },
+                Package.Elements.Cast<EA.Element>().Select(Describe));
         }
 
         [Fact]
