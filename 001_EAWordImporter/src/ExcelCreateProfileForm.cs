@@ -67,7 +67,7 @@ namespace EAWordImporter
         private void SetKind()
         {
             List<string> properties = checkBoxConnector.Checked ? ConnectorProperties.ToList()
-                : new[] { "" }.Concat(Session.EAElementProperties.Select("IsSelectable = true and PropertyTempId <> ''").Select(r => r["PropertyId"].ToString())).ToList();
+                : new[] { "" }.Concat(Session.EAElementProperties.Select("IsSelectable = true and PropertyTempId <> '' and PropertyId <> 'Connector'").Select(r => r["PropertyId"].ToString())).ToList();
             foreach (DataRow row in mappings.Rows)
                 if (!row["IsTaggedValue"].Equals(true) && !properties.Contains(row["Property"].ToString()))
                     row["Property"] = "";

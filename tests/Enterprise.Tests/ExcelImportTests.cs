@@ -171,15 +171,20 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void AConnectorProfilePreviewsTheLinks()
+        public void AConnectorSheetJoinsTheImportedElements()
         {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
             CreateProfile(profile + "-links", "excelimport-links.xlsx", true, "Link Type", null, "Source=Source", "Target=Target", "Label=Name");
+            Import("excelimport-elements.xlsx", profile, Ok);
             DataTable shown = null;
 
-            Import("excelimport-links.xlsx", profile + "-links", p => { shown = Rows(p); return Cancel(p); });
+            Import("excelimport-links.xlsx", profile + "-links", p => { shown = Rows(p); return Ok(p); });
 
             Assert.Equal(new[] { "Password|Login|Dependency|refines", "Lockout|Login|Dependency|extends", "Export|Reports|Realisation|realises" },
                 shown.Rows.Cast<DataRow>().Select(r => string.Join("|", new[] { "Source", "Target", "EAConnectorType", "Name" }.Select(c => r[c]))));
+            var connectors = Package.Elements.Cast<EA.Element>().SelectMany(e => e.Elements.Cast<EA.Element>().Prepend(e)).SelectMany(e => e.Connectors.Cast<EA.Connector>()).Distinct()
+                .Select(c => repository.GetElementByID(c.ClientID).Name + "|" + repository.GetElementByID(c.SupplierID).Name + "|" + c.Type + "|" + c.Name);
+            Assert.Equal(new[] { "Export|Reports|Realisation|realises", "Lockout|Login|Dependency|extends", "Password|Login|Dependency|refines" }, connectors.Distinct().OrderBy(c => c));
         }
 
         [Fact]
