@@ -1526,9 +1526,10 @@ namespace EAWordImporter
 
 
                 // remove the element type column empty or partially blank row
+                rowsTobeRemoved.Clear();
                 if (Session.IsExcelCOntainElementType)
                 {
-                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("'"+Session.ElementTypeColumnName+"' is null or '" + Session.ElementTypeColumnName + "'=''");
+                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("[" + Session.ElementTypeColumnName + "] is null or [" + Session.ElementTypeColumnName + "]=''");
                     rowsTobeRemoved.AddRange(drToBeRemoveElementType);
                 }
 
@@ -1781,9 +1782,10 @@ namespace EAWordImporter
                 }
 
                 dtDocumentElements.AcceptChanges();
+                rowsTobeRemoved.Clear();
                 if (Session.IsExcelCOntainElementType)
                 {
-                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("'" + Session.ElementTypeColumnName + "' is null or '" + Session.ElementTypeColumnName + "'=''");
+                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("[" + Session.ElementTypeColumnName + "] is null or [" + Session.ElementTypeColumnName + "]=''");
                     rowsTobeRemoved.AddRange(drToBeRemoveElementType);
                 }
 
