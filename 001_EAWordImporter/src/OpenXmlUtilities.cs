@@ -1526,9 +1526,10 @@ namespace EAWordImporter
 
 
                 // remove the element type column empty or partially blank row
+                rowsTobeRemoved.Clear();
                 if (Session.IsExcelCOntainElementType)
                 {
-                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("'"+Session.ElementTypeColumnName+"' is null or '" + Session.ElementTypeColumnName + "'=''");
+                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("[" + Session.ElementTypeColumnName + "] is null or [" + Session.ElementTypeColumnName + "]=''");
                     rowsTobeRemoved.AddRange(drToBeRemoveElementType);
                 }
 
@@ -1781,9 +1782,10 @@ namespace EAWordImporter
                 }
 
                 dtDocumentElements.AcceptChanges();
+                rowsTobeRemoved.Clear();
                 if (Session.IsExcelCOntainElementType)
                 {
-                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("'" + Session.ElementTypeColumnName + "' is null or '" + Session.ElementTypeColumnName + "'=''");
+                    DataRow[] drToBeRemoveElementType = dtDocumentElements.Select("[" + Session.ElementTypeColumnName + "] is null or [" + Session.ElementTypeColumnName + "]=''");
                     rowsTobeRemoved.AddRange(drToBeRemoveElementType);
                 }
 
@@ -3666,9 +3668,7 @@ namespace EAWordImporter
                         dtPropConTempColumnNames.Columns["Name"].SetOrdinal(0);
                         dtPropConTempColumnNames.Columns["Link"].SetOrdinal(1);
 
-                        if (Session.dtconnectorDefnition.Rows.Count == 0)
-                            Session.dtconnectorDefnition = dtPropConTempColumnNames;
-                        else if (Session.dtconnectorDefnition == null)
+                        if (Session.dtconnectorDefnition == null || Session.dtconnectorDefnition.Rows.Count == 0)
                             Session.dtconnectorDefnition = dtPropConTempColumnNames;
                         else
                         {
@@ -3820,9 +3820,10 @@ namespace EAWordImporter
                     dtTemp.Columns.Add(direction);
                     List<string> tableColumnnames = new List<string>();
                     // Rows with neither a source nor a target identifier are dropped from the
-                    // connector copy. The column names are bracketed because property names can
-                    // contain spaces.
-                    DataRow[] dr2a = dtTemp.Select("[" + Session.GetPropertyTempIdById("SourceGUID") + "] = '' and [" + Session.GetPropertyTempIdById("TargetGUID") + "] = ''"); // rows without source and target GUID
+                    // connector copy, when the sheet has those columns. The column names are
+                    // bracketed because property names can contain spaces.
+                    DataRow[] dr2a = !dtTemp.Columns.Contains(Session.GetPropertyTempIdById("SourceGUID")) || !dtTemp.Columns.Contains(Session.GetPropertyTempIdById("TargetGUID")) ? new DataRow[0]
+                        : dtTemp.Select("[" + Session.GetPropertyTempIdById("SourceGUID") + "] = '' and [" + Session.GetPropertyTempIdById("TargetGUID") + "] = ''"); // rows without source and target GUID
 
                     foreach (DataRow dr1 in dr2a)
                     {
@@ -3855,9 +3856,7 @@ namespace EAWordImporter
                         dtTemp.Columns.Add(connectorType);
                     }
 
-                    if (Session.dtconnectorDefnition.Rows.Count == 0)
-                        Session.dtconnectorDefnition = dtTemp;
-                    else if (Session.dtconnectorDefnition == null)
+                    if (Session.dtconnectorDefnition == null || Session.dtconnectorDefnition.Rows.Count == 0)
                         Session.dtconnectorDefnition = dtTemp;
                     else
                     {
