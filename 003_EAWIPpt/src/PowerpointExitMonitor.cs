@@ -5,6 +5,13 @@ namespace EAWIPpt
 {
     public sealed class PowerpointExitMonitor
     {
+        public PowerpointExitMonitor(Application application)
+        {
+            this.Application = application;
+            application.PresentationClose += Application_PresentationClose;
+            application.PresentationCloseFinal += Application_PresentationCloseFinal;
+        }
+
         #region Public Properties
 
         public Application Application { get; private set; }

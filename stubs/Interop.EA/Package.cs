@@ -28,6 +28,9 @@ namespace EA
         public Element Element => RowId == 0 ? null :
             Repo.Load(() => new Element(Repo), "Object_Type='Package' AND PDATA1=@p0", RowId.ToString()).FirstOrDefault();
 
+        /// <summary>The stereotypes of the package's element ("" for a root model).</summary>
+        public string StereotypeEx => Element?.StereotypeEx ?? "";
+
         public Collection Packages => new Collection(
             () => Children(() => new Package(Repo), "Parent_ID=@p0"),
             (name, type) => New(Repo, name, PackageID));

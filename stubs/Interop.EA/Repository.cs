@@ -144,7 +144,7 @@ namespace EA
         }
 
         // The stand-in draws nothing: opening and refreshing views have nothing to do.
-        public void OpenDiagram(int DiagramID) { }
+        public void OpenDiagram(int DiagramID) { OpenDiagramID = DiagramID; }
 
         /// <summary>
         /// Saving a diagram stores a link for each connector between two of its elements that has
@@ -160,7 +160,7 @@ namespace EA
         public void RefreshModelView(int PackageID) { }
         public void ReloadDiagram(int DiagramID) { }
 
-        public Project GetProjectInterface() => new Project();
+        public Project GetProjectInterface() => new Project { repository = this };
 
         /// <summary>
         /// A notes field in another format. The tool keeps notes as its own markup (HTML-like tags
@@ -173,6 +173,28 @@ namespace EA
             var plain = System.Text.RegularExpressions.Regex.Replace(Text, @"<br\s*/?>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             plain = System.Text.RegularExpressions.Regex.Replace(plain, "<[^>]+>", "");
             return System.Net.WebUtility.HtmlDecode(plain);
+        }
+
+        // ---- members the PowerPoint add-in calls ----
+
+        /// <summary>The diagram last opened in a view, 0 for none.</summary>
+        internal int OpenDiagramID;
+
+        public Attribute GetAttributeByGuid(string GUID) => One(() => new Attribute(this), "ea_guid=@p0", GUID);
+        public Method GetMethodByGuid(string GUID) => One(() => new Method(this), "ea_guid=@p0", GUID);
+        public void RefreshOpenDiagrams(bool FullReload) { }
+        public void CloseDiagram(int DiagramID) { if (OpenDiagramID == DiagramID) OpenDiagramID = 0; }
+
+        /// <summary>The project's own GUID, made once and kept in the file (usys_system).</summary>
+        public string ProjectGUID
+        {
+            get
+            {
+                if (Scalar("SELECT Value FROM usys_system WHERE Property='ProjectGUID'") is string guid) return guid;
+                guid = NewGuid();
+                Run("INSERT INTO usys_system (Property, Value) VALUES ('ProjectGUID', @p0)", guid);
+                return guid;
+            }
         }
 
         /// <summary>The licence call. The stand-in refuses the licence: it always answers 0 with 0 days.</summary>
@@ -251,6 +273,35 @@ namespace EA
 
         /// <summary>The stand-in draws nothing: it writes no diagram image and answers false.</summary>
         public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type) => false;
+
+        // ---- members the PowerPoint add-in calls ----
+        internal Repository repository;
+
+        /// <summary>The stand-in keeps no cache: the model is always read from the file.</summary>
+        public void ReloadProject() { }
+
+        /// <summary>
+        /// Writes the diagram open in the view as an image, its format from the file's extension. The
+        /// stand-in draws nothing: the image is a blank placeholder. False when no diagram is open.
+        /// </summary>
+        public bool SaveDiagramImageToFile(string FileName)
+        {
+            if (repository == null || repository.OpenDiagramID == 0) return false;
+            string ext = Path.GetExtension(FileName).ToLowerInvariant();
+            if (ext == ".svg")
+            {
+                File.WriteAllText(FileName, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"400\" height=\"300\"/>");
+                return true;
+            }
+            var format = ext == ".png" ? System.Drawing.Imaging.ImageFormat.Png : ext == ".bmp" ? System.Drawing.Imaging.ImageFormat.Bmp
+                : ext == ".gif" ? System.Drawing.Imaging.ImageFormat.Gif : System.Drawing.Imaging.ImageFormat.Jpeg;
+            using (var image = new System.Drawing.Bitmap(400, 300))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(image)) g.Clear(System.Drawing.Color.White);
+                image.Save(FileName, format);
+            }
+            return true;
+        }
     }
 
     /// <summary>A tagged-value type of the model, one row of t_propertytypes.</summary>

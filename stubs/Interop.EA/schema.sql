@@ -188,3 +188,8 @@ CREATE TABLE IF NOT EXISTS t_xref (
   Type TEXT,
   Client TEXT,
   Description TEXT);
+
+-- the project's own settings (the PowerPoint add-in reads ProjectGUID)
+CREATE TABLE IF NOT EXISTS usys_system (
+  Property TEXT PRIMARY KEY,
+  Value TEXT);
