@@ -167,7 +167,7 @@ namespace EAWIPpt
             }
             if (selectedColumnCheckBoxList == null || selectedColumnCheckBoxList.CheckedItems.Count == 0)
             {
-                if (StyleFormatComboBox.SelectedItem.ToString() != "Text" && StyleFormatComboBox.SelectedItem.ToString() != "Diagram Image")
+                if (StyleFormatComboBox.SelectedItem.ToString() != LanguageUtilities.GetStringValue("SELECT_TEXT_FROM_EA_REPOSITORY") && StyleFormatComboBox.SelectedItem.ToString() != LanguageUtilities.GetStringValue("SELECT_IMAGE_FROM_EA_REPOSITORY"))
                 {
                     MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_TO_SELECT_PROPERTY"), Session.ProductName);
                     return;
@@ -570,7 +570,7 @@ namespace EAWIPpt
                     items.Add(entry.Key);
                 }
 
-                if (!Type.Equals(LanguageUtilities.GetStringValue("SELECT_RELATION_FROM_EA_REPOSITORY")) || !Type.Equals(LanguageUtilities.GetStringValue("SELECT_DIAGRAM_RELATION_FROM_EA_REPOSITORY")))
+                if (!Type.Equals(LanguageUtilities.GetStringValue("SELECT_RELATION_FROM_EA_REPOSITORY")) && !Type.Equals(LanguageUtilities.GetStringValue("SELECT_DIAGRAM_RELATION_FROM_EA_REPOSITORY")))
                 {
                     // Refresh reloads the PropertyTypes collection from the repository before it
                     // is enumerated, so recently defined tags are included.
@@ -580,10 +580,9 @@ namespace EAWIPpt
                         items.Add("tag_" + pt.Tag);
                     }
                 }
-                // ToList takes a copy, so the Sort below changes only the displayed order, not
-                // lstColumns.
-                lstColumns = items.ToList();
+                // lstColumns keeps the displayed (sorted) order, which the up/down buttons index.
                 items.Sort();
+                lstColumns = items.ToList();
                 CommonUtilities.AddItemsToCheckedListBox(ref selectedColumnCheckBoxList, ref items);
                 for (int i = 0; i < selectedColumnCheckBoxList.Items.Count; i++)
                 {

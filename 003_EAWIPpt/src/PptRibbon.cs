@@ -31,6 +31,16 @@ namespace EAWIPpt
             OpenRepository.Visible = false;
         }
 
+        /// <summary>Open shows the group of Local, Server and Cloud, enabled.</summary>
+        private void OpenRepositoryBtn_Click(object sender, RibbonControlEventArgs e)
+        {
+            OpenRepository.Visible = true;
+            foreach (RibbonControl fld in OpenRepository.Items)
+            {
+                fld.Enabled = true;
+            }
+        }
+
         private void SetLanguageDefaults()
         {
             ModelNameTextBox.Label = LanguageUtilities.GetStringValue("SELECT_MODEL_PPT");
@@ -756,7 +766,7 @@ namespace EAWIPpt
                     {
                         int shapecount = sld.Shapes.Count;
 
-                        foreach (Microsoft.Office.Interop.PowerPoint.Shape item in sld.Shapes)
+                        foreach (Microsoft.Office.Interop.PowerPoint.Shape item in sld.Shapes.Cast<Microsoft.Office.Interop.PowerPoint.Shape>().ToList())
                         {
                             try
                             {
@@ -834,7 +844,7 @@ namespace EAWIPpt
                                                     sNew.Width = p;
                                                     foreach (string f in Directory.GetFiles(Session.path, "*" + name))
                                                     {
-                                                        var fOnly = f.Split('\\').LastOrDefault();
+                                                        var fOnly = Path.GetFileName(f);
                                                         // Only files of the form "{guid}name" are removed,
                                                         // which is how the image files saved above are
                                                         // named. Other files in the folder that end in the
@@ -993,7 +1003,7 @@ namespace EAWIPpt
                 foreach (Slide sld in activeDoc.Slides)
                 {
                     List<int> removeIndex = new List<int>();
-                    foreach (Microsoft.Office.Interop.PowerPoint.Shape item in sld.Shapes)
+                    foreach (Microsoft.Office.Interop.PowerPoint.Shape item in sld.Shapes.Cast<Microsoft.Office.Interop.PowerPoint.Shape>().ToList())
                     {
                         if (item.HasTable == Microsoft.Office.Core.MsoTriState.msoTrue)
                         {
@@ -1213,8 +1223,8 @@ namespace EAWIPpt
 
                                 }
 
-                                // This adds a new table shape to the slide while sld.Shapes is
-                                // still being enumerated, then deletes the old shape.
+                                // This adds a new table shape to the slide and deletes the old
+                                // one; the loop walks a copy of the shape list taken before.
                                 this.AddtableAddress(splcldnum, item, selectedcolumn, guid, type);
 
                             }
@@ -1558,6 +1568,7 @@ namespace EAWIPpt
             this.OpenRepositoryBtn.Name = "OpenRepositoryBtn";
             this.OpenRepositoryBtn.ScreenTip = "Open Repository";
             this.OpenRepositoryBtn.SuperTip = "Used to open a existing repository";
+            this.OpenRepositoryBtn.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.OpenRepositoryBtn_Click);
             // 
             // OpenRepository
             // 

@@ -17,19 +17,13 @@ namespace EAWIPpt
             base.Initialize();
             this.Application = this.GetHostItem<Microsoft.Office.Interop.PowerPoint.Application>(typeof(Microsoft.Office.Interop.PowerPoint.Application), "Application");
             Globals.ThisAddIn = this;
-            this.CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection(null, null, "CustomTaskPanes", "CustomTaskPanes", this);
+            this.CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection();
         }
 
         protected override void FinishInitialization()
         {
             this.InternalStartup();
             this.OnStartup();
-        }
-
-        protected override void OnShutdown()
-        {
-            this.CustomTaskPanes.Dispose();
-            base.OnShutdown();
         }
 
         private void InternalStartup()

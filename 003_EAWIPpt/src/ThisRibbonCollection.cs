@@ -16,16 +16,10 @@ namespace EAWIPpt
 
     internal sealed partial class Globals
     {
-        private static ThisRibbonCollection _ThisRibbonCollection;
-
+        /// <summary>The ribbons of the running add-in (of the factory it was started with).</summary>
         internal static ThisRibbonCollection Ribbons
         {
-            get
-            {
-                if (_ThisRibbonCollection == null)
-                    _ThisRibbonCollection = new ThisRibbonCollection(Factory.GetRibbonFactory());
-                return _ThisRibbonCollection;
-            }
+            get { return new ThisRibbonCollection(Factory.GetRibbonFactory()); }
         }
     }
 }

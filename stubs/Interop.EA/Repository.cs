@@ -298,7 +298,7 @@ namespace EA
             using (var image = new System.Drawing.Bitmap(400, 300))
             {
                 using (var g = System.Drawing.Graphics.FromImage(image)) g.Clear(System.Drawing.Color.White);
-                image.Save(FileName, format);
+                using (var file = File.Create(FileName)) image.Save(file, format);
             }
             return true;
         }
