@@ -1,6 +1,5 @@
 using EA;
 using EAWordImporter;
-using EAWordImporter.EAWI;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using EAWordImporter;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Interop.Excel;
-using EAWordImporter.DataModel;
 using System.Data;
 using System.Linq;
 using EA;

@@ -2,13 +2,10 @@ using Microsoft.Office.Tools.Ribbon;
 using System;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
-using EA = EAWIWord;
 
-using EAWIWord;
 
 using System.Drawing.Imaging;
 using EAWordImporter;
-using EAWordImporter.ViewModel;
 
 namespace EAWIExcel
 {

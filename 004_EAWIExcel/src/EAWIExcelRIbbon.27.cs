@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using _Excel = Microsoft.Office.Interop.Excel;
-using EAWordImporter.CommonUtilities;
+using static EAWordImporter.CommonUtilities;
 
 namespace EAWIExcel
 {

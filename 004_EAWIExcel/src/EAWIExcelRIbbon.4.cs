@@ -36,7 +36,7 @@ namespace EAWIExcel
             xlBpmnWorksheet.Cells[TargetRowcount + 1, 8].Style = Globals.ThisAddIn.Application.ActiveWorkbook.Styles[11];
             Iscolorset = false;
             // Columns 2 to 5 and 9 are copied from the row above.
-            TargetData = xlBpmnWorksheet.Cells[TargetRowcount, 2].value;
+            TargetData = xlBpmnWorksheet.Cells[TargetRowcount, 2].Value;
             xlBpmnWorksheet.Cells[TargetRowcount + 1, 2].Value = xlBpmnWorksheet.Cells[TargetRowcount, 2].Value;
             TargetData = xlBpmnWorksheet.Cells[TargetRowcount, 3].Value;
             xlBpmnWorksheet.Cells[TargetRowcount + 1, 3].Value = xlBpmnWorksheet.Cells[TargetRowcount, 3].Value;

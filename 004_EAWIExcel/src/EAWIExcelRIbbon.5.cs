@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using EAWordImporter;
-using EAWordImporter.Preferences;
 using System.Data;
 using Microsoft.SqlServer.Server;
 using System.Linq;
@@ -17,7 +16,6 @@ using static EAWordImporter.CommonUtilities;
 
 namespace EAWIExcel
 {
-    [ComVisible(true)]
     public partial class EAWIExcelRIbbon : Microsoft.Office.Tools.Ribbon.RibbonBase
     {
         /// <summary>

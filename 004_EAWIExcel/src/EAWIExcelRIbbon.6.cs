@@ -1,23 +1,12 @@
-using EAWordImporter.Models.Exceptions;
-using EAWordImporter.Parsers;
-using EAWordImporter.Scripting.DTO;
-using EAWordImporter.Scripting.Global;
-using EAWordImporter.Scripting.ScriptEngines;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Tools.Ribbon;
-using OfficeRibbonX;
 using System.Windows.Forms;
 
 namespace EAWIExcel
 {
-    public class EAWIExcelRIbbon : RibbonBase
+    public partial class EAWIExcelRIbbon : RibbonBase
     {
-        public EAWIExcelRIbbon()
-            : base(Globals.Factory.GetRibbonFactory())
-        {
-        }
-
         private static void SetCursorToWaiting()
         {
             // Sets the pointer for the whole Excel application, not just this ribbon.

@@ -147,11 +147,11 @@ namespace EAWIExcel
                         if (activeWorkbook.Path != "" || SwitchExcelFunctionality.Text == CommonUtilities.SysMLReqtManager || SwitchExcelFunctionality.Text == CommonUtilities.BPMNVisualizer)
                         {
 
-                            // The two GUIDs are COM class IDs; the Data Links object shows the
-                            // standard OLE DB connection dialog, and the connection object it
-                            // creates is replaced by the result of PromptNew just below.
-                            DataLinks lDataLinks = (DataLinks)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("2206CDB2-19C1-11D1-89E0-00C04FD7A829")));
-                            ADODB.Connection lConnection = (ADODB.Connection)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00000514-0000-0010-8000-00AA006D2EA4")));
+                            // The Data Links object shows the connection dialog, and the
+                            // connection object created here is replaced by the result of
+                            // PromptNew just below.
+                            DataLinks lDataLinks = new DataLinks();
+                            ADODB.Connection lConnection = new ADODB.Connection();
 
                             // PromptNew returns null when the user cancels the dialog, so the null
                             // check below is the cancel path and nothing is closed or opened in

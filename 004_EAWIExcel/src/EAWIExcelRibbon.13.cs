@@ -5,12 +5,11 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using Word = Microsoft.Office.Interop.Word;
 
 
 namespace EAWIExcel
 {
-public class EAWIExcelRIbbon : RibbonBase
+public partial class EAWIExcelRIbbon : RibbonBase
 	{
 	/// <summary>
 	/// Renames only when the old name exists, so a missing column is skipped silently instead of

@@ -9,8 +9,6 @@ namespace EAWIExcel {
     using System.Windows.Forms;
     using EAWordImporter;
     using Microsoft.Office.Interop.Excel;
-    using EAWordImporter.MDGBuilder;
-    using CommonMarkLib;
     using EA;
 
     public partial class EAWIExcelRIbbon {

@@ -1,5 +1,5 @@
 // Stand-in for the Office shared library (Microsoft.Office.Core): the tri-state flag the Office
-// programs' automation takes. Values as in the Office type library.
+// programs' automation takes, and the size of a ribbon control. Values as in the Office type library.
 namespace Microsoft.Office.Core
 {
     public enum MsoTriState
@@ -9,5 +9,11 @@ namespace Microsoft.Office.Core
         msoCTrue = 1,
         msoTriStateToggle = -3,
         msoTriStateMixed = -2
+    }
+
+    public enum RibbonControlSize
+    {
+        RibbonControlSizeRegular = 0,
+        RibbonControlSizeLarge = 1
     }
 }
