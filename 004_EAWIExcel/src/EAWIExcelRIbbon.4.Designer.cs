@@ -219,7 +219,6 @@ namespace EAWIExcel
             // 
             // ProfileComboBox
             // 
-            this.ProfileComboBox.SizeString = "qqqqqqqqqqqqqqqqqqqqqq";
             this.ProfileComboBox.Name = "ProfileComboBox";
             this.ProfileComboBox.SelectionChanged += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.ProfileComboBox_SelectionChanged_1);
             // 
