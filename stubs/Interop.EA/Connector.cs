@@ -68,6 +68,8 @@ namespace EA
         public string Role { get => owner.Str(prefix + "Role"); set => owner.Set(prefix + "Role", value); }
         public string Stereotype { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
         public string StereotypeEx { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
+        /// <summary>Set by the Excel ribbon's requirement sync on the links it adds.</summary>
+        public string Navigable { get => owner.Str(prefix + "IsNavigable"); set => owner.Set(prefix + "IsNavigable", value); }
     }
 
     public class ConnectorTag : RowObject

@@ -36,6 +36,12 @@ namespace EA
         public int PackageID { get => Int("Package_ID"); set => Set("Package_ID", value); }
         public int ShowDetails { get => Int("ShowDetails"); set => Set("ShowDetails", value); }
 
+        // Used by the Excel ribbon's BPMN sync: the element the diagram is under (0 for none) and
+        // the placement of an element on the diagram (null when it is not on it).
+        public int ParentID { get => Int("ParentID"); set => Set("ParentID", value); }
+        public DiagramObject GetDiagramObjectByID(int ID, string DUID) =>
+            DiagramObjects.Cast<DiagramObject>().FirstOrDefault(o => o.ElementID == ID);
+
         public Collection DiagramObjects => new Collection(
             () => Children(() => new DiagramObject(Repo), "Diagram_ID=@p0"),
             (name, type) => DiagramObject.New(Repo, DiagramID));

@@ -54,6 +54,14 @@ namespace EA
             () => Children(() => new Connector(Repo), "Start_Object_ID=@p0 OR End_Object_ID=@p0"),
             (name, type) => Connector.New(Repo, name, type, ElementID));
 
+        // Used by the Excel ribbon: diagrams under the element (ParentID = this element), and
+        // Refresh, which has nothing to reload since every collection reads the file.
+        public Collection Diagrams => new Collection(
+            () => Children(() => new Diagram(Repo), "ParentID=@p0"),
+            (name, type) => { var d = Diagram.New(Repo, name, type, PackageID); d.Set("ParentID", ElementID); return d; });
+
+        public void Refresh() { }
+
         /// <summary>Child elements (ParentID = this element).</summary>
         public Collection Elements => new Collection(
             () => Children(() => new Element(Repo), "ParentID=@p0"),

@@ -45,6 +45,11 @@ namespace EA
             () => Element?.Connectors.Cast<Connector>().ToList() ?? new List<Connector>(),
             (name, type) => Connector.New(Repo, name, type, Element?.ElementID ?? 0));
 
+        // Read by the Excel ribbon's construct picker: the package's flags ("isModel=1;…") and its
+        // element's stereotypes.
+        public string Flags { get => Str("PackageFlags"); set => Set("PackageFlags", value); }
+        public string StereotypeEx => Element?.StereotypeEx ?? "";
+
         public override bool Update()
         {
             base.Update();

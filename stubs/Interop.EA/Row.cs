@@ -73,6 +73,13 @@ namespace EA
 
         public void Refresh() { }
 
+        /// <summary>Deletes the item at the index from the model (the Excel ribbon's sync removes links so).</summary>
+        public void Delete(short index)
+        {
+            var o = (RowObject)load()[index];
+            o.Repo.Run("DELETE FROM " + o.Table + " WHERE " + o.Key + "=@p0", o.RowId);
+        }
+
         public IEnumerator GetEnumerator() => load().GetEnumerator();
     }
 }

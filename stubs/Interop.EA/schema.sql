@@ -5,6 +5,7 @@ CREATE TABLE IF NOT EXISTS t_package (
   Package_ID INTEGER PRIMARY KEY AUTOINCREMENT,
   Name TEXT,
   Parent_ID INTEGER DEFAULT 0,
+  PackageFlags TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_object (
@@ -76,6 +77,8 @@ CREATE TABLE IF NOT EXISTS t_connector (
   DestRole TEXT,
   SourceStereotype TEXT,
   DestStereotype TEXT,
+  SourceIsNavigable TEXT,
+  DestIsNavigable TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_connectortag (
