@@ -38,6 +38,9 @@ namespace EA
         public bool OpenFile(string FilePath)
         {
             CloseFile();
+            // A server or cloud repository ("DBType=n;Connect=…", "…;Connect=Cloud=…"): the
+            // stand-in reaches none, so it fails as when the server cannot be reached.
+            if (FilePath.Contains("Connect=")) return false;
             conn = new SqliteConnection("Data Source=" + FilePath + ";Version=3");
             conn.Open();
             ConnectionString = FilePath;
