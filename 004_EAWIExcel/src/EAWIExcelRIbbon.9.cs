@@ -120,7 +120,7 @@ namespace EAWIExcel
                 {
                         Session.enableSync = false;
                         btnPreview.Enabled = true;
-                        string profileName = ProfileComboBox.SelectedItem.ToString();
+                        string profileName = ProfileComboBox.SelectedItem.Label;
                         string profileXML = CommonUtilities.GetProfileMetaDeta(profileName, "");
                         string profileType = "";
                         var profiles = new EAWIProfile().Read(profileXML).Select(pro => pro);

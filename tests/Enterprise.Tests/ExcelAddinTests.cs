@@ -23,6 +23,7 @@ namespace Enterprise.Tests
         readonly string workbook = Path.Combine(Path.GetTempPath(), "exceladdin-" + Guid.NewGuid() + ".xlsx");
         readonly OfficeHost.Host host;
         readonly EAWIExcelRIbbon ribbon;
+        readonly string profile = "exceladdin-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public ExcelAddinTests()
         {
@@ -38,6 +39,7 @@ namespace Enterprise.Tests
             Session.Repository = null;
             File.Delete(model);
             File.Delete(workbook);
+            foreach (string f in Directory.GetFiles(Globals.UEProfileDirPath.Replace('\\', '/'), profile + "*")) File.Delete(f);
         }
 
         T Control<T>(string name) => (T)typeof(EAWIExcelRIbbon).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
@@ -117,6 +119,45 @@ namespace Enterprise.Tests
             Assert.True(Control<RibbonButton>("btnPreview").Enabled);
             Assert.True(Control<RibbonDropDown>("ProfileComboBox").Enabled);
             Assert.True(Control<RibbonEditBox>("PackageNameTextBox").Enabled);
+        }
+    
+        [Fact]
+        public void AddProfileListsTheNewProfileAndPreviewShowsTheWorkbookThroughIt()
+        {
+            host.Open(workbook);
+            Call("ToOpenConnection", model);
+            Shown(Control<RibbonButton>("btnAddProfile").PerformClick, f =>
+            {
+                if (Ui.ChooseFiles(f, workbook)) return true;
+                if (!(f is ExcelCreateProfileForm c)) return false;
+                Ui.Find<TextBox>(c, t => t.Name == "textBoxName").Text = profile;
+                Ui.Find<Button>(c, b => b.Name == "buttonBrowse").PerformClick();
+                var mappings = (DataTable)Ui.Find<DataGridView>(c).DataSource;
+                mappings.Select("Column = 'Name'").Single()["Property"] = "Name";
+                mappings.Select("Column = 'Parent'").Single()["Property"] = "ParentName";
+                Ui.Find<CheckBox>(c, b => b.Name == "checkBoxTypeColumn").Checked = true;
+                Ui.Find<ComboBox>(c, b => b.Name == "comboBoxTypeColumn").SelectedItem = "Type";
+                Ui.Find<Button>(c, b => b.Name == "buttonCreate").PerformClick();
+                return true;
+            });
+            var profiles = Control<RibbonDropDown>("ProfileComboBox");
+            RibbonDropDownItem item = profiles.Items.Single(i => i.Label == profile);
+            Assert.Equal("USER DEFINED OBJECT PROFILES", profiles.Items[profiles.Items.IndexOf(item) - 1].Label);
+
+            profiles.PerformSelectionChanged(item);
+            // The profile takes each row's parent from the sheet: no hierarchy to preserve.
+            Assert.False(Control<RibbonCheckBox>("chkPreserveHierarchy").Enabled);
+            Control<RibbonEditBox>("PackageNameTextBox").PerformTextChanged("Imported");
+            DataTable rows = null;
+            var messages = Shown(Control<RibbonButton>("btnPreview").PerformClick, f =>
+            {
+                if (!(f is PreviewForm p)) return false;
+                rows = (DataTable)Ui.Find<DataGridView>(p).DataSource;
+                return Ui.Close(p);
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal(new[] { "Login", "Password", "Lockout", "Reports", "Export" }, rows.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
         }
     }
 }
