@@ -157,27 +157,31 @@ namespace Microsoft.Office.Tools.Ribbon
     public class RibbonDropDown : RibbonControl
     {
         private RibbonDropDownItem selected;
+        private bool picked;
 
         public IList<RibbonDropDownItem> Items { get; } = new List<RibbonDropDownItem>();
 
-        /// <summary>The picked item; the first item while none is picked, null when the list is empty.</summary>
+        /// <summary>
+        /// The item picked or set (null once set to null); the first item while none is, or when
+        /// the one picked is no longer in the list.
+        /// </summary>
         public RibbonDropDownItem SelectedItem
         {
-            get => selected != null && Items.Contains(selected) ? selected : Items.FirstOrDefault();
-            set => selected = value;
+            get => picked && (selected == null || Items.Contains(selected)) ? selected : Items.FirstOrDefault();
+            set { selected = value; picked = true; }
         }
 
         public int SelectedItemIndex
         {
             get => Items.IndexOf(SelectedItem);
-            set => selected = Items[value];
+            set => SelectedItem = Items[value];
         }
 
         public event RibbonControlEventHandler SelectionChanged;
         /// <summary>The user picks an item.</summary>
         public void PerformSelectionChanged(RibbonDropDownItem item)
         {
-            selected = item;
+            SelectedItem = item;
             SelectionChanged?.Invoke(this, new RibbonControlEventArgs(this));
         }
     }

@@ -121,8 +121,8 @@ namespace Enterprise.Tests
             Assert.True(Control<RibbonEditBox>("PackageNameTextBox").Enabled);
         }
     
-        [Fact]
-        public void AddProfileListsTheNewProfileAndPreviewShowsTheWorkbookThroughIt()
+        /// <summary>Connects, then Add Profile: a profile of the workbook's sheet (type column, name and parent columns) made in 001's form.</summary>
+        void ConnectAndAddProfile()
         {
             host.Open(workbook);
             Call("ToOpenConnection", model);
@@ -140,6 +140,12 @@ namespace Enterprise.Tests
                 Ui.Find<Button>(c, b => b.Name == "buttonCreate").PerformClick();
                 return true;
             });
+        }
+
+        [Fact]
+        public void AddProfileListsTheNewProfileAndPreviewShowsTheWorkbookThroughIt()
+        {
+            ConnectAndAddProfile();
             var profiles = Control<RibbonDropDown>("ProfileComboBox");
             RibbonDropDownItem item = profiles.Items.Single(i => i.Label == profile);
             Assert.Equal("USER DEFINED OBJECT PROFILES", profiles.Items[profiles.Items.IndexOf(item) - 1].Label);
@@ -158,6 +164,120 @@ namespace Enterprise.Tests
 
             Assert.Empty(messages);
             Assert.Equal(new[] { "Login", "Password", "Lockout", "Reports", "Export" }, rows.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+        }
+    
+        [Fact]
+        public void ProfileManagerOpensOnTheExcelProfiles()
+        {
+            ConnectAndAddProfile();
+            DataGridView grid = null;
+            Shown(Control<RibbonButton>("btnProfileManager").PerformClick, f => f is ExcelProfileManagerForm m && (grid = Ui.Find<DataGridView>(m)) != null && Ui.Close(m));
+            Assert.Contains(profile, ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+        }
+
+        [Fact]
+        public void PreviewIsRefusedWithoutModelProfilePackageNameOrASavedWorkbook()
+        {
+            Func<List<string>> preview = () => Shown(Control<RibbonButton>("btnPreview").PerformClick);
+            host.Open(workbook);
+            Assert.Contains(Text("NOTIFY_TO_SELECT_MODEL"), Assert.Single(preview()));
+            ConnectAndAddProfile();
+            var profiles = Control<RibbonDropDown>("ProfileComboBox");
+            profiles.PerformSelectionChanged(profiles.Items.First(i => i.Label == "USER DEFINED OBJECT PROFILES"));
+            Assert.Contains(Text("NOTIFY_SELECT_PROFILE"), Assert.Single(preview()));
+            profiles.PerformSelectionChanged(profiles.Items.Single(i => i.Label == profile));
+            Assert.Contains(Text("NOTIFY_PACKAGE_NAME_EMPTY"), Assert.Single(preview()));
+            Control<RibbonEditBox>("PackageNameTextBox").PerformTextChanged("Imported");
+            dynamic sheet = ((dynamic)host.Application).ActiveWorkbook.ActiveSheet;
+            sheet.Cells[2, 1].Value = "Sign-in";
+            Assert.Contains(Text("NOTIFY_SAVE_EDITED_DOCUMENT"), Assert.Single(preview()));
+            ((dynamic)host.Application).Workbooks.Add();
+            Assert.Contains(Text("NOTIFY_SAVE_DOCUMENT"), Assert.Single(preview()));
+        }
+
+        [Fact]
+        public void EnableSyncAsksForTheBackupWorkbookAndCancelUnticksIt()
+        {
+            host.Open(workbook);
+            var sync = Control<RibbonCheckBox>("chkEnableSync");
+            string proposed = null;
+            Shown(sync.PerformClick, f =>
+            {
+                if (!(f is SyncDocumentSavePath d)) return false;
+                proposed = Ui.Find<TextBox>(d, t => t.Name == "FileNameTextBox").Text;
+                return Ui.Find<Button>(d, b => b.Name == "btnApply").PerformClickAndTrue();
+            });
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(workbook), Path.GetFileNameWithoutExtension(workbook) + "(1).xlsx"), proposed);
+            Assert.Equal(proposed, Session.syncFilePath);
+            Assert.True(sync.Checked);
+
+            sync.PerformClick();
+            Shown(sync.PerformClick, f => f is SyncDocumentSavePath d && Ui.Find<Button>(d, b => b.Name == "btnClose").PerformClickAndTrue());
+            Assert.False(sync.Checked);
+        }
+
+        [Fact]
+        public void LogSwitchesSetTheSessionsLogFlag()
+        {
+            Control<RibbonCheckBox>("chkLogFile").PerformClick();
+            Assert.True(Session.LogFile);
+            Mode(CommonUtilities.SysMLReqtManager);
+            Control<RibbonCheckBox>("chkImportLogFile").PerformClick();
+            Control<RibbonCheckBox>("chkImportLogFile").PerformClick();
+            Assert.False(Session.LogFile);
+        }
+
+        [Fact]
+        public void AboutShowsTheRefusedLicence()
+        {
+            var shown = Shown(Control<RibbonButton>("btnAbout").PerformClick);
+            Assert.Contains(AboutForm.LicenseText(0), Assert.Single(shown));
+        }
+
+        [Fact]
+        public void HelpOpensTheUserGuideAtTheModesTopic()
+        {
+            Assert.Equal(Ui.GuideTopic("ExcelPluginControls"), Ui.Opened(Control<RibbonButton>("btnHelp").PerformClick));
+            Mode(CommonUtilities.BPMNVisualizer);
+            Assert.Equal(Ui.GuideTopic("Excel_BPMN_Visualizer"), Ui.Opened(Control<RibbonButton>("btnHelp").PerformClick));
+        }
+
+        [Fact]
+        public void AServerConnectionFromTheDataLinkBoxIsOpenedByItsDatabaseType()
+        {
+            ADODB.Connection connection = null;
+            Shown(() => connection = (ADODB.Connection)new MSDASC.DataLinks().PromptNew(), f =>
+            {
+                Ui.Find<TextBox>(f).Text = "Provider=SQLOLEDB.1;Data Source=dbserver;Initial Catalog=models";
+                return f.AcceptButton is Button ok && ok.PerformClickAndTrue();
+            });
+            string connect = "";
+            Assert.Equal(1, EAWI.ToIdentifyServerType(connection.ConnectionString, ref connect));
+            Assert.Equal(connection.ConnectionString, connect);
+
+            // No server is reached from here: the ribbon shows no model, as after a failed connection.
+            Call("ToOpenConnection", "DBType=1;Connect=" + connect + ";LazyLoad=1;");
+            Assert.Null(Session.Repository);
+            Assert.Equal("", Control<RibbonEditBox>("ModelNameTextBox").Text);
+        }
+
+        [Theory]
+        [InlineData("Provider=OraOLEDB.Oracle.1;Data Source=orcl", 3)]
+        [InlineData("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=model.eap", 2)]
+        [InlineData("Provider=MSDASQL.1;DSN=mysql models", 0)]
+        [InlineData("Provider=SQLNCLI11;Server=db", 1)]
+        [InlineData("Provider=SomethingElse;Server=db", -1)]
+        public void ServerTypeFollowsTheProvider(string connection, int dbType)
+        {
+            string connect = "";
+            Assert.Equal(dbType, EAWI.ToIdentifyServerType(connection, ref connect));
+        }
+
+        [Fact]
+        public void CancellingTheCloudDialogLeavesNoCredentialsToConnectWith()
+        {
+            Shown(() => new CloudConnectionEA().ShowDialog(), f => f is CloudConnectionEA c && Ui.Close(c));
+            Assert.Null(CommonUtilities.CloudCredentialsEA);
         }
     }
 }
