@@ -60,12 +60,19 @@ namespace EAWordImporter
         }
 
         /// <summary>
-        /// Sync has already in use by Visio
+        /// Sync has already in use by Visio; a workbook (the Excel add-in's) is in use when it
+        /// cannot be opened alone.
         /// </summary>
         /// <param name="filePath"></param>
         /// <returns></returns>
         public bool isFileOpen(string filePath)
         {
+            if (IsWorkbook(filePath))
+            {
+                try { using (new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) return false; }
+                catch (FileNotFoundException) { return false; }
+                catch (IOException) { FileNameTextBox.Text = ""; return true; }
+            }
             try
             {
                 // Try to access the full visio file
@@ -141,9 +148,10 @@ namespace EAWordImporter
                     backupdoc.InitialDirectory = System.IO.Path.GetFullPath(path);
                     backupdoc.RestoreDirectory = true;
                 }
-                backupdoc.Title = "Save Visio Document";
-                backupdoc.Filter = "Visio Documents (*.vsd, *.vsdx)|*.vsd;*.vsdx";
-                backupdoc.DefaultExt = "vsdx";
+                // The backup is of the document's kind: a Visio drawing, or the Excel add-in's workbook.
+                backupdoc.Title = IsWorkbook(originalpath) ? "Save Excel Workbook" : "Save Visio Document";
+                backupdoc.Filter = IsWorkbook(originalpath) ? "Excel Workbooks (*.xlsx)|*.xlsx" : "Visio Documents (*.vsd, *.vsdx)|*.vsd;*.vsdx";
+                backupdoc.DefaultExt = IsWorkbook(originalpath) ? "xlsx" : "vsdx";
                 if (backupdoc.ShowDialog() == DialogResult.OK)
                 {
                     // A path is accepted only after the open check. A rejected pick leaves the box
@@ -171,6 +179,8 @@ namespace EAWordImporter
         /// no backup path, or a backup path equal to the original. The path comparison is an exact
         /// string match, so the same file written differently passes.
         /// </summary>
+        private static bool IsWorkbook(string filePath) => System.IO.Path.GetExtension(filePath ?? "").ToLowerInvariant() == ".xlsx";
+
         public bool Validation()
         {
             if (originalpath == "")

@@ -199,16 +199,29 @@ namespace Enterprise.Tests
         public void EnableSyncAsksForTheBackupWorkbookAndCancelUnticksIt()
         {
             host.Open(workbook);
+            string backup = Path.ChangeExtension(workbook, null) + "-backup.xlsx", offered = null;
             var sync = Control<RibbonCheckBox>("chkEnableSync");
             string proposed = null;
-            Shown(sync.PerformClick, f =>
+            Ui.Run(sync.PerformClick, f =>
             {
-                if (!(f is SyncDocumentSavePath d)) return false;
-                proposed = Ui.Find<TextBox>(d, t => t.Name == "FileNameTextBox").Text;
-                return Ui.Find<Button>(d, b => b.Name == "btnApply").PerformClickAndTrue();
+                if (f is SyncDocumentSavePath d)
+                {
+                    // Browse first; the dialog comes back (false) to be applied.
+                    if (proposed != null) return Ui.Find<Button>(d, b => b.Name == "btnApply").PerformClickAndTrue();
+                    proposed = Ui.Find<TextBox>(d, t => t.Name == "FileNameTextBox").Text;
+                    Ui.Find<Button>(d, b => b.Name == "buttonBrowse").PerformClick();
+                    return false;
+                }
+                var name = Ui.Find<ComboBox>(f, c => c.DropDownStyle != ComboBoxStyle.DropDownList);
+                if (name == null) return false;
+                offered = Ui.Texts(f);
+                name.Text = backup;
+                return Ui.Find<Button>(f, b => b.Text == "Save").PerformClickAndTrue();
             });
-            Assert.Equal(Path.Combine(Path.GetDirectoryName(workbook), Path.GetFileNameWithoutExtension(workbook) + "(1).xlsx"), proposed);
-            Assert.Equal(proposed, Session.syncFilePath);
+            Assert.Equal(Path.ChangeExtension(workbook, null) + "(1).xlsx", proposed);
+            // Browse offers workbooks for the backup of a workbook.
+            Assert.Contains("*.xlsx", offered);
+            Assert.Equal(backup, Session.syncFilePath);
             Assert.True(sync.Checked);
 
             sync.PerformClick();
