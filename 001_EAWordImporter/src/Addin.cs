@@ -60,6 +60,20 @@ namespace EAWordImporter
 
                     case CommonUtilities.ImportExcelDocument:
                         StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Excel Workbook (*.xlsx)|*.xlsx" })
+                        {
+                            if (dialog.ShowDialog() != DialogResult.OK) break;
+                            string profileName = PreviewForm.ChooseProfile();
+                            if (profileName == null) break;
+                            Session.dtconnectorDefnition = new System.Data.DataTable();
+                            Session.isContainconnectors = false;
+                            Session.excelParentGuid = string.Empty;
+                            Session.enableSync = false;
+                            // The sheet is the profile's.
+                            Session.activeexcelSheetName = string.Empty;
+                            using (PreviewForm preview = new PreviewForm(repository.ConnectionString, Session.Package.Name, profileName, dialog.FileName, false, false))
+                                preview.ShowDialog();
+                        }
                         break;
 
                     case CommonUtilities.ExporttoExcel:
@@ -68,14 +82,20 @@ namespace EAWordImporter
 
                     case CommonUtilities.WordProfiles:
                         StartJob(Globals.ImportType.itWord, Globals.WTmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExcelProfiles:
                         StartJob(Globals.ImportType.itExcel, Globals.ETmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExportExcelProfiles:
                         StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                            manager.ShowDialog();
                         break;
 
                     case CommonUtilities.ExcelEASyncOpeninExcel:

@@ -28,9 +28,6 @@ namespace EA
         public Element Element => RowId == 0 ? null :
             Repo.Load(() => new Element(Repo), "Object_Type='Package' AND PDATA1=@p0", RowId.ToString()).FirstOrDefault();
 
-        /// <summary>The stereotypes of the package's element ("" for a root model).</summary>
-        public string StereotypeEx => Element?.StereotypeEx ?? "";
-
         public Collection Packages => new Collection(
             () => Children(() => new Package(Repo), "Parent_ID=@p0"),
             (name, type) => New(Repo, name, PackageID));
@@ -47,6 +44,11 @@ namespace EA
         public Collection Connectors => new Collection(
             () => Element?.Connectors.Cast<Connector>().ToList() ?? new List<Connector>(),
             (name, type) => Connector.New(Repo, name, type, Element?.ElementID ?? 0));
+
+        // Read by the Excel ribbon's construct picker: the package's flags ("isModel=1;…") and its
+        // element's stereotypes.
+        public string Flags { get => Str("PackageFlags"); set => Set("PackageFlags", value); }
+        public string StereotypeEx => Element?.StereotypeEx ?? "";
 
         public override bool Update()
         {
