@@ -28,6 +28,12 @@ namespace OfficeHost
                 CreateApplication = () => new Microsoft.Office.Interop.Excel.Application(),
                 CreateFactory = () => new Microsoft.Office.Tools.Excel.ApplicationFactory(),
                 Open = (app, file) => ((dynamic)app).Workbooks.Open(file)
+            },
+            ["EAWIPpt"] = new HostKind
+            {
+                CreateApplication = () => new Microsoft.Office.Interop.PowerPoint.Application(),
+                CreateFactory = () => new Factory(),
+                Open = (app, file) => ((dynamic)app).Presentations.Open(file)
             }
         };
 
