@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
+using A = DocumentFormat.OpenXml.Drawing;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
@@ -92,8 +93,18 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Slides Slides => new Slides(this);
         internal DocumentWindow Window { get; }
 
+        /// <summary>Writes the file; links and images that no shape uses any more are dropped, as PowerPoint does.</summary>
         public void Save()
         {
+            foreach (SlidePart part in Document.PresentationPart.SlideParts)
+            {
+                var used = new HashSet<string>(part.Slide.Descendants<A.HyperlinkOnClick>().Select(h => h.Id?.Value)
+                    .Concat(part.Slide.Descendants<A.Blip>().Select(b => b.Embed?.Value)));
+                foreach (var link in part.HyperlinkRelationships.Where(r => !used.Contains(r.Id)).ToList())
+                    part.DeleteReferenceRelationship(link);
+                foreach (var image in part.ImageParts.Where(i => !used.Contains(part.GetIdOfPart(i))).ToList())
+                    part.DeletePart(image);
+            }
             Document.Save();
             using (var copy = Document.Clone(FullName)) { }
             Saved = MsoTriState.msoTrue;
