@@ -146,7 +146,7 @@ namespace EAWIPpt
                         var text = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 40, 120, 400, 200);
                         text.TextFrame.TextRange.Text = node.Text;
                         text.TextFrame.TextRange.ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address =
-                            "E*" + guid + "*" + (loadType == "ELEMENTS" ? "elements" : loadType.ToLower()) + "*" + column + "*" + form.Isincludesubpackage + "*" + form.Isincludesubelements;
+                            "E*" + guid + "*" + loadType.ToLower() + "*" + column + "*" + form.Isincludesubpackage + "*" + form.Isincludesubelements;
                         ribbon.ToRefreshText();
                     }
                     else if (form.result == "DIAGRAM")
