@@ -238,7 +238,7 @@ namespace EAWordImporter
 
                     foreach (string image_file in image_files)
                     {
-                        string cleaned_diaggrguid = image_file.Split('\\').LastOrDefault();
+                        string cleaned_diaggrguid = System.IO.Path.GetFileName(image_file);
                         // Only files named like a braced GUID with ".jpg", such as "{...}.jpg",
                         // are deleted. The picture was already embedded, since AddPicture was
                         // called with LinkToFile false and SaveWithDocument true.

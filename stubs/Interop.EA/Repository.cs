@@ -70,37 +70,65 @@ namespace EA
 
         public Diagram GetCurrentDiagram() => CurrentDiagramID == 0 ? null : GetDiagramByID(CurrentDiagramID);
 
-        public dynamic GetTreeSelectedPackage() => GetPackageByID(TreeSelectedPackageID);
+        /// <summary>Set by the host runner: a diagram selected in the project tree instead of a package (0 = none).</summary>
+        public int TreeSelectedDiagramID { get; set; }
 
-        /// <summary>The tree selection is the selected package (the host selects packages only).</summary>
-        public dynamic GetTreeSelectedObject() => GetTreeSelectedPackage();
-        public ObjectType GetTreeSelectedItemType() => TreeSelectedPackageID != 0 ? ObjectType.otPackage : ObjectType.otNone;
+        /// <summary>The selected package, or the package of the selected diagram.</summary>
+        public dynamic GetTreeSelectedPackage() =>
+            GetPackageByID(TreeSelectedDiagramID != 0 ? GetDiagramByID(TreeSelectedDiagramID).PackageID : TreeSelectedPackageID);
+
+        /// <summary>The tree selection: the selected diagram, else the selected package.</summary>
+        public dynamic GetTreeSelectedObject() => TreeSelectedDiagramID != 0 ? GetDiagramByID(TreeSelectedDiagramID) : GetTreeSelectedPackage();
+        public ObjectType GetTreeSelectedItemType() =>
+            TreeSelectedDiagramID != 0 ? ObjectType.otDiagram : TreeSelectedPackageID != 0 ? ObjectType.otPackage : ObjectType.otNone;
         /// <summary>The context item is the tree selection.</summary>
         public ObjectType GetContextItemType() => GetTreeSelectedItemType();
 
-        // The add-in tabs of the main view: name to ProgID, in opening order; the last is in front.
-        private readonly List<string> tabs = new List<string>();
+        // The add-in tabs of the main view: name to window, in opening order; the last is in front.
+        private readonly List<KeyValuePair<string, System.Windows.Forms.Form>> tabs = new List<KeyValuePair<string, System.Windows.Forms.Form>>();
 
         /// <summary>0 = no such tab, 2 = the tab is in front, 1 = open behind another.</summary>
         public int IsTabOpen(string TabName) =>
-            !tabs.Contains(TabName) ? 0 : tabs[tabs.Count - 1] == TabName ? 2 : 1;
+            !tabs.Any(t => t.Key == TabName) ? 0 : tabs[tabs.Count - 1].Key == TabName ? 2 : 1;
 
-        /// <summary>Opens the tab in front. No ActiveX control can be created here, so no control is returned.</summary>
+        /// <summary>
+        /// Opens the tab in front: creates the add-in's control whose ProgID is ControlID (the public
+        /// type of that full name in the loaded assemblies), shows it in a plain window titled
+        /// TabName, and returns it.
+        /// </summary>
         public object AddTab(string TabName, string ControlID)
         {
-            tabs.Remove(TabName);
-            tabs.Add(TabName);
-            return null;
+            RemoveTab(TabName);
+            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(ControlID)).FirstOrDefault(t => t != null)
+                ?? throw new System.Runtime.InteropServices.COMException("Class not registered: " + ControlID);
+            var control = (System.Windows.Forms.Control)Activator.CreateInstance(type);
+            control.Dock = System.Windows.Forms.DockStyle.Fill;
+            var window = new System.Windows.Forms.Form { Text = TabName, Width = 900, Height = 600 };
+            window.Controls.Add(control);
+            tabs.Add(new KeyValuePair<string, System.Windows.Forms.Form>(TabName, window));
+            window.Show();
+            return control;
         }
 
         public bool ActivateTab(string Name)
         {
-            if (!tabs.Remove(Name)) return false;
-            tabs.Add(Name);
+            int i = tabs.FindIndex(t => t.Key == Name);
+            if (i < 0) return false;
+            var tab = tabs[i];
+            tabs.RemoveAt(i);
+            tabs.Add(tab);
+            tab.Value.Activate();
             return true;
         }
 
-        public bool RemoveTab(string Name) => tabs.Remove(Name);
+        public bool RemoveTab(string Name)
+        {
+            int i = tabs.FindIndex(t => t.Key == Name);
+            if (i < 0) return false;
+            tabs[i].Value.Close();
+            tabs.RemoveAt(i);
+            return true;
+        }
 
         public Package GetPackageByID(int PackageID) => One(() => new Package(this), "Package_ID=@p0", PackageID);
         public Package GetPackageByGuid(string GUID) => One(() => new Package(this), "ea_guid=@p0", GUID);
@@ -249,8 +277,25 @@ namespace EA
         public string ImportPackageXMI(string PackageGUID, string Filename, int ImportDiagrams, int StripGUIDs) =>
             "XMI import is not available in this stand-in.";
 
-        /// <summary>The stand-in draws nothing: it writes no diagram image and answers false.</summary>
-        public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type) => false;
+        /// <summary>
+        /// The stand-in draws nothing: it writes a blank placeholder image at FileName, in the format
+        /// its extension names (.jpg, .bmp, .gif, else PNG), and answers true.
+        /// </summary>
+        public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type)
+        {
+            string extension = Path.GetExtension(FileName).ToLowerInvariant();
+            var format = extension == ".jpg" || extension == ".jpeg" ? System.Drawing.Imaging.ImageFormat.Jpeg
+                : extension == ".bmp" ? System.Drawing.Imaging.ImageFormat.Bmp
+                : extension == ".gif" ? System.Drawing.Imaging.ImageFormat.Gif : System.Drawing.Imaging.ImageFormat.Png;
+            using (var image = new System.Drawing.Bitmap(200, 150))
+            using (var paint = System.Drawing.Graphics.FromImage(image))
+            using (var file = File.Create(FileName))
+            {
+                paint.Clear(System.Drawing.Color.White);
+                image.Save(file, format);
+            }
+            return true;
+        }
     }
 
     /// <summary>A tagged-value type of the model, one row of t_propertytypes.</summary>
