@@ -327,7 +327,8 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Inserts empty cells here, moving these down (rows, xlShiftDown) or right.</summary>
         public dynamic Insert(object Shift = null, object CopyOrigin = null)
         {
-            bool right = kind == Kind.Columns || WholeColumns || Convert.ToInt32(Shift ?? 0) == (int)XlInsertShiftDirection.xlShiftToRight;
+            bool right = kind == Kind.Columns || WholeColumns
+                || (Shift is Enum || Shift is int) && Convert.ToInt32(Shift) == (int)XlInsertShiftDirection.xlShiftToRight;
             if (right && !WholeRows) sheet.Shift(true, left, this.right - left + 1, top, bottom);
             else sheet.Shift(false, top, bottom - top + 1, left, this.right);
             return true;

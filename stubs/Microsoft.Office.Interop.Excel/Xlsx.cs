@@ -14,24 +14,35 @@ namespace Microsoft.Office.Interop.Excel
     {
         private const double PixelsPerPoint = 96.0 / 72.0;
 
+        /// <summary>
+        /// Writes the workbook. One read from a file is written over that file's contents, so what
+        /// the stand-in does not keep (other styles, defined names, ...) stays where its sheets stay.
+        /// </summary>
         internal static void Save(Workbook wb, string file)
         {
-            using (var book = new XLWorkbook())
+            using (var book = File.Exists(wb.FullName) ? new XLWorkbook(wb.FullName) : new XLWorkbook())
             {
+                foreach (var gone in book.Worksheets.Where(w => !wb.Worksheets.List.Any(s => s.Name == w.Name)).ToList()) gone.Delete();
                 foreach (Worksheet sheet in wb.Worksheets)
                 {
-                    var ws = book.Worksheets.Add(sheet.Name);
+                    var ws = book.Worksheets.TryGetWorksheet(sheet.Name, out IXLWorksheet found) ? found : book.Worksheets.Add(sheet.Name);
+                    ws.Position = sheet.Index;
                     ws.Visibility = sheet.Visible == XlSheetVisibility.xlSheetVisible ? XLWorksheetVisibility.Visible
                         : sheet.Visible == XlSheetVisibility.xlSheetHidden ? XLWorksheetVisibility.Hidden : XLWorksheetVisibility.VeryHidden;
+                    foreach (var cell in ws.CellsUsed().Where(c => !sheet.cells.ContainsKey((c.Address.RowNumber, c.Address.ColumnNumber))).ToList())
+                        cell.Clear();
+                    ws.DataValidations.Delete(v => true);
+                    ws.MergedRanges.RemoveAll(r => true, true);
+                    foreach (var picture in ws.Pictures.ToList()) ws.Pictures.Delete(picture);
                     foreach (var column in sheet.columnFormat)
                     {
                         if (column.Value.TryGetValue("ColumnWidth", out object width)) ws.Column(column.Key).Width = (double)width;
-                        if (column.Value.TryGetValue("Hidden", out object hidden) && (bool)hidden) ws.Column(column.Key).Hide();
+                        if (column.Value.TryGetValue("Hidden", out object hidden)) { if ((bool)hidden) ws.Column(column.Key).Hide(); else ws.Column(column.Key).Unhide(); }
                         Format(ws.Column(column.Key).Style, column.Value);
                     }
                     foreach (var row in sheet.rowFormat)
                     {
-                        if (row.Value.TryGetValue("Hidden", out object hidden) && (bool)hidden) ws.Row(row.Key).Hide();
+                        if (row.Value.TryGetValue("Hidden", out object hidden)) { if ((bool)hidden) ws.Row(row.Key).Hide(); else ws.Row(row.Key).Unhide(); }
                         Format(ws.Row(row.Key).Style, row.Value);
                     }
                     foreach (var entry in sheet.cells)
@@ -45,8 +56,13 @@ namespace Microsoft.Office.Interop.Excel
                         if (source.Formula != null) cell.FormulaA1 = source.Formula.Substring(1);
                         else if (source.Value is string text) { cell.SetValue(text); cell.DataType = XLDataType.Text; }
                         else if (source.Value != null) cell.Value = source.Value;
+                        else cell.Clear(XLClearOptions.Contents);
                         if (format.TryGetValue("Validation.Type", out object type) && (XlDVType)type == XlDVType.xlValidateList)
-                            cell.SetDataValidation().List("\"" + format["Validation.Formula1"] + "\"", true);
+                        {
+                            // Formula1 is "a,b,c" for a list of its own, or "=$A$1:$A$5" for a list in cells.
+                            string list = (string)format["Validation.Formula1"] ?? "";
+                            cell.SetDataValidation().List(list.StartsWith("=") ? list.Substring(1) : "\"" + list + "\"", true);
+                        }
                     }
                     foreach (var (top, left, bottom, right) in sheet.merged) ws.Range(top, left, bottom, right).Merge();
                     if (sheet.AutoFilterRange != null)
@@ -55,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel
                         ws.AddPicture(new MemoryStream(shape.Image), shape.Name)
                             .MoveTo((int)(shape.Left * PixelsPerPoint), (int)(shape.Top * PixelsPerPoint))
                             .WithSize((int)(shape.Width * PixelsPerPoint), (int)(shape.Height * PixelsPerPoint));
-                    if (sheet.ProtectContents) ws.Protect();
+                    if (sheet.ProtectContents) ws.Protect(); else ws.Unprotect();
                 }
                 book.SaveAs(file);
             }
@@ -151,7 +167,7 @@ namespace Microsoft.Office.Interop.Excel
                             {
                                 var format = sheet.Cell(cell.Address.RowNumber, cell.Address.ColumnNumber, true).Format;
                                 format["Validation.Type"] = XlDVType.xlValidateList;
-                                format["Validation.Formula1"] = validation.Value.Trim('"');
+                                format["Validation.Formula1"] = validation.Value.StartsWith("\"") ? validation.Value.Trim('"') : "=" + validation.Value;
                             }
                     foreach (var merged in ws.MergedRanges)
                         sheet.merged.Add((merged.FirstCell().Address.RowNumber, merged.FirstCell().Address.ColumnNumber,
