@@ -97,11 +97,13 @@ namespace Enterprise.Tests
             return messages;
         }
 
-        /// <summary>The workbook the Excel stand-in wrote when the job made Excel visible.</summary>
+        /// <summary>The workbook the Excel stand-in wrote when the job made Excel visible (read, then the file goes).</summary>
         static Excel.Workbook Shown(string before)
         {
             Assert.NotEqual(before, Excel.Application.LastShown);
-            return new Excel.Application().Workbooks.Open(Excel.Application.LastShown);
+            var wb = new Excel.Application().Workbooks.Open(Excel.Application.LastShown);
+            File.Delete(Excel.Application.LastShown);
+            return wb;
         }
 
         static string SheetName(EA.Diagram d) => (d.Name.Length > 10 ? d.Name.Substring(0, 10) + "..." : d.Name) + "_" + d.DiagramID;
@@ -147,6 +149,8 @@ namespace Enterprise.Tests
             Assert.Equal(Excel.XlSheetVisibility.xlSheetHidden, credentials.Visible);
             string connection = credentials.Cells[1, 2].Value;
             Assert.Equal(repository.ConnectionString, EAWordImporter.CommonUtilities.DecryptCipherTextToPlainText(connection.Split('*')[1]));
+            string packageGuid = credentials.Cells[2, 2].Value;
+            Assert.Equal(package.PackageGUID, EAWordImporter.CommonUtilities.DecryptCipherTextToPlainText(packageGuid.Split('*')[1]));
             string listed = credentials.Cells[3, 3].Value;
             Assert.Contains(SheetName(orders), listed);
             Assert.Contains(SheetName(returns), listed);
