@@ -160,6 +160,14 @@ namespace Microsoft.Office.Interop.Excel
             foreach (var c in moved) cells.Remove(c.Key);
             foreach (var c in moved)
                 cells[byColumns ? (c.Key.Row, c.Key.Column + count) : (c.Key.Row + count, c.Key.Column)] = c.Value;
+            // References to moved cells follow them, as in Excel.
+            foreach (var cell in cells.Values.Where(c => c.Formula != null))
+                cell.Formula = System.Text.RegularExpressions.Regex.Replace(cell.Formula, @"(\$?)([A-Z]{1,3})(\$?)([0-9]+)\b", m =>
+                {
+                    int row = int.Parse(m.Groups[4].Value), column = Range.ColumnNumber(m.Groups[2].Value);
+                    if ((byColumns ? column : row) < from || (byColumns ? row : column) < low || (byColumns ? row : column) > high) return m.Value;
+                    return m.Groups[1].Value + Range.ColumnLetters(byColumns ? column + count : column) + m.Groups[3].Value + (byColumns ? row : row + count);
+                });
             if (low != 1 || high != (byColumns ? MaxRow : MaxColumn)) return;
             var formats = byColumns ? columnFormat : rowFormat;
             var shifted = formats.Where(f => f.Key >= from).ToList();
