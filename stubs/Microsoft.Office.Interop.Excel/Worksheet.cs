@@ -52,14 +52,15 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The range that Range.AutoFilter put the filter buttons on.</summary>
         internal Range AutoFilterRange { get; set; }
 
-        /// <summary>A sheet name is unique in its workbook, as Excel requires.</summary>
+        /// <summary>A sheet name is unique in its workbook, 1 to 31 characters, none of \ / ? * [ ] :, as Excel requires.</summary>
         public string Name
         {
             get => name;
             set
             {
-                if (Parent.Worksheets.List.Any(s => s != this && string.Equals(s.name, value, StringComparison.OrdinalIgnoreCase)))
-                    throw new System.Runtime.InteropServices.COMException("That name is already taken.", unchecked((int)0x800A03EC));
+                if (string.IsNullOrEmpty(value) || value.Length > 31 || value.IndexOfAny(@"\/?*[]:".ToCharArray()) >= 0
+                    || Parent.Worksheets.List.Any(s => s != this && string.Equals(s.name, value, StringComparison.OrdinalIgnoreCase)))
+                    throw new System.Runtime.InteropServices.COMException("You typed an invalid name for a sheet, or one already taken.", unchecked((int)0x800A03EC));
                 name = value;
                 Parent.Saved = false;
             }
