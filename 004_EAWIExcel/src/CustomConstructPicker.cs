@@ -24,6 +24,8 @@ namespace EAWIExcel
         public string parentID = "";
         public static List<string> rootNodes_guids;
         public List<string> PreviousSelectedItems = new List<string>();
+        /// <summary>The kind of node that OK accepts: a diagram (the BPMN sheet) or a package (the SysML sheets).</summary>
+        public string PickedType = "DIAGRAM";
 
         private IContainer components;
         private Button btnOK;
@@ -301,7 +303,7 @@ namespace EAWIExcel
             // OK is enabled only while the selected node is a diagram.
             this.btnOK.Enabled = false;
             slectedItem(this.treeView1.Nodes);
-            if (CommonUtilities.selectedBPMNItem == "DIAGRAM")
+            if (CommonUtilities.selectedBPMNItem == PickedType)
             {
                 this.btnOK.Enabled = true;
             }
@@ -387,11 +389,10 @@ namespace EAWIExcel
                         }
                         else if (CommonUtilities.selectedBPMNItem == "DIAGRAM")
                         {
-                            // For a diagram, the package is taken from the repository's own
-                            // project browser selection, not from this tree.
-                            Session.Package = Session.Repository.GetTreeSelectedPackage();
                             CommonUtilities.diagGuid = node.m_sGUID;
                             Session.diagram = Session.Repository.GetDiagramByGuid(CommonUtilities.diagGuid);
+                            // For a diagram, the package is the diagram's own.
+                            Session.Package = Session.Repository.GetPackageByID(Session.diagram.PackageID);
                         }
 
                     }
@@ -406,7 +407,7 @@ namespace EAWIExcel
             slectedItem(this.treeView1.Nodes);
             // A double-click confirms only on a diagram. Any other node shows a prompt and leaves
             // the dialog open.
-            if (CommonUtilities.selectedBPMNItem == "DIAGRAM")
+            if (CommonUtilities.selectedBPMNItem == PickedType)
             {
                 this.DialogResult = DialogResult.OK;
                 this.Close();

@@ -169,6 +169,7 @@ namespace EAWIExcel
             // 
             this.SelectPackage.Label = "...";
             this.SelectPackage.Name = "SelectPackage";
+            this.SelectPackage.Click += new Microsoft.Office.Tools.Ribbon.RibbonControlEventHandler(this.SelectPackage_Click);
             // 
             // selectDiag
             // 

@@ -48,16 +48,15 @@ namespace EAWIExcel
                             // contents are then cleared before use.
                             xlBpmnWorksheet.Cells.Clear();
                         }
-                        // Both delegate fields are set to null before they are attached below, so
-                        // the handlers added to the sheet are null delegates.
+                        // Both delegate fields are set to null; the sheet gets its own handlers below.
                         EventDel_BPMNCellsChange = null;
                         EventBPMNSelectionChange = null;
                         Event_unsubscribe();
                         CommonUtilities.diagList.Add(new CommonUtilities.diaglists { diagName = sheet.Name });
 
-                        xlBpmnWorksheet.Change += new Excel.DocEvents_ChangeEventHandler(EventDel_BPMNCellsChange);
+                        xlBpmnWorksheet.Change += new Excel.DocEvents_ChangeEventHandler(BPMNWorksheet_Change);
 
-                        xlBpmnWorksheet.SelectionChange += new Excel.DocEvents_SelectionChangeEventHandler(EventBPMNSelectionChange);
+                        xlBpmnWorksheet.SelectionChange += new Excel.DocEvents_SelectionChangeEventHandler(Worksheet_BPMNSelection);
 
 
                         // For newly added sheets only, the first one processed becomes the current
