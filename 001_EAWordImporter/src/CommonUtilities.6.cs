@@ -316,6 +316,10 @@ namespace EAWordImporter
             public bool FormulaExists { get; set; }
             /// <summary>The action the matrix gives for this source and target ("" for none).</summary>
             public string Map { get; set; }
+
+            // One link per source and target: the link lists find an entry by its two ends.
+            public override bool Equals(object obj) => obj is RMatrixMapping m && m.Source == Source && m.Target == Target;
+            public override int GetHashCode() => (Source + "\n" + Target).GetHashCode();
         }
 
         public class BpmnMapping

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EAWIExcel;
+using EAWordImporter;
+using Microsoft.Office.Tools.Ribbon;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 004's sheet jobs as OfficeHost runs them: the ribbon's buttons, and the sheet events the
+    /// stand-in Excel raises when a cell is selected or set. The model holds three SysML
+    /// requirements (Login derives Password) and a BPMN diagram; connecting starts behind the
+    /// licence check, at ToOpenConnection.
+    /// </summary>
+    public class ExcelSheetTests : IDisposable
+    {
+        readonly string model = Path.Combine(Path.GetTempPath(), "excelsheets-" + Guid.NewGuid() + ".qea");
+        readonly string workbook = Path.Combine(Path.GetTempPath(), "excelsheets-" + Guid.NewGuid() + ".xlsx");
+        readonly OfficeHost.Host host;
+        readonly EAWIExcelRIbbon ribbon;
+        readonly Dictionary<string, string> guids = new Dictionary<string, string>();
+        readonly int diagramId;
+
+        public ExcelSheetTests()
+        {
+            EA.Repository repository = EAHost.Program.Open(model, "Requirements");
+            EA.Package requirements = repository.GetTreeSelectedPackage();
+            EA.Element login = Requirement(repository, requirements, "Login", "R1", "Users sign in with a password");
+            EA.Element password = Requirement(repository, requirements, "Password", "R2", "Passwords have 8 characters");
+            Requirement(repository, requirements, "Lockout", "R3", "Three failures lock the account");
+            Connect(login, password, "Abstraction", "deriveReqt");
+
+            EA.Package orders = ((EA.Package)repository.Models.GetAt(0)).Packages.AddNew("Orders", "");
+            orders.Update();
+            EA.Diagram diagram = orders.Diagrams.AddNew("Order Process", "BPMN2.0::Business Process");
+            diagram.Update();
+            diagramId = diagram.DiagramID;
+            EA.Element received = Shape(orders, diagram, "Order received", "Event", "StartEvent", 0);
+            EA.Element check = Shape(orders, diagram, "Check order", "Activity", "Activity", 1);
+            Shape(orders, diagram, "Order done", "Event", "EndEvent", 2);
+            Connect(received, check, "ControlFlow", "BPMN2.0::SequenceFlow");
+            repository.CloseFile();
+
+            host = OfficeHost.Host.Start("EAWIExcel");
+            ribbon = host.Ribbons.OfType<EAWIExcelRIbbon>().Single();
+            // An empty workbook, opened as the user opens a file: the ribbon takes it as its workbook.
+            dynamic book = App.Workbooks.Add();
+            book.SaveAs(workbook);
+            book.Close();
+            host.Open(workbook);
+        }
+
+        public void Dispose()
+        {
+            Session.Repository?.CloseFile();
+            Session.Repository = null;
+            File.Delete(model);
+            File.Delete(workbook);
+        }
+
+        EA.Element Requirement(EA.Repository repository, EA.Package package, string name, string id, string text)
+        {
+            EA.Element e = package.Elements.AddNew(name, "Requirement");
+            e.Stereotype = "requirement";
+            e.Status = "Proposed";
+            e.Version = "1.0";
+            e.Update();
+            ((EA.TaggedValue)e.TaggedValues.AddNew("id", id)).Update();
+            ((EA.TaggedValue)e.TaggedValues.AddNew("text", text)).Update();
+            repository.Execute("INSERT INTO t_xref (XrefID, Name, Type, Client, Description) VALUES ('" + Guid.NewGuid().ToString("B")
+                + "', 'Stereotypes', 'element property', '" + e.ElementGUID + "', '@STEREO;Name=requirement;FQName=SysML1.4::requirement;@ENDSTEREO;')");
+            guids[name] = e.ElementGUID;
+            return e;
+        }
+
+        EA.Element Shape(EA.Package package, EA.Diagram diagram, string name, string type, string stereotype, int position)
+        {
+            EA.Element e = package.Elements.AddNew(name, type);
+            e.Stereotype = "BPMN2.0::" + stereotype;
+            e.Update();
+            EA.DiagramObject o = diagram.DiagramObjects.AddNew("", "");
+            o.ElementID = e.ElementID;
+            o.left = 100 + 150 * position;
+            o.right = o.left + 100;
+            o.top = -100;
+            o.bottom = -160;
+            o.Update();
+            guids[name] = e.ElementGUID;
+            return e;
+        }
+
+        static void Connect(EA.Element source, EA.Element target, string type, string stereotype)
+        {
+            EA.Connector c = source.Connectors.AddNew("", type);
+            c.Stereotype = stereotype;
+            c.SupplierID = target.ElementID;
+            c.Update();
+        }
+
+        dynamic App => host.Application;
+
+        T Control<T>(string name) => (T)typeof(EAWIExcelRIbbon).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
+
+        object Call(string method, params object[] args) =>
+            typeof(EAWIExcelRIbbon).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(ribbon, args);
+
+        static string Text(string key) => LanguageUtilities.GetStringValue(key);
+
+        /// <summary>Switches the mode and connects to the model, as the model-file button does after the licence check.</summary>
+        void Connect(string mode)
+        {
+            Control<RibbonComboBox>("SwitchExcelFunctionality").PerformTextChanged(mode);
+            Call("ToOpenConnection", model);
+        }
+
+        /// <summary>In the construct picker: opens the tree down to the named node, selects it and clicks OK.</summary>
+        static bool Pick(Form f, params string[] path)
+        {
+            if (!(f is CustomConstructPicker picker)) return false;
+            TreeNodeCollection nodes = picker.treeView1.Nodes;
+            TreeNode node = null;
+            foreach (string name in path)
+            {
+                node = nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                node.Expand();
+                nodes = node.Nodes;
+            }
+            picker.treeView1.SelectedNode = node;
+            return Ui.Find<Button>(picker, b => b.Name == "btnOK").PerformClickAndTrue();
+        }
+
+        /// <summary>Runs the action; the picker is answered, the preview is read and accepted, message boxes are read, answered and closed.</summary>
+        List<string> Run(Action action, string[] pick = null, DialogResult answer = DialogResult.Yes, List<DataTable> previews = null)
+        {
+            var messages = new List<string>();
+            Ui.Run(action, f =>
+            {
+                if (pick != null && Pick(f, pick)) return true;
+                if (f is PreviewForm p)
+                {
+                    previews?.Add((DataTable)Ui.Find<DataGridView>(p).DataSource);
+                    return Ui.Find<Button>(p, b => b.Name == "buttonOk").PerformClickAndTrue();
+                }
+                if (f.GetType().Name != "MessageBoxForm") return false;
+                messages.Add(Ui.Texts(f));
+                Button button = Ui.Find<Button>(f, b => b.DialogResult == answer) ?? Ui.Find<Button>(f);
+                return button.PerformClickAndTrue();
+            });
+            return messages;
+        }
+
+        void FillSysML()
+        {
+            Connect(CommonUtilities.SysMLReqtManager);
+            Run(Control<RibbonButton>("SelectPackage").PerformClick, new[] { "Model", "Requirements" });
+        }
+
+        Excel.Worksheet Sheet(string name) => ((IEnumerable<object>)Enumerable.Cast<object>(App.ActiveWorkbook.Worksheets)).Cast<Excel.Worksheet>().Single(s => s.Name == name);
+
+        static string Dump(Excel.Worksheet sheet)
+        {
+            var lines = new List<string>();
+            for (int r = 1; r <= 10; r++)
+            {
+                var cells = new List<string>();
+                for (int c = 1; c <= 12; c++) cells.Add(Convert.ToString(sheet.Cells[r, c].Value));
+                lines.Add(r + ": " + string.Join(" | ", cells));
+            }
+            return sheet.Name + "\n" + string.Join("\n", lines);
+        }
+
+        /// <summary>A user's edit: selects the cell, then types the value.</summary>
+        static void Type(Excel.Worksheet sheet, int row, int column, string value)
+        {
+            sheet.Cells[row, column].Select();
+            sheet.Cells[row, column].Value = value;
+        }
+
+        EA.Repository Reopen()
+        {
+            var repository = new EA.Repository();
+            repository.OpenFile(model);
+            return repository;
+        }
+
+        [Fact]
+        public void SelectPackageFillsTheRequirementAndMatrixSheetsAndKeepsTheConnectionInTheWorkbook()
+        {
+            FillSysML();
+
+            Excel.Worksheet requirements = Sheet(CommonUtilities.RequirementSheet), matrix = Sheet(CommonUtilities.RequirementMatrixSheet);
+            Assert.Equal(new[] { "Login", "Password", "Lockout" }, Enumerable.Range(4, 3).Select(r => (string)requirements.Cells[r, 3].Value));
+            Assert.Equal("Passwords have 8 characters", requirements.Cells[5, 8].Value);
+            Assert.Equal("Password", requirements.Cells[4, 10].Value);
+            Assert.Equal("X", matrix.Cells[4, 5].Value);
+            Assert.Equal("Requirements", Control<RibbonEditBox>("SelectEAPackage").Text);
+            Excel.Worksheet credentials = Sheet(CommonUtilities.CredentialsSheet);
+            Assert.Equal(Excel.XlSheetVisibility.xlSheetHidden, credentials.Visible);
+            Assert.Equal(model, CommonUtilities.DecryptCipherTextToPlainText(((string)credentials.Cells[1, 2].Value).Split('*')[1]));
+            Assert.True(Control<RibbonButton>("BtnSync").Enabled);
+        }
+
+        [Fact]
+        public void SyncWritesAnEditedRequirementAndAMatrixLinkAfterThePreview()
+        {
+            FillSysML();
+            Excel.Worksheet requirements = Sheet(CommonUtilities.RequirementSheet), matrix = Sheet(CommonUtilities.RequirementMatrixSheet);
+            Type(requirements, 5, 8, "Passwords have 12 characters");
+            Assert.Equal(App.ActiveWorkbook.Styles[CommonUtilities.CellChangeColor], requirements.Cells[5, 8].Style);
+            matrix.Activate();
+            matrix.Cells[5, 6].Select();
+            Assert.Equal("X", matrix.Cells[5, 6].Value);
+
+            var previews = new List<DataTable>();
+            var messages = Run(Control<RibbonButton>("BtnSync").PerformClick, previews: previews);
+
+            Assert.Contains(Text("NOTIFY_SYNCHRONIZATION"), Assert.Single(messages));
+            Assert.Contains("Passwords have 12 characters", Assert.Single(previews).Rows.Cast<DataRow>().Select(r => r[CommonUtilities.CText].ToString()));
+            EA.Repository repository = Reopen();
+            EA.Element password = repository.GetElementByGuid(guids["Password"]);
+            Assert.Equal("Passwords have 12 characters", ((EA.TaggedValue)password.TaggedValues.GetByName("text")).Value);
+            Assert.Equal(new[] { "Lockout" }, password.Connectors.Cast<EA.Connector>().Where(c => c.Stereotype == "deriveReqt" && c.ClientID == password.ElementID)
+                .Select(c => repository.GetElementByID(c.SupplierID).Name));
+            repository.CloseFile();
+        }
+
+        [Fact]
+        public void RefreshDiscardsAnUnsyncedEditAfterTheQuestionAndAClearedNameIsRefused()
+        {
+            FillSysML();
+            Excel.Worksheet requirements = Sheet(CommonUtilities.RequirementSheet);
+            Type(requirements, 5, 3, "");
+            Assert.Equal("Password", requirements.Cells[5, 3].Value);
+            Type(requirements, 6, 8, "Five failures lock the account");
+
+            var messages = Run(Control<RibbonButton>("BtnRefresh").PerformClick);
+
+            Assert.Contains("Changes made in the Excel will lost", Assert.Single(messages));
+            requirements = Sheet(CommonUtilities.RequirementSheet);
+            Assert.Equal("Three failures lock the account", requirements.Cells[6, 8].Value);
+        }
+
+        [Fact]
+        public void AMatrixLinkTypedAfterItsSelectionIsListedOnceSoThatUnselectingItRemovesIt()
+        {
+            FillSysML();
+            Excel.Worksheet matrix = Sheet(CommonUtilities.RequirementMatrixSheet);
+            matrix.Activate();
+            Type(matrix, 6, 4, "X");
+            matrix.Cells[6, 4].Select();
+            Assert.Null(matrix.Cells[6, 4].Value);
+
+            Run(Control<RibbonButton>("BtnSync").PerformClick);
+
+            EA.Repository repository = Reopen();
+            EA.Element lockout = repository.GetElementByGuid(guids["Lockout"]);
+            Assert.DoesNotContain(lockout.Connectors.Cast<EA.Connector>(), c => c.ClientID == lockout.ElementID);
+            repository.CloseFile();
+        }
+
+        [Fact]
+        public void Explore()
+        {
+            FillSysML();
+            foreach (Excel.Worksheet s in App.ActiveWorkbook.Worksheets) Console.WriteLine(Dump(s));
+        }
+    }
+}
