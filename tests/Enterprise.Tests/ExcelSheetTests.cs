@@ -137,12 +137,13 @@ namespace Enterprise.Tests
         }
 
         /// <summary>Runs the action; the picker is answered, the preview is read and accepted, message boxes are read, answered and closed.</summary>
-        List<string> Run(Action action, string[] pick = null, DialogResult answer = DialogResult.Yes, List<DataTable> previews = null)
+        List<string> Run(Action action, string[] pick = null, DialogResult answer = DialogResult.Yes, List<DataTable> previews = null, Func<Form, bool> other = null)
         {
             var messages = new List<string>();
             Ui.Run(action, f =>
             {
                 if (pick != null && Pick(f, pick)) return true;
+                if (other != null && other(f)) return true;
                 if (f is PreviewForm p)
                 {
                     previews?.Add((DataTable)Ui.Find<DataGridView>(p).DataSource);
@@ -266,10 +267,111 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Explore()
+        public void ClosingExcelWithAnUnsyncedEditAsksAndYesSyncsIt()
         {
             FillSysML();
-            foreach (Excel.Worksheet s in App.ActiveWorkbook.Worksheets) Console.WriteLine(Dump(s));
+            Type(Sheet(CommonUtilities.RequirementSheet), 4, 8, "Users sign in with a passkey");
+
+            var messages = Run(host.Stop);
+
+            Assert.Contains(Text("SYNC_AND_CLOSE_CHANGES"), Assert.Single(messages));
+            Assert.Null(Session.Repository);
+            EA.Repository repository = Reopen();
+            Assert.Equal("Users sign in with a passkey", ((EA.TaggedValue)repository.GetElementByGuid(guids["Login"]).TaggedValues.GetByName("text")).Value);
+            repository.CloseFile();
+        }
+
+        string DiagramSheet => "Order Proc..._" + diagramId;
+
+        void PickDiagram()
+        {
+            Connect(CommonUtilities.BPMNVisualizer);
+            Run(Control<RibbonButton>("selectDiag").PerformClick, new[] { "Model", "Orders", "Order Process" });
+        }
+
+        static string[] Column(Excel.Worksheet sheet, int column, int rows) => Enumerable.Range(4, rows).Select(r => (string)Convert.ToString(sheet.Cells[r, column].Value)).ToArray();
+
+        [Fact]
+        public void PickingADiagramMakesItsSheetAndKeepsItsPackageInTheCredentials()
+        {
+            PickDiagram();
+
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            Assert.Equal(new[] { "Order received", "Check order", "Order done" }, Column(sheet, 4, 3));
+            Assert.Equal(new[] { "E101", null, null }, Column(sheet, 6, 3));
+            Assert.Equal("Order Process", Control<RibbonEditBox>("SelectEAPackage").Text);
+            Excel.Worksheet credentials = Sheet(CommonUtilities.CredentialsSheet);
+            Assert.Contains(DiagramSheet, (string)credentials.Cells[3, 3].Value);
+            EA.Repository repository = Reopen();
+            Assert.Equal(((EA.Package)repository.GetPackageByID(repository.GetDiagramByID(diagramId).PackageID)).PackageGUID,
+                CommonUtilities.DecryptCipherTextToPlainText(((string)credentials.Cells[2, 2].Value).Split('*')[1]));
+            repository.CloseFile();
+        }
+
+        [Fact]
+        public void ANewRowAndANextActionCheckedInTheListSyncIntoTheDiagram()
+        {
+            PickDiagram();
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            sheet.Activate();
+            Type(sheet, 7, 4, "Ship order");
+            Assert.Equal(new[] { "E103", "Activity" }, new[] { (string)sheet.Cells[7, 3].Value, (string)sheet.Cells[7, 5].Value });
+            List<string> listed = null;
+            Run(() => sheet.Cells[5, 6].Select(), other: f => f is CheckListMenu c && (listed = c.multiSelectedListBox.Items.Cast<string>().ToList()) != null && Check(c, "E103"));
+            Assert.Equal(new[] { "E100", "E101", "E102", "E103" }, listed);
+            Assert.Equal(new[] { "E103", "SequenceFlow" }, new[] { (string)sheet.Cells[5, 6].Value, (string)sheet.Cells[5, 8].Value });
+
+            var previews = new List<DataTable>();
+            var messages = Run(Control<RibbonButton>("BtnSync").PerformClick, previews: previews);
+
+            Assert.Contains(Text("NOTIFY_SYNCHRONIZATION"), Assert.Single(messages));
+            Assert.Equal(new[] { "Check order", "Ship order" }, Assert.Single(previews).Rows.Cast<DataRow>().Select(r => r[CommonUtilities.BAction_Name].ToString()));
+            EA.Repository repository = Reopen();
+            EA.Element check = repository.GetElementByGuid(guids["Check order"]);
+            EA.Element ship = repository.GetDiagramByID(diagramId).DiagramObjects.Cast<EA.DiagramObject>()
+                .Select(o => repository.GetElementByID(o.ElementID)).Single(e => e.Name == "Ship order");
+            Assert.Equal("BPMN2.0::Activity", ship.Stereotype);
+            Assert.Contains(check.Connectors.Cast<EA.Connector>(), c => c.ClientID == check.ElementID && c.SupplierID == ship.ElementID && c.Stereotype == "BPMN2.0::SequenceFlow");
+            repository.CloseFile();
+        }
+
+        [Fact]
+        public void ATypedNextActionIsUndoneAndAClearedActionNameIsRestored()
+        {
+            PickDiagram();
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            sheet.Activate();
+            Run(() => Type(sheet, 6, 6, "E100"), other: f => f is CheckListMenu c && Ui.Close(c));
+            Assert.Null(sheet.Cells[6, 6].Value);
+            Type(sheet, 5, 4, "");
+            Assert.Equal("Check order", sheet.Cells[5, 4].Value);
+        }
+
+        [Fact]
+        public void ReopeningTheSavedWorkbookReconnectsFromItsCredentialsAndRefillsTheDiagramSheet()
+        {
+            PickDiagram();
+            App.ActiveWorkbook.Save();
+            App.ActiveWorkbook.Close();
+            Session.Repository.CloseFile();
+            Session.Repository = null;
+
+            host.Open(workbook);
+
+            Assert.Equal(model, Session.Repository.ConnectionString);
+            Assert.Equal(model, Control<RibbonEditBox>("ModelNameTextBox").Text);
+            Assert.Equal(CommonUtilities.BPMNVisualizer, Control<RibbonComboBox>("SwitchExcelFunctionality").Text);
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            Assert.Equal(new[] { "Order received", "Check order", "Order done" }, Column(sheet, 4, 3));
+            sheet.Activate();
+            Type(sheet, 5, 4, "");
+            Assert.Equal("Check order", sheet.Cells[5, 4].Value);
+        }
+
+        static bool Check(CheckListMenu menu, string item)
+        {
+            menu.multiSelectedListBox.SetItemChecked(menu.multiSelectedListBox.Items.IndexOf(item), true);
+            return Ui.Find<Button>(menu, b => b.Name == "btnOK").PerformClickAndTrue();
         }
     }
 }
