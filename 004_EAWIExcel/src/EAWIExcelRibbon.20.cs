@@ -87,6 +87,8 @@ namespace EAWIExcel
                     {
                         dtUpdatedRequirements = new DataTable();
                     }
+                    // The export looks its rows up among the links to delete by GUID; this path deletes none.
+                    dtConnectorDelete = CommonUtilities.fulldtBPMN.Clone();
                     foreach (DataRow dr in dtUpdatedRequirements.Rows)
                     {
                         // Rows with no target have no connection to record and are skipped.

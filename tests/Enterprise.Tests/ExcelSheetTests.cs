@@ -48,6 +48,8 @@ namespace Enterprise.Tests
             Connect(received, check, "ControlFlow", "BPMN2.0::SequenceFlow");
             repository.CloseFile();
 
+            // The ribbon's static state starts as in a new Excel process.
+            typeof(EAWIExcelRIbbon).TypeInitializer.Invoke(null, null);
             host = OfficeHost.Host.Start("EAWIExcel");
             ribbon = host.Ribbons.OfType<EAWIExcelRIbbon>().Single();
             // An empty workbook, opened as the user opens a file: the ribbon takes it as its workbook.
@@ -366,6 +368,26 @@ namespace Enterprise.Tests
             sheet.Activate();
             Type(sheet, 5, 4, "");
             Assert.Equal("Check order", sheet.Cells[5, 4].Value);
+        }
+
+        [Fact]
+        public void ClosingExcelWithAnUnsyncedNewRowSyncsItIntoTheDiagram()
+        {
+            PickDiagram();
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            sheet.Activate();
+            Type(sheet, 7, 4, "Ship order");
+            Run(() => sheet.Cells[5, 6].Select(), other: f => f is CheckListMenu c && Check(c, "E103"));
+
+            var messages = Run(host.Stop);
+
+            Assert.Contains(Text("SYNC_AND_CLOSE_CHANGES"), Assert.Single(messages));
+            EA.Repository repository = Reopen();
+            EA.Element check = repository.GetElementByGuid(guids["Check order"]);
+            EA.Element ship = repository.GetDiagramByID(diagramId).DiagramObjects.Cast<EA.DiagramObject>()
+                .Select(o => repository.GetElementByID(o.ElementID)).Single(e => e.Name == "Ship order");
+            Assert.Contains(check.Connectors.Cast<EA.Connector>(), c => c.ClientID == check.ElementID && c.SupplierID == ship.ElementID);
+            repository.CloseFile();
         }
 
         static bool Check(CheckListMenu menu, string item)
