@@ -53,6 +53,8 @@ namespace EAWIExcel {
                     SwitchExcelFunctionality.Text = CommonUtilities.SysMLReqtManager;
                     Session.currentImport = EAWordImporter.Globals.ImportType.SYSML;
             }
+                // The ribbon shows the mode's controls, as when the mode is chosen.
+                SwitchExcelFunctionality_TextChanged(SwitchExcelFunctionality, null);
 
                 Iscolorset = false;
 

@@ -363,6 +363,7 @@ namespace Enterprise.Tests
             Assert.Equal(model, Session.Repository.ConnectionString);
             Assert.Equal(model, Control<RibbonEditBox>("ModelNameTextBox").Text);
             Assert.Equal(CommonUtilities.BPMNVisualizer, Control<RibbonComboBox>("SwitchExcelFunctionality").Text);
+            Assert.True(Control<RibbonButton>("BtnSync").Visible && Control<RibbonButton>("BtnSync").Enabled);
             Excel.Worksheet sheet = Sheet(DiagramSheet);
             Assert.Equal(new[] { "Order received", "Check order", "Order done" }, Column(sheet, 4, 3));
             sheet.Activate();
