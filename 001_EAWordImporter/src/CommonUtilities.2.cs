@@ -130,9 +130,10 @@ namespace EAWordImporter
                                     w.Validation.Add(XlDVType.xlValidateList, Type.Missing, XlFormatConditionOperator.xlBetween, GetValuesFromXML());
                                 }
 
-                                // A leading apostrophe makes Excel keep the version as text, so
-                                // values such as 1.10 are not turned into numbers.
-                                if (Dt.Columns[j].ColumnName == CVersion) //Appending ' for entire column for number only
+                                // A leading apostrophe makes Excel keep a version (the
+                                // requirement's or the derived one's) as text, so values such as
+                                // 1.10 are not turned into numbers.
+                                if (Dt.Columns[j].ColumnName == CVersion || Dt.Columns[j].ColumnName == CDVersion) //Appending ' for entire column for number only
                                 {
                                     oSheet1.Cells[i + 2, j + 2] = "'" + Dt.Rows[i - 2][j].ToString();
                                 }

@@ -167,18 +167,6 @@ namespace Enterprise.Tests
 
         Excel.Worksheet Sheet(string name) => ((IEnumerable<object>)Enumerable.Cast<object>(App.ActiveWorkbook.Worksheets)).Cast<Excel.Worksheet>().Single(s => s.Name == name);
 
-        static string Dump(Excel.Worksheet sheet)
-        {
-            var lines = new List<string>();
-            for (int r = 1; r <= 10; r++)
-            {
-                var cells = new List<string>();
-                for (int c = 1; c <= 12; c++) cells.Add(Convert.ToString(sheet.Cells[r, c].Value));
-                lines.Add(r + ": " + string.Join(" | ", cells));
-            }
-            return sheet.Name + "\n" + string.Join("\n", lines);
-        }
-
         /// <summary>A user's edit: selects the cell, then types the value.</summary>
         static void Type(Excel.Worksheet sheet, int row, int column, string value)
         {
@@ -225,7 +213,8 @@ namespace Enterprise.Tests
             var messages = Run(Control<RibbonButton>("BtnSync").PerformClick, previews: previews);
 
             Assert.Contains(Text("NOTIFY_SYNCHRONIZATION"), Assert.Single(messages));
-            Assert.Contains("Passwords have 12 characters", Assert.Single(previews).Rows.Cast<DataRow>().Select(r => r[CommonUtilities.CText].ToString()));
+            DataRow edited = Assert.Single(Assert.Single(previews).Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "Password", "Passwords have 12 characters" }, new[] { edited[CommonUtilities.CName], edited[CommonUtilities.CText] });
             EA.Repository repository = Reopen();
             EA.Element password = repository.GetElementByGuid(guids["Password"]);
             Assert.Equal("Passwords have 12 characters", ((EA.TaggedValue)password.TaggedValues.GetByName("text")).Value);
@@ -391,9 +380,28 @@ namespace Enterprise.Tests
             repository.CloseFile();
         }
 
-        static bool Check(CheckListMenu menu, string item)
+        [Fact]
+        public void ANextActionUncheckedInTheListRemovesItsFlowOnSync()
         {
-            menu.multiSelectedListBox.SetItemChecked(menu.multiSelectedListBox.Items.IndexOf(item), true);
+            PickDiagram();
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            sheet.Activate();
+            Run(() => sheet.Cells[4, 6].Select(), other: f => f is CheckListMenu c && Check(c, "E101", false));
+            Assert.Null(sheet.Cells[4, 6].Value);
+
+            var previews = new List<DataTable>();
+            Run(Control<RibbonButton>("BtnSync").PerformClick, previews: previews);
+
+            Assert.Contains("Removed", Assert.Single(previews).Rows.Cast<DataRow>().Select(r => r[CommonUtilities.BTarget].ToString()));
+            EA.Repository repository = Reopen();
+            EA.Element received = repository.GetElementByGuid(guids["Order received"]);
+            Assert.Empty(received.Connectors);
+            repository.CloseFile();
+        }
+
+        static bool Check(CheckListMenu menu, string item, bool check = true)
+        {
+            menu.multiSelectedListBox.SetItemChecked(menu.multiSelectedListBox.Items.IndexOf(item), check);
             return Ui.Find<Button>(menu, b => b.Name == "btnOK").PerformClickAndTrue();
         }
     }
