@@ -165,7 +165,7 @@ namespace Enterprise.Tests
             Run(Control<RibbonButton>("SelectPackage").PerformClick, new[] { "Model", "Requirements" });
         }
 
-        Excel.Worksheet Sheet(string name) => ((IEnumerable<object>)Enumerable.Cast<object>(App.ActiveWorkbook.Worksheets)).Cast<Excel.Worksheet>().Single(s => s.Name == name);
+        Excel.Worksheet Sheet(string name) => ((Excel.Workbook)App.ActiveWorkbook).Worksheets.OfType<Excel.Worksheet>().Single(s => s.Name == name);
 
         /// <summary>A user's edit: selects the cell, then types the value.</summary>
         static void Type(Excel.Worksheet sheet, int row, int column, string value)
