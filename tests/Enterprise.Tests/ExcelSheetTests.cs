@@ -65,6 +65,8 @@ namespace Enterprise.Tests
             Session.Repository = null;
             File.Delete(model);
             File.Delete(workbook);
+            // The copies the stand-in writes when Excel is made visible.
+            foreach (string shown in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(workbook) + "-*")) File.Delete(shown);
         }
 
         EA.Element Requirement(EA.Repository repository, EA.Package package, string name, string id, string text)
