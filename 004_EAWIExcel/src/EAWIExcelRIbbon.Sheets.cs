@@ -31,6 +31,12 @@ namespace EAWIExcel
             }
             if (Session.Repository == null)
             {
+                // The connect buttons' licence check: the workbook's connection opens only behind it.
+                if (!EAWI.ValidLicense())
+                {
+                    MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_INVALID_LICENSE"), Session.ProductName);
+                    return;
+                }
                 ToOpenConnection(Credential(1));
             }
             if (Session.Repository != null)

@@ -341,7 +341,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void ReopeningTheSavedWorkbookReconnectsFromItsCredentialsAndRefillsTheDiagramSheet()
+        public void ReopeningTheSavedWorkbookStopsAtTheLicenceAndBehindItRefillsTheDiagramSheet()
         {
             PickDiagram();
             App.ActiveWorkbook.Save();
@@ -349,6 +349,14 @@ namespace Enterprise.Tests
             Session.Repository.CloseFile();
             Session.Repository = null;
 
+            // Not connected, the workbook's connection stops at the refused licence.
+            Assert.Contains(Text("NOTIFY_INVALID_LICENSE"), Assert.Single(Run(() => host.Open(workbook))));
+            Assert.Null(Session.Repository);
+            App.ActiveWorkbook.Close();
+
+            // Behind the check (connected as the model-file button connects), reopening reads the
+            // package from the credentials and refills the sheet.
+            Call("ToOpenConnection", model);
             host.Open(workbook);
 
             Assert.Equal(model, Session.Repository.ConnectionString);
