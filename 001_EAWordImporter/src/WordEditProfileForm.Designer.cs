@@ -152,7 +152,7 @@ namespace EAWordImporter
             return new DataGridView
             {
                 Location = location, Size = size, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-                RowHeadersVisible = false, MultiSelect = false, EditMode = DataGridViewEditMode.EditOnEnter
+                RowHeadersVisible = false, MultiSelect = false
             };
         }
     }

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EAWordImporter;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>001's own add-in (menu, About, Help) and its Word profile job: the manager and the six-step wizard.</summary>
+    public class WordProfileTests : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "wordprofile-" + Guid.NewGuid() + ".qea");
+        readonly EA.Repository repository;
+        readonly Addin addin = new Addin();
+        readonly string profile = "Mine " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        const string Office = CommonUtilities.MenuMicrosoftOffice, Profiles = CommonUtilities.ProfileManagers;
+
+        public WordProfileTests()
+        {
+            repository = EAHost.Program.Open(file, "Requirements");
+            addin.EA_Connect(repository);
+        }
+
+        public void Dispose()
+        {
+            File.Delete((Globals.UWProfileDirPath + profile + Globals.ProfileFileExtension).Replace('\\', '/'));
+            Session.Repository = null;
+            repository.CloseFile();
+            File.Delete(file);
+        }
+
+        static T Get<T>(object o, string field) =>
+            (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+
+        static void Call(object o, string method, params object[] args) =>
+            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+
+        static void Next(WordEditProfileForm w) => Get<Button>(w, "buttonNext").PerformClick();
+
+        /// <summary>In the profile manager: edits the named profile, then closes the manager.</summary>
+        static bool EditInManager(Form f, string name)
+        {
+            if (!(f is ExcelProfileManagerForm m)) return false;
+            var grid = Ui.Find<DataGridView>(m);
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == name).Cells[0];
+            Ui.Find<Button>(m, b => b.Text == "&Edit").PerformClick();
+            return Ui.Close(m);
+        }
+
+        /// <summary>Opens Word Profiles; the manager edits <paramref name="name"/> and <paramref name="wizard"/> answers the wizard; message boxes are read and closed.</summary>
+        List<string> EditProfile(string name, Action<WordEditProfileForm> wizard)
+        {
+            var messages = new List<string>();
+            Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", Profiles, CommonUtilities.WordProfiles), f =>
+            {
+                if (EditInManager(f, name)) return true;
+                if (f is WordEditProfileForm w) { wizard(w); return true; }
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    messages.Add(Ui.Texts(f));
+                    var yes = Ui.Find<Button>(f, b => b.Text.Contains("Yes"));
+                    return yes != null ? yes.PerformClickAndTrue() : Ui.Close(f);
+                }
+                return false;
+            });
+            return messages;
+        }
+
+        static void SetCell(DataGridView grid, string rowName, string column, string value)
+        {
+            var row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == rowName);
+            grid.CurrentCell = row.Cells[column];
+            row.Cells[column].Value = value;
+            grid.EndEdit();
+        }
+
+        [Fact]
+        public void MenuShowsItsItemsAndTheRefusedLicenceLeavesOnlyHelpAndAbout()
+        {
+            Assert.Equal(new[] { Office, "-SysML Requirements on Excel" }, (string[])addin.EA_GetMenuItems(repository, "TreeView", ""));
+            Assert.Equal(new[] { "Import Word Document", "Import Excel Document", "Export to Excel", Profiles, "Help", "About" }, (string[])addin.EA_GetMenuItems(repository, "TreeView", Office));
+            Assert.Equal(new[] { "Word Profiles", "Excel Profiles", "Export Excel Profiles" }, (string[])addin.EA_GetMenuItems(repository, "TreeView", Profiles));
+            Assert.Equal(new[] { "Open in Excel" }, (string[])addin.EA_GetMenuItems(repository, "TreeView", "-SysML Requirements on Excel"));
+            var leaves = new[] { "Import Word Document", "Import Excel Document", "Export to Excel", "Word Profiles", "Excel Profiles", "Export Excel Profiles", "Open in Excel", "Help", "About" };
+            Assert.Equal(new[] { "Help", "About" }, leaves.Where(i => EAHost.Program.IsEnabled(addin, repository, Office, i)));
+        }
+
+        [Fact]
+        public void AboutShowsTheRefusedLicence()
+        {
+            string text = null;
+            Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", Office, "About"), f => { text = Ui.Texts(f); return Ui.Close(f); });
+
+            Assert.Contains("Invalid License", text);
+        }
+
+        [Fact]
+        public void HelpOpensTheUserGuide()
+        {
+            Assert.Equal(Ui.GuideTopic("").TrimEnd('#'), Ui.Opened(() => addin.EA_MenuClick(repository, "TreeView", Office, "Help")));
+        }
+
+        [Fact]
+        public void WordProfileIsSavedUnderANewNameThroughTheManagerAndEditedAgain()
+        {
+            int steps = 0;
+            var messages = EditProfile("Requirements", w =>
+            {
+                Assert.Equal("Requirements", Get<TextBox>(w, "ProfileNameTextBox").Text);
+                Assert.True(Get<RadioButton>(w, "radioButtonEPStructValueInSameRowRightCell").Checked);
+                Get<TextBox>(w, "ProfileNameTextBox").Text = profile;
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-requirements.docx");
+                Next(w);
+                var styles = Get<DataGridView>(w, "stylesGridView");
+                Assert.Equal(new[] { "Heading1 Package", "Heading2 Requirement" }, styles.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["DocumentStyleId"].Value + " " + r.Cells["EAElementType"].Value));
+                Next(w);
+                SetCell(Get<DataGridView>(w, "propertiesGridView"), "Status", "EAElementProperty", "Phase");
+                Next(w);
+                Next(w);
+                Next(w);
+                var tree = Get<TreeView>(w, "treeView1");
+                Assert.Equal("Requirements (Package)", tree.Nodes[0].Nodes[0].Text);
+                Assert.Equal(new[] { "Login (Requirement)", "Logout (Requirement)" }, tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                steps = Get<int>(w, "StepIndex");
+                Get<Button>(w, "buttonCreate").PerformClick();
+            });
+
+            Assert.Equal(6, steps);
+            Assert.Contains(messages, m => m.Contains(profile));
+            string path = (Globals.UWProfileDirPath + profile + Globals.ProfileFileExtension).Replace('\\', '/');
+            Assert.DoesNotContain("Heading1", File.ReadAllText(path));
+            Session.currentImport = Globals.ImportType.itWord;
+            string xml = CommonUtilities.GetProfileMetaDeta(profile);
+            Assert.Equal(new[] { "Heading1 Package ", "Heading2 Requirement Heading1" }, new EAWIProfile.Document.Style().Read(xml).Select(s => s.name + " " + s.elementType + " " + s.parent));
+            Assert.Equal(new[] { "Priority Priority", "Status Phase" }, new EAWIProfile.Document.Property().Read(xml).Select(p => p.name + " " + p.elementProperty));
+            Assert.Equal("2", new EAWIProfile().Read(xml).Single().type);
+
+            EditProfile(profile, w =>
+            {
+                Next(w);
+                Next(w);
+                SetCell(Get<DataGridView>(w, "propertiesGridView"), "Priority", "EAElementProperty", "Difficulty");
+                Next(w);
+                Next(w);
+                Next(w);
+                Get<Button>(w, "buttonCreate").PerformClick();
+            });
+
+            xml = CommonUtilities.GetProfileMetaDeta(profile);
+            Assert.Equal(new[] { "Priority Difficulty", "Status Phase" }, new EAWIProfile.Document.Property().Read(xml).Select(p => p.name + " " + p.elementProperty));
+        }
+
+        [Fact]
+        public void AnEmptyProfileNameIsRefusedAndTheWizardStaysOnItsFirstStep()
+        {
+            int step = 0;
+            var messages = EditProfile("Requirements", w =>
+            {
+                Get<TextBox>(w, "ProfileNameTextBox").Text = "";
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-requirements.docx");
+                Next(w);
+                step = Get<int>(w, "StepIndex");
+                Get<Button>(w, "buttonClose").PerformClick();
+            });
+
+            Assert.Equal(1, step);
+            Assert.Contains(messages, m => m.Contains(LanguageUtilities.GetStringValue("NOTIFY_PROFILE_NAME_EMPTY")));
+            Assert.False(File.Exists((Globals.UWProfileDirPath + Globals.ProfileFileExtension).Replace('\\', '/')));
+        }
+    }
+}
