@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace EAWordImporter
 {
@@ -86,6 +88,7 @@ namespace EAWordImporter
 
                     case CommonUtilities.ExcelEASyncOpeninExcel:
                         StartJob(Globals.ImportType.itSysMLReqt, Globals.ETmpDirPath);
+                        OpenRequirementsInExcel(repository);
                         break;
 
                     case CommonUtilities.Help:
@@ -110,6 +113,29 @@ namespace EAWordImporter
             Session.currentImport = importType;
             Globals.IsExcel = importType != Globals.ImportType.itWord;
             Directory.CreateDirectory(tmpDirPath + Session.ImportSessionId);
+        }
+
+        /// <summary>
+        /// The selected package's SysML requirements in a new workbook, filled as 004 fills one
+        /// (requirements and matrix sheets, the hidden sheet that ties the workbook to the
+        /// repository and the package), and shown.
+        /// </summary>
+        private static void OpenRequirementsInExcel(EA.Repository repository)
+        {
+            Excel.Application xlApp = new Excel.Application();
+            Excel.Workbook workbook = xlApp.Workbooks.Add(Missing.Value);
+            Excel.Worksheet requirements = (Excel.Worksheet)workbook.ActiveSheet;
+            requirements.Name = CommonUtilities.RequirementSheet;
+            Excel.Worksheet matrix = (Excel.Worksheet)workbook.Worksheets.Add();
+            matrix.Name = CommonUtilities.RequirementMatrixSheet;
+            Excel.Worksheet credentials = (Excel.Worksheet)workbook.Worksheets.Add();
+            credentials.Name = CommonUtilities.CredentialsSheet;
+            // No diagram: 004 takes a workbook whose credentials name a diagram for a BPMN one.
+            Session.diagram = null;
+            CommonUtilities.WriteCredential(credentials, requirements);
+            CommonUtilities.LoadPredefinedExcelTable(Path.GetExtension(repository.ConnectionString) == ".feap");
+            CommonUtilities.RequirementTable(workbook, requirements, matrix, CommonUtilities.dtRequirement);
+            xlApp.Visible = true;
         }
 
         public void EA_Disconnect()

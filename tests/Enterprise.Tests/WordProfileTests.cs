@@ -105,6 +105,29 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void OpenInExcelShowsTheSelectedPackagesRequirementsWithTheHiddenCredentials()
+        {
+            EA.Package package = repository.GetTreeSelectedPackage();
+            EA.Element login = package.Elements.AddNew("Login", "Requirement");
+            login.Stereotype = "requirement";
+            login.Notes = "The user logs in.";
+            login.Update();
+            repository.Execute("INSERT INTO t_xref (XrefID, Name, Type, Client, Description) VALUES ('{" + Guid.NewGuid() + "}', 'Stereotypes', 'element property', '" + login.ElementGUID + "', '@STEREO;Name=requirement;FQName=SysML1.4::requirement;@ENDSTEREO;')");
+            string before = Microsoft.Office.Interop.Excel.Application.LastShown;
+
+            addin.EA_MenuClick(repository, "TreeView", "-SysML Requirements on Excel", "Open in Excel");
+
+            Assert.NotEqual(before, Microsoft.Office.Interop.Excel.Application.LastShown);
+            var workbook = new Microsoft.Office.Interop.Excel.Application().Workbooks.Open(Microsoft.Office.Interop.Excel.Application.LastShown);
+            Assert.Equal(new[] { "Enterprise Architect", "Requirement Matrix", "Requirements" }, workbook.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().Select(w => w.Name).OrderBy(n => n));
+            Microsoft.Office.Interop.Excel.Worksheet requirements = workbook.Worksheets["Requirements"];
+            Assert.Contains("Login", Enumerable.Range(1, 10).Select(c => Convert.ToString((object)requirements.Cells[4, c].Value)));
+            Microsoft.Office.Interop.Excel.Worksheet credentials = workbook.Worksheets["Enterprise Architect"];
+            Assert.Equal(Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetHidden, credentials.Visible);
+            Assert.StartsWith("PackageGUID*", Convert.ToString((object)credentials.Cells[2, 2].Value));
+        }
+
+        [Fact]
         public void WordProfileIsSavedUnderANewNameThroughTheManagerAndEditedAgain()
         {
             int steps = 0;
