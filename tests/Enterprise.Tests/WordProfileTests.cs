@@ -194,5 +194,78 @@ namespace Enterprise.Tests
             Assert.Contains(messages, m => m.Contains(LanguageUtilities.GetStringValue("NOTIFY_PROFILE_NAME_EMPTY")));
             Assert.False(File.Exists((Globals.UWProfileDirPath + Globals.ProfileFileExtension).Replace('\\', '/')));
         }
+
+        /// <summary>Opens the wizard on the shipped profile and lets <paramref name="wizard"/> answer it; message boxes are answered Yes or closed.</summary>
+        static void OnShippedProfile(Action<WordEditProfileForm> wizard)
+        {
+            Session.currentImport = Globals.ImportType.itWord;
+            Ui.Run(() => { using (var w = new WordEditProfileForm(true, "Requirements")) w.ShowDialog(); }, f =>
+            {
+                if (f is WordEditProfileForm w) { wizard(w); return Ui.Close(w); }
+                var yes = Ui.Find<Button>(f, b => b.Text.Contains("Yes"));
+                return yes != null ? yes.PerformClickAndTrue() : Ui.Close(f);
+            });
+        }
+
+        [Fact]
+        public void TheTableTypeChosenInStepOneDecidesWhichPropertiesAreRead()
+        {
+            var found = new Dictionary<string, string>();
+            OnShippedProfile(w =>
+            {
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-property-shapes.docx");
+                foreach (var radio in new[] { "radioButtonEPStructInlineText", "radioButtonEPStructValueInSameCell", "radioButtonEPStructValueInSameRowRightCell", "radioButtonEPStructValueInBelowRowSameColumn" })
+                {
+                    Get<RadioButton>(w, radio).Checked = true;
+                    Next(w);
+                    found[radio] = string.Join(",", Get<DataTable>(w, "dtDocumentProperties").Rows.Cast<DataRow>().Select(r => r["DocumentPropertyName"]));
+                    Get<Button>(w, "buttonPrevious").PerformClick();
+                }
+            });
+
+            Assert.Equal("Author", found["radioButtonEPStructInlineText"]);
+            Assert.Equal("Priority,Status,Owner,Version", found["radioButtonEPStructValueInSameCell"]);
+            Assert.Equal("Priority,Owner,Version", found["radioButtonEPStructValueInSameRowRightCell"]);
+            Assert.Equal("Priority,Status,Owner", found["radioButtonEPStructValueInBelowRowSameColumn"]);
+        }
+
+        [Fact]
+        public void TheHierarchyStepSetsTheLevelsThePreviewShows()
+        {
+            var levels = new List<string>();
+            OnShippedProfile(w =>
+            {
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-requirements.docx");
+                for (int i = 0; i < 4; i++) Next(w);
+                Get<Button>(w, "buttonResetHierarchy").PerformClick();
+                Next(w);
+                levels.Add(Tree(Get<TreeView>(w, "treeView1").Nodes[0]));
+                Get<Button>(w, "buttonPrevious").PerformClick();
+                Get<Button>(w, "buttonApplyAutoHierarchy").PerformClick();
+                Next(w);
+                levels.Add(Tree(Get<TreeView>(w, "treeView1").Nodes[0]));
+            });
+
+            Assert.Equal(new[] { "Requirements (Package),Login (Requirement),Logout (Requirement)", "Requirements (Package)[Login (Requirement),Logout (Requirement)]" }, levels);
+        }
+
+        static string Tree(TreeNode n) =>
+            string.Join(",", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? "[" + Tree(c) + "]" : "")));
+
+        [Fact]
+        public void HelpOfTheWizardOpensTheTopicOfItsStep()
+        {
+            var opened = new List<string>();
+            OnShippedProfile(w =>
+            {
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-requirements.docx");
+                opened.Add(Ui.Opened(() => Get<Button>(w, "buttonHelp").PerformClick()));
+                Next(w);
+                opened.Add(Ui.Opened(() => Get<Button>(w, "buttonHelp").PerformClick()));
+            });
+
+            Assert.Equal(new[] { Ui.GuideTopic("WordProfileStep1"), Ui.GuideTopic("WordProfileStep2") }, opened);
+            Assert.Contains("id=\"WordProfileStep2\"", File.ReadAllText(Ui.GuidePage));
+        }
     }
 }
