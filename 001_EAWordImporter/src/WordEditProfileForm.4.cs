@@ -235,6 +235,18 @@ namespace EAWordImporter
 
         }
 
+        private void buttonConfigureDocCon_Click(object sender, EventArgs e)
+        {
+            using (ConfigureConnectorsForm frmConnectors = new ConfigureConnectorsForm(dtDocumentProperties))
+                frmConnectors.ShowDialog(this);
+        }
+
+        private void buttonConfigureCon_Click(object sender, EventArgs e)
+        {
+            using (ConfigureConnectorsForm frmConnectors = new ConfigureConnectorsForm(dtTableHeaderProperties))
+                frmConnectors.ShowDialog(this);
+        }
+
         private void CloseButton_Click(object sender, EventArgs e)
         {
             this.Close();

@@ -115,6 +115,8 @@ namespace EAWordImporter
             this.buttonCreate.Click += new EventHandler(this.CreateButton_Click);
             this.buttonClose.Click += new EventHandler(this.CloseButton_Click);
             this.buttonBrowse.Click += new EventHandler(this.BrowseButton_Click);
+            this.buttonConfigureDocCon.Click += new EventHandler(this.buttonConfigureDocCon_Click);
+            this.buttonConfigureCon.Click += new EventHandler(this.buttonConfigureCon_Click);
             this.buttonHelp.Click += new EventHandler(this.buttonHelp_Click);
             this.buttonResetHierarchy.Click += new EventHandler(this.buttonResetHierarchy_Click);
             this.buttonApplyAutoHierarchy.Click += new EventHandler(this.buttonApplyAutoHierarchy_Click);

@@ -196,12 +196,13 @@ namespace Enterprise.Tests
         }
 
         /// <summary>Opens the wizard on the shipped profile and lets <paramref name="wizard"/> answer it; message boxes are answered Yes or closed.</summary>
-        static void OnShippedProfile(Action<WordEditProfileForm> wizard)
+        static void OnShippedProfile(Action<WordEditProfileForm> wizard, Func<Form, bool> other = null)
         {
             Session.currentImport = Globals.ImportType.itWord;
             Ui.Run(() => { using (var w = new WordEditProfileForm(true, "Requirements")) w.ShowDialog(); }, f =>
             {
                 if (f is WordEditProfileForm w) { wizard(w); return Ui.Close(w); }
+                if (other != null && other(f)) return true;
                 var yes = Ui.Find<Button>(f, b => b.Text.Contains("Yes"));
                 return yes != null ? yes.PerformClickAndTrue() : Ui.Close(f);
             });
@@ -247,6 +248,36 @@ namespace Enterprise.Tests
             });
 
             Assert.Equal(new[] { "Requirements (Package),Login (Requirement),Logout (Requirement)", "Requirements (Package)[Login (Requirement),Logout (Requirement)]" }, levels);
+        }
+
+        [Fact]
+        public void ConnectorsConfiguredInTheWizardAreSavedWithTheProfile()
+        {
+            OnShippedProfile(w =>
+            {
+                Get<TextBox>(w, "ProfileNameTextBox").Text = profile;
+                Get<TextBox>(w, "DocumentFilePathTextBox").Text = Ui.Data("word-requirements.docx");
+                Next(w);
+                Next(w);
+                SetCell(Get<DataGridView>(w, "propertiesGridView"), "Status", "EAElementProperty", "Connector");
+                Get<Button>(w, "buttonConfigureDocCon").PerformClick();
+                Next(w);
+                Next(w);
+                Next(w);
+                Get<Button>(w, "buttonCreate").PerformClick();
+            }, f =>
+            {
+                if (!(f is ConfigureConnectorsForm c)) return false;
+                var grid = Ui.Find<DataGridView>(c);
+                SetCell(grid, "Status", "connectorType", "Dependency");
+                SetCell(grid, "Status", "connectorStereotype", "trace");
+                return Ui.Find<Button>(c, b => b.DialogResult == DialogResult.OK).PerformClickAndTrue();
+            });
+
+            string xml = CommonUtilities.GetProfileMetaDeta(profile);
+            var status = new EAWIProfile.Document.Property().Read(xml).Single(p => p.name == "Status");
+            Assert.Equal("Connector Dependency trace Name", status.elementProperty + " " + status.connectorType + " " + status.connectorStereotype + " " + status.TargetColumnType);
+            Assert.Equal("True", new EAWIProfile.Document().Read(xml).Single().hasConnectors);
         }
 
         static string Tree(TreeNode n) =>
