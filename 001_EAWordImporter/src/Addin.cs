@@ -59,24 +59,19 @@ namespace EAWordImporter
                     case CommonUtilities.ImportWordDocument:
                         StartJob(Globals.ImportType.itWord, Globals.WTmpDirPath);
                         using (OpenFileDialog open = new OpenFileDialog { Filter = "Word Documents (*.docx)|*.docx", CheckFileExists = false })
-                        using (Form pick = new Form { Text = CommonUtilities.ImportWordDocument, AcceptButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Top = 30 } })
                         {
+                            string profileName;
                             if (open.ShowDialog() != DialogResult.OK || open.FileName == "")
                                 MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_SELECT_WORD_DOCUMENT"), Session.ProductName);
                             else if (!File.Exists(open.FileName))
                                 MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_DOCUMENT_DOES_NOT_EXIST") + "\n" + open.FileName, Session.ProductName);
-                            else
+                            else if ((profileName = PreviewForm.ChooseProfile()) != null)
                             {
-                                ComboBox profiles = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 250 };
-                                EAWI.LoadProfilesList(profiles);
-                                pick.Controls.AddRange(new Control[] { profiles, (Button)pick.AcceptButton });
-                                if (pick.ShowDialog() != DialogResult.OK || profiles.SelectedItem == null)
-                                    break;
                                 string tmpDir = Globals.WTmpDirPath + Session.ImportSessionId + "\\";
                                 File.Copy(open.FileName, tmpDir + Globals.TmpDocFileName, true);
                                 System.Data.DataTable dt;
                                 using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(tmpDir + Globals.TmpDocFileName, false))
-                                    dt = OpenXmlUtilities.ProcessWordDocument(OpenXmlUtilities.WordDocumentToDataTable(doc, new System.Collections.Generic.List<string> { Globals.PARAGRAPH, Globals.TABLE }), profiles.SelectedItem.ToString());
+                                    dt = OpenXmlUtilities.ProcessWordDocument(OpenXmlUtilities.WordDocumentToDataTable(doc, new System.Collections.Generic.List<string> { Globals.PARAGRAPH, Globals.TABLE }), profileName);
                                 StringWriter schema = new StringWriter(), data = new StringWriter();
                                 dt.WriteXmlSchema(schema);
                                 dt.WriteXml(data);

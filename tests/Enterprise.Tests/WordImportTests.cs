@@ -82,10 +82,10 @@ namespace Enterprise.Tests
             Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", CommonUtilities.MenuMicrosoftOffice, CommonUtilities.ImportWordDocument), f =>
             {
                 if (Ui.ChooseFiles(f, path)) return true;
-                if (f.Text == CommonUtilities.ImportWordDocument)
+                if (f.Text == LanguageUtilities.GetStringValue("NOTIFY_SELECT_PROFILE"))
                 {
                     Ui.Find<ComboBox>(f).SelectedItem = profile;
-                    return Ui.Find<Button>(f).PerformClickAndTrue();
+                    return ((Button)f.AcceptButton).PerformClickAndTrue();
                 }
                 if (f is ProgressForm)
                 {
