@@ -1280,7 +1280,8 @@ namespace EABPMNVisioImporter
                     }
                 }
 
-                d_obj = eADiagram.DiagramObjects.AddNew("", "") as EA.DiagramObject;
+                d_obj = eADiagram.DiagramObjects.Cast<EA.DiagramObject>().FirstOrDefault(o => o.ElementID == e.ElementID)
+                    ?? eADiagram.DiagramObjects.AddNew("", "") as EA.DiagramObject;
                 d_obj.ElementID = e.ElementID;
 
                 string textColor = string.Empty;

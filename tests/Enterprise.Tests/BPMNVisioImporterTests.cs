@@ -215,7 +215,10 @@ namespace Enterprise.Tests
             Assert.Contains(refund.ElementGUID, pages[1].Shapes["Task"]["Prop.EAGUID"].FormulaU);
             doc.Close();
 
+            const string counts = "SELECT (SELECT COUNT(*) FROM t_connector), (SELECT COUNT(*) FROM t_diagramobjects)";
+            string before = repository.SQLQuery(counts);
             ImportDrawing(drawing: copy);
+            Assert.Equal(before, repository.SQLQuery(counts));
             var refunds = repository.SQLQuery("SELECT ea_guid FROM t_object WHERE Name = 'Refund'");
             Assert.Equal(new[] { refund.ElementGUID }, System.Xml.Linq.XDocument.Parse(refunds).Descendants("ea_guid").Select(g => g.Value));
         }

@@ -136,9 +136,10 @@ namespace Enterprise.Tests
             Assert.Equal("Order Process", repository.GetDiagramByGuid(page.PageSheet.get_CellsU("Prop.EAGUID").FormulaU.Substring(7, 38)).Name);
             Assert.Contains(messages, m => m.Contains(backup));   // the dialog that offers to open it
 
-            string diagrams = repository.SQLQuery("SELECT COUNT(*) FROM t_diagram");
+            const string counts = "SELECT (SELECT COUNT(*) FROM t_diagram), (SELECT COUNT(*) FROM t_connector), (SELECT COUNT(*) FROM t_diagramobjects)";
+            string diagrams = repository.SQLQuery(counts);
             Import(backup, "Orders", "Again");
-            Assert.Equal(diagrams, repository.SQLQuery("SELECT COUNT(*) FROM t_diagram"));
+            Assert.Equal(diagrams, repository.SQLQuery(counts));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(repository.SQLQuery("SELECT Name FROM t_object WHERE Name='Check order'"), "Check order"));
         }
 

@@ -902,7 +902,7 @@ namespace EABPMNVisioImporter.Model
 										{
 											gb.connList.Add(new ConnectorList()
 											{
-												ConnectorShapeName = ExShapeName,
+												ConnectorShapeName = subshape.Name,
 												EAGuid = eAGuid,
 												ConnectorName = subshape.Text,
 												ConnectorType = nameconditionsplit,
@@ -942,7 +942,7 @@ namespace EABPMNVisioImporter.Model
 									// Connectorlist
 									gb.connList.Add(new ConnectorList()
 									{
-										ConnectorShapeName = ExShapeName,
+										ConnectorShapeName = subshape.Name,
 										EAGuid = eAGuid,
 										ConnectorName = subshape.Text,
 										ConnectorType = nameconditionsplit,

@@ -839,7 +839,8 @@ namespace EAObdatoVisioImporter.Common
                     e.Subtype = 1;
                     e.Update();
                 }
-                diagObj = (EA.DiagramObject)eADiagram.DiagramObjects.AddNew(string.Empty, string.Empty);
+                diagObj = eADiagram.DiagramObjects.Cast<EA.DiagramObject>().FirstOrDefault(o => o.ElementID == e.ElementID)
+                    ?? (EA.DiagramObject)eADiagram.DiagramObjects.AddNew(string.Empty, string.Empty);
                 diagObj.ElementID = e.ElementID;
                 string sStyleLabel = "";
                 diagObj.top = top;
@@ -1086,9 +1087,8 @@ namespace EAObdatoVisioImporter.Common
                     }
 
                     EA.Element eAElement = Session.Repository.GetElementByID(sID);
-                    // A new connector is always added, even when one was found by GUID, so a
-                    // repeated import creates duplicate connectors.
-                    newCon = eAElement.Connectors.AddNew(connName, connType);
+                    if (newCon == null)
+                        newCon = eAElement.Connectors.AddNew(connName, connType);
                     newCon.SupplierID = tID;
                     newCon.ClientID = sID;
                     newCon.Stereotype = Sterotype;
