@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace EAWordImporter
 {
     /// <summary>
-    /// The about box of the suite's add-ins: product, version, company and description of this
-    /// library, and the licence state from EAWI.CheckLicense.
+    /// The about box of the suite's add-ins: product, version, company and description of the
+    /// add-in's assembly, and the licence state from EAWI.CheckLicense.
     /// </summary>
     public class AboutForm : Form
     {
@@ -18,10 +18,10 @@ namespace EAWordImporter
         private Button buttonClose;
 
         /// <param name="nTrialDays">-1 licensed, above 0 the trial days left, otherwise no valid licence</param>
-        public AboutForm(int nTrialDays)
+        /// <param name="assembly">the add-in's assembly</param>
+        public AboutForm(int nTrialDays, Assembly assembly)
         {
             InitializeComponent();
-            Assembly assembly = typeof(AboutForm).Assembly;
             labelProduct.Text = Attribute<AssemblyProductAttribute>(assembly)?.Product ?? "";
             labelVersion.Text = string.Format("Version {0}", assembly.GetName().Version);
             labelCompany.Text = Attribute<AssemblyCompanyAttribute>(assembly)?.Company ?? "";

@@ -77,10 +77,11 @@ namespace EAWordImporter
             return perpetual || valid;
         }
 
-        /// <summary>Shows the about box with the licence state given by CheckLicense.</summary>
+        /// <summary>Shows the about box of the calling add-in with the licence state given by CheckLicense.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ShowAbout(int nDaysRemaining)
         {
-            using (AboutForm about = new AboutForm(nDaysRemaining))
+            using (AboutForm about = new AboutForm(nDaysRemaining, System.Reflection.Assembly.GetCallingAssembly()))
             {
                 about.ShowDialog();
             }

@@ -14,7 +14,7 @@ namespace EAWordImporter
     /// </summary>
     public static class Session
     {
-        public static readonly string ProductName = "MDG Integration for Microsoft Office";
+        public static readonly string ProductName = "Office Integration";
 
         public static EA.Repository Repository;
         public static EA.Package Package;

@@ -204,7 +204,7 @@ namespace VisioImport
                         if (s.Substring(0, 10) == "Importing ")
                         {
                             string s1 = s.Substring(10);
-                            DocReport report = m_Reports[List1.Items.Cast<object>().Take(i).Count(x => List1.GetItemText(x).StartsWith("Importing "))];
+                            DocReport report = m_Reports.First(r => r.m_FileName == s1);
                             string s2 = System.IO.Path.GetTempPath() + "\\Import.htm";
                             report.WriteHTMLReport(s2);
                             System.Diagnostics.Process.Start(s2);
@@ -759,7 +759,7 @@ namespace VisioImport
         {
             string[] sFileNames;
 
-            System.Diagnostics.Process[] procarray = System.Diagnostics.Process.GetProcesses();
+            System.Diagnostics.Process[] procarray = System.Diagnostics.Process.GetProcessesByName("VISIO");
             foreach (System.Diagnostics.Process pc in procarray)
             {
                 if ((pc.ProcessName == "VISIO") && (pc.MainWindowTitle == ""))

@@ -251,6 +251,7 @@ namespace Enterprise.Tests
             File.Delete(exported);
             var lists = new List<List<string>>();
             string copy = profile + " copy";
+            int saveAsTries = 0;
             var messages = Run(() => addin.EA_MenuClick(repository, "TreeView", ProfilesMenu, "Microsoft Visio Profiles"), f =>
             {
                 if (f is EACreateProfile edit && Get<Button>(edit, "btnSave").Text == "&Update")
@@ -260,8 +261,8 @@ namespace Enterprise.Tests
                 }
                 if (f is EAObdatoVisioImporter.Model.EAObdatoBPMNSaveAs saveAs)
                 {
-                    Get<TextBox>(saveAs, "txtName").Text = copy;
-                    return Get<Button>(saveAs, "btnAdd").PerformClickAndTrue();
+                    Get<TextBox>(saveAs, "txtName").Text = saveAsTries++ == 0 ? profile : copy;   // first over the existing one
+                    return Get<Button>(saveAs, "btnAdd").PerformClickAndTrue() && saveAs.Result;
                 }
                 if (f.GetType().Name == "MessageBoxForm" && Ui.Texts(f).Contains("Do you want to delete"))
                     return Ui.Find<Button>(f, b => b.Text.Contains("Yes")).PerformClickAndTrue();
@@ -294,6 +295,8 @@ namespace Enterprise.Tests
             string xml = EABPMNVisioImporter.Common.CommonUtilities.GetProfileMetaDeta(Path.GetFileNameWithoutExtension(exported));
             Assert.Contains("Orders, edited", xml);
             Assert.Contains(messages, m => m.Contains("exported") || m.Contains("Export"));
+            Assert.Contains(messages, m => m.StartsWith("BPMN Visualizer\n") && m.Contains("'" + profile + "' already exists"));
+            Assert.Contains(messages, m => m.StartsWith("BPMN Visualizer\n") && m.Contains("has been saved"));
         }
 
         [Fact]
@@ -324,6 +327,7 @@ namespace Enterprise.Tests
             Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", Root, "About "), f => { text = Ui.Texts(f); return Ui.Close(f); });
 
             Assert.Contains("Invalid", text);
+            Assert.StartsWith("About BPMN Visualizer\n", text);
         }
     }
 }

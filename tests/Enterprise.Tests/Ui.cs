@@ -58,7 +58,7 @@ namespace Enterprise.Tests
             System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../data", file));
 
         /// <summary>The user guide the install step puts in the machine's folder, and the address of one of its topics.</summary>
-        public static readonly string GuidePage = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MDG Integration for Microsoft Office/UserGuide/index.html";
+        public static readonly string GuidePage = EAWordImporter.Globals.HelpDirPath.Replace('\\', '/') + "index.html";
         public static string GuideTopic(string topic) => "file:///" + (GuidePage + "#" + topic).Replace(" ", "%20");
 
         /// <summary>Clicks the "?" of the form's title bar.</summary>

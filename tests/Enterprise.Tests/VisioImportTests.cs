@@ -116,12 +116,13 @@ namespace Enterprise.Tests
             File.Delete(report);
             RunImport(f =>
             {
+                if (f is VisioImport.DefaultDiagramsDlg d) return d.cmdCancel.PerformClickAndTrue();   // the drawing between is cancelled
                 if (!(f is VisioImport.ImportDlg)) return false;
                 var list = Ui.Find<ListBox>(f);
                 list.SelectedIndex = list.Items.Cast<string>().ToList().FindLastIndex(s => s.StartsWith("Importing "));
                 ((VisioImport.ImportDlg)f).cmdReport.PerformClick();
                 return Ui.Close(f);
-            }, "flowchart.vsdx", "dangling.vsdx");
+            }, "flowchart.vsdx", "unknown.vsdx", "dangling.vsdx");
 
             string html = File.ReadAllText(report);
             Assert.Contains("dangling.vsdx", html);
@@ -148,7 +149,7 @@ namespace Enterprise.Tests
         [Fact]
         public void HelpFromTheMenuAndTheDialogReachesTheDesktopsOpener()
         {
-            const string chm = "/usr/share/MDG Integration for Microsoft Office/Visio/VisioImport.chm";
+            string chm = (EAWordImporter.Globals.AppFolderPath + EAWordImporter.Globals.UserAppDataSuiteVisio).Replace('\\', '/') + "/VisioImport.chm";
             Assert.Equal(chm, Ui.Opened(() => addin.EA_MenuClick(repository, "TreeView", Root, "&Help")));
             Assert.Equal(chm, Ui.Opened(() => RunImport(f => f is VisioImport.ImportDlg d && d.cmdHelp.PerformClickAndTrue(), "flowchart.vsdx")));
         }

@@ -335,9 +335,10 @@ namespace EAObdatoVisioImporter.Common
         /// Show EA Obdato About
         /// </summary>
         /// <param name="nTrialDays"></param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ShowAbout(int nTrialDays)
         {
-            EAObdatoAboutForm aboutform = new EAObdatoAboutForm(nTrialDays);
+            EAObdatoAboutForm aboutform = new EAObdatoAboutForm(nTrialDays, System.Reflection.Assembly.GetCallingAssembly());
             aboutform.ShowDialog();
         }
 

@@ -7,7 +7,7 @@ namespace EAObdatoVisioImporter.Model
     /// </summary>
     public class EAObdatoAboutForm : EAWordImporter.AboutForm
     {
-        public EAObdatoAboutForm(int nTrialDays) : base(nTrialDays)
+        public EAObdatoAboutForm(int nTrialDays, System.Reflection.Assembly assembly) : base(nTrialDays, assembly)
         {
         }
     }

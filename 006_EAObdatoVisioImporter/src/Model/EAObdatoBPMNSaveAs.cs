@@ -13,6 +13,8 @@ namespace EAObdatoVisioImporter.Model
     {
         public string BPMNSave;
         public bool Result;
+        /// <summary>The profile folders and the product of the manager that opens the form.</summary>
+        public string VisioProfileDirPath = Session.VisioProfileDirPath, UVisioProfileDirPath = Session.UVisioProfileDirPath, Product = Session.ProductName;
 
         private Label lblName;
         private TextBox txtName;
@@ -34,18 +36,18 @@ namespace EAObdatoVisioImporter.Model
             {
                 if (name == string.Empty)
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NAME"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(Product, LanguageUtilities.GetStringValue("NOTIFY_NAME"), MessageBoxButtons.OK);
                     return false;
                 }
-                if (File.Exists(Session.VisioProfileDirPath + name + Session.ProfileFileExtension) || File.Exists(Session.UVisioProfileDirPath + name + Session.ProfileFileExtension))
+                if (File.Exists(VisioProfileDirPath + name + Session.ProfileFileExtension) || File.Exists(UVisioProfileDirPath + name + Session.ProfileFileExtension))
                 {
-                    EAVI.CallMessage(Session.ProductName, "Profile name '" + name + "' already exists!", MessageBoxButtons.OK);
+                    EAVI.CallMessage(Product, "Profile name '" + name + "' already exists!", MessageBoxButtons.OK);
                     txtName.Text = string.Empty;
                     return false;
                 }
                 if (name.IndexOfAny(new char[] { ':', '*', '?', '\"', '<', '>', '|', '/', '\\' }) != -1)
                 {
-                    EAVI.CallMessage(Session.ProductName, "Unable to Save '" + name + "'.", MessageBoxButtons.OK);
+                    EAVI.CallMessage(Product, "Unable to Save '" + name + "'.", MessageBoxButtons.OK);
                     txtName.Text = string.Empty;
                     return false;
                 }

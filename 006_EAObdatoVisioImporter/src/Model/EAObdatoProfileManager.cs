@@ -28,7 +28,8 @@ namespace EAObdatoVisioImporter.Model
         #region Default Constructor
         /// <summary>
         /// The profile folders the manager lists and writes, and the create-profile form it opens:
-        /// this importer's; another importer's manager gives its own.
+        /// this importer's; another importer's manager gives its own. Messages are titled with
+        /// ProductName, the product of the manager's own assembly.
         /// </summary>
         protected virtual string VisioProfileDirPath => Session.VisioProfileDirPath;
         protected virtual string UVisioProfileDirPath => Session.UVisioProfileDirPath;
@@ -251,7 +252,7 @@ namespace EAObdatoVisioImporter.Model
                 string profileName = selectedRow.Cells[0].Value.ToString();
                 string profileType = selectedRow.Cells[2].Value.ToString();
                 //Showing 'Save as' form to get the file name and location to save
-                EAObdatoBPMNSaveAs frmSaveAs = new EAObdatoBPMNSaveAs();
+                EAObdatoBPMNSaveAs frmSaveAs = new EAObdatoBPMNSaveAs { VisioProfileDirPath = VisioProfileDirPath, UVisioProfileDirPath = UVisioProfileDirPath, Product = ProductName };
                 frmSaveAs.ShowDialog();
                 string fileName = frmSaveAs.BPMNSave;
                 try
@@ -314,14 +315,14 @@ namespace EAObdatoVisioImporter.Model
                                 string contents = System.IO.File.ReadAllText(filePath);
                                 FileSystem.WriteFile(filePath, contents, false, true);
 
-                                EAVI.CallMessage(Session.ProductName, "The " + fileName + " profile has been saved", MessageBoxButtons.OK);
+                                EAVI.CallMessage(ProductName, "The " + fileName + " profile has been saved", MessageBoxButtons.OK);
                             }
                             catch (Exception excp)
                             {
                                 // Failures while writing show this message. Failures while reading
                                 // or parsing the source reach the outer catch and show the "could
                                 // not find" message instead.
-                                EAVI.CallMessage(Session.ProductName, "Unable to Save " + fileName + ".", MessageBoxButtons.OK);
+                                EAVI.CallMessage(ProductName, "Unable to Save " + fileName + ".", MessageBoxButtons.OK);
                                 ErrorLogs.LogException(excp);
                             }
                         }
@@ -329,13 +330,13 @@ namespace EAObdatoVisioImporter.Model
                 }
                 catch (Exception sexcp)
                 {
-                    EAVI.CallMessage(Session.ProductName, "Could not find the source profile " + profileName + ".", MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, "Could not find the source profile " + profileName + ".", MessageBoxButtons.OK);
                     ErrorLogs.LogException(sexcp);
                 }
             }
             else
             {
-                EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
             }
             // The list is reloaded on every path through this handler, including a cancel or a
             // failure.
@@ -380,7 +381,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 else
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
                 }
 
             }
@@ -523,7 +524,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 else
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
                 }
 
             }
@@ -548,7 +549,7 @@ namespace EAObdatoVisioImporter.Model
                     // and works from its current selection.
                     if (ProfileManagerGridView.SelectedRows[0].Cells[2].Value.ToString() == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)
                     {
-                        EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("SYSTEM_DEFINED_PROFILE_CANNOT_BE_EDIT"), MessageBoxButtons.OK);
+                        EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("SYSTEM_DEFINED_PROFILE_CANNOT_BE_EDIT"), MessageBoxButtons.OK);
                         return;
                     }
 
@@ -562,7 +563,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 else
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -591,7 +592,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 else
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
                 }
 
 
@@ -621,7 +622,7 @@ namespace EAObdatoVisioImporter.Model
                 }
                 else
                 {
-                    EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
+                    EAVI.CallMessage(ProductName, LanguageUtilities.GetStringValue("NOTIFY_NO_PROFILE"), MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
