@@ -299,8 +299,8 @@ namespace EAObdatoVisioImporter.Model
                                 }
 
                                 // Every copy is written to VisioProfileDirPath, the user-defined
-                                // folder, so after the reload it can be edited and deleted. An
-                                // existing file with the same name is replaced by doc.Save.
+                                // folder, so after the reload it can be edited and deleted. The
+                                // Save As form has refused a name either folder already holds.
                                 if (!Directory.Exists(VisioProfileDirPath))
                                 {
                                     System.IO.Directory.CreateDirectory(VisioProfileDirPath);
