@@ -215,7 +215,10 @@ namespace Enterprise.Tests
             Assert.Contains(refund.ElementGUID, pages[1].Shapes["Task"]["Prop.EAGUID"].FormulaU);
             doc.Close();
 
+            const string counts = "SELECT (SELECT COUNT(*) FROM t_connector), (SELECT COUNT(*) FROM t_diagramobjects)";
+            string before = repository.SQLQuery(counts);
             ImportDrawing(drawing: copy);
+            Assert.Equal(before, repository.SQLQuery(counts));
             var refunds = repository.SQLQuery("SELECT ea_guid FROM t_object WHERE Name = 'Refund'");
             Assert.Equal(new[] { refund.ElementGUID }, System.Xml.Linq.XDocument.Parse(refunds).Descendants("ea_guid").Select(g => g.Value));
         }
@@ -248,6 +251,7 @@ namespace Enterprise.Tests
             File.Delete(exported);
             var lists = new List<List<string>>();
             string copy = profile + " copy";
+            int saveAsTries = 0;
             var messages = Run(() => addin.EA_MenuClick(repository, "TreeView", ProfilesMenu, "Microsoft Visio Profiles"), f =>
             {
                 if (f is EACreateProfile edit && Get<Button>(edit, "btnSave").Text == "&Update")
@@ -257,8 +261,8 @@ namespace Enterprise.Tests
                 }
                 if (f is EAObdatoVisioImporter.Model.EAObdatoBPMNSaveAs saveAs)
                 {
-                    Get<TextBox>(saveAs, "txtName").Text = copy;
-                    return Get<Button>(saveAs, "btnAdd").PerformClickAndTrue();
+                    Get<TextBox>(saveAs, "txtName").Text = saveAsTries++ == 0 ? profile : copy;   // first over the existing one
+                    return Get<Button>(saveAs, "btnAdd").PerformClickAndTrue() && saveAs.Result;
                 }
                 if (f.GetType().Name == "MessageBoxForm" && Ui.Texts(f).Contains("Do you want to delete"))
                     return Ui.Find<Button>(f, b => b.Text.Contains("Yes")).PerformClickAndTrue();
@@ -291,6 +295,8 @@ namespace Enterprise.Tests
             string xml = EABPMNVisioImporter.Common.CommonUtilities.GetProfileMetaDeta(Path.GetFileNameWithoutExtension(exported));
             Assert.Contains("Orders, edited", xml);
             Assert.Contains(messages, m => m.Contains("exported") || m.Contains("Export"));
+            Assert.Contains(messages, m => m.StartsWith("BPMN Visualizer\n") && m.Contains("'" + profile + "' already exists"));
+            Assert.Contains(messages, m => m.StartsWith("BPMN Visualizer\n") && m.Contains("has been saved"));
         }
 
         [Fact]
@@ -321,6 +327,7 @@ namespace Enterprise.Tests
             Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", Root, "About "), f => { text = Ui.Texts(f); return Ui.Close(f); });
 
             Assert.Contains("Invalid", text);
+            Assert.StartsWith("About BPMN Visualizer\n", text);
         }
     }
 }
