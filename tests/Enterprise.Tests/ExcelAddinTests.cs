@@ -37,6 +37,12 @@ namespace Enterprise.Tests
         {
             Session.Repository?.CloseFile();
             Session.Repository = null;
+            // What the ribbon's jobs set in the suite's session goes back to its start values.
+            Session.syncFilePath = Session.activeexcelSheetName = string.Empty;
+            Session.writeGuidinBackupDocument = Session.enableSync = Session.LogFile = Globals.IsExcel = false;
+            Session.AddDIagramForPackage = Session.preserveHierarchy = false;
+            Session.currentImport = default(Globals.ImportType);
+            CommonUtilities.CloudCredentialsEA = new CommonUtilities.CloudConnection();
             File.Delete(model);
             File.Delete(workbook);
             foreach (string f in Directory.GetFiles(Globals.UEProfileDirPath.Replace('\\', '/'), profile + "*")) File.Delete(f);
