@@ -2,7 +2,7 @@
 // t_connector; its two ends are views on the same row.
 namespace EA
 {
-    public class Connector : RowObject
+    public partial class Connector : RowObject
     {
         internal Connector(Repository repo) : base(repo, "t_connector", "Connector_ID", "Name", true) { }
 
@@ -54,7 +54,7 @@ namespace EA
         public ConnectorEnd SupplierEnd => new ConnectorEnd(this, "Dest");
     }
 
-    public class ConnectorEnd
+    public partial class ConnectorEnd
     {
         private readonly Connector owner;
         private readonly string prefix;
@@ -68,11 +68,9 @@ namespace EA
         public string Role { get => owner.Str(prefix + "Role"); set => owner.Set(prefix + "Role", value); }
         public string Stereotype { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
         public string StereotypeEx { get => owner.Str(prefix + "Stereotype"); set => owner.Set(prefix + "Stereotype", value); }
-        /// <summary>Set by the Excel ribbon's requirement sync on the links it adds.</summary>
-        public string Navigable { get => owner.Str(prefix + "IsNavigable"); set => owner.Set(prefix + "IsNavigable", value); }
     }
 
-    public class ConnectorTag : RowObject
+    public partial class ConnectorTag : RowObject
     {
         internal ConnectorTag(Repository repo) : base(repo, "t_connectortag", "PropertyID", "Property", false) { }
 

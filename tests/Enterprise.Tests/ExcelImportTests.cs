@@ -84,6 +84,13 @@ namespace Enterprise.Tests
                     return true;
                 }
                 if (f is PreviewForm p) return preview(p);
+                if (f is ProgressForm)
+                {
+                    Button close = Ui.Find<Button>(f, b => b.Text == LanguageUtilities.GetStringValue("CLOSE"));
+                    if (!close.Enabled) return false;
+                    messages.Add(Ui.Find<RichTextBox>(f).Text);
+                    return close.PerformClickAndTrue();
+                }
                 messages.Add(Ui.Texts(f));
                 return Ui.Close(f);
             });
@@ -93,6 +100,12 @@ namespace Enterprise.Tests
         static DataTable Rows(PreviewForm p) => (DataTable)Ui.Find<DataGridView>(p).DataSource;
 
         static bool Cancel(PreviewForm p) => Named<Button>(p, "buttonCancel").PerformClickAndTrue();
+
+        static bool Ok(PreviewForm p) => Named<Button>(p, "buttonOk").PerformClickAndTrue();
+
+        static string Tag(EA.Element e, string name) => e.TaggedValues.Cast<EA.TaggedValue>().Where(t => t.Name == name).Select(t => t.Value).SingleOrDefault();
+
+        static string Describe(EA.Element e) => e.Name + "|" + e.Type + "|" + e.Notes + "|" + e.Status + "|" + Tag(e, "Risk") + "[" + string.Join(",", e.Elements.Cast<EA.Element>().Select(Describe)) + "]";
 
         EA.Package Package => repository.GetTreeSelectedPackage();
 
@@ -110,13 +123,37 @@ namespace Enterprise.Tests
                 new EAXIProfile.Document.TableProperty().Read(xml).Select(t => t.name + "|" + t.elementProperty + "|" + t.isTaggedValue));
             Assert.Contains(profile, EAWI.LoadProfilesList().Rows.Cast<DataRow>().Select(r => r[0].ToString()));
 
-            using (var edit = new ExcelCreateProfileForm(profile))
+            // "Excel Profiles": the manager's Edit opens the profile in Create Profile.
+            DataTable edited = null;
+            object typeColumn = null;
+            Ui.Run(() => addin.EA_MenuClick(repository, "", CommonUtilities.ProfileManagers, CommonUtilities.ExcelProfiles), f =>
             {
-                var rows = (DataTable)Named<DataGridView>(edit, "gridMappings").DataSource;
-                Assert.Equal(new[] { "Name|Name|False", "Type||False", "Notes|Notes|False", "Status|Status|False", "Parent|ParentName|False", "Risk||True" },
-                    rows.Rows.Cast<DataRow>().Select(r => r["Column"] + "|" + r["Property"] + "|" + r["IsTaggedValue"]));
-                Assert.Equal("Type", Named<ComboBox>(edit, "comboBoxTypeColumn").SelectedItem);
-            }
+                if (f is ExcelProfileManagerForm m)
+                {
+                    var grid = Ui.Find<DataGridView>(m);
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == profile).Cells[0];
+                    Ui.Find<Button>(m, b => b.Text == "&Edit").PerformClick();
+                    return Ui.Close(m);
+                }
+                edited = (DataTable)Named<DataGridView>(f, "gridMappings").DataSource;
+                typeColumn = Named<ComboBox>(f, "comboBoxTypeColumn").SelectedItem;
+                return Ui.Close(f);
+            });
+            Assert.Equal(new[] { "Name|Name|False", "Type||False", "Notes|Notes|False", "Status|Status|False", "Parent|ParentName|False", "Risk||True" },
+                edited.Rows.Cast<DataRow>().Select(r => r["Column"] + "|" + r["Property"] + "|" + r["IsTaggedValue"]));
+            Assert.Equal("Type", typeColumn);
+        }
+
+        [Fact]
+        public void ImportCreatesTheElementsWithTheirPropertiesTagsAndHierarchy()
+        {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
+
+            var messages = Import("excelimport-elements.xlsx", profile, Ok);
+
+            Assert.Equal(new[] { "Login|Requirement|Users sign in|Approved|High[Password|Requirement|Password rules|Proposed|Medium[],Lockout|Requirement|Lock after three failures|Proposed|Low[]]",
+                                 "Reports|Feature|Monthly reports|Approved|Medium[Export|UseCase|Export a report|Mandatory|High[]]" },
+                Package.Elements.Cast<EA.Element>().Select(Describe));
         }
 
         [Fact]
@@ -131,6 +168,23 @@ namespace Enterprise.Tests
                                  "Lockout|Requirement|Lock after three failures|Proposed|Low", "Reports|Feature|Monthly reports|Approved|Medium", "Export|UseCase|Export a report|Mandatory|High" },
                 shown.Rows.Cast<DataRow>().Select(r => string.Join("|", new[] { "Name", "EAElementType", "Notes", "Status", "Risk" }.Select(c => r[c]))));
             Assert.Equal(0, Package.Elements.Count);
+        }
+
+        [Fact]
+        public void AConnectorSheetJoinsTheImportedElements()
+        {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
+            CreateProfile(profile + "-links", "excelimport-links.xlsx", true, "Link Type", null, "Source=Source", "Target=Target", "Label=Name");
+            Import("excelimport-elements.xlsx", profile, Ok);
+            DataTable shown = null;
+
+            Import("excelimport-links.xlsx", profile + "-links", p => { shown = Rows(p); return Ok(p); });
+
+            Assert.Equal(new[] { "Password|Login|Dependency|refines", "Lockout|Login|Dependency|extends", "Export|Reports|Realisation|realises" },
+                shown.Rows.Cast<DataRow>().Select(r => string.Join("|", new[] { "Source", "Target", "EAConnectorType", "Name" }.Select(c => r[c]))));
+            var connectors = Package.Elements.Cast<EA.Element>().SelectMany(e => e.Elements.Cast<EA.Element>().Prepend(e)).SelectMany(e => e.Connectors.Cast<EA.Connector>()).Distinct()
+                .Select(c => repository.GetElementByID(c.ClientID).Name + "|" + repository.GetElementByID(c.SupplierID).Name + "|" + c.Type + "|" + c.Name);
+            Assert.Equal(new[] { "Export|Reports|Realisation|realises", "Lockout|Login|Dependency|extends", "Password|Login|Dependency|refines" }, connectors.Distinct().OrderBy(c => c));
         }
 
         [Fact]
