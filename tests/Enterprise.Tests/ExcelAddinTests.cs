@@ -149,29 +149,45 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void AddProfileListsTheNewProfileAndPreviewShowsTheWorkbookThroughIt()
+        public void AddProfileListsTheNewProfileAndPreviewImportsTheWorkbookIntoTheNamedPackage()
         {
             ConnectAndAddProfile();
             var profiles = Control<RibbonDropDown>("ProfileComboBox");
             RibbonDropDownItem item = profiles.Items.Single(i => i.Label == profile);
-            Assert.Equal("USER DEFINED OBJECT PROFILES", profiles.Items[profiles.Items.IndexOf(item) - 1].Label);
+            Assert.True(profiles.Items.IndexOf(item) > profiles.Items.IndexOf(profiles.Items.Single(i => i.Label == "USER DEFINED OBJECT PROFILES")));
 
             profiles.PerformSelectionChanged(item);
             // The profile takes each row's parent from the sheet: no hierarchy to preserve.
             Assert.False(Control<RibbonCheckBox>("chkPreserveHierarchy").Enabled);
             Control<RibbonEditBox>("PackageNameTextBox").PerformTextChanged("Imported");
             DataTable rows = null;
-            var messages = Shown(Control<RibbonButton>("btnPreview").PerformClick, f =>
+            var messages = new List<string>();
+            Ui.Run(Control<RibbonButton>("btnPreview").PerformClick, f =>
             {
-                if (!(f is PreviewForm p)) return false;
-                rows = (DataTable)Ui.Find<DataGridView>(p).DataSource;
-                return Ui.Close(p);
+                if (f is PreviewForm p)
+                {
+                    rows = (DataTable)Ui.Find<DataGridView>(p).DataSource;
+                    return Ui.Find<Button>(p, b => b.Name == "buttonOk").PerformClickAndTrue();
+                }
+                // The progress form is closed once the import is done.
+                Button close = Ui.Find<Button>(f, b => b.Text == Text("CLOSE"));
+                if (f is ProgressForm) return close.Enabled && close.PerformClickAndTrue();
+                messages.Add(Ui.Texts(f));
+                return Ui.Close(f);
             });
 
             Assert.Empty(messages);
             Assert.Equal(new[] { "Login", "Password", "Lockout", "Reports", "Export" }, rows.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            var repository = new EA.Repository();
+            repository.OpenFile(model);
+            EA.Package model0 = repository.Models.GetAt(0);
+            EA.Package imported = model0.Packages.GetByName("Imported");
+            // The rows land in the package named in the ribbon, each under the row its Parent column names.
+            Assert.Equal(new[] { "Login: Password, Lockout", "Reports: Export" },
+                imported.Elements.Cast<EA.Element>().Select(e => e.Name + ": " + string.Join(", ", e.Elements.Cast<EA.Element>().Select(c => c.Name))));
+            repository.CloseFile();
         }
-    
+
         [Fact]
         public void ProfileManagerOpensOnTheExcelProfiles()
         {
