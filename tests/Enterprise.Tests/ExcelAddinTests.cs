@@ -27,6 +27,9 @@ namespace Enterprise.Tests
 
         public ExcelAddinTests()
         {
+            // Excel starts the add-in with no package or diagram chosen.
+            Session.Package = null;
+            Session.diagram = null;
             EAHost.Program.Open(model, "Imports").CloseFile();
             File.Copy(Ui.Data("excelimport-elements.xlsx"), workbook);
             host = OfficeHost.Host.Start("EAWIExcel");
