@@ -52,14 +52,14 @@ namespace EA
         /// <summary>Connectors at either end of this element; AddNew makes this element the client.</summary>
         public Collection Connectors => new Collection(
             () => Children(() => new Connector(Repo), "Start_Object_ID=@p0 OR End_Object_ID=@p0"),
-            (name, type) => Connector.New(Repo, name, type, ElementID));
+            (name, type) => Connector.New(Repo, name, type, ElementID),
+            // Delete(i), used by the Excel ribbon's sync, removes the connector from the model.
+            i => Repo.Run("DELETE FROM t_connector WHERE Connector_ID=@p0", ((Connector)Connectors.GetAt(i)).ConnectorID));
 
-        // Used by the Excel ribbon: diagrams under the element (ParentID = this element), and
-        // Refresh, which has nothing to reload since every collection reads the file.
+        /// <summary>Diagrams under the element (ParentID = this element); the Excel ribbon's picker lists them.</summary>
         public Collection Diagrams => new Collection(
             () => Children(() => new Diagram(Repo), "ParentID=@p0"),
             (name, type) => { var d = Diagram.New(Repo, name, type, PackageID); d.Set("ParentID", ElementID); return d; });
-
 
         /// <summary>Child elements (ParentID = this element).</summary>
         public Collection Elements => new Collection(
