@@ -64,6 +64,8 @@ namespace EAWordImporter
 
                     case CommonUtilities.ExporttoExcel:
                         StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        using (ExportEAtoExcelFormNew exportForm = new ExportEAtoExcelFormNew())
+                            exportForm.ShowDialog();
                         break;
 
                     case CommonUtilities.WordProfiles:

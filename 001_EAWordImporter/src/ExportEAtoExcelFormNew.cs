@@ -677,25 +677,7 @@ namespace EAWordImporter
                     releaseObject(excelWorkbook);
                     releaseObject(excelApp);
 
-                    // The names are read from a copy in the session's temporary folder, opened
-                    // read-only, so the user's workbook is not held open by OpenXml.
-                    File.Copy(FileNameTextBox.Text, Globals.ExpexcelTmpDirPath + Session.ImportSessionId + "\\" + Globals.TmpExcelFileName, true);
-                    using (SpreadsheetDocument doc = SpreadsheetDocument.Open(Globals.ExpexcelTmpDirPath + Session.ImportSessionId + "\\" + Globals.TmpExcelFileName, false))
-                    {
-                        WorkbookPart wbPart = doc.WorkbookPart;
-                        // The leading empty entry lets each sheet box show "no sheet selected".
-                        sheetsList.Add("");
-
-                        Session.excelSheets = new Dictionary<string, string>();
-                        foreach (OpenXmlElement sheet in wbPart.Workbook.Sheets)
-                        {
-                            var sheetItem = (DocumentFormat.OpenXml.Spreadsheet.Sheet)sheet;
-                            sheetsList.Add(sheetItem.Name);
-                            // Maps each sheet name to its relationship id. The map is rebuilt from
-                            // scratch each time, so stale sheets do not remain.
-                            Session.excelSheets.Add(sheetItem.Name, sheetItem.Id);
-                        }
-                    }
+                    sheetsList = loadSheetNames();
                     MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_SHEET_ADDED"), Session.ProductName);
                     Cursor.Current = Cursors.Default;
                 }
@@ -714,6 +696,34 @@ namespace EAWordImporter
                 else MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_SHEET_NOT_ADDED"), Session.ProductName);
                 return new List<string>();
             }
+        }
+        /// <summary>
+        /// The sheet names of the chosen workbook, after an empty entry, and Session.excelSheets
+        /// (sheet name to relationship id) for them.
+        /// </summary>
+        public List<string> loadSheetNames()
+        {
+            List<string> sheetsList = new List<string>();
+            // The names are read from a copy in the session's temporary folder, opened
+            // read-only, so the user's workbook is not held open by OpenXml.
+            File.Copy(FileNameTextBox.Text, Globals.ExpexcelTmpDirPath + Session.ImportSessionId + "\\" + Globals.TmpExcelFileName, true);
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Open(Globals.ExpexcelTmpDirPath + Session.ImportSessionId + "\\" + Globals.TmpExcelFileName, false))
+            {
+                WorkbookPart wbPart = doc.WorkbookPart;
+                // The leading empty entry lets each sheet box show "no sheet selected".
+                sheetsList.Add("");
+
+                Session.excelSheets = new Dictionary<string, string>();
+                foreach (OpenXmlElement sheet in wbPart.Workbook.Sheets)
+                {
+                    var sheetItem = (DocumentFormat.OpenXml.Spreadsheet.Sheet)sheet;
+                    sheetsList.Add(sheetItem.Name);
+                    // Maps each sheet name to its relationship id. The map is rebuilt from
+                    // scratch each time, so stale sheets do not remain.
+                    Session.excelSheets.Add(sheetItem.Name, sheetItem.Id);
+                }
+            }
+            return sheetsList;
         }
         private void btnAddSheet_Click(object sender, EventArgs e)
         {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace EA
 {
-    public class Element : RowObject
+    public partial class Element : RowObject
     {
         private Properties properties;
 

@@ -188,3 +188,19 @@ CREATE TABLE IF NOT EXISTS t_xref (
   Type TEXT,
   Client TEXT,
   Description TEXT);
+
+-- An element's tests; TestID is the stand-in's own key.
+CREATE TABLE IF NOT EXISTS t_objecttests (
+  TestID INTEGER PRIMARY KEY AUTOINCREMENT,
+  Object_ID INTEGER DEFAULT 0,
+  Test TEXT,
+  Test_Type TEXT,
+  TestClass INTEGER DEFAULT 1,
+  Notes TEXT,
+  InputData TEXT,
+  AcceptanceCriteria TEXT,
+  Status TEXT,
+  DateRun TEXT,
+  Results TEXT,
+  RunBy TEXT,
+  CheckBy TEXT);
