@@ -35,6 +35,7 @@ namespace EAWordImporter
                 ddlColumnValueAttribute.Items.AddRange(new object[] { "", "Name", "Alias" });
                 clearConValues();
                 ToAddGridViewHeader();
+                btnSaveCon.Enabled = btnDelete.Enabled = drpdwnChangesMade = false;
 
                 // The rules trees: a node per kind of scenario and constraint, a child per property.
                 foreach (string[] kind in new[] { new[] { "Scenario_BasicPath", "Basic Path" }, new[] { "Scenario_Alternate", "Alternate" }, new[] { "Scenario_Exception", "Exception" } })

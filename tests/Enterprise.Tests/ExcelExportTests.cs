@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using EAWordImporter;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>001's "Export to Excel": the form as the menu opens it, exporting a package into a workbook, and its templates.</summary>
+    public class ExcelExportTests : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid() + ".qea");
+        readonly string book = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid() + ".xlsx");
+        readonly string template = "Export test " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly EA.Repository repository;
+        readonly Addin addin = new Addin();
+        readonly List<string> messages = new List<string>();
+
+        public ExcelExportTests()
+        {
+            repository = EAHost.Program.Open(file, "Sales");
+            EA.Package package = repository.GetTreeSelectedPackage();
+            EA.Element customer = package.Elements.AddNew("Customer", "Class");
+            customer.Update();
+            EA.TaggedValue owner = customer.TaggedValues.AddNew("Owner", "Sales team");
+            owner.Update();
+            foreach (string[] a in new[] { new[] { "name", "string" }, new[] { "id", "int" } })
+            {
+                EA.Attribute attribute = customer.Attributes.AddNew(a[0], a[1]);
+                attribute.Update();
+            }
+            EA.Method rename = customer.Methods.AddNew("rename", "void");
+            rename.Update();
+            EA.Element order = package.Elements.AddNew("Order", "Class");
+            order.Update();
+            EA.Element requirement = package.Elements.AddNew("Fast checkout", "Requirement");
+            requirement.Update();
+            EA.Connector places = order.Connectors.AddNew("places", "Association");
+            places.SupplierID = customer.ElementID;
+            places.Update();
+
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Create(book, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                WorkbookPart wb = doc.AddWorkbookPart();
+                wb.Workbook = new Workbook(new Sheets());
+                uint id = 1;
+                foreach (string name in new[] { "Elements", "Attributes", "Connectors" })
+                {
+                    WorksheetPart ws = wb.AddNewPart<WorksheetPart>();
+                    ws.Worksheet = new Worksheet(new SheetData());
+                    wb.Workbook.Sheets.Append(new Sheet { Name = name, SheetId = id++, Id = wb.GetIdOfPart(ws) });
+                }
+            }
+            addin.EA_Connect(repository);
+        }
+
+        public void Dispose()
+        {
+            repository.CloseFile();
+            File.Delete(file);
+            File.Delete(book);
+            foreach (string f in Directory.GetFiles(Globals.ExpexcelProfileDirPath.Replace('\\', '/'), "Export test*"))
+                File.Delete(f);
+        }
+
+        static T Get<T>(object o, string field) =>
+            (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        /// <summary>Clicks the button on its tab, which is shown first (a button on a hidden tab does not click).</summary>
+        static void Click(Form f, string button)
+        {
+            Button b = Get<Button>(f, button);
+            for (System.Windows.Forms.Control c = b; c != null; c = c.Parent)
+                if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
+            b.PerformClick();
+        }
+
+        /// <summary>Opens the form from the menu and hands it to the steps; file dialogs get the workbook, the name dialogs (template, tag) the name, messages are read and closed.</summary>
+        void Export(Action<Form> steps, string name = null)
+        {
+            Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", CommonUtilities.MenuMicrosoftOffice, CommonUtilities.ExporttoExcel), f =>
+            {
+                if (f is ExportEAtoExcelFormNew)
+                {
+                    steps(f);
+                    return Ui.Close(f);
+                }
+                if (f is ExportExcelTemplateName || f is NewTaggedValue)
+                {
+                    Ui.Find<TextBox>(f).Text = name;
+                    return Ui.Find<Button>(f, b => b.Text == "&OK").PerformClickAndTrue();
+                }
+                if (Ui.ChooseFiles(f, book)) return true;
+                if (f.GetType().Name == "MessageBoxForm") { messages.Add(Ui.Texts(f)); return Ui.Close(f); }
+                return false;
+            });
+        }
+
+        static void Choose(Form f, string box, string sheet) => Get<ComboBox>(f, box).SelectedItem = sheet;
+
+        static void CheckOnly(Form f, string list, params string[] items)
+        {
+            var box = Get<CheckedListBox>(f, list);
+            for (int i = 0; i < box.Items.Count; i++) box.SetItemChecked(i, items.Contains(box.Items[i].ToString()));
+        }
+
+        /// <summary>The sheet's rows, each the texts of its cells placed by their references.</summary>
+        List<string[]> Read(string sheet)
+        {
+            using (SpreadsheetDocument doc = SpreadsheetDocument.Open(book, false))
+            {
+                WorkbookPart wb = doc.WorkbookPart;
+                var ws = (WorksheetPart)wb.GetPartById(wb.Workbook.Sheets.Elements<Sheet>().First(s => s.Name == sheet).Id);
+                return ws.Worksheet.Descendants<Row>().Select(r =>
+                {
+                    var cells = r.Elements<Cell>().ToList();
+                    var row = new string[cells.Count == 0 ? 0 : OpenXmlUtilities.GetColumnNumber(OpenXmlUtilities.GetColumnName(cells.Last().CellReference))];
+                    foreach (Cell c in cells) row[OpenXmlUtilities.GetColumnNumber(OpenXmlUtilities.GetColumnName(c.CellReference)) - 1] = c.InnerText;
+                    return row;
+                }).ToList();
+            }
+        }
+
+        static string Cell(List<string[]> rows, string row, string column) =>
+            rows.First(r => r[Array.IndexOf(rows[0], "Name")] == row)[Array.IndexOf(rows[0], column)];
+
+        [Fact]
+        public void PackageIsExportedWithItsAttributesAndOperationsInTheMainSheet()
+        {
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                Click(f, "btnExport");
+            });
+
+            var rows = Read("Elements");
+            Assert.Equal(new[] { "Customer", "Order", "Fast checkout" }, rows.Skip(1).Select(r => r[0]));
+            Assert.Equal("Requirement", Cell(rows, "Fast checkout", "ObjectType"));
+            Assert.Equal("name\nid", Cell(rows, "Customer", "Attribute Name"));
+            Assert.Equal("string\nint", Cell(rows, "Customer", "Attribute Type"));
+            Assert.Equal("rename", Cell(rows, "Customer", "Operation Name"));
+            // The operation columns lie beyond Z.
+            Assert.True(rows[0].Length > 26);
+            Assert.Equal("", Cell(rows, "Order", "Attribute Name"));
+            Assert.Contains("The export is complete.", messages[0]);
+        }
+
+        [Fact]
+        public void AttributesGoToTheirOwnSheetAndConnectorsGetTheChosenColumns()
+        {
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                Get<CheckBox>(f, "chkExportAttributesInMainSheet").Checked = false;
+                Choose(f, "ddlAttributeSelectedSheet", "Attributes");
+                Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
+                Get<CheckBox>(f, "IncludeConnectorPropertiesChkBox").Checked = true;
+                Choose(f, "ddlConnectorPropertiesSelectedSheet", "Connectors");
+                CheckOnly(f, "ConnPropListchkBox", "Name", "Relationship");
+                CheckOnly(f, "SrcPropListchkBox", "Name");
+                CheckOnly(f, "TgtPropListchkBox", "Name");
+                Click(f, "btnExport");
+            });
+
+            var elements = Read("Elements");
+            Assert.DoesNotContain(elements[0], c => c.StartsWith("Attribute ") || c.StartsWith("Operation "));
+            var attributes = Read("Attributes");
+            Assert.Equal(new[] { "ELEMENT NAME", "Name", "Type" }, attributes[0].Take(3));
+            Assert.Equal(new[] { "Customer|name|string", "Customer|id|int" }, attributes.Skip(1).Select(r => string.Join("|", r.Take(3))));
+            Assert.Equal(new[] { new[] { "Name", "Relationship", "Source Name", "Target Name" }, new[] { "places", "Association", "Order", "Customer" } }, Read("Connectors"));
+        }
+
+        [Fact]
+        public void ChosenColumnsGiveTheHeadersWithTaggedValuesAndConnectorColumns()
+        {
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                Get<CheckBox>(f, "IncludeAttributeChkBox").Checked = false;
+                Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
+                // A connector column: the names of the customers an order points at.
+                Click(f, "btnNew");
+                Choose(f, "ddlParentElementType", "Class");
+                Get<TextBox>(f, "txtColumnName").Text = "Customers";
+                Choose(f, "ddlConnectorType", "Association");
+                Choose(f, "ddlDirection", "Outgoing");
+                Choose(f, "ddlElement", "All");
+                Choose(f, "ddlColumnValueAttribute", "Name");
+                Click(f, "btnSaveCon");
+                Click(f, "btnAddCustomTag");
+                CheckOnly(f, "selectedColumnCheckBoxList", "Name", "tag_Owner", "Link :Class/Association/All/Name/-Customers");
+                Click(f, "btnExport");
+            }, "Owner");
+
+            var rows = Read("Elements");
+            Assert.Equal(new[] { "Name", "Customers", "tag_Owner" }, rows[0]);
+            Assert.Equal(new[] { "Customer", "", "Sales team" }, rows[1]);
+            Assert.Equal(new[] { "Order", "Customer", "" }, rows[2]);
+        }
+
+        [Fact]
+        public void SavedTemplateGivesBackItsChoicesAndSaveAsAddsAnother()
+        {
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                CheckOnly(f, "selectedColumnCheckBoxList", "Alias", "Name");
+                Get<CheckBox>(f, "chkExportAttributesInMainSheet").Checked = false;
+                Choose(f, "ddlAttributeSelectedSheet", "Attributes");
+                Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
+                Click(f, "btnSaveTemplate");
+            }, template);
+
+            List<string> listed = null;
+            Export(f =>
+            {
+                var templates = Get<ComboBox>(f, "ddlTemplate");
+                Assert.Equal("", Get<ComboBox>(f, "ddlSheetName").SelectedItem ?? "");
+                templates.SelectedItem = template;
+                Assert.Equal(new[] { "Name", "Alias" }, Get<CheckedListBox>(f, "selectedColumnCheckBoxList").CheckedItems.Cast<string>());
+                Assert.False(Get<CheckBox>(f, "IncludeOperationChkBox").Checked);
+                Assert.False(Get<CheckBox>(f, "chkExportAttributesInMainSheet").Checked);
+                Assert.Equal(book, Get<TextBox>(f, "FileNameTextBox").Text);
+                Assert.Equal("Elements", Get<ComboBox>(f, "ddlSheetName").SelectedItem);
+                Assert.Equal("Attributes", Get<ComboBox>(f, "ddlAttributeSelectedSheet").SelectedItem);
+                Click(f, "btnSaveAs");
+                listed = templates.Items.Cast<string>().ToList();
+            }, template + " copy");
+
+            Assert.Equal(new[] { "", Globals.PROFILE_TYPE_USER_DEFINED }, listed.Take(2));
+            Assert.Contains(template, listed);
+            Assert.Contains(template + " copy", listed);
+        }
+
+        [Fact]
+        public void ExportWithoutWorkbookOrToAnOpenWorkbookSaysSoAndWritesNothing()
+        {
+            byte[] before = File.ReadAllBytes(book);
+            Export(f =>
+            {
+                Click(f, "btnExport");
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                using (File.Open(book, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    Click(f, "btnExport");
+            });
+
+            Assert.Contains("Select the workbook to export to.", messages[0]);
+            Assert.Contains("The selected workbook is open in another program.", messages[1]);
+            Assert.Equal(before, File.ReadAllBytes(book));
+        }
+    }
+}
