@@ -936,9 +936,10 @@ namespace EAWordImporter
             {
                 try
                 {
-                    // The COM reference count is decremented here. Setting obj to null only
-                    // changes the local copy, not the caller's variable.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
+                    // The COM reference count is decremented here (only a COM object has one).
+                    // Setting obj to null only changes the local copy, not the caller's variable.
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(obj))
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
                     obj = null;
                 }
                 catch (Exception ex)

@@ -49,7 +49,7 @@ namespace Enterprise.Tests
                 WorkbookPart wb = doc.AddWorkbookPart();
                 wb.Workbook = new Workbook(new Sheets());
                 uint id = 1;
-                foreach (string name in new[] { "Elements", "Attributes", "Connectors" })
+                foreach (string name in new[] { "Elements", "Attributes" })
                 {
                     WorksheetPart ws = wb.AddNewPart<WorksheetPart>();
                     ws.Worksheet = new Worksheet(new SheetData());
@@ -157,12 +157,14 @@ namespace Enterprise.Tests
             Export(f =>
             {
                 Click(f, "buttonBrowse");
+                Get<CheckBox>(f, "IncludeConnectorPropertiesChkBox").Checked = true;
+                // The connector properties go to a sheet added through Excel.
+                Click(f, "btnConnectorPropertiesAddSheet");
                 Choose(f, "ddlSheetName", "Elements");
                 Get<CheckBox>(f, "chkExportAttributesInMainSheet").Checked = false;
                 Choose(f, "ddlAttributeSelectedSheet", "Attributes");
                 Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
-                Get<CheckBox>(f, "IncludeConnectorPropertiesChkBox").Checked = true;
-                Choose(f, "ddlConnectorPropertiesSelectedSheet", "Connectors");
+                Choose(f, "ddlConnectorPropertiesSelectedSheet", "Sheet3");
                 CheckOnly(f, "ConnPropListchkBox", "Name", "Relationship");
                 CheckOnly(f, "SrcPropListchkBox", "Name");
                 CheckOnly(f, "TgtPropListchkBox", "Name");
@@ -174,7 +176,9 @@ namespace Enterprise.Tests
             var attributes = Read("Attributes");
             Assert.Equal(new[] { "ELEMENT NAME", "Name", "Type" }, attributes[0].Take(3));
             Assert.Equal(new[] { "Customer|name|string", "Customer|id|int" }, attributes.Skip(1).Select(r => string.Join("|", r.Take(3))));
-            Assert.Equal(new[] { new[] { "Name", "Relationship", "Source Name", "Target Name" }, new[] { "places", "Association", "Order", "Customer" } }, Read("Connectors"));
+            Assert.Equal(new[] { new[] { "Name", "Relationship", "Source Name", "Target Name" }, new[] { "places", "Association", "Order", "Customer" } }, Read("Sheet3"));
+            Assert.Contains("The sheet was added.", messages[0]);
+            Assert.Contains("The export is complete.", messages[1]);
         }
 
         [Fact]
