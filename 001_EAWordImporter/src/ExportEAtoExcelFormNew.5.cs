@@ -47,6 +47,8 @@ namespace EAWordImporter
         List<string> lstSavedTemplates = new List<string>();
         /// <summary>Names of the checked nodes of the scenario and constraint trees, and the texts of their checked properties.</summary>
         List<string> ScnroCnstrtLst = new List<string>(), ScnroCnstrtLstPrpty = new List<string>();
+        /// <summary>The template chosen when the form starts, if any.</summary>
+        readonly string templateToLoad;
         readonly Dictionary<int, EA.Element> elementCache = new Dictionary<int, EA.Element>();
 
         /// <summary>Columns each list offers; a column name is the name the property readers of CommonUtilities take.</summary>
@@ -63,6 +65,12 @@ namespace EAWordImporter
         public ExportEAtoExcelFormNew()
         {
             InitializeComponent();
+        }
+
+        /// <summary>The form with the choices of the named template (the profile manager's edit of an export template).</summary>
+        public ExportEAtoExcelFormNew(string templateName) : this()
+        {
+            templateToLoad = templateName;
         }
 
         protected override void Dispose(bool disposing)

@@ -47,6 +47,8 @@ namespace EAWordImporter
                 ddlTemplate.SelectedIndexChanged -= ddlTemplate_SelectedIndexChanged;
                 LoadTemplates();
                 ddlTemplate.SelectedIndexChanged += ddlTemplate_SelectedIndexChanged;
+                if (templateToLoad != null)
+                    ddlTemplate.SelectedItem = templateToLoad;
             }
             catch (Exception ex)
             {
@@ -150,7 +152,6 @@ namespace EAWordImporter
             {
                 ErrorLogs.LogException(ex);
             }
-            EAWI.ToDeleteTmpDir();
         }
 
         private void btnClose_Click(object sender, EventArgs e)
@@ -300,8 +301,12 @@ namespace EAWordImporter
 
         #region Templates
 
+        /// <summary>Opens the suite's profile manager on the export templates, then lists them again.</summary>
         private void btnProfileManager_Click(object sender, EventArgs e)
         {
+            using (ExcelProfileManagerForm manager = new ExcelProfileManagerForm())
+                manager.ShowDialog(this);
+            ReloadTemplates(ddlTemplate.SelectedItem?.ToString() ?? "");
         }
 
         /// <summary>A new template: the default choices under a new name.</summary>
@@ -341,6 +346,12 @@ namespace EAWordImporter
         private void SaveAndChoose(string name)
         {
             saveTemplate(name);
+            ReloadTemplates(name);
+        }
+
+        /// <summary>Lists the templates again and shows the named one chosen, without reading it.</summary>
+        private void ReloadTemplates(string name)
+        {
             ddlTemplate.SelectedIndexChanged -= ddlTemplate_SelectedIndexChanged;
             LoadTemplates();
             ddlTemplate.SelectedItem = name;
