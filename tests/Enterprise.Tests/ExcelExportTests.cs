@@ -81,10 +81,21 @@ namespace Enterprise.Tests
         }
 
         /// <summary>Opens the form from the menu and hands it to the steps; file dialogs get the workbook, the name dialogs (template, tag) the name, messages are read and closed.</summary>
-        void Export(Action<Form> steps, string name = null)
+        void Export(Action<Form> steps, string name = null) =>
+            Run(() => addin.EA_MenuClick(repository, "TreeView", CommonUtilities.MenuMicrosoftOffice, CommonUtilities.ExporttoExcel), steps, name);
+
+        /// <summary>As Export, from another menu item; the profile manager edits the test's template.</summary>
+        void Run(Action click, Action<Form> steps, string name = null)
         {
-            Ui.Run(() => addin.EA_MenuClick(repository, "TreeView", CommonUtilities.MenuMicrosoftOffice, CommonUtilities.ExporttoExcel), f =>
+            Ui.Run(click, f =>
             {
+                if (f is ExcelProfileManagerForm m)
+                {
+                    var grid = Ui.Find<DataGridView>(m);
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == template).Cells[0];
+                    Ui.Find<Button>(m, b => b.Text == "&Edit").PerformClick();
+                    return Ui.Close(m);
+                }
                 if (f is ExportEAtoExcelFormNew)
                 {
                     steps(f);
@@ -210,9 +221,8 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "Order", "Customer", "" }, rows[2]);
         }
 
-        [Fact]
-        public void SavedTemplateGivesBackItsChoicesAndSaveAsAddsAnother()
-        {
+        /// <summary>Saves the test's template: columns Name and Alias, attributes on their sheet, no operations.</summary>
+        void SaveTemplate() =>
             Export(f =>
             {
                 Click(f, "buttonBrowse");
@@ -224,6 +234,10 @@ namespace Enterprise.Tests
                 Click(f, "btnSaveTemplate");
             }, template);
 
+        [Fact]
+        public void SavedTemplateGivesBackItsChoicesAndSaveAsAddsAnother()
+        {
+            SaveTemplate();
             List<string> listed = null;
             Export(f =>
             {
@@ -243,6 +257,16 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "", Globals.PROFILE_TYPE_USER_DEFINED }, listed.Take(2));
             Assert.Contains(template, listed);
             Assert.Contains(template + " copy", listed);
+        }
+
+        [Fact]
+        public void ProfileManagerEditsATemplateInTheExportForm()
+        {
+            SaveTemplate();
+            List<string> columns = null;
+            Run(() => addin.EA_MenuClick(repository, "TreeView", CommonUtilities.ProfileManagers, CommonUtilities.ExportExcelProfiles),
+                f => columns = Get<CheckedListBox>(f, "selectedColumnCheckBoxList").CheckedItems.Cast<string>().ToList());
+            Assert.Equal(new[] { "Name", "Alias" }, columns);
         }
 
         [Fact]
