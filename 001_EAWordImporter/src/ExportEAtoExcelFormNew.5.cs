@@ -95,7 +95,7 @@ namespace EAWordImporter
             {
                 case "Name": return test.Name;
                 case "Notes": return Session.Repository.GetFormatFromField("TXT", test.Notes);
-                case "Test Type": return test.TestType;
+                case "Test Type": return test.Type;
                 case "Class Type": return test.Class > 0 && test.Class < TestClasses.Length ? TestClasses[test.Class] : "";
                 case "Test Status": return test.Status;
                 case "Input": return test.Input;
@@ -103,7 +103,7 @@ namespace EAWordImporter
                 case "Results": return test.TestResults;
                 case "Run By": return test.RunBy;
                 case "Checked By": return test.CheckedBy;
-                case "Last Run": return test.DateRun;
+                case "Last Run": return test.DateRun == DateTime.MinValue ? "" : test.DateRun.ToString("yyyy-MM-dd");
                 default: return "";
             }
         }

@@ -36,6 +36,9 @@ namespace Enterprise.Tests
             }
             EA.Method rename = customer.Methods.AddNew("rename", "void");
             rename.Update();
+            EA.Test test = customer.Tests.AddNew("Customer is found", "Standard");
+            test.Class = 4;
+            test.Update();
             EA.Element order = package.Elements.AddNew("Order", "Class");
             order.Update();
             EA.Element requirement = package.Elements.AddNew("Fast checkout", "Requirement");
@@ -141,12 +144,14 @@ namespace Enterprise.Tests
             rows.First(r => r[Array.IndexOf(rows[0], "Name")] == row)[Array.IndexOf(rows[0], column)];
 
         [Fact]
-        public void PackageIsExportedWithItsAttributesAndOperationsInTheMainSheet()
+        public void PackageIsExportedWithItsAttributesOperationsAndTestsInTheMainSheet()
         {
             Export(f =>
             {
                 Click(f, "buttonBrowse");
                 Choose(f, "ddlSheetName", "Elements");
+                Get<CheckBox>(f, "IncludeTestScriptChkBox").Checked = true;
+                Get<CheckBox>(f, "chkExportTestCaseInMainSheet").Checked = true;
                 Click(f, "btnExport");
             });
 
@@ -156,6 +161,8 @@ namespace Enterprise.Tests
             Assert.Equal("name\nid", Cell(rows, "Customer", "Attribute Name"));
             Assert.Equal("string\nint", Cell(rows, "Customer", "Attribute Type"));
             Assert.Equal("rename", Cell(rows, "Customer", "Operation Name"));
+            Assert.Equal("Customer is found", Cell(rows, "Customer", "Test Name"));
+            Assert.Equal("Acceptance", Cell(rows, "Customer", "Test Class Type"));
             // The operation columns lie beyond Z.
             Assert.True(rows[0].Length > 26);
             Assert.Equal("", Cell(rows, "Order", "Attribute Name"));
