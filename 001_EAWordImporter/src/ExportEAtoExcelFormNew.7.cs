@@ -35,6 +35,11 @@ namespace EAWordImporter
                 }
                 Cursor.Current = Cursors.WaitCursor;
                 List<EA.Element> elements = ElementsToExport();
+                if (elements == null)
+                {
+                    Cursor.Current = Cursors.Default;
+                    return;
+                }
                 Dictionary<string, DataTable> sheets = new Dictionary<string, DataTable>();
                 DataTable main = sheets[mainSheet] = NewTable(MainColumns());
 
@@ -141,10 +146,38 @@ namespace EAWordImporter
                                 if (element != null) add(element);
                             }
             }
+            found = found.Where(element => types.Contains(element.Type)).ToList();
             List<string> stereotypes = ElementStereotype.Text.Split(',').Select(s => s.Trim()).Where(s => s != "").ToList();
-            return found.Where(element => types.Contains(element.Type) && (ChkAllStereo.Checked
+            List<string> prompted = new List<string>();
+            if (ChkPromptStereo.Checked && !ChkAllStereo.Checked)
+            {
+                lstElementStereotypes = new List<string>();
+                foreach (EA.Element element in found)
+                    StereotypeExists(element.StereotypeEx, null, true);
+                prompted = PromptStereotypes();
+                if (prompted == null) return null;
+            }
+            return found.Where(element => ChkAllStereo.Checked
                 || (ChkNonStereoOnly.Checked && element.StereotypeEx == "")
-                || (ChkSpecifyStereo.Checked && StereotypeExists(element.StereotypeEx, stereotypes)))).ToList();
+                || (ChkSpecifyStereo.Checked && StereotypeExists(element.StereotypeEx, stereotypes))
+                || (ChkPromptStereo.Checked && StereotypeExists(element.StereotypeEx, prompted))).ToList();
+        }
+
+        /// <summary>Asks which of the stereotypes found (lstElementStereotypes) to export; null when the export is cancelled.</summary>
+        private List<string> PromptStereotypes()
+        {
+            using (Form prompt = new Form { Text = GrpElementStereotypeFiltering.Text, ClientSize = new System.Drawing.Size(300, 260), FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, StartPosition = FormStartPosition.CenterParent })
+            {
+                CheckedListBox list = new CheckedListBox { Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(276, 200), CheckOnClick = true };
+                list.Items.AddRange(lstElementStereotypes.Select(s => s.Trim()).Distinct().ToArray());
+                forCheckingAll(list);
+                Button ok = new Button { Text = "&OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(132, 224) };
+                Button cancel = new Button { Text = "&Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(213, 224) };
+                prompt.Controls.AddRange(new System.Windows.Forms.Control[] { list, ok, cancel });
+                prompt.AcceptButton = ok;
+                prompt.CancelButton = cancel;
+                return prompt.ShowDialog(this) == DialogResult.OK ? list.CheckedItems.Cast<string>().ToList() : null;
+            }
         }
 
         /// <summary>Each attribute of the element becomes a row, as exportOperation does for methods.</summary>

@@ -26,6 +26,7 @@ namespace Enterprise.Tests
             repository = EAHost.Program.Open(file, "Sales");
             EA.Package package = repository.GetTreeSelectedPackage();
             EA.Element customer = package.Elements.AddNew("Customer", "Class");
+            customer.Stereotype = "entity";
             customer.Update();
             EA.TaggedValue owner = customer.TaggedValues.AddNew("Owner", "Sales team");
             owner.Update();
@@ -107,6 +108,13 @@ namespace Enterprise.Tests
                 if (f is ExportExcelTemplateName || f is NewTaggedValue)
                 {
                     Ui.Find<TextBox>(f).Text = name;
+                    return Ui.Find<Button>(f, b => b.Text == "&OK").PerformClickAndTrue();
+                }
+                if (f.Text == "Stereotypes To Export")
+                {
+                    var list = Ui.Find<CheckedListBox>(f);
+                    messages.Add(string.Join(",", list.Items.Cast<string>()));
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, false);
                     return Ui.Find<Button>(f, b => b.Text == "&OK").PerformClickAndTrue();
                 }
                 if (Ui.ChooseFiles(f, book)) return true;
@@ -240,6 +248,33 @@ namespace Enterprise.Tests
                 Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
                 Click(f, "btnSaveTemplate");
             }, template);
+
+        [Fact]
+        public void StereotypeChoicesKeepTheElementsToExport()
+        {
+            Action<Form, string> export = (f, choice) =>
+            {
+                Get<CheckBox>(f, "ChkAllStereo").Checked = false;
+                Get<CheckBox>(f, "ChkSpecifyStereo").Checked = choice == "specify";
+                Get<TextBox>(f, "ElementStereotype").Text = "control, entity";
+                Get<CheckBox>(f, "ChkNonStereoOnly").Checked = Get<CheckBox>(f, "ChkPromptStereo").Checked = choice == "prompt";
+                Click(f, "btnExport");
+            };
+            List<string> specified = null;
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                export(f, "specify");
+                specified = Read("Elements").Skip(1).Select(r => r[0]).ToList();
+                // Prompted, the stereotype found is offered and left out.
+                export(f, "prompt");
+            });
+
+            Assert.Equal(new[] { "Customer" }, specified);
+            Assert.Equal(new[] { "Order", "Fast checkout" }, Read("Elements").Skip(1).Select(r => r[0]));
+            Assert.Equal("entity", messages[1]);
+        }
 
         [Fact]
         public void SavedTemplateGivesBackItsChoicesAndSaveAsAddsAnother()
