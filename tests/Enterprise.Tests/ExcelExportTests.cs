@@ -277,6 +277,37 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ElementsShownOnTheDiagramsOfTheChosenTypesAreExportedToo()
+        {
+            EA.Package package = repository.GetTreeSelectedPackage();
+            EA.Package other = ((EA.Package)repository.Models.GetAt(0)).Packages.AddNew("Billing", "");
+            other.Update();
+            EA.Element invoice = other.Elements.AddNew("Invoice", "Class");
+            invoice.Update();
+            EA.Diagram diagram = package.Diagrams.AddNew("Sales", "Logical");
+            diagram.Update();
+            EA.DiagramObject shown = diagram.DiagramObjects.AddNew("", "");
+            shown.ElementID = invoice.ElementID;
+            shown.Update();
+            var exported = new List<string[]>();
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                Get<CheckBox>(f, "includeDiagramObjectChkBox").Checked = true;
+                CheckOnly(f, "diagramTypeColumnListChkBox", "Use Case");
+                Click(f, "btnExport");
+                exported.Add(Read("Elements").Skip(1).Select(r => r[0]).ToArray());
+                CheckOnly(f, "diagramTypeColumnListChkBox", "Logical");
+                Click(f, "btnExport");
+                exported.Add(Read("Elements").Skip(1).Select(r => r[0]).ToArray());
+            });
+
+            Assert.Equal(new[] { "Customer", "Order", "Fast checkout" }, exported[0]);
+            Assert.Equal(new[] { "Customer", "Order", "Fast checkout", "Invoice" }, exported[1]);
+        }
+
+        [Fact]
         public void SavedTemplateGivesBackItsChoicesAndSaveAsAddsAnother()
         {
             SaveTemplate();
