@@ -28,6 +28,9 @@ namespace EAWordImporter
             {
                 case Globals.ImportType.itWord:
                     return new WordEditProfileForm(true, profileName);
+                case Globals.ImportType.itExcel:
+                case Globals.ImportType.itExcelConnector:
+                    return new ExcelCreateProfileForm(profileName);
                 case Globals.ImportType.itExpexcel:
                     return new ExportEAtoExcelFormNew(profileName);
                 default:
