@@ -47,15 +47,24 @@ namespace EAWordImporter
                 // per element, its values joined in columns named after the part.
                 var parts = new List<(DataTable table, Action<EA.Element> fill, string prefix, bool inMain, string sheet)>();
                 if (IncludeAttributeChkBox.Checked)
-                    parts.Add((NewTable(Checked(attributeColumnListchkBox)), (Action<EA.Element>)null, "Attribute ", chkExportAttributesInMainSheet.Checked, SheetOf(ddlAttributeSelectedSheet)));
+                {
+                    DataTable attributes = NewTable(Checked(attributeColumnListchkBox));
+                    parts.Add((attributes, element => exportAttributes(element, attributes), "Attribute ", chkExportAttributesInMainSheet.Checked, SheetOf(ddlAttributeSelectedSheet)));
+                }
                 if (IncludeOperationChkBox.Checked)
                     parts.Add((dtExcelClassOperationProperty = NewTable(Checked(operationColumnListchkBox)), (Action<EA.Element>)exportOperation, "Operation ", chkExportOperationInMainSheet.Checked, SheetOf(ddlOperationSelectedSheet)));
                 if (IncludeTestScriptChkBox.Checked)
                     parts.Add((dtExcelClassTestCaseProperty = NewTable(Checked(testCaseColumnListCheckBox)), (Action<EA.Element>)exportTestCases, "Test ", chkExportTestCaseInMainSheet.Checked, SheetOf(ddltestCaseSelectedSheet)));
+                if (IncldUsCsChkBox.Checked)
+                {
+                    UsCsTreeViewToList();
+                    DataTable rules = NewTable(new[] { "ELEMENT NAME" }.Concat(RuleProperties().Select(p => p.Parent.Text + " " + p.Text)));
+                    parts.Add((rules, element => exportRules(element, rules), "", UsCsManiShtChkBox.Checked, SheetOf(UsCsShtCmbBox)));
+                }
                 foreach (var part in parts)
                 {
                     if (part.inMain)
-                        foreach (DataColumn column in part.table.Columns)
+                        foreach (DataColumn column in InMainSheet(part.table))
                             main.Columns.Add(part.prefix + column.ColumnName);
                     else if (part.sheet != "")
                         sheets[part.sheet] = part.table;
@@ -72,9 +81,9 @@ namespace EAWordImporter
                     foreach (var part in parts)
                     {
                         int first = part.table.Rows.Count;
-                        if (part.fill != null) part.fill(element); else exportAttributes(element, part.table);
+                        part.fill(element);
                         if (!part.inMain) continue;
-                        foreach (DataColumn column in part.table.Columns)
+                        foreach (DataColumn column in InMainSheet(part.table))
                             row[part.prefix + column.ColumnName] = string.Join("\n", part.table.Rows.Cast<DataRow>().Skip(first).Select(r => r[column].ToString()));
                     }
                     main.Rows.Add(row);
@@ -85,6 +94,9 @@ namespace EAWordImporter
                 string connectorSheet = SheetOf(ddlConnectorPropertiesSelectedSheet);
                 if (IncludeConnectorPropertiesChkBox.Checked && connectorSheet != "")
                     sheets[connectorSheet] = ConnectorTable(connectors);
+                string glossarySheet = SheetOf(ddlGlossarySelectedSheet);
+                if (IncludeGlossaryChkBox.Checked && glossarySheet != "")
+                    sheets[glossarySheet] = GlossaryTable();
 
                 WriteSheets(FileNameTextBox.Text, sheets, chkGenerateHeaders.Checked);
                 ErrorLogs.ImportLog(Session.Package.Name + ": " + elements.Count + " elements exported to " + FileNameTextBox.Text);
@@ -178,6 +190,46 @@ namespace EAWordImporter
                 prompt.CancelButton = cancel;
                 return prompt.ShowDialog(this) == DialogResult.OK ? list.CheckedItems.Cast<string>().ToList() : null;
             }
+        }
+
+        /// <summary>In the main sheet, where each row is an element, a part's columns other than its element's name.</summary>
+        private static IEnumerable<DataColumn> InMainSheet(DataTable part) =>
+            part.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "ELEMENT NAME");
+
+        /// <summary>The checked properties of the rules trees, each under its kind of scenario or constraint.</summary>
+        private List<TreeNode> RuleProperties() =>
+            new[] { ScenarioTree, ConstraintTree }.SelectMany(t => t.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).Where(n => ScnroCnstrtLst.Contains(n.Name)).ToList();
+
+        /// <summary>
+        /// A row for the element when it has scenarios or constraints of the chosen kinds: per
+        /// chosen property, the values of its rules of that kind (a scenario's steps one a line).
+        /// </summary>
+        public void exportRules(EA.Element element, DataTable table)
+        {
+            var rules = element.Scenarios.Cast<EA.Scenario>().Select(s => new { s.Type, Values = new Dictionary<string, string> { { "Name", s.Name }, { "Notes", s.Notes }, { "Steps", string.Join("\n", s.Steps.Cast<EA.ScenarioStep>().Select(step => step.Name)) } } })
+                .Concat(element.Constraints.Cast<EA.Constraint>().Select(c => new { c.Type, Values = new Dictionary<string, string> { { "Name", c.Name }, { "Notes", c.Notes }, { "Status", c.Status } } })).ToList();
+            List<TreeNode> properties = RuleProperties();
+            if (!rules.Any(r => properties.Any(p => p.Parent.Text == r.Type)))
+                return;
+            DataRow row = table.NewRow();
+            row["ELEMENT NAME"] = element.Name;
+            foreach (TreeNode property in properties)
+                row[property.Parent.Text + " " + property.Text] = string.Join("\n", rules.Where(r => r.Type == property.Parent.Text).Select(r => r.Values[property.Text]));
+            table.Rows.Add(row);
+        }
+
+        /// <summary>A row per term of the model's glossary, with the chosen columns.</summary>
+        private DataTable GlossaryTable()
+        {
+            DataTable table = NewTable(Checked(glossaryColumnListChkBox));
+            foreach (EA.Term term in Session.Repository.Terms)
+            {
+                DataRow row = table.NewRow();
+                foreach (DataColumn column in table.Columns)
+                    row[column] = column.ColumnName == "Term" ? term.Term : column.ColumnName == "Type" ? term.Type : term.Meaning;
+                table.Rows.Add(row);
+            }
+            return table;
         }
 
         /// <summary>Each attribute of the element becomes a row, as exportOperation does for methods.</summary>

@@ -37,6 +37,18 @@ namespace Enterprise.Tests
             }
             EA.Method rename = customer.Methods.AddNew("rename", "void");
             rename.Update();
+            EA.Scenario scenario = customer.Scenarios.AddNew("Find customer", "Basic Path");
+            foreach (string step in new[] { "Enter name", "Search" })
+            {
+                EA.ScenarioStep added = scenario.Steps.AddNew(step, "0");
+                added.Update();
+            }
+            scenario.Update();
+            EA.Constraint constraint = customer.Constraints.AddNew("Has id", "Pre-condition");
+            constraint.Update();
+            EA.Term term = repository.Terms.AddNew("Customer", "Business");
+            term.Meaning = "One who buys";
+            term.Update();
             EA.Test test = customer.Tests.AddNew("Customer is found", "Standard");
             test.Class = 4;
             test.Update();
@@ -53,7 +65,7 @@ namespace Enterprise.Tests
                 WorkbookPart wb = doc.AddWorkbookPart();
                 wb.Workbook = new Workbook(new Sheets());
                 uint id = 1;
-                foreach (string name in new[] { "Elements", "Attributes" })
+                foreach (string name in new[] { "Elements", "Attributes", "Rules", "Glossary" })
                 {
                     WorksheetPart ws = wb.AddNewPart<WorksheetPart>();
                     ws.Worksheet = new Worksheet(new SheetData());
@@ -190,7 +202,7 @@ namespace Enterprise.Tests
                 Get<CheckBox>(f, "chkExportAttributesInMainSheet").Checked = false;
                 Choose(f, "ddlAttributeSelectedSheet", "Attributes");
                 Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
-                Choose(f, "ddlConnectorPropertiesSelectedSheet", "Sheet3");
+                Choose(f, "ddlConnectorPropertiesSelectedSheet", "Sheet5");
                 CheckOnly(f, "ConnPropListchkBox", "Name", "Relationship");
                 CheckOnly(f, "SrcPropListchkBox", "Name");
                 CheckOnly(f, "TgtPropListchkBox", "Name");
@@ -202,7 +214,7 @@ namespace Enterprise.Tests
             var attributes = Read("Attributes");
             Assert.Equal(new[] { "ELEMENT NAME", "Name", "Type" }, attributes[0].Take(3));
             Assert.Equal(new[] { "Customer|name|string", "Customer|id|int" }, attributes.Skip(1).Select(r => string.Join("|", r.Take(3))));
-            Assert.Equal(new[] { new[] { "Name", "Relationship", "Source Name", "Target Name" }, new[] { "places", "Association", "Order", "Customer" } }, Read("Sheet3"));
+            Assert.Equal(new[] { new[] { "Name", "Relationship", "Source Name", "Target Name" }, new[] { "places", "Association", "Order", "Customer" } }, Read("Sheet5"));
             Assert.Contains("The sheet was added.", messages[0]);
             Assert.Contains("The export is complete.", messages[1]);
         }
@@ -248,6 +260,34 @@ namespace Enterprise.Tests
                 Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
                 Click(f, "btnSaveTemplate");
             }, template);
+
+        [Fact]
+        public void RulesGoToTheirSheetOrTheMainSheetAndTheGlossaryToItsSheet()
+        {
+            List<string[]> rules = null;
+            Export(f =>
+            {
+                Click(f, "buttonBrowse");
+                Choose(f, "ddlSheetName", "Elements");
+                Get<CheckBox>(f, "IncldUsCsChkBox").Checked = true;
+                TreeNode basicPath = Get<TreeView>(f, "ScenarioTree").Nodes["Scenario_BasicPath"];
+                basicPath.Nodes["Scenario_BasicPath_Name"].Checked = basicPath.Nodes["Scenario_BasicPath_Steps"].Checked = true;
+                Get<TreeView>(f, "ConstraintTree").Nodes["Constraint_Precondition"].Nodes["Constraint_Precondition_Name"].Checked = true;
+                Choose(f, "UsCsShtCmbBox", "Rules");
+                Get<CheckBox>(f, "IncludeGlossaryChkBox").Checked = true;
+                Choose(f, "ddlGlossarySelectedSheet", "Glossary");
+                Click(f, "btnExport");
+                rules = Read("Rules");
+                Get<CheckBox>(f, "UsCsManiShtChkBox").Checked = true;
+                Click(f, "btnExport");
+            });
+
+            Assert.Equal(new[] { new[] { "ELEMENT NAME", "Basic Path Name", "Basic Path Steps", "Pre-condition Name" }, new[] { "Customer", "Find customer", "Enter name\nSearch", "Has id" } }, rules);
+            var main = Read("Elements");
+            Assert.Equal("Enter name\nSearch", Cell(main, "Customer", "Basic Path Steps"));
+            Assert.Equal("", Cell(main, "Order", "Pre-condition Name"));
+            Assert.Equal(new[] { new[] { "Term", "Type", "Meaning" }, new[] { "Customer", "Business", "One who buys" } }, Read("Glossary"));
+        }
 
         [Fact]
         public void StereotypeChoicesKeepTheElementsToExport()
