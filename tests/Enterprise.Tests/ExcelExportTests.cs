@@ -383,6 +383,49 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ExportProfileReadsBackWhatItWrote()
+        {
+            const string sheet = "Q&A \"1\" <x>";
+            var d = new EAExportProfile.Document { sheetName = sheet, attributeSheetName = "A", operationSheetName = "O", UseCaseSheetName = "R", glossarySheetName = "G", testcaseSheetName = "T", ConnectorSheetName = "C",
+                GenerateHeaders = true, includeAttributes = true, includeUsecase = true, addOperationMainSheet = true, includeTestCase = false, ExpSpecificStereo = true, includeConnectorProperties = true };
+            string xml = new EAExportProfile { name = "n", description = "d", type = "2", version = "1.0", appVersion = "1.0", sampleDocumentPath = "/tmp/a&b.xlsx", profileType = "ExportToExcel" }.Create(d,
+                new List<EAExportProfile.Document.selectedColumnProperty> { new EAExportProfile.Document.selectedColumnProperty { sheetname = sheet, selectedColumn = "Link :Class/Association/All/Name/-Buyer's" } },
+                new List<EAExportProfile.Document.includeElementTypeProperty> { new EAExportProfile.Document.includeElementTypeProperty { sheetname = sheet, includeElementTypes = "Class" } },
+                new List<EAExportProfile.Document.includeElementStereotypeFiltering> { new EAExportProfile.Document.includeElementStereotypeFiltering { sheetname = sheet, includeElementStereotypes = "a, b" } },
+                new List<EAExportProfile.Document.includeAttributeProperty> { new EAExportProfile.Document.includeAttributeProperty { attributeSheetName = "A", includeAttributeProperties = "Type" } },
+                new List<EAExportProfile.Document.includeOperationProperty> { new EAExportProfile.Document.includeOperationProperty { operationSheetName = "O", includeOperationProperties = "Parameter" } },
+                new List<EAExportProfile.Document.includeDiagramTypeProperty> { new EAExportProfile.Document.includeDiagramTypeProperty { sheetname = sheet, includeDiagramTypes = "Use Case" } },
+                new List<EAExportProfile.Document.connectorDefinition> { new EAExportProfile.Document.connectorDefinition { connectorColumnName = "Buyer's", connectorParentelemetTypeName = "Class", connectorConTypeName = "Association", connectorDirectionParentelemetTypeName = "Outgoing", connectorToelemetTypeName = "All", connectorColumnValueAttribute = "Name", connectorStereotype = "", connectorToElementStereotype = "x", connectorDelimiter = ";" } },
+                new List<EAExportProfile.Document.includeGlossaryProperty> { new EAExportProfile.Document.includeGlossaryProperty { sheetname = "G", includeGlossaryProp = "Meaning" } },
+                new List<EAExportProfile.Document.includeTestCaseProperty> { new EAExportProfile.Document.includeTestCaseProperty { testcaseSheetName = "T", includeTestCaseProperties = "Run By" } },
+                new List<EAExportProfile.Document.includeScenarioProperty> { new EAExportProfile.Document.includeScenarioProperty { UseCaseSheetName = "R", includeScenarioProperties = "Scenario_BasicPath_Steps" } },
+                new List<EAExportProfile.Document.includeConnectorProperty> { new EAExportProfile.Document.includeConnectorProperty { ConnectorSheetName = "C", includeConnectorProperties = "tag_Weight" } },
+                new List<EAExportProfile.Document.selectedConnectorSrcProperty> { new EAExportProfile.Document.selectedConnectorSrcProperty { ConnectorSheetName = "C", selectedConnectorSrcProperties = "Alias" } },
+                new List<EAExportProfile.Document.selectedConnectorTgtProperty> { new EAExportProfile.Document.selectedConnectorTgtProperty { ConnectorSheetName = "C", selectedConnectorTgtProperties = "Status" } });
+
+            Assert.Equal("/tmp/a&b.xlsx|ExportToExcel", string.Join("|", new EAExportProfile().Read(xml).Select(p => p.sampleDocumentPath + "|" + p.profileType)));
+            var read = new EAExportProfile.Document().Read(xml).Single();
+            Assert.Equal(new object[] { sheet, "R", "G", "T", "C", true, true, true, true, false, true, true, false },
+                new object[] { read.sheetName, read.UseCaseSheetName, read.glossarySheetName, read.testcaseSheetName, read.ConnectorSheetName, read.GenerateHeaders, read.includeAttributes, read.includeUsecase, read.addOperationMainSheet, read.includeTestCase, read.ExpSpecificStereo, read.includeConnectorProperties, read.ExpAllStereo });
+            Assert.Equal("Link :Class/Association/All/Name/-Buyer's", new EAExportProfile.Document.selectedColumnProperty().Read(xml).Single().selectedColumn);
+            Assert.Equal("Buyer's|Outgoing|x|;", string.Join("|", new EAExportProfile.Document.connectorDefinition().Read(xml).Select(c => c.connectorColumnName + "|" + c.connectorDirectionParentelemetTypeName + "|" + c.connectorToElementStereotype + "|" + c.connectorDelimiter)));
+            Assert.Equal(new[] { "Class", "a, b", "Type", "Parameter", "Use Case", "Meaning", "Run By", "Scenario_BasicPath_Steps", "tag_Weight", "Alias", "Status" }, new[]
+            {
+                new EAExportProfile.Document.includeElementTypeProperty().Read(xml).Single().includeElementTypes,
+                new EAExportProfile.Document.includeElementStereotypeFiltering().Read(xml).Single().includeElementStereotypes,
+                new EAExportProfile.Document.includeAttributeProperty().Read(xml).Single().includeAttributeProperties,
+                new EAExportProfile.Document.includeOperationProperty().Read(xml).Single().includeOperationProperties,
+                new EAExportProfile.Document.includeDiagramTypeProperty().Read(xml).Single().includeDiagramTypes,
+                new EAExportProfile.Document.includeGlossaryProperty().Read(xml).Single().includeGlossaryProp,
+                new EAExportProfile.Document.includeTestCaseProperty().Read(xml).Single().includeTestCaseProperties,
+                new EAExportProfile.Document.includeScenarioProperty().Read(xml).Single().includeScenarioProperties,
+                new EAExportProfile.Document.includeConnectorProperty().Read(xml).Single().includeConnectorProperties,
+                new EAExportProfile.Document.selectedConnectorSrcProperty().Read(xml).Single().selectedConnectorSrcProperties,
+                new EAExportProfile.Document.selectedConnectorTgtProperty().Read(xml).Single().selectedConnectorTgtProperties
+            });
+        }
+
+        [Fact]
         public void ExportWithoutWorkbookOrToAnOpenWorkbookSaysSoAndWritesNothing()
         {
             byte[] before = File.ReadAllBytes(book);
