@@ -48,16 +48,15 @@ namespace EAWIExcel
                             // contents are then cleared before use.
                             xlBpmnWorksheet.Cells.Clear();
                         }
-                        // Both delegate fields are set to null before they are attached below, so
-                        // the handlers added to the sheet are null delegates.
+                        // Both delegate fields are set to null; the sheet gets its own handlers below.
                         EventDel_BPMNCellsChange = null;
                         EventBPMNSelectionChange = null;
                         Event_unsubscribe();
                         CommonUtilities.diagList.Add(new CommonUtilities.diaglists { diagName = sheet.Name });
 
-                        xlBpmnWorksheet.Change += new Excel.DocEvents_ChangeEventHandler(EventDel_BPMNCellsChange);
+                        xlBpmnWorksheet.Change += new Excel.DocEvents_ChangeEventHandler(BPMNWorksheet_Change);
 
-                        xlBpmnWorksheet.SelectionChange += new Excel.DocEvents_SelectionChangeEventHandler(EventBPMNSelectionChange);
+                        xlBpmnWorksheet.SelectionChange += new Excel.DocEvents_SelectionChangeEventHandler(Worksheet_BPMNSelection);
 
 
                         // For newly added sheets only, the first one processed becomes the current
@@ -147,11 +146,11 @@ namespace EAWIExcel
                         if (activeWorkbook.Path != "" || SwitchExcelFunctionality.Text == CommonUtilities.SysMLReqtManager || SwitchExcelFunctionality.Text == CommonUtilities.BPMNVisualizer)
                         {
 
-                            // The two GUIDs are COM class IDs; the Data Links object shows the
-                            // standard OLE DB connection dialog, and the connection object it
-                            // creates is replaced by the result of PromptNew just below.
-                            DataLinks lDataLinks = (DataLinks)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("2206CDB2-19C1-11D1-89E0-00C04FD7A829")));
-                            ADODB.Connection lConnection = (ADODB.Connection)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00000514-0000-0010-8000-00AA006D2EA4")));
+                            // The Data Links object shows the connection dialog, and the
+                            // connection object created here is replaced by the result of
+                            // PromptNew just below.
+                            DataLinks lDataLinks = new DataLinks();
+                            ADODB.Connection lConnection = new ADODB.Connection();
 
                             // PromptNew returns null when the user cancels the dialog, so the null
                             // check below is the cancel path and nothing is closed or opened in

@@ -9,8 +9,6 @@ namespace EAWIExcel {
     using System.Windows.Forms;
     using EAWordImporter;
     using Microsoft.Office.Interop.Excel;
-    using EAWordImporter.MDGBuilder;
-    using CommonMarkLib;
     using EA;
 
     public partial class EAWIExcelRIbbon {
@@ -55,6 +53,8 @@ namespace EAWIExcel {
                     SwitchExcelFunctionality.Text = CommonUtilities.SysMLReqtManager;
                     Session.currentImport = EAWordImporter.Globals.ImportType.SYSML;
             }
+                // The ribbon shows the mode's controls, as when the mode is chosen.
+                SwitchExcelFunctionality_TextChanged(SwitchExcelFunctionality, null);
 
                 Iscolorset = false;
 

@@ -38,6 +38,9 @@ namespace EA
         public bool OpenFile(string FilePath)
         {
             CloseFile();
+            // A server or cloud repository ("DBType=n;Connect=…", "…;Connect=Cloud=…"): the
+            // stand-in reaches none, so it fails as when the server cannot be reached.
+            if (FilePath.Contains("Connect=")) return false;
             conn = new SqliteConnection("Data Source=" + FilePath + ";Version=3");
             conn.Open();
             ConnectionString = FilePath;
@@ -172,7 +175,7 @@ namespace EA
         }
 
         // The stand-in draws nothing: opening and refreshing views have nothing to do.
-        public void OpenDiagram(int DiagramID) { }
+        public void OpenDiagram(int DiagramID) { OpenDiagramID = DiagramID; }
 
         /// <summary>
         /// Saving a diagram stores a link for each connector between two of its elements that has
@@ -188,7 +191,7 @@ namespace EA
         public void RefreshModelView(int PackageID) { }
         public void ReloadDiagram(int DiagramID) { }
 
-        public Project GetProjectInterface() => new Project();
+        public Project GetProjectInterface() => new Project { repository = this };
 
         /// <summary>
         /// A notes field in another format. The tool keeps notes as its own markup (HTML-like tags
@@ -201,6 +204,26 @@ namespace EA
             var plain = System.Text.RegularExpressions.Regex.Replace(Text, @"<br\s*/?>", "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             plain = System.Text.RegularExpressions.Regex.Replace(plain, "<[^>]+>", "");
             return System.Net.WebUtility.HtmlDecode(plain);
+        }
+
+        // ---- members the PowerPoint add-in calls ----
+
+        /// <summary>The diagram last opened in a view, 0 for none.</summary>
+        internal int OpenDiagramID;
+
+        public void RefreshOpenDiagrams(bool FullReload) { }
+        public void CloseDiagram(int DiagramID) { if (OpenDiagramID == DiagramID) OpenDiagramID = 0; }
+
+        /// <summary>The project's own GUID, made once and kept in the file (usys_system).</summary>
+        public string ProjectGUID
+        {
+            get
+            {
+                if (Scalar("SELECT Value FROM usys_system WHERE Property='ProjectGUID'") is string guid) return guid;
+                guid = NewGuid();
+                Run("INSERT INTO usys_system (Property, Value) VALUES ('ProjectGUID', @p0)", guid);
+                return guid;
+            }
         }
 
         /// <summary>The licence call. The stand-in refuses the licence: it always answers 0 with 0 days.</summary>
@@ -277,17 +300,32 @@ namespace EA
         public string ImportPackageXMI(string PackageGUID, string Filename, int ImportDiagrams, int StripGUIDs) =>
             "XMI import is not available in this stand-in.";
 
-        /// <summary>
-        /// The stand-in draws nothing: it writes a blank placeholder image at FileName, in the format
-        /// its extension names (.jpg, .bmp, .gif, else PNG), and answers true.
-        /// </summary>
-        public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type)
+        /// <summary>The stand-in draws nothing: it writes a blank placeholder image at FileName and answers true.</summary>
+        public bool PutDiagramImageToFile(string DiagramGUID, string FileName, int Type) => WriteBlankImage(FileName);
+
+        // ---- members the PowerPoint add-in calls ----
+        internal Repository repository;
+
+        /// <summary>The stand-in keeps no cache: the model is always read from the file.</summary>
+        public void ReloadProject() { }
+
+        /// <summary>Writes the diagram open in the view as a blank placeholder image; false when no diagram is open.</summary>
+        public bool SaveDiagramImageToFile(string FileName) =>
+            repository != null && repository.OpenDiagramID != 0 && WriteBlankImage(FileName);
+
+        /// <summary>A blank placeholder image in the format the file's extension names (.svg, .jpg, .bmp, .gif, else PNG).</summary>
+        private static bool WriteBlankImage(string FileName)
         {
             string extension = Path.GetExtension(FileName).ToLowerInvariant();
+            if (extension == ".svg")
+            {
+                File.WriteAllText(FileName, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"400\" height=\"300\"/>");
+                return true;
+            }
             var format = extension == ".jpg" || extension == ".jpeg" ? System.Drawing.Imaging.ImageFormat.Jpeg
                 : extension == ".bmp" ? System.Drawing.Imaging.ImageFormat.Bmp
                 : extension == ".gif" ? System.Drawing.Imaging.ImageFormat.Gif : System.Drawing.Imaging.ImageFormat.Png;
-            using (var image = new System.Drawing.Bitmap(200, 150))
+            using (var image = new System.Drawing.Bitmap(400, 300))
             using (var paint = System.Drawing.Graphics.FromImage(image))
             using (var file = File.Create(FileName))
             {

@@ -74,8 +74,13 @@ namespace EA
 
         public void Refresh() { }
 
-        /// <summary>Deletes the item at the index (for the collections that allow it).</summary>
-        public void Delete(short index) => delete?.Invoke(index);
+        /// <summary>Deletes the item at the index: through the collection's own delete where it has one, else its row in the model (the Excel ribbon's sync removes links so).</summary>
+        public void Delete(short index)
+        {
+            if (delete != null) { delete(index); return; }
+            var o = (RowObject)load()[index];
+            o.Repo.Run("DELETE FROM " + o.Table + " WHERE " + o.Key + "=@p0", o.RowId);
+        }
 
         public IEnumerator GetEnumerator() => load().GetEnumerator();
     }

@@ -8,6 +8,7 @@ CREATE TABLE IF NOT EXISTS t_package (
   Notes TEXT,
   Version TEXT,
   TreePos INTEGER DEFAULT 0,
+  PackageFlags TEXT,
   ea_guid TEXT);
 
 CREATE TABLE IF NOT EXISTS t_object (
@@ -303,3 +304,8 @@ CREATE TABLE IF NOT EXISTS t_taggedvalue (
   TagName TEXT,
   TagValue TEXT,
   ea_guid TEXT);
+
+-- the project's own settings (the PowerPoint add-in reads ProjectGUID)
+CREATE TABLE IF NOT EXISTS usys_system (
+  Property TEXT PRIMARY KEY,
+  Value TEXT);
