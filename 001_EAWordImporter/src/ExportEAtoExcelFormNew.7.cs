@@ -10,9 +10,9 @@ namespace EAWordImporter
 {
     /// <summary>
     /// The export: the elements of the selected package (and of its packages below) that the
-    /// choices keep, one row each on the main sheet, with their attributes, operations and tests
-    /// on the main sheet or on their own sheets, and the properties of their connectors, written
-    /// into the chosen workbook's sheets with OpenXml.
+    /// choices keep, one row each on the main sheet, with their attributes, operations, tests and
+    /// rules on the main sheet or on their own sheets, the properties of their connectors and the
+    /// glossary, written into the chosen workbook's sheets with OpenXml.
     /// </summary>
     public partial class ExportEAtoExcelFormNew : Form
     {
