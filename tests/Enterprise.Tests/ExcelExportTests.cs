@@ -187,6 +187,8 @@ namespace Enterprise.Tests
             Assert.True(rows[0].Length > 26);
             Assert.Equal("", Cell(rows, "Order", "Attribute Name"));
             Assert.Contains("The export is complete.", messages[0]);
+            // Leaving with choices that no template holds offers to save them.
+            Assert.Contains("Do you want to save the template?", messages[1]);
         }
 
         [Fact]
