@@ -105,6 +105,9 @@ namespace EAWordImporter
 
                     case CommonUtilities.ExporttoExcel:
                         StartJob(Globals.ImportType.itExpexcel, Globals.ExpexcelTmpDirPath);
+                        using (ExportEAtoExcelFormNew exportForm = new ExportEAtoExcelFormNew())
+                            exportForm.ShowDialog();
+                        EAWI.ToDeleteTmpDir();
                         break;
 
                     case CommonUtilities.WordProfiles:

@@ -31,6 +31,8 @@ namespace EAWordImporter
                 case Globals.ImportType.itExcel:
                 case Globals.ImportType.itExcelConnector:
                     return new ExcelCreateProfileForm(profileName);
+                case Globals.ImportType.itExpexcel:
+                    return new ExportEAtoExcelFormNew(profileName);
                 default:
                     return null;
             }
