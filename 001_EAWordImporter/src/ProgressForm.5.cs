@@ -547,8 +547,8 @@ namespace EAWordImporter
                         // Parent Name columns only carry the hierarchy and are never
                         // written as tagged values, whatever the property table says.
                         if (PropName.StartsWith("Parent Name")) ISTaggedvalue = false;
-                        // Name and Notes were already set on the package itself, so they
-                        // are skipped here.
+                        // Name and Notes were already set on the package or element by the
+                        // caller, so they are skipped here.
                         if (PropName != "Name" && PropName != "Notes")
                         {
                             string DataColumn = dr[ColumnName].ToString();

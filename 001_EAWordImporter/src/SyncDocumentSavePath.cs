@@ -174,12 +174,13 @@ namespace EAWordImporter
         }
 
 
+        private static bool IsWorkbook(string filePath) => System.IO.Path.GetExtension(filePath ?? "").ToLowerInvariant() == ".xlsx";
+
         /// <summary>
         /// Shows a message and returns false for the first rule that fails: no original document,
         /// no backup path, or a backup path equal to the original. The path comparison is an exact
         /// string match, so the same file written differently passes.
         /// </summary>
-        private static bool IsWorkbook(string filePath) => System.IO.Path.GetExtension(filePath ?? "").ToLowerInvariant() == ".xlsx";
 
         public bool Validation()
         {

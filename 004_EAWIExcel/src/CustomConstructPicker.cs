@@ -300,7 +300,7 @@ namespace EAWIExcel
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // OK is enabled only while the selected node is a diagram.
+            // OK is enabled only while the selected node is of the picked type (a diagram by default).
             this.btnOK.Enabled = false;
             slectedItem(this.treeView1.Nodes);
             if (CommonUtilities.selectedBPMNItem == PickedType)
@@ -405,7 +405,7 @@ namespace EAWIExcel
         private void treeView1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             slectedItem(this.treeView1.Nodes);
-            // A double-click confirms only on a diagram. Any other node shows a prompt and leaves
+            // A double-click confirms only on a node of the picked type. Any other node shows a prompt and leaves
             // the dialog open.
             if (CommonUtilities.selectedBPMNItem == PickedType)
             {

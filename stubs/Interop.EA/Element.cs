@@ -52,9 +52,7 @@ namespace EA
         /// <summary>Connectors at either end of this element; AddNew makes this element the client.</summary>
         public Collection Connectors => new Collection(
             () => Children(() => new Connector(Repo), "Start_Object_ID=@p0 OR End_Object_ID=@p0"),
-            (name, type) => Connector.New(Repo, name, type, ElementID),
-            // Delete(i), used by the Excel ribbon's sync, removes the connector from the model.
-            i => Repo.Run("DELETE FROM t_connector WHERE Connector_ID=@p0", ((Connector)Connectors.GetAt(i)).ConnectorID));
+            (name, type) => Connector.New(Repo, name, type, ElementID));
 
         /// <summary>Diagrams under the element (ParentID = this element); the Excel ribbon's picker lists them.</summary>
         public Collection Diagrams => new Collection(

@@ -175,7 +175,7 @@ namespace EA
         }
 
         // The stand-in draws nothing: opening and refreshing views have nothing to do.
-        public void OpenDiagram(int DiagramID) { OpenDiagramID = DiagramID; }
+        public void OpenDiagram(int DiagramID) { CurrentDiagramID = DiagramID; }
 
         /// <summary>
         /// Saving a diagram stores a link for each connector between two of its elements that has
@@ -208,11 +208,8 @@ namespace EA
 
         // ---- members the PowerPoint add-in calls ----
 
-        /// <summary>The diagram last opened in a view, 0 for none.</summary>
-        internal int OpenDiagramID;
-
         public void RefreshOpenDiagrams(bool FullReload) { }
-        public void CloseDiagram(int DiagramID) { if (OpenDiagramID == DiagramID) OpenDiagramID = 0; }
+        public void CloseDiagram(int DiagramID) { if (CurrentDiagramID == DiagramID) CurrentDiagramID = 0; }
 
         /// <summary>The project's own GUID, made once and kept in the file (usys_system).</summary>
         public string ProjectGUID
@@ -311,7 +308,7 @@ namespace EA
 
         /// <summary>Writes the diagram open in the view as a blank placeholder image; false when no diagram is open.</summary>
         public bool SaveDiagramImageToFile(string FileName) =>
-            repository != null && repository.OpenDiagramID != 0 && WriteBlankImage(FileName);
+            repository != null && repository.CurrentDiagramID != 0 && WriteBlankImage(FileName);
 
         /// <summary>A blank placeholder image in the format the file's extension names (.svg, .jpg, .bmp, .gif, else PNG).</summary>
         private static bool WriteBlankImage(string FileName)

@@ -4,8 +4,7 @@
 // made visible, each open workbook is written as an .xlsx file into the temp folder and that path
 // is printed ("Excel stand-in shows <path>") and kept in Application.LastShown.
 // Events are raised as Excel raises them, while EnableEvents is true: WorkbookOpen by
-// Workbooks.Open, SheetActivate by Worksheet.Activate and Worksheets.Add, WorkbookBeforeClose by
-// Workbook.Close, a sheet's Change when a value or formula is set through a range, and its
+// Workbooks.Open, SheetActivate by Worksheet.Activate and Worksheets.Add, a sheet's Change when a value or formula is set through a range, and its
 // SelectionChange by Range.Select.
 using System;
 using System.Collections;
@@ -29,8 +28,6 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks { get; }
         public XlFileFormat DefaultSaveFormat { get; set; } = XlFileFormat.xlOpenXMLWorkbook;
         public bool EnableEvents { get; set; } = true;
-        public bool DisplayAlerts { get; set; } = true;
-        public bool ScreenUpdating { get; set; } = true;
         public XlMousePointer Cursor { get; set; } = XlMousePointer.xlDefault;
         /// <summary>No window exists, so there is no window handle.</summary>
         public int Hwnd => 0;
@@ -61,16 +58,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
         public event AppEvents_SheetActivateEventHandler SheetActivate;
-        public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
 
         internal void OnWorkbookOpen(Workbook wb) { if (EnableEvents) WorkbookOpen?.Invoke(wb); }
         internal void OnSheetActivate(Worksheet sheet) { if (EnableEvents) SheetActivate?.Invoke(sheet); }
-        internal bool OnWorkbookBeforeClose(Workbook wb)
-        {
-            bool cancel = false;
-            if (EnableEvents) WorkbookBeforeClose?.Invoke(wb, ref cancel);
-            return cancel;
-        }
 
         /// <summary>Closes every workbook without saving.</summary>
         public void Quit()
@@ -200,12 +190,9 @@ namespace Microsoft.Office.Interop.Excel
             Saved = true;
         }
 
-        public void SaveCopyAs(object Filename) => Xlsx.Save(this, System.IO.Path.GetFullPath((string)Filename));
-
-        /// <summary>Raises WorkbookBeforeClose (which may cancel), saves when asked, and closes.</summary>
+        /// <summary>Saves when asked, and closes.</summary>
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)
         {
-            if (Application.OnWorkbookBeforeClose(this)) return;
             if (SaveChanges is bool save && save)
             {
                 if (Filename is string name) SaveAs(name); else Save();

@@ -24,7 +24,6 @@ namespace Microsoft.Office.Interop.Excel
     // The event handlers of the application and of a worksheet.
     public delegate void AppEvents_WorkbookOpenEventHandler(Workbook Wb);
     public delegate void AppEvents_SheetActivateEventHandler(object Sh);
-    public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);
     public delegate void DocEvents_ChangeEventHandler(Range Target);
     public delegate void DocEvents_SelectionChangeEventHandler(Range Target);
 }

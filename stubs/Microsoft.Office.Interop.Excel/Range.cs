@@ -44,7 +44,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range Columns => new Range(sheet, top, left, bottom, right, Kind.Columns);
         public Range EntireRow => new Range(sheet, top, 1, bottom, Worksheet.MaxColumn, Kind.Rows);
         public Range EntireColumn => new Range(sheet, 1, left, Worksheet.MaxRow, right, Kind.Columns);
-        public bool MergeCells => sheet.merged.Any(m => m.Top <= top && top <= m.Bottom && m.Left <= left && left <= m.Right);
 
         /// <summary>
         /// Cells[row, column] relative to the range's first cell; with one number, the n-th row of
@@ -87,7 +86,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public dynamic Value2 { get => Value; set => Value = value; }
         public dynamic get_Value(object RangeValueDataType = null) => Value;
-        public void set_Value(object RangeValueDataType, object value) => Value = value;
 
         /// <summary>The formula as typed, or the value as text where the cell holds no formula.</summary>
         public dynamic Formula
@@ -346,14 +344,6 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        public dynamic ClearContents()
-        {
-            foreach (var cell in sheet.cells.Where(c => c.Key.Row >= top && c.Key.Row <= bottom && c.Key.Column >= left && c.Key.Column <= right))
-                cell.Value.Value = cell.Value.Formula = null;
-            sheet.OnChange(this);
-            return true;
-        }
-
         public dynamic ClearFormats()
         {
             foreach (var format in Targets(false)) format.Clear();
@@ -391,12 +381,6 @@ namespace Microsoft.Office.Interop.Excel
             Clear();
             if (first != null) sheet.cells[(top, left)] = first;
             sheet.merged.Add((top, left, bottom, right));
-            return true;
-        }
-
-        public dynamic UnMerge()
-        {
-            sheet.merged.RemoveAll(m => m.Top == top && m.Left == left);
             return true;
         }
 

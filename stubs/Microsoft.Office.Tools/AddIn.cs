@@ -42,11 +42,9 @@ namespace Microsoft.Office.Tools
         {
             Factory = factory;
             this.serviceProvider = serviceProvider;
-            Identifier = identifier;
         }
 
         public Factory Factory { get; }
-        public string Identifier { get; }
 
         public event EventHandler Startup;
         public event EventHandler Shutdown;
@@ -86,7 +84,6 @@ namespace Microsoft.Office.Tools
     /// <summary>A user control docked beside the document; the host draws it while Visible.</summary>
     public class CustomTaskPane
     {
-        private bool visible;
 
         internal CustomTaskPane(UserControl control, string title)
         {
@@ -100,13 +97,7 @@ namespace Microsoft.Office.Tools
         public int Width { get; set; } = 300;
         public TaskPaneWindow Window { get; }
 
-        public bool Visible
-        {
-            get => visible;
-            set { visible = value; VisibleChanged?.Invoke(this, EventArgs.Empty); }
-        }
-
-        public event EventHandler VisibleChanged;
+        public bool Visible { get; set; }
     }
 
     /// <summary>The window of a task pane: Activate brings it in front (shows it).</summary>
@@ -124,7 +115,6 @@ namespace Microsoft.Office.Tools
         internal CustomTaskPaneCollection() { }
 
         public int Count => panes.Count;
-        public CustomTaskPane this[int index] => panes[index];
 
         public CustomTaskPane Add(UserControl control, string title)
         {
@@ -132,8 +122,6 @@ namespace Microsoft.Office.Tools
             panes.Add(pane);
             return pane;
         }
-
-        public bool Remove(CustomTaskPane pane) => panes.Remove(pane);
 
         public IEnumerator<CustomTaskPane> GetEnumerator() => panes.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -46,10 +46,8 @@ namespace Microsoft.Office.Tools.Ribbon
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public string Label { get; set; }
-        public bool ShowLabel { get; set; } = true;
         public string ScreenTip { get; set; }
         public string SuperTip { get; set; }
-        public string KeyTip { get; set; }
     }
 
     public class RibbonTab : RibbonComponent
@@ -80,10 +78,6 @@ namespace Microsoft.Office.Tools.Ribbon
     }
 
     public class RibbonLabel : RibbonControl
-    {
-    }
-
-    public class RibbonSeparator : RibbonControl
     {
     }
 
@@ -196,7 +190,6 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonDialogLauncher CreateRibbonDialogLauncher() => new RibbonDialogLauncher();
         public RibbonBox CreateRibbonBox() => new RibbonBox();
         public RibbonLabel CreateRibbonLabel() => new RibbonLabel();
-        public RibbonSeparator CreateRibbonSeparator() => new RibbonSeparator();
         public RibbonButton CreateRibbonButton() => new RibbonButton();
         public RibbonSplitButton CreateRibbonSplitButton() => new RibbonSplitButton();
         public RibbonMenu CreateRibbonMenu() => new RibbonMenu();

@@ -119,10 +119,10 @@ namespace Enterprise.Tests
 
             Assert.NotEqual(before, Microsoft.Office.Interop.Excel.Application.LastShown);
             var workbook = new Microsoft.Office.Interop.Excel.Application().Workbooks.Open(Microsoft.Office.Interop.Excel.Application.LastShown);
-            Assert.Equal(new[] { "Enterprise Architect", "Requirement Matrix", "Requirements" }, workbook.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().Select(w => w.Name).OrderBy(n => n));
+            Assert.Equal(new[] { CommonUtilities.CredentialsSheet, "Requirement Matrix", "Requirements" }, workbook.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().Select(w => w.Name).OrderBy(n => n));
             Microsoft.Office.Interop.Excel.Worksheet requirements = workbook.Worksheets["Requirements"];
             Assert.Contains("Login", Enumerable.Range(1, 10).Select(c => Convert.ToString((object)requirements.Cells[4, c].Value)));
-            Microsoft.Office.Interop.Excel.Worksheet credentials = workbook.Worksheets["Enterprise Architect"];
+            Microsoft.Office.Interop.Excel.Worksheet credentials = workbook.Worksheets[CommonUtilities.CredentialsSheet];
             Assert.Equal(Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetHidden, credentials.Visible);
             Assert.StartsWith("PackageGUID*", Convert.ToString((object)credentials.Cells[2, 2].Value));
         }
