@@ -48,7 +48,8 @@ namespace Enterprise.Tests
             CommonUtilities.CloudCredentialsEA = new CommonUtilities.CloudConnection();
             File.Delete(model);
             File.Delete(workbook);
-            foreach (string f in Directory.GetFiles(Globals.UEProfileDirPath.Replace('\\', '/'), profile + "*")) File.Delete(f);
+            // The user's profile folder exists once the program has listed the kind's profiles (a test may not get that far).
+            foreach (FileInfo f in Directory.CreateDirectory(Globals.UEProfileDirPath.Replace('\\', '/')).GetFiles(profile + "*")) f.Delete();
         }
 
         T Control<T>(string name) => (T)typeof(EAWIExcelRIbbon).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);

@@ -199,6 +199,8 @@ namespace Enterprise.Tests
         static void OnShippedProfile(Action<WordEditProfileForm> wizard, Func<Form, bool> other = null)
         {
             Session.currentImport = Globals.ImportType.itWord;
+            // As the manager does before it opens the wizard: listing the kind's profiles makes the user's folder.
+            CommonUtilities.GetProfilesList();
             Ui.Run(() => { using (var w = new WordEditProfileForm(true, "Requirements")) w.ShowDialog(); }, f =>
             {
                 if (f is WordEditProfileForm w) { wizard(w); return Ui.Close(w); }
