@@ -68,6 +68,8 @@ namespace EAWordImporter
                             else if ((profileName = PreviewForm.ChooseProfile()) != null)
                             {
                                 string tmpDir = Globals.WTmpDirPath + Session.ImportSessionId + "\\";
+                                Session.dtconnectorDefnition = new System.Data.DataTable();
+                                Session.isContainconnectors = false;
                                 File.Copy(open.FileName, tmpDir + Globals.TmpDocFileName, true);
                                 System.Data.DataTable dt;
                                 using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(tmpDir + Globals.TmpDocFileName, false))

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
@@ -12,7 +13,8 @@ namespace EAWordImporter
     {
         /// <summary>
         /// The columns EAElementId, EAElementType and EAElementParentId, then a column for each
-        /// property of the catalogue. Properties the profile maps that the catalogue does not know
+        /// property of the catalogue, a tagged value only where the profile maps it (the catalogue
+        /// also holds the tags of profiles used before in the session). Properties the profile maps that the catalogue does not know
         /// (user-defined tags, "Parent Name n") are added to the catalogue first.
         /// </summary>
         public DataTable EAElements(DataTable property, DataTable tableProperty)
@@ -20,12 +22,14 @@ namespace EAWordImporter
             if (Session.EAElementProperties == null)
                 Session.CreateEAElementProperties();
 
+            var mapped = new HashSet<string>();
             foreach (DataTable profileTable in new[] { property, tableProperty })
             {
                 if (profileTable == null || !profileTable.Columns.Contains("elementProperty")) continue;
                 foreach (DataRow row in profileTable.Rows)
                 {
                     string propertyId = row["elementProperty"].ToString();
+                    mapped.Add(propertyId);
                     if (string.IsNullOrEmpty(propertyId) || propertyId == "EMPTY") continue;
                     if (Session.GetPropertyTempIdById(propertyId) != string.Empty) continue;
                     bool isTaggedValue = profileTable.Columns.Contains("isTaggedValue") && row["isTaggedValue"].ToString().ToLowerInvariant() == "true";
@@ -42,6 +46,7 @@ namespace EAWordImporter
             if (Session.currentImport == Globals.ImportType.itExcelConnector)
                 dt.Columns.Add("EAConnectorType");
             foreach (string tempId in Session.EAElementProperties.Rows.Cast<DataRow>()
+                         .Where(r => !(r["IsTaggedValue"] is bool tag && tag) || mapped.Contains(r["PropertyId"].ToString()))
                          .Select(r => r["PropertyTempId"].ToString())
                          .Where(t => t != string.Empty && !dt.Columns.Contains(t)))
                 dt.Columns.Add(tempId);

@@ -86,6 +86,11 @@ namespace EAWordImporter
 
             public static string Decrypt(string cipherText)
             {
+                // Encrypt writes with DES, so DES reads first: Rijndael can turn DES output into
+                // garbage without an error. Rijndael reads only what DES cannot.
+                string fipsText = FileSystem.StringCipher.DecryptFIPS(cipherText);
+                if (fipsText != "")
+                    return fipsText;
                 try
                 {
 
@@ -108,7 +113,7 @@ namespace EAWordImporter
                 }
                 catch (Exception)
                 {
-                    return FileSystem.StringCipher.DecryptFIPS(cipherText);
+                    return fipsText;
                 }
             }
 

@@ -548,8 +548,9 @@ namespace EAWordImporter
                         // written as tagged values, whatever the property table says.
                         if (PropName.StartsWith("Parent Name")) ISTaggedvalue = false;
                         // Name and Notes were already set on the package or element by the
-                        // caller, so they are skipped here.
-                        if (PropName != "Name" && PropName != "Notes")
+                        // caller, and a connector's column is joined after the elements, so they
+                        // are skipped here.
+                        if (PropName != "Name" && PropName != "Notes" && PropName != "Connector")
                         {
                             string DataColumn = dr[ColumnName].ToString();
                             //BUGZID: 127892, Method to clean a property value depending on sub text/formatting from copying data from excel

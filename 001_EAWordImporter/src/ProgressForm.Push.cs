@@ -93,6 +93,8 @@ namespace EAWordImporter
                     SetProgressBarValue(ProcessedCount * 100.0 / total);
                 }
 
+                if (Session.currentImport == Globals.ImportType.itWord && Session.isContainconnectors)
+                    PushWordConnectors(dt);
                 if (Isdiagram && Session.AddDIagramForPackage)
                     AddPackageDiagrams();
                 Session.Repository.RefreshModelView(EASelectedPackage.PackageID);
@@ -257,6 +259,36 @@ namespace EAWordImporter
             {
                 ErrorLogs.LogException(ex);
             }
+        }
+
+        /// <summary>
+        /// The connectors the document's rows name (Session.dtconnectorDefnition): from the element
+        /// of each row's name to each element its link names (split on the row's delimiter, found as
+        /// its link type says: by name or alias among the imported rows, or by GUID), of the row's
+        /// type and stereotype, added as the connector import adds them.
+        /// </summary>
+        private void PushWordConnectors(System.Data.DataTable dt)
+        {
+            System.Data.DataTable connectors = new System.Data.DataTable();
+            connectors.Columns.Add(SGUID);
+            connectors.Columns.Add("EAConnectorType");
+            connectors.Columns.Add(Session.GetPropertyTempIdById("Stereotype"));
+            foreach (DataRow row in Session.dtconnectorDefnition.Rows)
+            {
+                string source = ImportedElementGuid(dt, SName, row["Name"].ToString());
+                foreach (string link in row["Link"].ToString().Split(new[] { row["ConnectorDelimiter"].ToString() }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string target = row["LinkType"].ToString() == "Guid" ? "{" + CleanPropertyValue(link).Trim('{', '}') + "}"
+                        : ImportedElementGuid(dt, row["LinkType"].ToString() == "Alias" ? Session.GetPropertyTempIdById("Alias") : SName, link);
+                    AddConnector(source, target, connectors.Rows.Add("", row["ConnectorType"], row["ConnectorStereotype"]));
+                }
+            }
+        }
+
+        private string ImportedElementGuid(System.Data.DataTable dt, string column, string value)
+        {
+            DataRow row = dt.Rows.Cast<DataRow>().FirstOrDefault(r => r["EAElementGuid"].ToString() != "" && CleanPropertyValue(r[column].ToString()) == CleanPropertyValue(value));
+            return row != null ? row["EAElementGuid"].ToString() : "";
         }
 
         private string ConnectorEndGuid(DataRow dr, string guidColumn, string nameColumn)

@@ -78,6 +78,19 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AnEncryptedFileReadsBackAsItWasWritten()
+        {
+            // A text whose cipher Rijndael decrypted to garbage without an error.
+            string path = Path.GetTempFileName();
+            written.Add(path);
+
+            Assert.True(FileSystem.WriteFile(path, "Row 1147"));
+
+            Assert.NotEqual("Row 1147", File.ReadAllText(path));
+            Assert.Equal("Row 1147", FileSystem.ReadFile(path));
+        }
+
+        [Fact]
         public void AutoNumberingTakesTheModelsCounterAndCountsOn()
         {
             repository.Execute("INSERT INTO t_trxtypes (Description, TRX, Notes) VALUES ('Autocount', 'Requirement', 'active=1;prefix=REQ-;suffix=;counter=007;active_a=0;prefix_a=;suffix_a=;counter_a=0;basetype=;')");

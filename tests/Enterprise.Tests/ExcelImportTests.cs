@@ -144,6 +144,61 @@ namespace Enterprise.Tests
             Assert.Equal("Type", typeColumn);
         }
 
+        static List<string> Listed(Form manager) => Ui.Find<DataGridView>(manager).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()).ToList();
+
+        /// <summary>Chooses the profile in the manager and presses Delete.</summary>
+        static void Delete(Form manager, string name)
+        {
+            var grid = Ui.Find<DataGridView>(manager);
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == name).Cells[0];
+            Ui.Find<Button>(manager, b => b.Text == "&Delete").PerformClick();
+        }
+
+        [Fact]
+        public void TheManagersNewOpensCreateProfileEmptyAndDeleteRemovesOnlyTheUsersProfile()
+        {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
+            var shown = new List<string>();
+            List<string> before = null, after = null, word = null;
+            bool newForWord = true;
+            Ui.Run(() => addin.EA_MenuClick(repository, "", CommonUtilities.ProfileManagers, CommonUtilities.ExcelProfiles), f =>
+            {
+                if (f is ExcelProfileManagerForm m)
+                {
+                    Ui.Find<Button>(m, b => b.Text == "&New").PerformClick();
+                    before = Listed(m);
+                    Delete(m, profile);
+                    after = Listed(m);
+                    return Ui.Close(m);
+                }
+                shown.Add(f.GetType().Name + ":" + (f is ExcelCreateProfileForm c ? Named<TextBox>(c, "textBoxName").Text : Ui.Texts(f)));
+                var yes = Ui.Find<Button>(f, b => b.Text.Contains("Yes"));
+                return yes != null ? yes.PerformClickAndTrue() : Ui.Close(f);
+            });
+            // A system profile stays; Word profiles have no New.
+            Ui.Run(() => addin.EA_MenuClick(repository, "", CommonUtilities.ProfileManagers, CommonUtilities.WordProfiles), f =>
+            {
+                if (f is ExcelProfileManagerForm m)
+                {
+                    Delete(m, "Requirements");
+                    word = Listed(m);
+                    newForWord = Ui.Find<Button>(m, b => b.Text == "&New").Visible;
+                    return Ui.Close(m);
+                }
+                shown.Add(Ui.Texts(f));
+                return Ui.Close(f);
+            });
+
+            Assert.Equal("ExcelCreateProfileForm:", shown[0]);
+            Assert.Contains(LanguageUtilities.GetStringValue("DELETE_PROFILE_CONFIRMATION"), shown[1]);
+            Assert.Contains(profile, before);
+            Assert.DoesNotContain(profile, after);
+            Assert.False(File.Exists((Globals.UEProfileDirPath + profile + Globals.ProfileFileExtension).Replace('\\', '/')));
+            Assert.Contains(LanguageUtilities.GetStringValue("SYSTEM_DEFINED_PROFILE_CANNOT_BE_DELETED"), shown[2]);
+            Assert.Contains("Requirements", word);
+            Assert.False(newForWord);
+        }
+
         [Fact]
         public void ImportCreatesTheElementsWithTheirPropertiesTagsAndHierarchy()
         {

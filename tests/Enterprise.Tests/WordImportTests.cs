@@ -36,7 +36,8 @@ namespace Enterprise.Tests
             foreach (string f in written) File.Delete(f);
         }
 
-        /// <summary>A Word profile of the user: styles to element types and parents, and the properties of the tables (Name: value).</summary>
+        /// <summary>A Word profile of the user: styles to element types and parents, and the properties of the tables (Name: value):
+        /// name and property, a third entry for a tagged value, or type and stereotype of the connectors a value's ","-split names link to.</summary>
         string Profile(string[][] styles, params string[][] properties)
         {
             Session.currentImport = Globals.ImportType.itWord;
@@ -47,7 +48,9 @@ namespace Enterprise.Tests
             var doc = new EAWIProfile.Document { sampleDocumentPath = document, hasConnectors = "False", hasElementProperties = "True", hasElementDefinitionsTable = "False", elementPropertiesContainedIn = "2", propertyDelimiter = ":", elementPropertiesTableType = "2", elementDefinitionsTableType = "-1" };
             string xml = profile.Create(doc,
                 styles.Select(s => new EAWIProfile.Document.Style { name = s[0], elementType = s[1], parent = s[2], styleName = s[0] }).ToList(),
-                properties.Select(p => new EAWIProfile.Document.Property { name = p[0], elementProperty = p[1], isTaggedValue = p.Length > 2, connectorDirection = "", connectorType = "", TargetColumnType = "", connectorStereotype = "", connectorIndex = "", connectorTagValue = "", connectorDelimiter = "" }).ToList(),
+                properties.Select(p => p.Length == 4
+                    ? new EAWIProfile.Document.Property { name = p[0], elementProperty = "Connector", isPropertyFromOthers = true, connectorDirection = "Source to Desti", connectorType = p[2], TargetColumnType = "Name", connectorStereotype = p[3], connectorIndex = "", connectorTagValue = "", connectorDelimiter = "," }
+                    : new EAWIProfile.Document.Property { name = p[0], elementProperty = p[1], isTaggedValue = p.Length > 2, connectorDirection = "", connectorType = "", TargetColumnType = "", connectorStereotype = "", connectorIndex = "", connectorTagValue = "", connectorDelimiter = "" }).ToList(),
                 new List<EAWIProfile.Document.TableProperty>());
             Assert.True(CommonUtilities.CreateProfile(name, xml));
             return name;
@@ -136,6 +139,25 @@ namespace Enterprise.Tests
             EA.Element open = Selected.Elements.GetByName("Open account");
             Assert.Equal("functional", open.Stereotype);
             Assert.Equal("Ann", ((EA.TaggedValue)open.TaggedValues.GetByName("Owner")).Value);
+
+            // A later import in the session, with a profile that maps no tag, adds none of the earlier profile's.
+            Document("Heading1|Accounts", "Heading2|Close account", new[] { "Priority:|Low", "Status:|Proposed" });
+            Import("Requirements", document);
+            Assert.Equal(0, Selected.Packages.GetByName("Accounts").Elements.GetByName("Close account").TaggedValues.Count);
+        }
+
+        [Fact]
+        public void AValueMappedToConnectorsJoinsTheElementToEachElementItNames()
+        {
+            Document("Step|Order", new[] { "Feeds:|Pay, Ship" }, "Step|Pay", new[] { "Feeds:|Ship" }, "Step|Ship", new[] { "Feeds:|Invoice" }, "Step|Invoice");
+            string profile = Profile(new[] { new[] { "Step", "Class", "" } }, new[] { "Feeds", "Connector", "Dependency", "flow" });
+
+            Import(profile, document);
+
+            var links = Selected.Elements.Cast<EA.Element>().SelectMany(e => e.Connectors.Cast<EA.Connector>().Where(c => c.ClientID == e.ElementID)
+                .Select(c => e.Name + ">" + repository.GetElementByID(c.SupplierID).Name + " " + c.Type + " " + c.Stereotype));
+            Assert.Equal(new[] { "Order>Pay Dependency flow", "Order>Ship Dependency flow", "Pay>Ship Dependency flow", "Ship>Invoice Dependency flow" }, links.OrderBy(l => l));
+            Assert.All(Selected.Elements.Cast<EA.Element>(), e => Assert.Equal(0, e.TaggedValues.Count));
         }
 
         [Fact]
