@@ -138,8 +138,8 @@ namespace EAWIExcel
                         ErrorLogs.ImportLog(element.Name + " --> Element Reflected");
                     }
                 }
-                // Removals run before additions, so a link that is both removed and re-added in
-                // one run ends up present.
+                // Removals run before additions; a link removed in the matrix is not queued for
+                // addition again (ElementSync skips it), so it stays removed.
                 foreach(CommonUtilities.RMatrixMapping map in RemovedConnectorMap)
                 {
                     EA.Element srcElement = Session.Repository.GetElementByGuid(map.Source);

@@ -71,10 +71,11 @@ namespace EAWIExcel
                         // Creating Connection between the object of class --> Syncfunction
                         else if (dc.ColumnName.ToString() == CommonUtilities.CDGuid)
                         {
-                            // A link is only queued when the row names a target GUID and the row's
-                            // note is not "Removed". An empty target means the requirement has no
-                            // link to add.
-                            if (datarow[dc.ColumnName].ToString() != "" && datarow[CommonUtilities.CDNote].ToString() != "Removed")
+                            // A link is only queued when the row names a target GUID, the row's
+                            // note is not "Removed" and the link was not removed in the matrix. An
+                            // empty target means the requirement has no link to add.
+                            if (datarow[dc.ColumnName].ToString() != "" && datarow[CommonUtilities.CDNote].ToString() != "Removed"
+                                && !RemovedConnectorMap.Any(x => x.Source == datarow[CommonUtilities.CRGuid].ToString() && x.Target == datarow[dc.ColumnName].ToString()))
                             {
                                 // Links are collected in a shared list keyed by source and target
                                 // GUID, so the same pair is never queued twice. SingleOrDefault

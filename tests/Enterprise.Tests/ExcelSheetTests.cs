@@ -210,15 +210,18 @@ namespace Enterprise.Tests
             matrix.Activate();
             matrix.Cells[5, 6].Select();
             Assert.Equal("X", matrix.Cells[5, 6].Value);
+            matrix.Cells[4, 5].Select();
 
             var previews = new List<DataTable>();
             var messages = Run(Control<RibbonButton>("BtnSync").PerformClick, previews: previews);
 
             Assert.Contains(Text("NOTIFY_SYNCHRONIZATION"), Assert.Single(messages));
-            DataRow edited = Assert.Single(Assert.Single(previews).Rows.Cast<DataRow>());
-            Assert.Equal(new[] { "Password", "Passwords have 12 characters" }, new[] { edited[CommonUtilities.CName], edited[CommonUtilities.CText] });
+            DataRow[] rows = Assert.Single(previews).Rows.Cast<DataRow>().ToArray();
+            Assert.Equal(new[] { "Password", "Passwords have 12 characters" }, new[] { rows[0][CommonUtilities.CName], rows[0][CommonUtilities.CText] });
+            Assert.Equal(new[] { "Login", "Password", "Removed" }, new[] { rows[1][CommonUtilities.CName], rows[1][CommonUtilities.CDName], rows[1][CommonUtilities.CDNote] });
             EA.Repository repository = Reopen();
             EA.Element password = repository.GetElementByGuid(guids["Password"]);
+            Assert.DoesNotContain(password.Connectors.Cast<EA.Connector>(), c => c.SupplierID == password.ElementID);
             Assert.Equal("Passwords have 12 characters", ((EA.TaggedValue)password.TaggedValues.GetByName("text")).Value);
             Assert.Equal(new[] { "Lockout" }, password.Connectors.Cast<EA.Connector>().Where(c => c.Stereotype == "deriveReqt" && c.ClientID == password.ElementID)
                 .Select(c => repository.GetElementByID(c.SupplierID).Name));
