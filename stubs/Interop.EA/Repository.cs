@@ -109,6 +109,7 @@ namespace EA
             var window = new System.Windows.Forms.Form { Text = TabName, Width = 900, Height = 600 };
             window.Controls.Add(control);
             tabs.Add(new KeyValuePair<string, System.Windows.Forms.Form>(TabName, window));
+            window.FormClosed += (s, e) => tabs.RemoveAll(t => t.Value == window);
             window.Show();
             return control;
         }
@@ -129,7 +130,6 @@ namespace EA
             int i = tabs.FindIndex(t => t.Key == Name);
             if (i < 0) return false;
             tabs[i].Value.Close();
-            tabs.RemoveAt(i);
             return true;
         }
 

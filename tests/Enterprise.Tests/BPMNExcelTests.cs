@@ -171,7 +171,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void TabShowsAPagePerDiagramAndSaysItIsOpenWhenClickedAgain()
+        public void TabShowsAPagePerDiagramSaysItIsOpenWhenClickedAgainAndOpensAgainOnceClosed()
         {
             Click(tab: true);
 
@@ -183,6 +183,10 @@ namespace Enterprise.Tests
 
             var messages = Click(tab: true);
             Assert.Contains(messages, m => m.Contains(EABPMNVisioImporter.Common.LanguageUtilities.GetStringValue("BPMN_SPREADSHEET_TAB_IS_ACTIVE")));
+
+            window.Close();
+            Assert.Empty(Click(tab: true));
+            Assert.Single(Application.OpenForms.Cast<Form>(), f => f.Text == Tab && f.Visible);
         }
 
         [Fact]
