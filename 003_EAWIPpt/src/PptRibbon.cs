@@ -522,12 +522,13 @@ namespace EAWIPpt
                                 var test = shpRange.Text;
 
                                 var shHlink = shpRange.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
-                                if (shHlink.Address != null)
+                                if (shHlink.Address != null && shHlink.Address.StartsWith("E*"))
                                 {
                                     // Text links have the form "E*guid" or
                                     // "E*guid*type*column*includeSubPackages*includeSubElements".
                                     // Part 0 is the marker, part 1 is the GUID, and parts 2 to 5
-                                    // appear only in the long form.
+                                    // appear only in the long form. Other links, such as a web
+                                    // address, are not the add-in's and are left alone.
                                     string[] splitaddress = shHlink.Address.Split('*');
                                     var guid = splitaddress[1];
                                     // A long-form link must have all six parts, because indexes 3

@@ -360,19 +360,20 @@ namespace Enterprise.Tests
                 alpha + "*elements*method", size + "*attribute*", run + "*method*"
             };
             Slide slide = presentation.Application.ActiveWindow.View.Slide;
-            foreach (string link in links.Select(l => l + "*False*False").Concat(new[] { beta }))
+            foreach (string link in new[] { "https://example.com/" }.Concat(links.Select(l => "E*" + l + "*False*False")).Concat(new[] { "E*" + beta }))
             {
                 TextRange text = slide.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 100, 50).TextFrame.TextRange;
                 text.Text = "old";
-                text.ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address = "E*" + link;
+                text.ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address = link;
             }
             presentation.Save();
 
             ribbon.ToRefreshText();
 
-            Assert.Equal(new[] { "Requirements", "uses", "Overview", "Alpha,Beta", "uses", "Alpha", "uses", "size", "run(int)", "size", "run(int)", "Beta" },
+            Assert.Equal(new[] { "old", "Requirements", "uses", "Overview", "Alpha,Beta", "uses", "Alpha", "uses", "size", "run(int)", "size", "run(int)", "Beta" },
                 Read().Where(s => s.Link != null).Select(s => string.Join(",", s.Lines)));
             Assert.Equal("E*" + beta, Read().Last().Link);
+            Assert.Equal("https://example.com/", Read().First(s => s.Link != null).Link);
         }
 
         [Fact]
