@@ -732,6 +732,7 @@ namespace EAWIPpt
                                         // first match found supplies the text.
                                         shHlink.Address = "E" + "*" + guid;
                                     }
+                                    ErrorLogs.ImportLog("Text refreshed --> " + shHlink.Address);
 
 
                                 }
@@ -859,6 +860,7 @@ namespace EAWIPpt
                                                     // picture and its link exist, so a failure part-way
                                                     // through leaves the original picture in place.
                                                     item.Delete();
+                                                    ErrorLogs.ImportLog("Diagram refreshed --> " + guid);
                                                 }
                                             }
                                         }
@@ -1227,6 +1229,7 @@ namespace EAWIPpt
                                 // This adds a new table shape to the slide and deletes the old
                                 // one; the loop walks a copy of the shape list taken before.
                                 this.AddtableAddress(splcldnum, item, selectedcolumn, guid, type);
+                                ErrorLogs.ImportLog("Table refreshed --> " + type + "*" + guid);
 
                             }
 

@@ -172,6 +172,7 @@ namespace EAWIPpt
                             + "*" + guid + "*" + form.Isincludesubpackage + "*" + form.Isincludesubelements + "*" + string.Join(",", form.lstElementProp);
                         ribbon.ToRefreshTable();
                     }
+                    ErrorLogs.ImportLog(node.Text + " (" + guid + ") --> " + form.result + " put on the slide");
                 }
             }
             catch (Exception ex)

@@ -299,10 +299,15 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void LogSwitchSetsTheSessionsLogFlag()
+        public void LogSwitchWritesWhatGoesOnTheSlideAndIsRefreshedIntoThePowerPointLog()
         {
             Click("chkLogFile");
             Assert.True(Session.LogFile);
+            Connect();
+            Insert("Requirements", Dialog("SELECT_ELEMENT_FROM_EA_REPOSITORY", "SELECT_TEXT_FROM_EA_REPOSITORY"));
+            string log = File.ReadAllText(EAWordImporter.Globals.PPTLogDirPath.Replace('\\', '/') + "PowerPointImportLog.log");
+            Assert.Contains("Requirements (" + package + ") --> NAME put on the slide", log);
+            Assert.Contains("Text refreshed --> E*" + package + "*package*element", log);
             Click("chkLogFile");
             Assert.False(Session.LogFile);
         }
