@@ -134,13 +134,19 @@ namespace EAWordImporter
                 if(bIsAlias)
                 {
                     StringBuilder sbnew = new StringBuilder(AliasCounterText);
-                    sbnew.Replace(AliasCounter.ToString(), (++AliasCounter).ToString());
+                    string sOld = AliasCounter.ToString();
+                    int iPos = sbnew.ToString().LastIndexOf(sOld, StringComparison.Ordinal);
+                    if (iPos < 0) ++AliasCounter;
+                    else sbnew.Replace(sOld, (++AliasCounter).ToString(), iPos, sOld.Length);
                     AliasCounterText = sbnew.ToString();
                 }
                 else
                 {
                     StringBuilder sbnew = new StringBuilder(NameCounterText);
-                    sbnew.Replace(NameCounter.ToString(), (++NameCounter).ToString());
+                    string sOld = NameCounter.ToString();
+                    int iPos = sbnew.ToString().LastIndexOf(sOld, StringComparison.Ordinal);
+                    if (iPos < 0) ++NameCounter;
+                    else sbnew.Replace(sOld, (++NameCounter).ToString(), iPos, sOld.Length);
                     NameCounterText = sbnew.ToString();
                 }
             }
@@ -333,11 +339,11 @@ namespace EAWordImporter
             if (sElementType == "") return false;
 
             AutoNumberRow oRow = null;
-            // A stereotype row decides only when its base type equals the element type. Otherwise
-            // the element-type row decides, and with neither the result is false.
+            // A stereotype row decides when it has no base type or its base type equals the element
+            // type. Otherwise the element-type row decides, and with neither the result is false.
             if (m_mapAutoCounterRows.TryGetValue(Stereotype, out oRow))
             {
-                if (oRow.StereoBasetype == sElementType) return oRow.NameOnCreate;
+                if (String.IsNullOrEmpty(oRow.StereoBasetype) || oRow.StereoBasetype == sElementType) return oRow.NameOnCreate;
                 if (m_mapAutoCounterRows.TryGetValue(sElementType, out oRow)) return oRow.NameOnCreate;
             }
             else
@@ -386,7 +392,7 @@ namespace EAWordImporter
             // Same precedence as IsNameOnCreateEnabled, applied to the alias flag.
             if (m_mapAutoCounterRows.TryGetValue(Stereotype, out oRow))
             {
-                if (oRow.StereoBasetype == sElementType) return oRow.AliasOnCreate;
+                if (String.IsNullOrEmpty(oRow.StereoBasetype) || oRow.StereoBasetype == sElementType) return oRow.AliasOnCreate;
                 if (m_mapAutoCounterRows.TryGetValue(sElementType, out oRow)) return oRow.AliasOnCreate;
             }
             else

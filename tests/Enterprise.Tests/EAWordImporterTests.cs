@@ -99,6 +99,12 @@ namespace Enterprise.Tests
             Assert.Equal("REQ-007", autoNumbers.GetNextNameAuto("Requirement", "", "Login"));
             Assert.Equal("REQ-008", autoNumbers.GetNextNameAuto("Requirement", "", "Logout"));
             Assert.Equal("Logout", autoNumbers.GetNextNameAuto("Class", "", "Logout"));
+
+            // A counter of zeros counts on in its last digits alone.
+            repository.Execute("INSERT INTO t_trxtypes (Description, TRX, Notes) VALUES ('Autocount', 'Issue', 'active=1;prefix=ISS-;suffix=;counter=000;active_a=0;prefix_a=;suffix_a=;counter_a=0;basetype=;')");
+            autoNumbers = new AutoNumberData();
+            Assert.Equal("ISS-000", autoNumbers.GetNextNameAuto("Issue", "", "Crash"));
+            Assert.Equal("ISS-001", autoNumbers.GetNextNameAuto("Issue", "", "Hang"));
         }
 
         [Fact]
