@@ -152,7 +152,7 @@ namespace EAWordImporter
                             Actionid.Style = oWB.Styles[15];
                             // The ID cell is grey and bold to mark it as a generated key rather
                             // than an editable field.
-                            Actionid.Font.Color = Drawing.Gray;
+                            Actionid.Font.Color = ColorTranslator.ToOle(Drawing.Gray);
                             Actionid.Font.Bold = true;
                             BPMNProcessSheet.Cells[i + 2, j + 2] = Dt.Rows[i - 2][j].ToString();
                         }
@@ -184,7 +184,7 @@ namespace EAWordImporter
             try
             {
                 BPMNProcessSheet.EnableOutlining = true;
-                BPMNProcessSheet.UsedRange.Borders.Color = Drawing.Black;
+                BPMNProcessSheet.UsedRange.Borders.Color = ColorTranslator.ToOle(Drawing.Black);
                 BPMNProcessSheet.UsedRange.Borders.LineStyle = XlLineStyle.xlContinuous;
                 BPMNProcessSheet.UsedRange.Borders.Weight = XlBorderWeight.xlThin;
                 // The autofilter is applied on the header row B3:I3 with field 2 and no criteria,
