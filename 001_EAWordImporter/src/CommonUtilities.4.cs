@@ -128,10 +128,10 @@ namespace EAWordImporter
                         if (!dtRequirement.Columns.Contains("NoteData"))
                             dtRequirement.Columns.Add("NoteData");
 
-                        // As with Description, Note, Status and Version text is copied by row
-                        // position from the child tables into the *Data columns.
+                        // Note, Status and Version text is matched to each row by Row_Id
+                        // from the child tables into the *Data columns.
                         if (dtRequirementNotes.Columns.Contains("Note_Text"))
-                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("NoteData", dtRequirementNotes.Rows[(dtRequirement.Rows.IndexOf(r))]["Note_Text"]));
+                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("NoteData", ChildTextByRowId(dtRequirementNotes, r, "Note_Text")));
                         else
                             dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("NoteData", ""));
                     }
@@ -140,7 +140,7 @@ namespace EAWordImporter
                         if (!dtRequirement.Columns.Contains("StatusData"))
                             dtRequirement.Columns.Add("StatusData");
                         if (dtRequirementStatus.Columns.Contains("Status_Text"))
-                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("StatusData", dtRequirementStatus.Rows[(dtRequirement.Rows.IndexOf(r))]["Status_Text"]));
+                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("StatusData", ChildTextByRowId(dtRequirementStatus, r, "Status_Text")));
                         else
                             dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("StatusData", ""));
 
@@ -150,7 +150,7 @@ namespace EAWordImporter
                         if (!dtRequirement.Columns.Contains("VersionData"))
                             dtRequirement.Columns.Add("VersionData");
                         if (dtRequirementVersion.Columns.Contains("Version_Text"))
-                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("VersionData", dtRequirementVersion.Rows[(dtRequirement.Rows.IndexOf(r))]["Version_Text"]));
+                            dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("VersionData", ChildTextByRowId(dtRequirementVersion, r, "Version_Text")));
                         else
                             dtRequirement.AsEnumerable().ToList().ForEach(r => r.SetField("VersionData", ""));
                     }
@@ -532,6 +532,12 @@ namespace EAWordImporter
                 // lstConnectedEnds keep whatever was filled before the failure.
                 return new DataTable();
             }
+        }
+
+        private static object ChildTextByRowId(DataTable child, DataRow row, string column)
+        {
+            DataRow match = child.AsEnumerable().FirstOrDefault(c => Equals(c["Row_Id"], row["Row_Id"]));
+            return match == null ? (object)"" : match[column];
         }
     }
 }
