@@ -716,7 +716,8 @@ namespace EAWordImporter
                             if ((Session.currentImport == Globals.ImportType.itExcel && (pType == "Excel" || pType == "ExcelConnector" || pType == "")) ||
                                 (Session.currentImport == Globals.ImportType.itExcelConnector && (pType == "Excel" || pType == "ExcelConnector" || pType == "")) ||
                                 (Session.currentImport == Globals.ImportType.itWord && (pType == "Word" || pType == "")) ||
-                                (Session.currentImport == Globals.ImportType.itExpexcel && (pType == "ExportToExcel" || pType == "")))
+                                (Session.currentImport == Globals.ImportType.itExpexcel && (pType == "ExportToExcel" || pType == "")) ||
+                                Session.currentImport == Globals.ImportType.itVisio)
                                 dt.Rows.Add(UnEscapeXmlSpecialCharacters(new FileInfo(fileEntries[i]).Name.Replace(Globals.ProfileFileExtension, "")), UnEscapeXmlSpecialCharacters(desc), type);
                         }
                     }
@@ -725,7 +726,8 @@ namespace EAWordImporter
                         if ((Session.currentImport == Globals.ImportType.itExcel && (pType == "Excel" || pType == "ExcelConnector" || pType == "")) ||
                             (Session.currentImport == Globals.ImportType.itExcelConnector && (pType == "Excel" || pType == "ExcelConnector" || pType == "")) ||
                             (Session.currentImport == Globals.ImportType.itWord && (pType == "Word" || pType == "")) ||
-                            (Session.currentImport == Globals.ImportType.itExpexcel && (pType == "ExportToExcel" || pType == "")))
+                            (Session.currentImport == Globals.ImportType.itExpexcel && (pType == "ExportToExcel" || pType == "")) ||
+                            Session.currentImport == Globals.ImportType.itVisio)
                             dt.Rows.Add(UnEscapeXmlSpecialCharacters(new FileInfo(fileEntries[i]).Name.Replace(Globals.ProfileFileExtension, "")), UnEscapeXmlSpecialCharacters(desc), type);
                     }
                 }
