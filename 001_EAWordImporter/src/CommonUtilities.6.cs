@@ -185,7 +185,7 @@ namespace EAWordImporter
                 , "Source_Constraints", "Connector_Source_Role", "Connector_Source_RoleNote", "Connector_Source_RoleType", "Connector_Target_Role", "Connector_Target_RoleNote", "Connector_Target_RoleType", "Source_Qualifiers", "Source_Member Type", "Source_Changeable", "Source_Containment", "Source_Derived", "Source_Derived Union", "Source_Owned", "Target_Multiplicity", "Target_Ordered", "Target_Allow Duplicates", "Target_Stereotype", "Target_Alias", "Target_Access", "Target_Navigability", "Target_Aggregation", "Target_Scope","Target_Constraints","Target_Qualifiers","Target_Member Type", "Target_Changeable","Target_Containment","Target_Derived","Target_Derived Union", "Target_Owned"};
                 // Built-in names are checked first, so the repository is only queried when this
                 // list has no match.
-                string result = tags.Where(arr => arr.Equals(data)).SingleOrDefault();
+                string result = tags.Where(arr => arr.Equals(data)).FirstOrDefault();
                 if (result != null)
                 {
                     return true;
@@ -476,7 +476,7 @@ namespace EAWordImporter
                                 if (typeindex >= 0)
                                 {
                                     val = val.Substring(typeindex + ("Type=").Length);
-                                    val = val.Substring(0, val.IndexOf(";")).Trim();
+                                    val = (val.IndexOf(";") >= 0 ? val.Substring(0, val.IndexOf(";")) : val).Trim();
                                     valueType = val;
                                 }
                             }
