@@ -243,8 +243,9 @@ namespace EAWordImporter
 
                             // The new row is assumed to be the last one in both the table and the
                             // grid. RowEnter is then called directly to load it into the editor.
+                            btnSaveCon.Enabled = false;
                             dataGridView1.Rows[dtPreviousConnectorDefinition.Rows.Count - 1].Selected = true;
-                            dataGridView1_RowEnter(this, new DataGridViewCellEventArgs(dtPreviousConnectorDefinition.Rows.Count - 1, 0));
+                            dataGridView1_RowEnter(this, new DataGridViewCellEventArgs(0, dtPreviousConnectorDefinition.Rows.Count - 1));
                             btnDelete.Enabled = true;
                             CreateNew = false;
                         }
@@ -322,8 +323,8 @@ namespace EAWordImporter
 
 
         /// <summary>
-        /// This handler is also called directly after a save. It assumes the grid's selected row
-        /// belongs to dtPreviousConnectorDefinition.
+        /// This handler is also called directly after a save. It assumes the entered row belongs
+        /// to dtPreviousConnectorDefinition.
         /// </summary>
         private void dataGridView1_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
@@ -339,12 +340,10 @@ namespace EAWordImporter
                     if (MessageBox.Show("Do you wish to save these changes?", "Confirm Save", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         btnSaveCon_Click(this, new EventArgs());
-                        // After saving, the row switch goes ahead only if the inputs are all
-                        // blank. If anything is still filled in, the method returns and leaves the
-                        // current edit on screen.
-                        if (!(txtColumnName.Text.TrimStart(' ') == "" && ddlParentElementType.SelectedItem.ToString() == ""
-                       && ddlConnectorType.SelectedItem.ToString() == "" && ddlDirection.SelectedItem.ToString() == ""
-                       && ddlElement.SelectedItem.ToString() == "" && ddlColumnValueAttribute.SelectedItem.ToString() == ""))
+                        // After saving, the row switch goes ahead only if the save succeeded. If
+                        // btnSaveCon is still enabled, the method returns and leaves the current
+                        // edit on screen.
+                        if (btnSaveCon.Enabled)
                         {
                             return;
                         }
@@ -353,7 +352,7 @@ namespace EAWordImporter
                 }
             }
 
-            if (dataGridView1.SelectedRows.Count >= 1)
+            if (e.RowIndex >= 0 && e.RowIndex < dataGridView1.Rows.Count)
             {
 
                 // The row is loaded only when the previous column still exists or nothing was
@@ -363,18 +362,18 @@ namespace EAWordImporter
                 {
                     try
                     {
-                        selectedConColumn = dataGridView1.SelectedRows[0].Cells["ColumnName"].Value.ToString();
+                        selectedConColumn = dataGridView1.Rows[e.RowIndex].Cells["ColumnName"].Value.ToString();
                         // SelectedItem is set from text in the cells. A value that is not among a
                         // dropdown's items leaves that dropdown's selection as it was.
-                        ddlParentElementType.SelectedItem = dataGridView1.SelectedRows[0].Cells["ParentElementType"].Value.ToString();
-                        txtColumnName.Text = dataGridView1.SelectedRows[0].Cells["ColumnName"].Value.ToString();
-                        ddlConnectorType.SelectedItem = dataGridView1.SelectedRows[0].Cells["ConnectorType"].Value.ToString();
-                        ddlDirection.SelectedItem = dataGridView1.SelectedRows[0].Cells["Direction"].Value.ToString();
-                        ddlElement.SelectedItem = dataGridView1.SelectedRows[0].Cells["ToElementType"].Value.ToString();
-                        ddlColumnValueAttribute.SelectedItem = dataGridView1.SelectedRows[0].Cells["ColumnValueAttribute"].Value.ToString();
-                        txtConStereo.Text = dataGridView1.SelectedRows[0].Cells["connectorStereotype"].Value.ToString();
-                        txtToEleStereo.Text = dataGridView1.SelectedRows[0].Cells["ToElementStereotype"].Value.ToString();
-                        txtDelimiter.Text = dataGridView1.SelectedRows[0].Cells["ConnectorDelimiter"].Value.ToString();
+                        ddlParentElementType.SelectedItem = dataGridView1.Rows[e.RowIndex].Cells["ParentElementType"].Value.ToString();
+                        txtColumnName.Text = dataGridView1.Rows[e.RowIndex].Cells["ColumnName"].Value.ToString();
+                        ddlConnectorType.SelectedItem = dataGridView1.Rows[e.RowIndex].Cells["ConnectorType"].Value.ToString();
+                        ddlDirection.SelectedItem = dataGridView1.Rows[e.RowIndex].Cells["Direction"].Value.ToString();
+                        ddlElement.SelectedItem = dataGridView1.Rows[e.RowIndex].Cells["ToElementType"].Value.ToString();
+                        ddlColumnValueAttribute.SelectedItem = dataGridView1.Rows[e.RowIndex].Cells["ColumnValueAttribute"].Value.ToString();
+                        txtConStereo.Text = dataGridView1.Rows[e.RowIndex].Cells["connectorStereotype"].Value.ToString();
+                        txtToEleStereo.Text = dataGridView1.Rows[e.RowIndex].Cells["ToElementStereotype"].Value.ToString();
+                        txtDelimiter.Text = dataGridView1.Rows[e.RowIndex].Cells["ConnectorDelimiter"].Value.ToString();
                         CreateNew = false;
                     }
                     catch (Exception ex)
@@ -729,8 +728,8 @@ namespace EAWordImporter
         /// <summary>
         /// Moves the selected child up one place under its parent by removing it and inserting it
         /// again with the same name, text and check state. The node is found by its text, so
-        /// duplicate texts would move the first match. The first child cannot move higher, and
-        /// asking it to throws.
+        /// duplicate texts would move the first match. The first child cannot move higher and
+        /// stays in place.
         /// </summary>
         public void UpdateTreenode(TreeView CommontreeNode)
         {
@@ -750,7 +749,7 @@ namespace EAWordImporter
                         String nodeName = childnode.Name;
                         bool CheckNode = childnode.Checked;
                         node.Nodes.RemoveAt(index);
-                        node.Nodes.Insert(--index, nodeName, SelectedText).Checked = CheckNode;
+                        node.Nodes.Insert(Math.Max(--index, 0), nodeName, SelectedText).Checked = CheckNode;
                         CommontreeNode.EndUpdate();
                         CommontreeNode.Refresh();
                         // break leaves only the inner loop. The outer loop keeps scanning the
@@ -837,17 +836,17 @@ namespace EAWordImporter
                         String nodeName = childnode.Name;
                         bool CheckNode = childnode.Checked;
                         node.Nodes.RemoveAt(index);
-                        node.Nodes.Insert(++index, nodeName, SelectedText).Checked = CheckNode;
+                        node.Nodes.Insert(Math.Min(++index, node.Nodes.Count), nodeName, SelectedText).Checked = CheckNode;
                         CommonDwnNode.EndUpdate();
                         CommonDwnNode.Refresh();
                         break;
                     }
                 }
             }
-            // Caps the index at 4 for reselection, which assumes each parent has at most five
-            // children. Moving the last child down makes Insert throw.
-            if (index >= 4)
-                index = 4;
+            // Caps the index at the parent's last child for reselection, since the last child
+            // stays in place when moved down.
+            if (index >= CommonDwnNode.Nodes[parindex].Nodes.Count)
+                index = CommonDwnNode.Nodes[parindex].Nodes.Count - 1;
             CommonDwnNode.SelectedNode = CommonDwnNode.Nodes[parindex].Nodes[index];
             CommonDwnNode.Focus();
         }

@@ -494,7 +494,7 @@ namespace EAWordImporter
                             dtPreviousConnectorDefinition.AcceptChanges();
                             // Refreshes the edit fields from the row the grid selects after the
                             // removal.
-                            dataGridView1_RowEnter(this, new DataGridViewCellEventArgs(dataGridView1.SelectedRows[0].Index, 0));
+                            dataGridView1_RowEnter(this, new DataGridViewCellEventArgs(0, dataGridView1.SelectedRows[0].Index));
                         }
                         else
                         {

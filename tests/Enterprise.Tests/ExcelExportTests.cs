@@ -274,6 +274,11 @@ namespace Enterprise.Tests
                 Get<CheckBox>(f, "IncldUsCsChkBox").Checked = true;
                 TreeNode basicPath = Get<TreeView>(f, "ScenarioTree").Nodes["Scenario_BasicPath"];
                 basicPath.Nodes["Scenario_BasicPath_Name"].Checked = basicPath.Nodes["Scenario_BasicPath_Steps"].Checked = true;
+                // The last child moved down and the first moved up stay where they are.
+                basicPath.TreeView.SelectedNode = basicPath.Nodes["Scenario_BasicPath_Steps"];
+                Click(f, "btnDwnScnro");
+                basicPath.TreeView.SelectedNode = basicPath.Nodes["Scenario_BasicPath_Name"];
+                Click(f, "button1");
                 Get<TreeView>(f, "ConstraintTree").Nodes["Constraint_Precondition"].Nodes["Constraint_Precondition_Name"].Checked = true;
                 Choose(f, "UsCsShtCmbBox", "Rules");
                 Get<CheckBox>(f, "IncludeGlossaryChkBox").Checked = true;
