@@ -25,6 +25,8 @@ namespace EAWordImporter
             {
                 List<string> sheets = new List<string>();
                 sheets = addSheets();
+                if (sheets.Count == 0)
+                    return;
                 // Clearing DataSource first makes the combo box rebind even when addSheets returns
                 // an equivalent list.
                 ddlGlossarySelectedSheet.DataSource = null;

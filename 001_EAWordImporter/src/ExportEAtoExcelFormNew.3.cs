@@ -469,6 +469,8 @@ namespace EAWordImporter
                 List<string> listdata = new List<string>();
                 listdata = addSheets();
 
+                if (listdata.Count == 0)
+                    return;
                 UsCsShtCmbBox.DataSource = null;
                 UsCsShtCmbBox.DataSource = listdata;
 

@@ -291,21 +291,21 @@ namespace EAWordImporter
                                 {
                                     if (excelPropRow[i]["Direction"].ToString() == "Outgoing")
                                     {
-                                        // This compares against c.Type as read from the connector,
-                                        // not the renamed connectorType above.
-                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementName).Append(delimeter);
+                                        // This compares against the renamed connectorType above and
+                                        // c.Type as read, matching the names stored in the definitions.
+                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementName).Append(delimeter);
                                     }
                                     else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementName).Append(delimeter);
+                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementName).Append(delimeter);
                                 }
                                 else if (excelPropRow[i]["ColumnValueAttribute"].ToString() == "Alias")
                                 {
                                     if (excelPropRow[i]["Direction"].ToString() == "Outgoing")
                                     {
-                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementAlias).Append(delimeter);
+                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementAlias).Append(delimeter);
                                     }
                                     else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementAlias).Append(delimeter);
+                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementAlias).Append(delimeter);
                                 }
                             }
                         }
@@ -630,7 +630,7 @@ namespace EAWordImporter
                     ExportEAtoExcelFormCompenentsChanges = true;
                 }
             }
-            else if ((changesMade || (!loading && !ExportEAtoExcelFormCompenentsChanges)) && (ddlTemplate.SelectedItem.ToString() != "Quick Export - Project Model"))
+            else if ((changesMade || (!loading && !ExportEAtoExcelFormCompenentsChanges)) && (Convert.ToString(ddlTemplate.SelectedItem) != "Quick Export - Project Model"))
             {
                 if (MessageBox.Show("Do you wish to save these changes?", "Confirm Save", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -781,8 +781,10 @@ namespace EAWordImporter
             {
                 List<string> addedSheet = new List<string>();
                 addedSheet = addSheets();
-                // This rebinds even when addSheets returned an empty list, which leaves every
-                // sheet box empty.
+                // An empty list means no sheet was added, so the boxes keep their current
+                // contents.
+                if (addedSheet.Count == 0)
+                    return;
                 ddlAttributeSelectedSheet.DataSource = null;
                 ddlAttributeSelectedSheet.DataSource = addedSheet;
                 ddlSheetName.BindingContext = new BindingContext();
@@ -818,6 +820,8 @@ namespace EAWordImporter
                 List<string> addedSheet = new List<string>();
                 addedSheet = addSheets();
 
+                if (addedSheet.Count == 0)
+                    return;
                 ddlOperationSelectedSheet.DataSource = null;
                 ddlOperationSelectedSheet.DataSource = addedSheet;
                 ddlSheetName.BindingContext = new BindingContext();
@@ -853,6 +857,8 @@ namespace EAWordImporter
                 List<string> addedSheet = new List<string>();
                 addedSheet = addSheets();
 
+                if (addedSheet.Count == 0)
+                    return;
                 ddltestCaseSelectedSheet.DataSource = null;
                 ddltestCaseSelectedSheet.DataSource = addedSheet;
                 ddlSheetName.BindingContext = new BindingContext();
