@@ -227,11 +227,11 @@ namespace EAWordImporter
                                         bool bExistTag = false;
                                         foreach (EA.ParamTag pTag in thisElement.TaggedValues)
                                         {
-                                            // Parameter tags are matched by FQName against the
+                                            // Parameter tags are matched by FQName or tag name against the
                                             // property id. Values are cut to their first 255
                                             // characters, so for example a 300-character value
                                             // keeps characters 0 to 254.
-                                            if (pTag.FQName == strPropertyId)
+                                            if (pTag.FQName == strPropertyId || pTag.Tag == strPropertyId)
                                             {
                                                 bExistTag = true;
                                                 if (strPropertyValue.Length > 255)

@@ -110,6 +110,7 @@ namespace EA
         }
 
         public string FQName => Str("TagName");
+        public string Tag => Str("TagName");
         public string Value { get => Str("TagValue"); set => Set("TagValue", value); }
     }
 
