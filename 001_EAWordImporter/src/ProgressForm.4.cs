@@ -435,7 +435,7 @@ namespace EAWordImporter
                                     // Each '.'-separated sentence becomes one actor step; empty
                                     // pieces, such as the one after a trailing full stop, are
                                     // skipped. "Log in. Save." gives two steps.
-                                    var SteoValues = CommonUtilities.UnEscapeXmlSpecialCharacters(str).Split('.');
+                                    var SteoValues = CommonUtilities.UnEscapeXmlSpecialCharacters(TempStr).Split('.');
                                     for (var j = 0; j < SteoValues.Length; j++)
                                     {
                                         if (SteoValues[j].ToString() != "")
