@@ -29,7 +29,7 @@ namespace EAWordImporter
                     {
                         // When the hierarchy namespace is known, the parent is matched by its full
                         // path, with the ':' characters at both ends trimmed.
-                        DataRow[] drb = dtMPN.Select("HierarchyNamespace = '" + Parameter.TrimStart(':').TrimEnd(':') + "'");
+                        DataRow[] drb = dtMPN.Select("HierarchyNamespace = '" + Parameter.TrimStart(':').TrimEnd(':').Replace("'", "''") + "'");
                         if (drb.Length > 0)
                         {
                             var ParentGUID = drb[0]["EAGuid"].ToString();
@@ -95,10 +95,10 @@ namespace EAWordImporter
                     dtFinal.Columns.Add("DocNameSpace");
                 DataRow drlast = null;
                 int count = dtStyles.Rows.Count;
-                // With more than one style row, the last style gives the deepest level and count
-                // becomes its index. With one or zero style rows, count stays as it is and no last
+                // With at least one style row, the last style gives the deepest level and count
+                // becomes its index. With zero style rows, count stays as it is and no last
                 // style is picked.
-                if (count - 1 > 0)
+                if (count > 0)
                 {
                     count = count - 1;
                     drlast = dtStyles.Rows[count];
@@ -165,7 +165,7 @@ namespace EAWordImporter
                                     if (dr.Table.Columns.Contains(clm) && ns.Count() > 0)
                                     {
                                         clmnname = dr[GetPropertyTempIdById(split)].ToString();
-                                       ns[count1] =clmnname.Replace("'", "''");
+                                       ns[count1] =clmnname;
                                     }
                                 count1++;
                             }
@@ -176,7 +176,6 @@ namespace EAWordImporter
                             {
                                 var p = 0;
                                 var par = dr[GetPropertyTempIdById(prp)].ToString();
-                                par = par.Replace("'", "''");
                                 if (par == "")
                                 {
                                     dr["EAElementParentId"] = "0";
@@ -442,6 +441,7 @@ namespace EAWordImporter
                         catch (Exception ex)
                         {
                             ErrorLogs.LogException(ex);
+                            throw;
                         }
                         if (ReStrut2 != null) ReStrut2.Pactype.Packages.Refresh();
                         // Only an Excel import adds the new package to the cached repository
