@@ -305,6 +305,11 @@ namespace EAWordImporter
                                 // connector, because a tag that also feeds an element field cannot
                                 // be used as a connector reference.
                                 DataRow foundRow4 = dtDocumentProperties.Select("DocumentPropertyName = '" + connectorMappingTag.Replace("'", "''") + "'").FirstOrDefault<DataRow>();
+                                if (foundRow4 == null)
+                                {
+                                    MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_INVALID_MAPPINGS"), Session.ProductName);
+                                    return false;
+                                }
                                 String connectorMappingTagType = foundRow4["EAElementProperty"].ToString();
                                 if (connectorMappingTagType != "Connector" && connectorMappingTagType != "EMPTY" && !String.IsNullOrEmpty(connectorMappingTagType))
                                 {
@@ -351,6 +356,11 @@ namespace EAWordImporter
                             if (connectorMappingTag != "")
                             {
                                 DataRow foundRow4 = dtTableHeaderProperties.Select("DocumentPropertyName = '" + connectorMappingTag.Replace("'", "''") + "'").FirstOrDefault<DataRow>();
+                                if (foundRow4 == null)
+                                {
+                                    MessageBox.Show(LanguageUtilities.GetStringValue("NOTIFY_INVALID_MAPPINGS"), Session.ProductName);
+                                    return false;
+                                }
                                 String connectorMappingTagType = foundRow4["EAElementProperty"].ToString();
                                 if (connectorMappingTagType != "Connector" && connectorMappingTagType != "EMPTY" && !String.IsNullOrEmpty(connectorMappingTagType))
                                 {
