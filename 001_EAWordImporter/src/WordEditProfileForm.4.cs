@@ -655,8 +655,11 @@ namespace EAWordImporter
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            buttonPrevious.Enabled = false;
-            buttonNext.Enabled = false;
+            this.Invoke((MethodInvoker)delegate
+            {
+                buttonPrevious.Enabled = false;
+                buttonNext.Enabled = false;
+            });
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
