@@ -310,9 +310,9 @@ namespace EABPMNVisioImporter
 						}
 						else if (type == ObjectType.otDiagram)
 						{
-							// This cast relies on the tree selection being the diagram that set
+							// This cast relies on the context object being the diagram that set
 							// the context type to otDiagram.
-							if (((EA.Diagram)EABPMNVisioImporter.Common.Session.Repository.GetTreeSelectedObject()).Type == "Analysis")
+							if (((EA.Diagram)EABPMNVisioImporter.Common.Session.Repository.GetContextObject()).Type == "Analysis")
 							{
 								isEnabled = true;
 							}

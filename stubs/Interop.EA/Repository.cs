@@ -86,6 +86,8 @@ namespace EA
             TreeSelectedDiagramID != 0 ? ObjectType.otDiagram : TreeSelectedPackageID != 0 ? ObjectType.otPackage : ObjectType.otNone;
         /// <summary>The context item is the tree selection.</summary>
         public ObjectType GetContextItemType() => GetTreeSelectedItemType();
+        /// <summary>The context object is the tree selection.</summary>
+        public dynamic GetContextObject() => GetTreeSelectedObject();
 
         // The add-in tabs of the main view: name to window, in opening order; the last is in front.
         private readonly List<KeyValuePair<string, System.Windows.Forms.Form>> tabs = new List<KeyValuePair<string, System.Windows.Forms.Form>>();
