@@ -1043,11 +1043,13 @@ namespace EABPMNVisioImporter.Common
                     // shape. It feeds the diagram picker, so pages with no mapped shapes never
                     // appear there.
                     columnList = UniqueProperties.AsEnumerable().Select(row => (string)row.Field<string>(PageName)).Distinct().ToList();
-                    // The document and Visio are closed here on success, but the fields still hold
-                    // their references and the temporary folder is kept. Only the failure path
-                    // calls ReleaseCOM.
+                    // The document and Visio are closed here on success and the application field is
+                    // released and cleared, but the document field and the temporary folder are kept.
+                    // Only the failure path calls ReleaseCOM.
                     Doc.Close();
                     MVisioApp.Quit();
+                    EAVI.ReleaseObject(MVisioApp);
+                    MVisioApp = null;
                     return defaultPropertiesGridView;
                 }
                 catch (Exception ex)
