@@ -157,10 +157,15 @@ namespace EABPMNVisioImporter.Common
                 }
 
                 // dtBPMN holds only the last diagram's table, so visibility depends on that
-                // diagram alone. Otherwise the application stays hidden.
+                // diagram alone. Otherwise the workbook is closed unsaved and the application quits.
                 if (dtBPMN != null && dtBPMN.Columns.Count > 0 && dtBPMN.Rows.Count > 0)
                 {
                     xlApp.Visible = true;
+                }
+                else
+                {
+                    xlWorkBook.Close(false, Missing.Value, Missing.Value);
+                    xlApp.Quit();
                 }
                 // The loading dialog is closed on both the success path and the exception path.
                 alertMessages.Close();
