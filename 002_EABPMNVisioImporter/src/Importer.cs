@@ -254,7 +254,7 @@ namespace EABPMNVisioImporter
                         else
                         {
                             int targetid = FindEAID(str);
-                            EA.Connector conn = sourceEle.Connectors.AddNew(" ", "Sequence Flow") as EA.Connector;
+                            EA.Connector conn = sourceEle.Connectors.AddNew(" ", "ControlFlow") as EA.Connector;
                             conn.SupplierID = targetid;
                             conn.ClientID = eaid;
                             conn.Stereotype = "BPMN2.0::SequenceFlow";
@@ -334,7 +334,7 @@ namespace EABPMNVisioImporter
             catch (Exception ex)
             {
                 ErrorLogs.LogException(ex);
-                return new DataTable();
+                return dt;
             }
         }
 
@@ -840,7 +840,7 @@ namespace EABPMNVisioImporter
                                                 // A row counts as skipped, not failed, when neither
                                                 // its own stereotype nor the unmapped table supplies
                                                 // a stereotype name.
-                                                if (string.IsNullOrEmpty(stereotype?.Substring("BPMN2.0::".Length)) && string.IsNullOrEmpty(uMappedEleStereo))
+                                                if (string.IsNullOrEmpty(stereotype.StartsWith("BPMN2.0::") ? stereotype.Substring("BPMN2.0::".Length) : stereotype) && string.IsNullOrEmpty(uMappedEleStereo))
                                                 {
                                                     Progress(count, string.Empty, ProgresstxtSummary + CreateorUpdate + message + " - Skipped");
                                                     ErrorLogs.ImportLog(message + " - Skipped due to no mapped stereotype");

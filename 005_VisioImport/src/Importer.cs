@@ -2981,12 +2981,12 @@ namespace VisioImport
         }
 
         /// <summary>
-        /// Returns ObjectID from the package search. For an empty name it returns whatever ObjectID
-        /// already holds.
+        /// Returns ObjectID from the package search, or 0 when it finds nothing.
         /// </summary>
         private int FindEAName(string ShapeName, EA.Package pack)
         {
             string guid = "";
+            ObjectID = 0;
             if (!string.IsNullOrEmpty(ShapeName))
                 DiagramParent_Package(ShapeName, pack);
             return ObjectID;

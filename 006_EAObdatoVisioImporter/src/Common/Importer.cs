@@ -314,7 +314,7 @@ namespace EAObdatoVisioImporter.Common
                                     continue;
                                 }
                                 // A single-space name is passed to AddNew for this connector.
-                                EA.Connector targetCon = (EA.Connector)eaObj.Connectors.AddNew(" ", "Sequence Flow");
+                                EA.Connector targetCon = (EA.Connector)eaObj.Connectors.AddNew(" ", "ControlFlow");
                                 targetCon.SupplierID = targetID;
                                 targetCon.ClientID = sourceID;
                                 targetCon.Stereotype = "BPMN2.0::SequenceFlow";
@@ -394,10 +394,7 @@ namespace EAObdatoVisioImporter.Common
             catch (Exception ex)
             {
                 ErrorLogs.LogException(ex);
-                // On failure an empty table is returned, and the caller assigns it back to
-                // gb.elementTable.
-                DataTable dummytable = new DataTable();
-                return dummytable;
+                return dt;
             }
         }
 
