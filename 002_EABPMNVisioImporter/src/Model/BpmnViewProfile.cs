@@ -309,7 +309,12 @@ namespace EABPMNVisioImporter.Model
 
 
                     Binding itemsBinding = new Binding();
-                    itemsBinding.Source = gb.UpdatedShapesList;
+                    IEnumerable<Globals.VisioShape> shownShapes = gb.UpdatedShapesList;
+                    if (chkshowUnmappedObjectsIsChecked)
+                        shownShapes = shownShapes.Where(c => c.ShapeDefaultElementtype == string.Empty);
+                    if (chkGroupByIsChecked)
+                        shownShapes = shownShapes.GroupBy(c => c.ShapeOriginalName).Select(g => g.First());
+                    itemsBinding.Source = shownShapes.ToList();
                     this.defaultPropertiesGridView.SetBinding(DataGrid.ItemsSourceProperty, itemsBinding);
                     this.defaultPropertiesGridView.Visibility = Visibility.Visible;
                     // Index 2 is the column bound to Name. It is still created but kept hidden, so
