@@ -106,14 +106,15 @@ namespace EABPMNVisioImporter.Model
 
         /// <summary>
         /// WorkerSupportsCancellation doubles as the "abort already requested" flag: while it is
-        /// false, closing is refused and only confirms an abort; once an abort was confirmed here
-        /// or via btnAbort, the next close goes through.
+        /// false and the import is still running, closing is refused and only confirms an abort;
+        /// once an abort was confirmed here or via btnAbort, or the import ended, the next close
+        /// goes through.
         /// </summary>
         private void Circularpg1_Closing(object sender, CancelEventArgs e)
         {
             try
             {
-                if (!mVM.Worker.WorkerSupportsCancellation)
+                if (!mVM.Worker.WorkerSupportsCancellation && btnAbort.IsEnabled)
                 {
                     if (EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("ABORT_CONFIRMATION"), "Hidden"))
                     {
