@@ -485,13 +485,11 @@ namespace EAWIPpt
                                             // Only text with a click link is refreshed. The
                                             // element is found by its guid, and if it is missing
                                             // the text stays unchanged.
-                                            if (objHyperlink.Address != null)
+                                            if (objHyperlink.Address != null && objHyperlink.Address.Contains("*"))
                                             {
                                                 // The link address has the form "<kind>*<guid>". Any
-                                                // address without a '*' throws an
-                                                // IndexOutOfRangeException on the next lines, and
-                                                // the outer catch then stops the whole text refresh
-                                                // before the presentation is saved.
+                                                // address without a '*' is not a model link and
+                                                // the text is left as it is.
                                                 string[] spstr2 = objHyperlink.Address.Split('*');
 
                                                 string guidagram = spstr2[0];
