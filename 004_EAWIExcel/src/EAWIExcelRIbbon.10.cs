@@ -92,13 +92,15 @@ namespace EAWIExcel
                 {
                     ErrorLogs.ImportLog("Refresh Process Started --> BtnRefresh_Click");
                     // These flags stay off while the sheets are rewritten and are set again only
-                    // after the load finishes. Any exception before that leaves them off and the
-                    // alert dialog open.
+                    // after the load ends, even when it fails, at which point the alert dialog is
+                    // also closed.
                     Ischangerestrict = false;
                     Ischangeset = false;
                     Iscolorset = false;
                     AlertMessages alert = new AlertMessages(LanguageUtilities.GetStringValue("ALERT_MESSAGE_DIALOG_LABEL_LOADING"), null);
                     alert.Show();
+                    try
+                    {
                     try
                     {
                         // Path.GetExtension returns the extension with its leading dot, so the
@@ -161,10 +163,14 @@ namespace EAWIExcel
 
                     }
 
-                    alert.Close();
-                    Ischangerestrict = true;
-                    Ischangeset = true;
-                    Iscolorset = true;
+                    }
+                    finally
+                    {
+                        alert.Close();
+                        Ischangerestrict = true;
+                        Ischangeset = true;
+                        Iscolorset = true;
+                    }
                     IsUpdated = true;
                     // Pending target data and removed connector mappings belong to the discarded
                     // edits, so they are reset once the reload is done.
