@@ -103,7 +103,8 @@ namespace EAWIExcel
                                 }
                                 // Row 3 of the sheet maps to table row 0. Missing cells become ""
                                 // rather than DBNull.
-                                dataset.Rows[currentRow - 3][currentColumn - ur] = cell ?? "";
+                                if (currentColumn - ur < dataset.Columns.Count)
+                                    dataset.Rows[currentRow - 3][currentColumn - ur] = cell ?? "";
                             }
 
                             // Column formatting runs once, on the last row, so each column is
