@@ -40,8 +40,9 @@ namespace EAWIExcel
             for (int iCount = 1; iCount <= NoOfRows+1; iCount++)
             {
                 // Every row with the same column-3 value gets the edited value, including the
-                // edited row itself. A blank key matches all blank column-3 cells.
-                if (xlBpmnWorksheet.Cells[targetRowcount, 3].Value == xlBpmnWorksheet.Cells[iCount, 3].Value)
+                // edited row itself. A blank key matches only the edited row.
+                if ((iCount == targetRowcount || !String.IsNullOrEmpty(Convert.ToString(xlBpmnWorksheet.Cells[targetRowcount, 3].Value)))
+                    && xlBpmnWorksheet.Cells[targetRowcount, 3].Value == xlBpmnWorksheet.Cells[iCount, 3].Value)
                 {
                     xlBpmnWorksheet.Cells[iCount, targetColumnCount].Value = xlBpmnWorksheet.Cells[targetRowcount, targetColumnCount].Value;
                     if (Iscolorset)
