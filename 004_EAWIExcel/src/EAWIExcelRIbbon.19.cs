@@ -62,7 +62,7 @@ namespace EAWIExcel
                 }
                 // A range that starts at A1 or A2 is redirected to begin at B2, so column A of the
                 // header rows gets no border.
-                string addressLocalCopy = oRange.get_AddressLocal(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Replace("$A$2", "$B$2").Replace("$A$1", "$B$2");
+                string addressLocalCopy = oRange.get_AddressLocal(true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Replace("$A$2:", "$B$2:").Replace("$A$1:", "$B$2:");
                 Excel.Range borderRng = xlWorkSheet.Range[addressLocalCopy];
                 borderRng.Borders.Color = System.Drawing.Color.Black;
                 borderRng.Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
