@@ -25,9 +25,9 @@ namespace EAWIExcel
                     int increment = 0;
                     for (int i = 4; i <= bpmnlastrow + 1; i++)
                     {
-                        if (xlBpmnWorksheet.Cells[i, 3].Value.StartsWith("E"))
+                        if (Convert.ToString((object)xlBpmnWorksheet.Cells[i, 3].Value).StartsWith("E"))
                         {
-                            if (xlBpmnWorksheet.Cells[i, 3].Value != xlBpmnWorksheet.Cells[i - 1, 3].Value)
+                            if (Convert.ToString((object)xlBpmnWorksheet.Cells[i, 3].Value) != Convert.ToString((object)xlBpmnWorksheet.Cells[i - 1, 3].Value))
                             {
                                 increment += 1;
                             }
