@@ -153,7 +153,7 @@ namespace EAWIExcel
                                         // The parent is created under the child's name, not its
                                         // own; its name comes from the sheet only if ElementSync
                                         // later runs for the parent's row.
-                                        parentElement = (EA.Element)Session.Package.Elements.AddNew(row[CommonUtilities.BAction_Name].ToString(), parentActionType);
+                                        parentElement = (EA.Element)Session.Package.Elements.AddNew(row[CommonUtilities.BAction_Name].ToString(), parentActionType != null ? CommonUtilities.ElementTypes[parentActionType] : null);
                                         parentElement.Stereotype = "BPMN2.0::" + parentActionType;
                                         parentElement.PackageID = Session.diagram.PackageID;
                                         parentElement.Update();
