@@ -105,10 +105,13 @@ namespace EAWIExcel
                                     TVText.Value = @"<memo>";
                                 }
 
-                                // Notes always gets the full text. The next line then overwrites
-                                // the memo marker with the full text as well.
+                                // Notes always gets the full text. Value only gets the full text
+                                // when it fits.
                                 TVText.Notes = datarow[dc.ColumnName].ToString();
-                                TVText.Value = datarow[dc.ColumnName].ToString();
+                                if (datarow[dc.ColumnName].ToString().Length <= 255)
+                                {
+                                    TVText.Value = datarow[dc.ColumnName].ToString();
+                                }
                                 TVText.Update();
                             }
                         }
@@ -332,10 +335,14 @@ namespace EAWIExcel
                 {
                     bpmnWorksheetCreation();
                 }
+                else
+                {
+                    return;
+                }
             }
 
-            // The active sheet is taken even if the picker was cancelled, so later loading works
-            // on whatever sheet is active.
+            // The active sheet is taken once the picker was confirmed, so later loading works
+            // on the sheet that is active.
             xlBpmnWorksheet = xlWorkbook.ActiveSheet;
             Range returnRange = xlBpmnWorksheet.Cells[1, 1];
             returnRange.Select();

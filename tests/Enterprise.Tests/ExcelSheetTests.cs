@@ -229,6 +229,21 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ATextTooLongForATagIsSyncedIntoItsNotes()
+        {
+            FillSysML();
+            Excel.Worksheet requirements = Sheet(CommonUtilities.RequirementSheet);
+            Type(requirements, 5, 8, new string('a', 300));
+
+            Run(Control<RibbonButton>("BtnSync").PerformClick);
+
+            EA.Repository repository = Reopen();
+            var text = (EA.TaggedValue)repository.GetElementByGuid(guids["Password"]).TaggedValues.GetByName("text");
+            Assert.Equal(("<memo>", new string('a', 300)), (text.Value, text.Notes));
+            repository.CloseFile();
+        }
+
+        [Fact]
         public void RefreshDiscardsAnUnsyncedEditAfterTheQuestionAndAClearedNameIsRefused()
         {
             FillSysML();
