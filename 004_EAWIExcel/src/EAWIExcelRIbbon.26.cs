@@ -75,7 +75,7 @@ namespace EAWIExcel
                 System.Data.DataColumn[] PrimaryKeyColumns = new System.Data.DataColumn[1] { t.Columns[CommonUtilities.BAction_ID] };
                 t.PrimaryKey = PrimaryKeyColumns;
 
-                for (int i = 0; i < es.CellContents.Length; i++)
+                for (int i = 0; i < (es.CellContents.Length > 0 ? es.CellContents[0].Length : 0); i++)
                 {
                     if(es.Name.Contains(CommonUtilities.BPMNMapSheet)){
                         // Column i takes header i from the list matching the sheet type, so that
@@ -114,14 +114,18 @@ namespace EAWIExcel
         private void Map(DataSet parameter, string bpmnSheetId, string matrixSheetId)
         {
             
-            // Add inserts one new sheet. The renames below then go by position, so the workbook
+            // When the mapping sheet does not exist yet, Add inserts one new sheet. The renames
+            // below then go by position, so the workbook
             // must have at least four sheets, and existing sheets in those positions lose their
             // names.
-            Globals.EAWIExcel.Application.Worksheets.Add();
-            Globals.EAWIExcel.Application.Worksheets[1].Name = CommonUtilities.BPMNMapSheet;
-            Globals.EAWIExcel.Application.Worksheets[2].Name = CommonUtilities.RuleMatricsSheet;
-            Globals.EAWIExcel.Application.Worksheets[3].Name = CommonUtilities.BPMNMapSheet + "_BackUp";
-            Globals.EAWIExcel.Application.Worksheets[4].Name = CommonUtilities.RuleMatricsSheet + "_BackUp";
+            if (!Globals.EAWIExcel.Application.Worksheets.OfType<Excel.Worksheet>().Any(ws => ws.Name == CommonUtilities.BPMNMapSheet))
+            {
+                Globals.EAWIExcel.Application.Worksheets.Add();
+                Globals.EAWIExcel.Application.Worksheets[1].Name = CommonUtilities.BPMNMapSheet;
+                Globals.EAWIExcel.Application.Worksheets[2].Name = CommonUtilities.RuleMatricsSheet;
+                Globals.EAWIExcel.Application.Worksheets[3].Name = CommonUtilities.BPMNMapSheet + "_BackUp";
+                Globals.EAWIExcel.Application.Worksheets[4].Name = CommonUtilities.RuleMatricsSheet + "_BackUp";
+            }
             // The static sheet fields are re-pointed by name after the renames, so later code uses
             // the renamed sheets.
             xlBpmnWorksheet = Globals.EAWIExcel.Startup.Application.Worksheets[CommonUtilities.BPMNMapSheet];
@@ -174,7 +178,7 @@ namespace EAWIExcel
                     // Header index i is paired with BPMN sheet row i + 2, because data starts on
                     // row 2. The ID is read from column 3.
                     int TargetRowcount = i + 2;
-                    return matricsTable.Rows.
+                    return bpmnTable.Rows.
                     Cast<DataRow>().
                     Where(row1 => row1.Field<string>(CommonUtilities.BAction_ID) == xlBpmnWorksheet.Cells[TargetRowcount, 3].Value).
                     Select(r => Convert.ToString(r[h]));
