@@ -14,13 +14,13 @@ namespace EAWIExcel
         /// </summary>
         private int FindSelectedMatrix(List<RMatrixMapping> matrixList, _Excel.Range Target)
         {
-            var res = matrixList.Where(x => x.Source == xlWorkMatrixSheet.Cells[Target.Cells.Row, 2].Value.ToString() && x.Target == xlWorkMatrixSheet.Cells[2, Target.Cells.Column].Value.ToString());
+            var res = matrixList.Where(x => x.Source == xlWorkMatrixSheet.Cells[Target.Cells.Row, 2].Value?.ToString() && x.Target == xlWorkMatrixSheet.Cells[2, Target.Cells.Column].Value?.ToString());
             if (!res.Any())
             {
                 // No mapping matches this cell, so the index is -1.
                 return -1;
             }
-            return matrixList.FindIndex(x => x.Source == xlWorkMatrixSheet.Cells[Target.Cells.Row, 2].Value.ToString() && x.Target == xlWorkMatrixSheet.Cells[2, Target.Cells.Column].Value.ToString());
+            return matrixList.FindIndex(x => x.Source == xlWorkMatrixSheet.Cells[Target.Cells.Row, 2].Value?.ToString() && x.Target == xlWorkMatrixSheet.Cells[2, Target.Cells.Column].Value?.ToString());
         }
         #endregion
     }
