@@ -39,12 +39,13 @@ namespace EAWIExcel
                     // duplicate name.
                     var cell = (object[,])worksheet?.UsedRange?.Value[XlRangeValueDataType.xlRangeValueDefault];
                     for (var x = 1; x <= worksheet.UsedRange?.Columns.Count; x++)
-                        if (cell != null && cell[2, x] != null)
-                            if (cell[2, x]?.ToString() != "")
-                                if (!dt.Columns.Contains(cell[2, x]?.ToString()))
-                                    dt.Columns.Add(cell[2, x]?.ToString());
-                                else
-                                    dt.Columns.Add("D" + cell[2, x]?.ToString());
+                        if (cell != null)
+                            if (string.IsNullOrEmpty(cell[2, x]?.ToString()))
+                                dt.Columns.Add();
+                            else if (!dt.Columns.Contains(cell[2, x]?.ToString()))
+                                dt.Columns.Add(cell[2, x]?.ToString());
+                            else
+                                dt.Columns.Add("D" + cell[2, x]?.ToString());
                     //sets the beginning of the range
                     var startColumn = 1;
 
