@@ -111,7 +111,8 @@ namespace EAWIExcel
                     {
                         itemNo = multiSelectForm.multiSelectedListBox.Items.Cast<string>().ToList()
                             .IndexOf(eachitem.NextActionID);
-                        multiSelectForm.multiSelectedListBox.SetItemCheckState(itemNo, CheckState.Checked);
+                        if (itemNo >= 0)
+                            multiSelectForm.multiSelectedListBox.SetItemCheckState(itemNo, CheckState.Checked);
                     }
                     multiSelectForm.StartPosition = FormStartPosition.Manual;
                     var currentScreen = Screen.FromPoint(Cursor.Position);
@@ -196,7 +197,7 @@ namespace EAWIExcel
                         {
                             var itemIndex = multiSelectForm.multiSelectedListBox.Items.Cast<string>().ToList()
                                 .IndexOf(eachitem.NextActionID);
-                            if (multiSelectForm.multiSelectedListBox.GetItemCheckState(itemIndex) == CheckState.Unchecked)
+                            if (itemIndex >= 0 && multiSelectForm.multiSelectedListBox.GetItemCheckState(itemIndex) == CheckState.Unchecked)
                             {
                                 var usedRowCount = xlBpmnWorksheet.UsedRange.Rows.Count;
                                 // The loop runs one row past UsedRange.Rows.Count, which counts
