@@ -150,10 +150,8 @@ namespace EAWIExcel
                                     var parentElement = Session.Repository.GetElementByGuid(parentGUID);
                                     if (parentElement == null)
                                     {
-                                        // The parent is created under the child's name, not its
-                                        // own; its name comes from the sheet only if ElementSync
-                                        // later runs for the parent's row.
-                                        parentElement = (EA.Element)Session.Package.Elements.AddNew(row[CommonUtilities.BAction_Name].ToString(), parentActionType != null ? CommonUtilities.ElementTypes[parentActionType] : null);
+                                        // The parent is created under its own name from the sheet.
+                                        parentElement = (EA.Element)Session.Package.Elements.AddNew((parentAction ?? row)[CommonUtilities.BAction_Name].ToString(), parentActionType != null ? CommonUtilities.ElementTypes[parentActionType] : null);
                                         parentElement.Stereotype = "BPMN2.0::" + parentActionType;
                                         parentElement.PackageID = Session.diagram.PackageID;
                                         parentElement.Update();
@@ -276,8 +274,8 @@ namespace EAWIExcel
                             var parentActionType = parentAction != null ? parentAction[CommonUtilities.BAction_Type].ToString() : null;
                             // Layout is only touched when the parent changed, so manual positions
                             // of elements that kept their parent are preserved. A parent row that
-                            // cannot be resolved leaves parentElement null and this line throws.
-                            if (parentElement.ElementID != currentElement.ParentID)
+                            // cannot be resolved leaves parentElement null and the layout as it is.
+                            if (parentElement != null && parentElement.ElementID != currentElement.ParentID)
                             {
                                 currentElement.ParentID = parentElement.ElementID;
                                 currentElement.Update();

@@ -132,6 +132,10 @@ namespace EAWIExcel
 										.Where(x => x[CommonUtilities.BAction_ID].ToString() == parentID &&
 										            x[CommonUtilities.BSheetName].ToString() == xlBpmnWorksheet.Name)
 										.Select(y => y[CommonUtilities.BAction_Type].ToString()).FirstOrDefault();
+									string parentName = fulldtCurrentBPMN.AsEnumerable()
+										.Where(x => x[CommonUtilities.BAction_ID].ToString() == parentID &&
+										            x[CommonUtilities.BSheetName].ToString() == xlBpmnWorksheet.Name)
+										.Select(y => y[CommonUtilities.BAction_Name].ToString()).FirstOrDefault();
 									Element parentelement = Session.Repository.GetElementByGuid(parentguid);
 									if (parentelement == null)
 									{
@@ -144,7 +148,7 @@ namespace EAWIExcel
 											sqlQuery = new StringBuilder();
 											sqlQuery.Append(
 												"insert into t_object (Name,Object_Type,Package_ID ,ea_guid,Complexity,Backcolor,Fontcolor,Bordercolor,Status,Abstract,GenType) Values ");
-											sqlQuery.Append("('" + EscapeSql(dataRow[CommonUtilities.BAction_Name].ToString()) + "','" + EscapeSql(parentTypeCat) +
+											sqlQuery.Append("('" + EscapeSql(parentName) + "','" + EscapeSql(parentTypeCat) +
 											                "'," + Session.Package.PackageID + ",'" + EscapeSql(parentguid) +
 											                "',1,'-1','-1','-1','Proposed',0,'Java')");
 											sqlQuery.Append(";");
@@ -161,7 +165,7 @@ namespace EAWIExcel
 											sqlQuery = new StringBuilder();
 											sqlQuery.Append(
 												"INSERT into t_object (Object_ID,Name,Object_Type,Package_ID ,ea_guid,Complexity,Backcolor,Fontcolor,Bordercolor,Status,Abstract,GenType) Values ");
-											sqlQuery.Append("('" + objectId + "' ,'" + EscapeSql(dataRow[CommonUtilities.BAction_Name].ToString()) +
+											sqlQuery.Append("('" + objectId + "' ,'" + EscapeSql(parentName) +
 											                "','" +
 											                EscapeSql(parentTypeCat) + "'," + Session.Package.PackageID + ",'" +
 											                EscapeSql(parentguid) +
@@ -276,7 +280,7 @@ namespace EAWIExcel
 
 							// Layout is applied only when the parent changes, so manual positions
 							// of unchanged children are kept.
-							if (parentelement.ElementID != element.ParentID)
+							if (parentelement != null && parentelement.ElementID != element.ParentID)
 							{
 								element.ParentID = parentelement.ElementID;
 								element.Update();
@@ -294,6 +298,7 @@ namespace EAWIExcel
 										string uQuery = "Update t_object SET Object_Type='ObjectNode', " + "Stereotype='"
 											+ EscapeSql(dataRow[CommonUtilities.BAction_Type].ToString()) + "', " + "ParentID=" + parentelement.ElementID + " WHERE Object_ID=" + element.ElementID;
 										Session.Repository.Execute(uQuery);
+										element = Session.Repository.GetElementByID(element.ElementID);
 										element.Update();
 										element.Refresh();
 										// A 30x30 box straddling the parent's right edge near its
