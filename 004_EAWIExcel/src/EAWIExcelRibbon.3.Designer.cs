@@ -150,11 +150,11 @@ namespace EAWIExcel
                                 if (matchingRow2 == null)
                                 {
                                     DataRow matchingRowDelEx = dtBPMNConnectorDelete.NewRow();
-                                    matchingRowDelEx = matchingRow;
+                                    matchingRowDelEx.ItemArray = matchingRow.ItemArray;
                                     matchingRowDelEx[CommonUtilities.BTarget] = "Removed";
                                     matchingRowDelEx[CommonUtilities.BConnector_Types] = "Removed";
                                     matchingRowDelEx[CommonUtilities.BConnector_Names] = "Removed";
-                                    dtBPMNConnectorDelete.ImportRow(matchingRowDelEx);
+                                    dtBPMNConnectorDelete.Rows.Add(matchingRowDelEx);
                                 }
                                 else
                                 {
@@ -166,11 +166,11 @@ namespace EAWIExcel
                             else
                             {
                                 DataRow matchingRowDel = dtBPMNConnectorDelete.NewRow();
-                                matchingRowDel = matchingRow;
+                                matchingRowDel.ItemArray = matchingRow.ItemArray;
                                 matchingRowDel[CommonUtilities.BTarget] = "Removed";
                                 matchingRowDel[CommonUtilities.BConnector_Types] = "Removed";
                                 matchingRowDel[CommonUtilities.BConnector_Names] = "Removed";
-                                dtBPMNConnectorDelete.ImportRow(matchingRowDel);
+                                dtBPMNConnectorDelete.Rows.Add(matchingRowDel);
                             }
                         }
                     }
