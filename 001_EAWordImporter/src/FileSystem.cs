@@ -52,10 +52,24 @@ namespace EAWordImporter
             }
             catch (Exception ex)
             {
-                ErrorLogs.LogException(ex);
+                if (!bLoggingWriteError)
+                {
+                    bLoggingWriteError = true;
+                    try
+                    {
+                        ErrorLogs.LogException(ex);
+                    }
+                    finally
+                    {
+                        bLoggingWriteError = false;
+                    }
+                }
             }
             return bRetVal;
         }
+
+        [ThreadStatic]
+        private static bool bLoggingWriteError;
 
         private static string DecryptData(string data)
         {

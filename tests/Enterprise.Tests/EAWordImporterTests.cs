@@ -91,6 +91,23 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AFileThatCannotBeWrittenIsRefusedEvenWhenTheErrorLogCannotBeWrittenEither()
+        {
+            Session.currentImport = Globals.ImportType.itWord;
+            string log = Globals.WLogDirPath + "Error.log";
+            File.Delete(log);
+            Directory.CreateDirectory(log);
+            try
+            {
+                Assert.False(FileSystem.WriteFile(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "x.txt"), "x"));
+            }
+            finally
+            {
+                Directory.Delete(log);
+            }
+        }
+
+        [Fact]
         public void AutoNumberingTakesTheModelsCounterAndCountsOn()
         {
             repository.Execute("INSERT INTO t_trxtypes (Description, TRX, Notes) VALUES ('Autocount', 'Requirement', 'active=1;prefix=REQ-;suffix=;counter=007;active_a=0;prefix_a=;suffix_a=;counter_a=0;basetype=;')");
