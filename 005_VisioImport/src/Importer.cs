@@ -69,8 +69,10 @@ namespace VisioImport
 
                 // Single pass that sorts page shapes into nodes, connectors and
                 // connector-to-connector links.
-                foreach (Shape shape in VisioPage.Shapes)
+                List<Shape> pageShapes = VisioPage.Shapes.Cast<Shape>().ToList();
+                for (int shapeInd = 0; shapeInd < pageShapes.Count; shapeInd++)
                 {
+                    Shape shape = pageShapes[shapeInd];
                     // Unlocked master-less groups are ungrouped first, so their members are
                     // imported as individual shapes. A group whose LockGroup cell is nonzero stays
                     // intact.
@@ -79,7 +81,12 @@ namespace VisioImport
                         if (shape.get_CellExistsU("LockGroup", 1) != 0)
                         {
                             if (shape["LockGroup"].ResultIU == 0)
+                            {
+                                List<int> memberIds = shape.Shapes.Cast<Shape>().Select(member => member.ID).ToList();
                                 shape.Ungroup();
+                                pageShapes.AddRange(memberIds.Select(memberId => VisioPage.Shapes.get_ItemFromID(memberId)).ToList());
+                                continue;
+                            }
                         }
                     }
 
@@ -637,7 +644,10 @@ namespace VisioImport
                         {
                             i1 = FindEAID(ss.Name);
                             if (i1 == 0)
+                            {
+                                ObjectID = 0;
                                 i1 = FindEAName(GetName(ss), m_Package);
+                            }
                         }
                     }
                 }
@@ -926,6 +936,8 @@ namespace VisioImport
                         conn1.SupplierEnd.Role = "";
                         conn1.Direction = "Source -> Destination";
                     }
+
+                    conn1.Update();
                 }
                 else
                     conn1 = null;
@@ -1178,12 +1190,12 @@ namespace VisioImport
                             if (myTempM1.NameU == "Composite" && connect.FromCell.Name == "Controls.Row_1")
                             {
                                 BeginN = m_ShapeNameToEAID[connect.ToSheet.Name];
-                                EndN = m_ShapeNameToEAID[shape.Master.Name];
+                                EndN = m_ShapeNameToEAID[shape.Name];
                             }
                             else if (myTempM1.NameU == "Composite Navigable" && connect.FromCell.Name == "Controls.Row_2")
                             {
                                 EndN = m_ShapeNameToEAID[connect.ToSheet.Name];
-                                BeginN = m_ShapeNameToEAID[shape.Master.Name];
+                                BeginN = m_ShapeNameToEAID[shape.Name];
                             }
                             else
                                 continue;
@@ -1860,8 +1872,7 @@ namespace VisioImport
                                 EADiagram.SwimlaneDef.Swimlanes.Insert(index, sValue, r - l);
                                 EADiagram.Update();
                                 Debug.Print(sValue + ": " + (r - l).ToString());
-                                Array.Resize(ref m_DiagramSwimlanePositions, m_DiagramSwimlanePositions.Length + 1);
-                                m_DiagramSwimlanePositions[m_DiagramSwimlanePositions.Length - 1] = l;
+                                m_DiagramSwimlanePositions = m_DiagramSwimlanePositions.Take(index).Concat(new[] { l }).Concat(m_DiagramSwimlanePositions.Skip(index)).ToArray();
                                 bIsSwimlane = true;
                                 break;
                             }
@@ -2490,7 +2501,7 @@ namespace VisioImport
                             int pos = txt.IndexOf('\t');
                             if (pos > 0)
                             {
-                                newAttr = (Attribute)table.Attributes.AddNew(txt.Substring(pos), "");
+                                newAttr = (Attribute)table.Attributes.AddNew(txt.Substring(pos + 1), "");
                                 if (txt.Substring(0, 2) == "PK")
                                     newAttr.IsOrdered = true;
                                 if (txt.Substring(0, pos).Contains("FK"))
@@ -2740,13 +2751,16 @@ namespace VisioImport
 
                         {
                             // Results from the nested searches are not returned directly. A match
-                            // found there is seen only through ObjectGuid once the loops finish.
+                            // found there is seen only through ObjectGuid once the element loop finishes.
                             DiagramParent_Element(ParentName, e);
                         }
                     }
                 }
 
-                DiagramParent_Package(ParentName, p);
+                if (ObjectGuid != "")
+                    return ObjectGuid;
+                if (DiagramParent_Package(ParentName, p) != "")
+                    return ObjectGuid;
             }
 
             if (package.Elements.Count > 0)
@@ -3302,7 +3316,7 @@ namespace VisioImport
         private PackageUseCount[] m_PackagesDiagramElementsCount;
         private Element[] m_DiagramsNonUMLElements;
         /// <summary>
-        /// Left edges (diagram units) of lanes already added, in insertion order.
+        /// Left edges (diagram units) of lanes already added, in lane order.
         /// </summary>
         public int[] m_DiagramSwimlanePositions;
     }
