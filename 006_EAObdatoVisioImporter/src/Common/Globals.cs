@@ -934,10 +934,14 @@ namespace EAObdatoVisioImporter.Common
                                     .Distinct()
                                     .ToList();
                 }
-                // Visio is closed and quit, but the COM references and temp folder stay until
+                // Visio is closed, quit and released, but the temp folder stays until
                 // ReleaseCOM is called.
                 Doc.Close();
                 MVisioApp.Quit();
+                EAVI.ReleaseObject(Doc);
+                Doc = null;
+                EAVI.ReleaseObject(MVisioApp);
+                MVisioApp = null;
                 // The grid is returned unchanged. The results live in ShapesList and columnList.
                 return defaultPropertiesGridView;
             }
