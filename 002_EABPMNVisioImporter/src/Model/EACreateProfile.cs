@@ -567,17 +567,17 @@ namespace EABPMNVisioImporter.Model
         {
             try
             {
-                // State is reset before the file dialog opens, so cancelling it also leaves the
-                // page and shape lists empty.
-                this.gb.columnList = new List<string>();
-                this.gb.ShapesList = new List<Globals.VisioShape>();
-                this.gb.selectedItems = new List<string>();
-                this._nodeList = new ObservableCollection<Node>();
+                // State is reset once a file is chosen, so cancelling the dialog leaves the page
+                // and shape lists as they are.
                 System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
                 openFileDialog.Title = "Open Visio Document";
                 openFileDialog.Filter = "Visio Drawing Files (*.vsdx;*.vsd;)|*.vsdx;*.vsd";
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
+                    this.gb.columnList = new List<string>();
+                    this.gb.ShapesList = new List<Globals.VisioShape>();
+                    this.gb.selectedItems = new List<string>();
+                    this._nodeList = new ObservableCollection<Node>();
                     System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                     this.txtFileName.Text = openFileDialog.FileName;
                     Session.FileName = this.txtFileName.Text;

@@ -544,12 +544,8 @@ namespace EAObdatoVisioImporter.Model
         {
             try
             {
-                // Every cached list is reset before the file dialog opens. Cancelling the dialog
-                // therefore still leaves empty shape and page lists.
-                this.gb.columnList = new List<string>();
-                this.gb.ShapesList = new List<Globals.VisioShape>();
-                this.gb.selectedItems = new List<string>();
-                this._nodeList = new ObservableCollection<Node>();
+                // Every cached list is reset once a file is chosen. Cancelling the dialog
+                // leaves the current shape and page lists as they are.
                 OpenFileDialog openFileDialog1 = new OpenFileDialog
                 {
                     Title = "Open Visio Document",
@@ -557,6 +553,10 @@ namespace EAObdatoVisioImporter.Model
                 };
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 {
+                    this.gb.columnList = new List<string>();
+                    this.gb.ShapesList = new List<Globals.VisioShape>();
+                    this.gb.selectedItems = new List<string>();
+                    this._nodeList = new ObservableCollection<Node>();
                     Cursor.Current = Cursors.WaitCursor;
                     this.txtFileName.Text = openFileDialog1.FileName;
                     Session.FileName = this.txtFileName.Text;
