@@ -290,7 +290,7 @@ namespace EABPMNVisioImporter.Model
                                 File.Copy(Session.VisioProfileDirPath + profileName + Session.ProfileFileExtension, saveFileAs.FileName);
                             }
                         }
-                        else
+                        else if (!string.Equals(Path.GetFullPath(saveFileAs.FileName), Path.GetFullPath((profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG ? Session.UVisioProfileDirPath : Session.VisioProfileDirPath) + profileName + Session.ProfileFileExtension), StringComparison.OrdinalIgnoreCase))
                         {
                             File.Delete(saveFileAs.FileName);
                             if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)

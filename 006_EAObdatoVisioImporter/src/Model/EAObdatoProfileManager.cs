@@ -512,11 +512,14 @@ namespace EAObdatoVisioImporter.Model
                             // File.Copy without the overwrite flag throws if the target exists.
                             // The existing file is deleted first so that exporting over it
                             // succeeds.
-                            if (File.Exists(SFD.FileName))
+                            if (!string.Equals(Path.GetFullPath(sourceProfile), Path.GetFullPath(SFD.FileName), StringComparison.OrdinalIgnoreCase))
                             {
-                                File.Delete(SFD.FileName);
+                                if (File.Exists(SFD.FileName))
+                                {
+                                    File.Delete(SFD.FileName);
+                                }
+                                File.Copy(sourceProfile, SFD.FileName);
                             }
-                            File.Copy(sourceProfile, SFD.FileName);
 
                             EAVI.CallMessage("Export Profile!", LanguageUtilities.GetStringValue("EXPORT_SUCCESSFULLY"), MessageBoxButtons.OK);
                         }
