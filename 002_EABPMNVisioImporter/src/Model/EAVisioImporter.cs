@@ -2415,6 +2415,8 @@ namespace EABPMNVisioImporter.Model
 				{
 					this.UnmappedObjectTable = UnmappedObjectList.CopyToDataTable();
 				}
+				else
+					this.UnmappedObjectTable = new DataTable();
 				// The unmapped-objects dialog is skipped when the user chose to skip unmapped
 				// objects. The preview is built either way.
 				if (UnmappedObjectTable.Rows.Count != 0 && !chkskipUnmappedObjects.Checked)

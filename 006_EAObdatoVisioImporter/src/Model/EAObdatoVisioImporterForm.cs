@@ -275,9 +275,12 @@ namespace EAObdatoVisioImporter.Model
                                                     "");
                 if (filteredElementList.Length > 0)
                 {
-                    // When no row matches, UnmappedObjectTable keeps whatever it held before. Only
-                    // browsing to a new file replaces it with an empty table.
+                    // When no row matches, UnmappedObjectTable is replaced with an empty table.
                     UnmappedObjectTable = filteredElementList.CopyToDataTable();
+                }
+                else
+                {
+                    UnmappedObjectTable = new DataTable();
                 }
                 // The review dialog opens only when there are unmapped rows and the skip box is
                 // unticked. Otherwise the preview is built straight away.
@@ -2051,7 +2054,7 @@ namespace EAObdatoVisioImporter.Model
                         {
                             dr = gb.eleTagTable.NewRow();
                             dr["originalShapeName"] = originalShapeName;
-                            dr["TagName"] = "isATransaction";
+                            dr["TagName"] = "isACalledActivity";
                             dr["TagValue"] = "true";
                             dr["uniqueGuid"] = uniqueGuid;
                             gb.eleTagTable.Rows.Add(dr);
