@@ -9,7 +9,7 @@ namespace EAWordImporter
 {
     /// <summary>
     /// The form's controls and state, its start and end, and its templates (EAExportProfile): the
-    /// part that the designer method in ExportEAtoExcelFormNew.4.cs and the handlers of the other
+    /// part that the designer method in ExportEAtoExcelFormNew.Designer.cs and the handlers of the other
     /// parts rely on.
     /// </summary>
     public partial class ExportEAtoExcelFormNew : Form

@@ -4,7 +4,7 @@ using Microsoft.Office.Tools.Ribbon;
 namespace EAWIPpt
 {
     /// <summary>
-    /// The ribbon's designer and working fields that neither PptRibbon.cs nor PptRibbon.2.cs
+    /// The ribbon's designer and working fields that neither PptRibbon.cs nor PptRibbon.OlderCopy.cs
     /// declares; InitializeComponent (PptRibbon.cs) creates the controls.
     /// </summary>
     public partial class PptRibbon

@@ -1,5 +1,5 @@
 #pragma warning disable CS1591
-// What only the older copy of the ribbon (PptRibbon.2.cs, out of the build) holds: its fields and the constructor.
+// What only the older copy of the ribbon (PptRibbon.OlderCopy.cs, out of the build) holds: its fields and the constructor.
 
 namespace EAWIPpt
 {
