@@ -7,7 +7,7 @@ namespace EAWIExcel
     public partial class EAWIExcelRIbbon : Microsoft.Office.Tools.Ribbon.RibbonBase
     {
 
-        private static void Worksheet_SheetSelectionChange(Microsoft.Office.Interop.Excel.Range Target)
+        private static void Worksheet_MatrixChange(Microsoft.Office.Interop.Excel.Range Target)
         {
             try
             {

@@ -73,9 +73,9 @@ namespace EAWIExcel
                 return;
             }
             xlWorkMatrixSheet.SelectionChange -= Worksheet_SelectionChange;
-            xlWorkMatrixSheet.Change -= Worksheet_SheetSelectionChange;
+            xlWorkMatrixSheet.Change -= Worksheet_MatrixChange;
             xlWorkMatrixSheet.SelectionChange += Worksheet_SelectionChange;
-            xlWorkMatrixSheet.Change += Worksheet_SheetSelectionChange;
+            xlWorkMatrixSheet.Change += Worksheet_MatrixChange;
         }
 
         /// <summary>Each diagram sheet that the credentials sheet lists gets the BPMN handlers.</summary>
