@@ -515,7 +515,7 @@ namespace EAWordImporter
                 foreach (DataColumn dc in dt.Columns)
                 {
                     int duplicateCount = 1;
-                    int givenIndex = (int)lstDeletedcolumns.IndexOf(dc);
+                    int givenIndex = lstDeletedcolumns.IndexOf(dc);
 
                     string[] temp = dc.ColumnName.Split(':');
                     temp[0] = temp[0].Trim();
