@@ -274,10 +274,8 @@ namespace EAWordImporter
                     sb1.Append(",p").Append(i).Append(".Package_ID as p").Append(i);
                     sb2.Append(" left JOIN t_package p").Append(i + 1).Append(" ON p").Append(i + 1).Append(".Parent_ID = p").Append(i).Append(".Package_ID)\n");
                 }
-                string J = sb1.ToString();
-                string K = sb2.ToString();
                 // The root comes from Session.Package, not from the argument.
-                string result = Session.Repository.SQLQuery("Select " + J + " from " + K + "where p0.Package_ID =" + Session.Package.PackageID);
+                string result = Session.Repository.SQLQuery("Select " + sb1.ToString() + " from " + sb2.ToString() + "where p0.Package_ID =" + Session.Package.PackageID);
                 List<string> duplicatechk = new List<string>();
                 XmlDocument xmldoc = new XmlDocument();
                 xmldoc.LoadXml(result);
@@ -650,11 +648,9 @@ namespace EAWordImporter
                     return attribute.Containment;
                 case "Static":
                     // Booleans are written as "True" or "False".
-                    bool isstatic = attribute.IsStatic;
-                    return isstatic.ToString();
+                    return attribute.IsStatic.ToString();
                 case "Const":
-                    bool isconst = attribute.IsConst;
-                    return isconst.ToString();
+                    return attribute.IsConst.ToString();
                 case "ObjectType":
                     // Removes the enum prefix. For example, "otAttribute" becomes "Attribute".
                     return attribute.ObjectType.ToString().StartsWith("ot") ? attribute.ObjectType.ToString().Substring(2) : attribute.ObjectType.ToString();
@@ -747,11 +743,9 @@ namespace EAWordImporter
                 case "Scope":
                     return method.Visibility;
                 case "Abstract":
-                    bool isabstarct = method.Abstract;
-                    return isabstarct.ToString();
+                    return method.Abstract.ToString();
                 case "Static":
-                    bool isstatic = method.IsStatic;
-                    return isstatic.ToString();
+                    return method.IsStatic.ToString();
                 // Parameters are listed as name:type, joined by commas. For example, two
                 // parameters give "a:int,b:string". An operation with no parameters gives "".
                 case "Parameter":

@@ -101,14 +101,12 @@ namespace EAWordImporter
 
         public static int GetColumnRange(Worksheet xlWorksheet)
         {
-            int nColumns = xlWorksheet.Cells.Find("*", System.Type.Missing, System.Type.Missing, System.Type.Missing, XlSearchOrder.xlByColumns, XlSearchDirection.xlPrevious, false, System.Type.Missing, System.Type.Missing).Column;
-            return nColumns;
+            return xlWorksheet.Cells.Find("*", System.Type.Missing, System.Type.Missing, System.Type.Missing, XlSearchOrder.xlByColumns, XlSearchDirection.xlPrevious, false, System.Type.Missing, System.Type.Missing).Column;
         }
 
         public static int GetRowRange(Worksheet xlWorksheet)
         {
-            int nRows = xlWorksheet.Cells.Find("*", System.Type.Missing, System.Type.Missing, System.Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, false, System.Type.Missing, System.Type.Missing).Row;
-            return nRows;
+            return xlWorksheet.Cells.Find("*", System.Type.Missing, System.Type.Missing, System.Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, false, System.Type.Missing, System.Type.Missing).Row;
         }
 
         public static void WriteCredential(Worksheet CredentialsSheet, Worksheet xlsheet)

@@ -758,8 +758,7 @@ namespace EAWordImporter
             // DocumentElementId therefore reflects position in the body, and ids can have gaps.
             int index = 1;
             IEnumerable<HyperlinkRelationship> hyperlinks = doc.MainDocumentPart.HyperlinkRelationships;
-            string val = "DocumentFormat.OpenXml.Wordprocessing.SdtBlock";
-            styles.Add(val);
+            styles.Add("DocumentFormat.OpenXml.Wordprocessing.SdtBlock");
             foreach (OpenXmlElement element in doc.MainDocumentPart.Document.Body.Elements().ToList())
             {
                 string _type = element.GetType().ToString();
@@ -1651,8 +1650,7 @@ namespace EAWordImporter
                     }
                 }
                 // Any style rows in the profile mark the import as hierarchical for later steps.
-                int hier = Style.Rows.Count;
-                if (hier > 0)
+                if (Style.Rows.Count > 0)
                     Session.profileHierarchy = true;
                 return dt;
             }
@@ -1901,8 +1899,7 @@ namespace EAWordImporter
                     }
                 }
 
-                int hier = Style.Rows.Count;
-                if (hier > 0)
+                if (Style.Rows.Count > 0)
                     Session.profileHierarchy = true;
                 return dt;
             }
@@ -2808,8 +2805,7 @@ namespace EAWordImporter
                     {
                         for (int rw = 0; rw < dtTemp.Rows.Count; rw++)
                         {
-                            string val = dtTemp.Rows[rw][i].ToString();
-                            ProTableDef.Columns.Add(val);
+                            ProTableDef.Columns.Add(dtTemp.Rows[rw][i].ToString());
                         }
                     }
                     if (i == 1)
@@ -2817,8 +2813,7 @@ namespace EAWordImporter
                         DataRow dr1 = ProTableDef.NewRow();
                         for (int rw1 = 0; rw1 < dtTemp.Rows.Count; rw1++)
                         {
-                            string val1 = dtTemp.Rows[rw1][i].ToString();
-                            dr1[rw1] = val1;
+                            dr1[rw1] = dtTemp.Rows[rw1][i].ToString();
                         }
                         ProTableDef.Rows.Add(dr1);
                     }
