@@ -470,8 +470,8 @@ namespace EAWordImporter
                 var xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(result);
 
-                var nodeName = xmlDoc.SelectNodes("//Row");
-                foreach (XmlNode node in nodeName)
+                var rows = xmlDoc.SelectNodes("//Row");
+                foreach (XmlNode node in rows)
                 {
                     foreach (XmlNode node1 in node.ChildNodes)
                     {

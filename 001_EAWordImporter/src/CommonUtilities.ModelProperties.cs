@@ -490,14 +490,14 @@ namespace EAWordImporter
         /// Incomplete, and any other tag gives its raw Value. It returns "" when the tag is absent,
         /// and only the first matching tag is used.
         /// </summary>
-        public static string taggedValue(string tagValue, EA.Element element)
+        public static string taggedValue(string tagName, EA.Element element)
         {
             string toValue = "";
             string valueType = "";
-            tagValue = tagValue.Replace("tag_", "");
+            tagName = tagName.Replace("tag_", "");
             foreach (EA.TaggedValue tag in element.TaggedValues)
             {
-                if (tagValue == tag.Name)
+                if (tagName == tag.Name)
                 {
                     valueType = taggedValueType(tag.Name);
                     // A value of "<memo>" means the text is held in Notes, even if the type lookup
@@ -773,8 +773,8 @@ namespace EAWordImporter
         public static string RelationshipProperties(string property, EA.Connector Conn)
         {
             // Both end elements are looked up on every call, whatever property is asked for.
-            EA.Element sourceName = Session.Repository.GetElementByID(Conn.ClientID);
-            EA.Element targetname = Session.Repository.GetElementByID(Conn.SupplierID);
+            EA.Element sourceElement = Session.Repository.GetElementByID(Conn.ClientID);
+            EA.Element targetElement = Session.Repository.GetElementByID(Conn.SupplierID);
             string result = "";
             switch (property)
             {
@@ -783,13 +783,13 @@ namespace EAWordImporter
                 case "Relationship":
                     return Conn.Type;
                 case "Source":
-                    return sourceName.Name;
+                    return sourceElement.Name;
                 case "Target":
-                    return targetname.Name;
+                    return targetElement.Name;
                 case "Source Type":
-                    return sourceName.Type;
+                    return sourceElement.Type;
                 case "Target Type":
-                    return targetname.Type;
+                    return targetElement.Type;
                 case "Navigability":
                     return Conn.Direction;
                 case "Stereotype":
@@ -806,9 +806,9 @@ namespace EAWordImporter
                         return Conn.SupplierEnd.Stereotype;
                     }
                 case "Source Version":
-                    return sourceName.Version.ToString();
+                    return sourceElement.Version.ToString();
                 case "Target Version":
-                    return targetname.Version.ToString();
+                    return targetElement.Version.ToString();
                 case "ID":
                     return Conn.ConnectorID.ToString();
                 case "DestID":
