@@ -764,17 +764,17 @@ namespace EAWordImporter
                 string _type = element.GetType().ToString();
                 if (styles.Contains(_type))
                 {
-                    string ParentName = "";
-                    string ParentStyleValue = "";
+                    string sdtStyleId = "";
+                    string sdtText = "";
                     switch (_type)
                     {
                         case "DocumentFormat.OpenXml.Wordprocessing.SdtBlock":
                             SdtBlock baseSDT = (SdtBlock)element;
-                            ParentStyleValue = baseSDT.InnerText;
+                            sdtText = baseSDT.InnerText;
                             IEnumerable<Paragraph> Parapraphs = baseSDT.Descendants<Paragraph>();
                             foreach (Paragraph p in Parapraphs)
                             {
-                                ParentName = GetParagraphStyleId(p);
+                                sdtStyleId = GetParagraphStyleId(p);
                             }
                             break;
                         case "DocumentFormat.OpenXml.Wordprocessing.Paragraph":
@@ -827,10 +827,10 @@ namespace EAWordImporter
 
                     // The content control's text is stored under the style of its last paragraph.
                     // It becomes its own row after any row added by the switch.
-                    if (!string.IsNullOrEmpty(ParentStyleValue))
+                    if (!string.IsNullOrEmpty(sdtText))
                     {
 
-                        dt.Rows.Add(index.ToString(), ParentName, ParentStyleValue);
+                        dt.Rows.Add(index.ToString(), sdtStyleId, sdtText);
                     }
                 }
                 index++;
@@ -1611,20 +1611,20 @@ namespace EAWordImporter
 
                 for (int i = 0; i < dtTemp.Rows.Count; i++)
                 {
-                    string parentID = "";
-                    string parentTypeId = dtTemp.Rows[i]["EAElementParentId"].ToString();
-                    DataRow[] EAParent = dt.Select("EAElementId='" + parentTypeId.Replace("'", "''") + "'");
+                    string parentType = "";
+                    string parentElementId = dtTemp.Rows[i]["EAElementParentId"].ToString();
+                    DataRow[] EAParent = dt.Select("EAElementId='" + parentElementId.Replace("'", "''") + "'");
                     if (EAParent.Length != 0)
                     {
-                        parentID = EAParent[0]["EAElementType"].ToString();
+                        parentType = EAParent[0]["EAElementType"].ToString();
                     }
                     else {
-                        parentID = "Package";
+                        parentType = "Package";
                     }
-                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentTypeId.Replace("'", "''") + "'");
+                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentElementId.Replace("'", "''") + "'");
                     foreach (DataRow dr1 in EachRow)
                     {
-                        dr1["EAElementParentType"] = parentID;
+                        dr1["EAElementParentType"] = parentType;
                     }
                 }
 
@@ -1632,21 +1632,21 @@ namespace EAWordImporter
                 // When no row has a stereotype, the stereotype column is filled for every row from
                 // the first table-property row examined.
                 var dtSterotypecheck = dt.Select().ToList().Exists(row => row[propName].ToString() != "");
-                var fileName = "";
+                var stereotype = "";
                 if (!dtSterotypecheck)
                 {
                     foreach (DataRow item in TableProperty.Rows)
                     {
                         if (item["stereoType"] != null || item["stereoType"] != "")
                         {
-                            fileName = item["stereoType"].ToString();
+                            stereotype = item["stereoType"].ToString();
                             break;
                         }
                     }
 
                     foreach (DataRow item in dt.Rows)
                     {
-                        item[propName] = fileName;
+                        item[propName] = stereotype;
                     }
                 }
                 // Any style rows in the profile mark the import as hierarchical for later steps.
@@ -1862,40 +1862,40 @@ namespace EAWordImporter
 
                 for (int i = 0; i < dtTemp.Rows.Count; i++)
                 {
-                    string parentID = "";
-                    string parentTypeId = dtTemp.Rows[i]["EAElementParentId"].ToString();
-                    DataRow[] EAParent = dt.Select("EAElementId='" + parentTypeId.Replace("'", "''") + "'");
+                    string parentType = "";
+                    string parentElementId = dtTemp.Rows[i]["EAElementParentId"].ToString();
+                    DataRow[] EAParent = dt.Select("EAElementId='" + parentElementId.Replace("'", "''") + "'");
                     if (EAParent.Length != 0)
                     {
-                        parentID = EAParent[0]["EAConnectorType"].ToString();
+                        parentType = EAParent[0]["EAConnectorType"].ToString();
                     }
                     else {
-                        parentID = "Package";
+                        parentType = "Package";
                     }
-                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentTypeId.Replace("'", "''") + "'");
+                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentElementId.Replace("'", "''") + "'");
                     foreach (DataRow dr1 in EachRow)
                     {
-                        dr1["EAElementParentType"] = parentID;
+                        dr1["EAElementParentType"] = parentType;
                     }
                 }
 
                 var propName = Session.GetPropertyTempIdById("Stereotype");
                 var dtSterotypecheck = dt.Select().ToList().Exists(row => row[propName].ToString() != "");
-                var fileName = "";
+                var stereotype = "";
                 if (!dtSterotypecheck)
                 {
                     foreach (DataRow item in TableProperty.Rows)
                     {
                         if (item["stereoType"] != null || item["stereoType"] != "")
                         {
-                            fileName = item["stereoType"].ToString();
+                            stereotype = item["stereoType"].ToString();
                             break;
                         }
                     }
 
                     foreach (DataRow item in dt.Rows)
                     {
-                        item[propName] = fileName;
+                        item[propName] = stereotype;
                     }
                 }
 
@@ -2663,20 +2663,20 @@ namespace EAWordImporter
 
                 for (int i = 0; i < dtTemp1.Rows.Count; i++)
                 {
-                    string parentID = "";
-                    string parentTypeId = dtTemp1.Rows[i]["EAElementParentId"].ToString();
-                    DataRow[] EAParent = dt.Select("EAElementId='" + parentTypeId.Replace("'", "''") + "'");
+                    string parentType = "";
+                    string parentElementId = dtTemp1.Rows[i]["EAElementParentId"].ToString();
+                    DataRow[] EAParent = dt.Select("EAElementId='" + parentElementId.Replace("'", "''") + "'");
                     if (EAParent.Length != 0)
                     {
-                        parentID = EAParent[0]["EAElementType"].ToString();
+                        parentType = EAParent[0]["EAElementType"].ToString();
                     }
                     else {
-                        parentID = "Package";
+                        parentType = "Package";
                     }
-                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentTypeId.Replace("'", "''") + "'");
+                    DataRow[] EachRow = dt.Select("EAElementParentId='" + parentElementId.Replace("'", "''") + "'");
                     foreach (DataRow dr111 in EachRow)
                     {
-                        dr111["EAElementParentType"] = parentID;
+                        dr111["EAElementParentType"] = parentType;
                     }
                 }
                 return dt;
