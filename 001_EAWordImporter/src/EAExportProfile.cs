@@ -814,16 +814,15 @@ namespace EAWordImporter
                 public string connectorDelimiter { get; set; }
 
                 /// <summary>
-                /// The list parameter is named includeConnectorProperties, but the section written
-                /// is &lt;connectorDefinitions&gt;, which is separate from the
+                /// The section written is &lt;connectorDefinitions&gt;, which is separate from the
                 /// includeConnectorTypeProperties section.
                 /// </summary>
-                public string Create(List<connectorDefinition> includeConnectorProperties)
+                public string Create(List<connectorDefinition> connectorDefinitions)
                 {
                     StringBuilder xml = new StringBuilder();
 
                     xml.Append("<connectorDefinitions>");
-                    foreach (connectorDefinition item in includeConnectorProperties)
+                    foreach (connectorDefinition item in connectorDefinitions)
                     {
                         xml.Append("<Property connectorParentelemetTypeName=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorParentelemetTypeName) + "\" connectorColumnName=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorColumnName) + "\" connectorConTypeName=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorConTypeName) + "\" connectorDirectionParentelemetTypeName=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorDirectionParentelemetTypeName) + "\" connectorToelemetTypeName=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorToelemetTypeName) + "\" connectorColumnValueAttribute=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorColumnValueAttribute) + "\" connectorStereotype=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorStereotype) + "\" connectorToElementStereotype=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorToElementStereotype) + "\" connectorDelimiter=\"" + CommonUtilities.EscapeXmlSpecialCharacters(item.connectorDelimiter) + "\"/>");
                     }
@@ -835,9 +834,9 @@ namespace EAWordImporter
                     XElement des = XElement.Parse(xml);
 
                     XElement desDocument = des.Element("Document");
-                    IEnumerable<XElement> desincludeConnectorProperties = desDocument.Elements("connectorDefinitions");
+                    IEnumerable<XElement> desconnectorDefinitions = desDocument.Elements("connectorDefinitions");
                     List<connectorDefinition> returnResult = new List<connectorDefinition>();
-                    foreach (XElement item in desincludeConnectorProperties.Elements("Property"))
+                    foreach (XElement item in desconnectorDefinitions.Elements("Property"))
                     {
 
                         // The connector definition entries are added in document order, so their
