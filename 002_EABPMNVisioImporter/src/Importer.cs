@@ -385,12 +385,12 @@ namespace EABPMNVisioImporter
                         if (strXYprop.Count > 1)
                         {
                             var nValue = new StringBuilder();
-                            foreach (DiagramLink_double str in strXYprop)
+                            foreach (DiagramLink_double point in strXYprop)
                             {
                                 // Path format is "x:y;" for each point, with the last ';' turned
                                 // into ','. Example: points (10,20) and (30,40) give
                                 // "10:20;30:40,".
-                                nValue.Append(str.EAX).Append(':').Append(str.EAY).Append(';');
+                                nValue.Append(point.EAX).Append(':').Append(point.EAY).Append(';');
                             }
 
                             if (nValue.Length > 0)
@@ -443,8 +443,8 @@ namespace EABPMNVisioImporter
 
                     if (parentName.Contains("::"))
                     {
-                        var rare = parentName.Split(':');
-                        parentName = rare[rare.Length - 1].ToString();
+                        var parts = parentName.Split(':');
+                        parentName = parts[parts.Length - 1].ToString();
                     }
 
                     if (parentName.Contains(":"))
@@ -581,16 +581,16 @@ namespace EABPMNVisioImporter
 
         public void CreateSyncDiagProper(string targetPageId, string diagGuid)
         {
-            Page targetPageName = null;
+            Page targetPage = null;
             foreach (Page page in this.doc.Pages)
             {
                 if (page.NameU == targetPageId)
                 {
-                    targetPageName = page;
+                    targetPage = page;
                     break;
                 }
             }
-            Shape pageSheet = targetPageName.PageSheet;
+            Shape pageSheet = targetPage.PageSheet;
             var hasDiagAlready = false;
             try
             {
@@ -946,7 +946,7 @@ namespace EABPMNVisioImporter
             try { return shape.CellsU["Prop.EAGUID"] != null; } catch { return false; }
         }
 
-        private EA.Element BpmnCreateElement(DataRow ele, int overallCount, EA.Package PackName, string DiagName, EA.Diagram eADiagram, string unMappedText, string unMappedType, string unMappedStereo, Visio.Colors documentColours, int sequence)
+        private EA.Element BpmnCreateElement(DataRow ele, int overallCount, EA.Package package, string DiagName, EA.Diagram eADiagram, string unMappedText, string unMappedType, string unMappedStereo, Visio.Colors documentColours, int sequence)
         {
             try
             {
@@ -1026,7 +1026,7 @@ namespace EABPMNVisioImporter
 
                     if (eaElement == null)
                     {
-                        eaElement = embeddedElement == null ? PackName.Elements.AddNew(elementName, elementType) as EA.Element :
+                        eaElement = embeddedElement == null ? package.Elements.AddNew(elementName, elementType) as EA.Element :
                             embeddedElement.EmbeddedElements.AddNew(elementName, elementType) as EA.Element;
                     }
 
@@ -1263,7 +1263,7 @@ namespace EABPMNVisioImporter
                 int bottom = Convert.ToInt32(diagObjRow["Bottom"]);
                 string sColor = diagObjRow["sColor"].ToString();
                 string sFont = diagObjRow["sFont"].ToString();
-                string sMasterNameProp = diagObjRow["PageName"].ToString();
+                string sPageName = diagObjRow["PageName"].ToString();
                 string uniqueGuid = diagObjRow["uniqueGuid"].ToString();
                 string eType = e.Type;
                 string eStey = e.Stereotype;

@@ -171,14 +171,14 @@ namespace EABPMNVisioImporter.Model
             }
             string profileName = dataRowView[0].ToString();
             string profile_type = dataRowView[2].ToString();
-            bool flag = false;
-            bool flag2 = false;
-            string xmldata = string.Empty;
-            string path = Path.Combine(Session.VisioProfileDirPath, profileName + Session.ProfileFileExtension);
-            string path2 = Path.Combine(Session.UVisioProfileDirPath, profileName + Session.ProfileFileExtension);
+            bool showUnmapped = false;
+            bool groupByType = false;
+            string diagramList = string.Empty;
+            string userProfilePath = Path.Combine(Session.VisioProfileDirPath, profileName + Session.ProfileFileExtension);
+            string systemProfilePath = Path.Combine(Session.UVisioProfileDirPath, profileName + Session.ProfileFileExtension);
             // The profile may be in either of the two profile directories. If it is in neither,
             // the dialog opens blank.
-            if (File.Exists(path) || File.Exists(path2))
+            if (File.Exists(userProfilePath) || File.Exists(systemProfilePath))
             {
                 if (!string.IsNullOrEmpty(profileName))
                 {
@@ -193,7 +193,7 @@ namespace EABPMNVisioImporter.Model
                         Session.FileName = profile2.DocumentPath;
                         Session.ProfileName = profile2.Name;
                         Session.ProfileDescription = profile2.Description;
-                        xmldata = profile2.Diagrams;
+                        diagramList = profile2.Diagrams;
                         // A profile whose source document has moved cannot be viewed, so the
                         // dialog closes at once. processCompleted was set above, so no close
                         // confirmation appears.
@@ -233,7 +233,7 @@ namespace EABPMNVisioImporter.Model
                 this.txtProfileName.Text = Session.ProfileName;
                 this.txtFileName.Text = Session.FileName;
                 textBox.Text = profile_type;
-                this.LoadEditprofileGridView(this.gb.ProfileXML, flag, flag2, profileName, isView: true, xmldata);
+                this.LoadEditprofileGridView(this.gb.ProfileXML, showUnmapped, groupByType, profileName, isView: true, diagramList);
             }
         }
 
@@ -245,11 +245,11 @@ namespace EABPMNVisioImporter.Model
                 {
                     DataGridViewRow dataGridViewRow = this.ProfileManagerGridView.SelectedRows[0];
                     string editProfileName = dataGridViewRow.Cells[0].Value.ToString();
-                    string text = dataGridViewRow.Cells[2].Value.ToString();
-                    string xmldata = string.Empty;
+                    string profileType = dataGridViewRow.Cells[2].Value.ToString();
+                    string diagramList = string.Empty;
                     // System-defined profiles are refused before any controls are enabled, so the
                     // dialog stays read-only for them.
-                    if (text == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)
+                    if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)
                     {
                         EAVI.CallMessage(Session.ProductName, LanguageUtilities.GetStringValue("SYSTEM_DEFINED_PROFILE_CANNOT_BE_EDIT"), MessageBoxButtons.OK);
                         return;
@@ -278,7 +278,7 @@ namespace EABPMNVisioImporter.Model
                             Session.ProfileDescription = profile2.Description;
                             this.chkskipUnmappedObjects.Checked = Convert.ToBoolean(profile2.SkipUnmappedObject);
                             this.chkshowUnmappedObjects.Checked = Convert.ToBoolean(profile2.ShowUnmappedObject);
-                            xmldata = profile2.Diagrams;
+                            diagramList = profile2.Diagrams;
                             // A missing source document only warns here; editing continues with
                             // the stored path.
                             if (!File.Exists(Session.FileName))
@@ -293,7 +293,7 @@ namespace EABPMNVisioImporter.Model
                         this.txtProfileName.Text = Session.ProfileName;
                         this.txtFileName.Text = Session.FileName;
                         this.gb.FinalElementTypeDataTable = this.gb.FinalElementDtColumns();
-                        this.LoadEditprofileGridView(this.gb.ProfileXML, editProfileName, isView: false, xmldata);
+                        this.LoadEditprofileGridView(this.gb.ProfileXML, editProfileName, isView: false, diagramList);
                         return;
                     }
                 }
@@ -859,22 +859,22 @@ namespace EABPMNVisioImporter.Model
             {
                 // Only spaces are trimmed, not tabs or other whitespace. The trimmed name is the
                 // one checked against both profile directories.
-                string text = this.txtProfileName.Text.TrimStart(' ').TrimEnd(' ');
-                if (string.IsNullOrEmpty(text))
+                string profileName = this.txtProfileName.Text.TrimStart(' ').TrimEnd(' ');
+                if (string.IsNullOrEmpty(profileName))
                 {
                     EAVI.CallMessage("Field Value Missing!", LanguageUtilities.GetStringValue("ENTER_PROFILE_NAME"), MessageBoxButtons.OK);
                     return false;
                 }
                 // The name must be new in both directories, so Save cannot overwrite an existing
                 // profile.
-                if (File.Exists(Session.VisioProfileDirPath + text + Session.ProfileFileExtension) || File.Exists(Session.UVisioProfileDirPath + text + Session.ProfileFileExtension))
+                if (File.Exists(Session.VisioProfileDirPath + profileName + Session.ProfileFileExtension) || File.Exists(Session.UVisioProfileDirPath + profileName + Session.ProfileFileExtension))
                 {
                     EAVI.CallMessage("Field Value Exists!", "Profile Name '" + this.txtProfileName.Text + "' already exists!", MessageBoxButtons.OK);
                     return false;
                 }
                 // Rejects characters that cannot appear in a Windows file name, because the name
                 // becomes the profile file name.
-                if (text.Contains('\\') || text.Contains('/') || text.Contains('*') || text.Contains('?') || text.Contains('"') || text.Contains('<') || text.Contains('>') || text.Contains('|') || text.Contains('"') || text.Contains(':'))
+                if (profileName.Contains('\\') || profileName.Contains('/') || profileName.Contains('*') || profileName.Contains('?') || profileName.Contains('"') || profileName.Contains('<') || profileName.Contains('>') || profileName.Contains('|') || profileName.Contains('"') || profileName.Contains(':'))
                 {
                     EAVI.CallMessage("InCorrect Value!", "Profile Name should not contain any of the following characters:  / : * ? \" < > |", MessageBoxButtons.OK);
                     return false;

@@ -328,7 +328,7 @@ namespace EABPMNVisioImporter.Model
 			}
 		}
 
-		private void checkBox2_CheckedChanged(object sender, EventArgs e)
+		private void chkWriteLog_CheckedChanged(object sender, EventArgs e)
 		{
 			LogFile = chkWriteLog.Checked;
 		}
@@ -351,23 +351,23 @@ namespace EABPMNVisioImporter.Model
 
 				if (Directory.Exists(UVisioProfileDirPath))
 				{
-					userFiles = Directory.GetFiles(uVisioprofilepath).Select(k => Path.GetFileName(k)).ToArray();
+					sysFiles = Directory.GetFiles(uVisioprofilepath).Select(k => Path.GetFileName(k)).ToArray();
 				}
 
 				if (Directory.Exists(VisioProfileDirPath))
 				{
-					sysFiles = Directory.GetFiles(visioprofilepath).Select(k => Path.GetFileName(k)).ToArray();
+					userFiles = Directory.GetFiles(visioprofilepath).Select(k => Path.GetFileName(k)).ToArray();
 				}
 
 				List<Item> items = new List<Item>
 				{
 					new Item { Name = string.Empty}
 				};
-				foreach (var fileName in sysFiles)
+				foreach (var fileName in userFiles)
 				{
 					items.Add(new Item { Name = fileName.Replace(".profile", string.Empty), Category = "User Defined Profile" });
 				}
-				foreach (var fileName in userFiles)
+				foreach (var fileName in sysFiles)
 				{
 					items.Add(new Item { Name = fileName.Replace(".profile", string.Empty), Category = "System Defined Profile" });
 				}
@@ -724,12 +724,12 @@ namespace EABPMNVisioImporter.Model
 										}
 										else if (validateRelation.Contains("DEPENDSON(5,Swimlane List"))
 										{
-											string isditchOrphase = getShapeProperty("User.msvSDContainerMargin.Value", subshape);
+											string containerMargin = getShapeProperty("User.msvSDContainerMargin.Value", subshape);
 											// The container name is everything before the first
 											// "!" in the margin cell. If that cell has no "!",
 											// Substring throws, the catch for this shape runs, and
 											// the shape is skipped.
-											parent_Name = isditchOrphase.Substring(0, isditchOrphase.IndexOf("!"));
+											parent_Name = containerMargin.Substring(0, containerMargin.IndexOf("!"));
 											haveparent = true;
 										}
 										else if (inX.Formula.Contains("PNTX(LOCTOPAR(PNT("))
@@ -2738,7 +2738,7 @@ namespace EABPMNVisioImporter.Model
 			resources.ApplyResources(this.chkWriteLog, "chkWriteLog");
 			this.chkWriteLog.Name = "chkWriteLog";
 			this.chkWriteLog.UseVisualStyleBackColor = true;
-			this.chkWriteLog.CheckedChanged += new System.EventHandler(this.checkBox2_CheckedChanged);
+			this.chkWriteLog.CheckedChanged += new System.EventHandler(this.chkWriteLog_CheckedChanged);
 			// btnBrowse
 			resources.ApplyResources(this.btnBrowse, "btnBrowse");
 			this.btnBrowse.Name = "btnBrowse";

@@ -497,17 +497,17 @@ namespace EABPMNVisioImporter.Model
                             try
                             {
                                 // Get the list node (Profile) so we can easily work with it's properties
-                                XmlAttribute profileType2 = titleToUpdate.Attributes["type"];
-                                XmlAttribute profileName2 = titleToUpdate.Attributes["name"];
-                                if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG && profileType2 != null)
+                                XmlAttribute typeAttribute = titleToUpdate.Attributes["type"];
+                                XmlAttribute nameAttribute = titleToUpdate.Attributes["name"];
+                                if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG && typeAttribute != null)
                                 {
                                     // Converting Type attribute value to User Defined to avoid problems when loading profile manager.
-                                    profileType2.Value = "2";
+                                    typeAttribute.Value = "2";
                                 }
-                                if (profileName2 != null)
+                                if (nameAttribute != null)
                                 {
                                     // Update Name attribute value
-                                    profileName2.Value = saveprofileName;
+                                    nameAttribute.Value = saveprofileName;
                                 }
 
                                 // The copy always goes to the user folder, whatever folder the
