@@ -1042,7 +1042,7 @@ namespace EABPMNVisioImporter.Common
                     // columnList receives the distinct page names that have at least one listed
                     // shape. It feeds the diagram picker, so pages with no mapped shapes never
                     // appear there.
-                    columnList = UniqueProperties.AsEnumerable().Select(row => (string)row.Field<string>(PageName)).Distinct().ToList();
+                    columnList = UniqueProperties.AsEnumerable().Select(row => row.Field<string>(PageName)).Distinct().ToList();
                     // The document and Visio are closed here on success and the application field is
                     // released and cleared, but the document field and the temporary folder are kept.
                     // Only the failure path calls ReleaseCOM.
@@ -1141,8 +1141,7 @@ namespace EABPMNVisioImporter.Common
 
             foreach (var node in _nodeList)
             {
-                bool isChecked = node.IsSelected;
-                checkedListBox.Items.Add(node.Title, isChecked);
+                checkedListBox.Items.Add(node.Title, node.IsSelected);
             }
 
             int itemHeight = checkedListBox.ItemHeight;
@@ -1253,8 +1252,7 @@ namespace EABPMNVisioImporter.Common
             }
             // This relies on Node.ToString for the displayed text. The list is appended to without
             // being cleared, so repeated calls add duplicates.
-            string combinedText = string.Join(", ", _nodeList.Select(node => node.ToString()));
-            textBox.Text = combinedText;
+            textBox.Text = string.Join(", ", _nodeList.Select(node => node.ToString()));
         }
 
     }

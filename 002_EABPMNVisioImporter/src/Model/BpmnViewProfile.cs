@@ -199,16 +199,16 @@ namespace EABPMNVisioImporter.Model
                 // first match is updated. Mappings that match no shape are ignored.
                 foreach (var sValue in eleType.Read(profxml).Select(doc => doc).ToList())
                 {
-                    var propname = ((ElementType)(sValue)).PropertyName;
+                    var propname = sValue.PropertyName;
                     if (gb.ShapesList != null)
                     {
                         var shapes = (from objrow in gb.ShapesList.AsEnumerable()
-                                      where (objrow.Name == propname && objrow.PageName == ((ElementType)(sValue)).PageName)
+                                      where (objrow.Name == propname && objrow.PageName == sValue.PageName)
                                       select objrow).FirstOrDefault();
                         if (shapes != null)
                         {
-                            shapes.ShapeDefaultElementtype = ((ElementType)(sValue)).ElementType1;
-                            shapes.ShapeDefaultStereotype = ((ElementType)(sValue)).Streotype;
+                            shapes.ShapeDefaultElementtype = sValue.ElementType1;
+                            shapes.ShapeDefaultStereotype = sValue.Streotype;
                         }
                     }
                 }

@@ -315,11 +315,9 @@ namespace EABPMNVisioImporter.Model
                 this.gb.UpdatedShapesList = new List<Globals.VisioShape>();
                 if (!string.IsNullOrEmpty(diagname))
                 {
-                    Globals globals = this.gb;
                     // The saved page list is a comma-separated string; each name is trimmed so
                     // that "Page-1, Page-2" matches the titles "Page-1" and "Page-2".
-                    List<string> selectedItems = (diagname.Contains(",") ? diagname.Split(',').Select((string item) => item.Trim()).ToList() : new List<string> { diagname });
-                    globals.selectedItems = selectedItems;
+                    this.gb.selectedItems = (diagname.Contains(",") ? diagname.Split(',').Select((string item) => item.Trim()).ToList() : new List<string> { diagname });
                 }
                 else
                 {
@@ -449,9 +447,7 @@ namespace EABPMNVisioImporter.Model
                 this.gb.UpdatedShapesList = new List<Globals.VisioShape>();
                 if (!string.IsNullOrEmpty(diagname))
                 {
-                    Globals globals = this.gb;
-                    List<string> selectedItems = (diagname.Contains(",") ? diagname.Split(',').Select((string item) => item.Trim()).ToList() : new List<string> { diagname });
-                    globals.selectedItems = selectedItems;
+                    this.gb.selectedItems = (diagname.Contains(",") ? diagname.Split(',').Select((string item) => item.Trim()).ToList() : new List<string> { diagname });
                 }
                 else
                 {
@@ -892,10 +888,9 @@ namespace EABPMNVisioImporter.Model
         private void MultiSelectCombo_TextChanged(object sender, EventArgs e)
         {
             // The "All" node is excluded by title, so selectedItems holds real page names only.
-            List < string> selectedItems = (from n in this._nodeList
+            this.gb.selectedItems = (from n in this._nodeList
                                             where n.IsSelected && n.Title != "All"
                                             select n.Title).ToList();
-            this.gb.selectedItems = selectedItems;
             this.SetText();
             // Save stays disabled unless at least one page is selected.
             this.btnSave.Enabled = false;

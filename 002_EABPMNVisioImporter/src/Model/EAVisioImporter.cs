@@ -247,8 +247,7 @@ namespace EABPMNVisioImporter.Model
 							}
 							else
 							{
-								var formattedConcatenatedString = string.Join(",", result.Select(p => p.ToString()));
-								MultiSelectCombo.Text = formattedConcatenatedString;
+								MultiSelectCombo.Text = string.Join(",", result.Select(p => p.ToString()));
 							}
 
 							if (part.SkipUnmappedObject != null)
@@ -503,8 +502,7 @@ namespace EABPMNVisioImporter.Model
 					dt.Columns.Add(gb.PageName);
 					gb.ShapesList = new List<VisioShape>();
 					// The "All" entry is only a UI helper and is never treated as a page name.
-					var _selectedItems = _nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
-					gb.selectedItems = _selectedItems;
+					gb.selectedItems = _nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
 
 					// Pages are processed in the document's own order, not in the order they were
 					// selected.
@@ -2548,8 +2546,7 @@ namespace EABPMNVisioImporter.Model
 			{
 				// Creates a package with the entered name under the root, and inside it a package
 				// named after the drawing file without its extension.
-				EA.Package _newPackage = Session.RootPackage.Packages.AddNew(txtPackName.Text, "Package");
-				EA.Package package = (EA.Package)_newPackage;
+				EA.Package package = Session.RootPackage.Packages.AddNew(txtPackName.Text, "Package");
 				var packageGUID = package.PackageGUID;
 				package.Update();
 				Session.DocPackage = (EA.Package)package.Packages.AddNew(Path.GetFileNameWithoutExtension(FileName), "Package");
