@@ -604,7 +604,7 @@ namespace EABPMNVisioImporter
             }
             if (!hasDiagAlready)
             {
-                pageSheet.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", 0);
+                pageSheet.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", (short)VisRowTags.visTagDefault);
                 pageSheet.CellsU["Prop.EAGUID.Label"].FormulaU = "\"EA GUID\"";
                 // GUARD stops Visio from recalculating or replacing the stored GUID formula.
                 pageSheet.CellsU["Prop.EAGUID"].FormulaU = "=GUARD(\"" + diagGuid + "\")";
@@ -655,7 +655,7 @@ namespace EABPMNVisioImporter
             }
             if (!hasShapeAlready)
             {
-                foundShape.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", 0);
+                foundShape.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", (short)VisRowTags.visTagDefault);
                 foundShape.CellsU["Prop.EAGUID.Label"].FormulaU = "\"EA GUID\"";
                 foundShape.CellsU["Prop.EAGUID"].FormulaU = "=GUARD(\"" + shapeGuid + "\")";
             }
@@ -931,7 +931,7 @@ namespace EABPMNVisioImporter
 
             if (!HasShapeDataProperty(shape))
             {
-                shape.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", 0);
+                shape.AddNamedRow((short)VisSectionIndices.visSectionProp, "EAGUID", (short)VisRowTags.visTagDefault);
                 shape.CellsU["Prop.EAGUID.Label"].FormulaU = "\"EA GUID\"";
             }
 
