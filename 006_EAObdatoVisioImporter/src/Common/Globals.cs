@@ -1058,15 +1058,15 @@ namespace EAObdatoVisioImporter.Common
                 tempELementTypeDataTable1.Columns.Add(OriginalShapeName);
                 tempELementTypeDataTable1.Columns.Add(PageName);
 
-                foreach (VisioShape removeCSDF in UpdatedShapesList)
+                foreach (VisioShape shape in UpdatedShapesList)
                 {
                     DataRow dr = tempELementTypeDataTable1.NewRow();
-                    dr[ObjectType] = removeCSDF.ShapeDefaultElementtype;
-                    dr[Stereotype] = removeCSDF.ShapeDefaultStereotype;
-                    dr[OriginalShapeName] = removeCSDF.ShapeOriginalName;
-                    dr[ShapeName] = removeCSDF.Name;
-                    dr[ShapeText] = removeCSDF.ShapeText;
-                    dr[PageName] = removeCSDF.PageName;
+                    dr[ObjectType] = shape.ShapeDefaultElementtype;
+                    dr[Stereotype] = shape.ShapeDefaultStereotype;
+                    dr[OriginalShapeName] = shape.ShapeOriginalName;
+                    dr[ShapeName] = shape.Name;
+                    dr[ShapeText] = shape.ShapeText;
+                    dr[PageName] = shape.PageName;
                     tempELementTypeDataTable1.Rows.Add(dr);
                 }
 

@@ -676,7 +676,7 @@ namespace EAObdatoVisioImporter.Common
         }
 
 
-        EA.Element BpmnCreateElement(DataRow ele, int overallCount, EA.Package PackName, string DiagName, EA.Diagram eADiagram, string unMappedText, string unMappedType, string unMappedStereo, Microsoft.Office.Interop.Visio.Colors documentColours, int sequence)
+        EA.Element BpmnCreateElement(DataRow ele, int overallCount, EA.Package package, string DiagName, EA.Diagram eADiagram, string unMappedText, string unMappedType, string unMappedStereo, Microsoft.Office.Interop.Visio.Colors documentColours, int sequence)
         {
             try
             {
@@ -764,7 +764,7 @@ namespace EAObdatoVisioImporter.Common
                     {
                         newElement = parentNewElement != null
                             ? parentNewElement.EmbeddedElements.AddNew(name, type)
-                            : PackName.Elements.AddNew(name, type);
+                            : package.Elements.AddNew(name, type);
                         ErrorLogs.ImportLog("New Element Created: " + name + " (" + type + ")");
                     }
                     newElement.Name = string.IsNullOrEmpty(name) ? string.Empty : name;

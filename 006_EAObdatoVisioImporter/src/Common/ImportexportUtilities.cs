@@ -160,11 +160,11 @@ namespace EAObdatoVisioImporter.Common
         /// </summary>
         public List<Profile> Read(string xml)
         {
-            List<Profile> elementTypes = new List<Profile>();
+            List<Profile> profiles = new List<Profile>();
 
             var element = XElement.Parse(xml);
 
-            elementTypes.Add(new Profile
+            profiles.Add(new Profile
             {
                 Name = element.Attribute("name") != null ? element.Attribute("name").Value : string.Empty,
                 Description = element.Attribute("description") != null ? element.Attribute("description").Value : string.Empty,
@@ -178,7 +178,7 @@ namespace EAObdatoVisioImporter.Common
                 SkipUnmappedObject = element.Attribute("SkipUnmappedObject") != null ? element.Attribute("SkipUnmappedObject").Value : "false",
                 ShowUnmappedObject = element.Attribute("ShowUnmappedObject") != null ? element.Attribute("ShowUnmappedObject").Value : "false"
             });
-            return elementTypes;
+            return profiles;
         }
     }
 

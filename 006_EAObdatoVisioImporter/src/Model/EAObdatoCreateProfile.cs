@@ -165,7 +165,7 @@ namespace EAObdatoVisioImporter.Model
             string profileType = selectedRow[2].ToString(); // Type
             bool chkshowUnmappedObjectsIsChecked = false;
             bool chkGroupByIsChecked = false;
-            string profxml = string.Empty;
+            string diagramList = string.Empty;
             string UserProfilepath = Path.Combine(Session.VisioProfileDirPath, name + Session.ProfileFileExtension);
             string SystemProfilepath = Path.Combine(Session.UVisioProfileDirPath, name + Session.ProfileFileExtension);
             if (File.Exists(UserProfilepath) || File.Exists(SystemProfilepath))
@@ -184,7 +184,7 @@ namespace EAObdatoVisioImporter.Model
                         Session.FileName = prof.DocumentPath;
                         Session.ProfileName = prof.Name;
                         Session.ProfileDescription = prof.Description;
-                        profxml = prof.Diagrams;
+                        diagramList = prof.Diagrams;
 
                         // In view mode a profile whose sample document no longer exists cannot be
                         // shown, so the form closes. Edit mode only warns and continues.
@@ -234,7 +234,7 @@ namespace EAObdatoVisioImporter.Model
                 this.txtProfileName.Text = Session.ProfileName;
                 this.txtFileName.Text = Session.FileName;
                 textbox.Text = profileType;
-                this.LoadEditprofileGridView(this.gb.ProfileXML, chkshowUnmappedObjectsIsChecked, chkGroupByIsChecked, name, true, profxml);
+                this.LoadEditprofileGridView(this.gb.ProfileXML, chkshowUnmappedObjectsIsChecked, chkGroupByIsChecked, name, true, diagramList);
             }
         }
 
@@ -250,7 +250,7 @@ namespace EAObdatoVisioImporter.Model
                     DataGridViewRow row = this.ProfileManagerGridView.SelectedRows[0];
                     string name = row.Cells[0].Value.ToString(); // Name
                     string profileType = row.Cells[2].Value.ToString(); // ProfileType
-                    string profxml = string.Empty;
+                    string diagramList = string.Empty;
                     // System-defined profiles are refused before any field is enabled or the
                     // profile is loaded.
                     if (profileType == Globals.PROFILE_TYPE_SYSTEM_DEFINED_DG)
@@ -282,7 +282,7 @@ namespace EAObdatoVisioImporter.Model
                             Session.ProfileDescription = prof.Description;
                             this.chkskipUnmappedObjects.Checked = Convert.ToBoolean(prof.SkipUnmappedObject);
                             this.chkshowUnmappedObjects.Checked = Convert.ToBoolean(prof.ShowUnmappedObject);
-                            profxml = prof.Diagrams;
+                            diagramList = prof.Diagrams;
 
                             if (!File.Exists(Session.FileName))
                             {
@@ -302,7 +302,7 @@ namespace EAObdatoVisioImporter.Model
                     this.gb.FinalElementTypeDataTable = this.gb.FinalElementDtColumns();
 
                     // Load GridView
-                    this.LoadEditprofileGridView(this.gb.ProfileXML, name, false, profxml);
+                    this.LoadEditprofileGridView(this.gb.ProfileXML, name, false, diagramList);
                 }
                 else
                 {
@@ -866,7 +866,7 @@ namespace EAObdatoVisioImporter.Model
 
                 this.defaultPropertiesGridView.Columns.Add(colShapeName);
 
-                DataGridViewTextBoxColumn TextBox = new DataGridViewTextBoxColumn
+                DataGridViewTextBoxColumn colShapeText = new DataGridViewTextBoxColumn
                 {
                     HeaderText = this.gb.ShapeText,
                     DataPropertyName = "Name",
@@ -874,7 +874,7 @@ namespace EAObdatoVisioImporter.Model
                     AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill,
                 };
 
-                this.defaultPropertiesGridView.Columns.Add(TextBox);
+                this.defaultPropertiesGridView.Columns.Add(colShapeText);
 
                 DataGridViewComboBoxColumn lastColumn = new DataGridViewComboBoxColumn()
                 {
@@ -885,14 +885,14 @@ namespace EAObdatoVisioImporter.Model
                 };
                 this.defaultPropertiesGridView.Columns.Add(lastColumn);
 
-                DataGridViewTextBoxColumn colParent = new DataGridViewTextBoxColumn
+                DataGridViewTextBoxColumn colPageName = new DataGridViewTextBoxColumn
                 {
                     HeaderText = this.gb.PageName,
                     DataPropertyName = "PageName",
                     ReadOnly = true,
                     AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill,
                 };
-                this.defaultPropertiesGridView.Columns.Add(colParent);
+                this.defaultPropertiesGridView.Columns.Add(colPageName);
 
                 this.defaultPropertiesGridView.DataSource = this.gb.UpdatedShapesList;
                 // Hides the "Name" column, the third one added above.

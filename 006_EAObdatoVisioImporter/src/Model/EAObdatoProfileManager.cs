@@ -91,10 +91,10 @@ namespace EAObdatoVisioImporter.Model
         {
             try
             {
-                //Get the system define Profile path 
-                string systemProfilepath = VisioProfileDirPath;
-
                 //Get the user define Profile path 
+                string userProfilePath = VisioProfileDirPath;
+
+                //Get the system define Profile path 
                 string sessionUVisioProfileDirPath = UVisioProfileDirPath;
 
                 // Both arrays start empty, so a missing folder just adds no rows instead of
@@ -104,24 +104,23 @@ namespace EAObdatoVisioImporter.Model
 
                 if (Directory.Exists(UVisioProfileDirPath))
                 {
-                    // Unlike the system folder, this list is read into sProfilePath, which is
-                    // later tagged as system defined. Only the names are crossed; the
-                    // folder-to-type pairing stays consistent.
+                    // This list is read into sProfilePath, which is later tagged as system
+                    // defined.
                     var files = (from f in new DirectoryInfo(sessionUVisioProfileDirPath).GetFiles()
                                  orderby f.CreationTime descending
                                  select f).ToArray();
                     sProfilePath = files;
                 }
 
-                //Check System define Profile path exist or not
+                //Check user define Profile path exist or not
                 if (Directory.Exists(VisioProfileDirPath))
                 {
-                    //Get the system define Profile path files
-                    var sfiles = (from f in new DirectoryInfo(systemProfilepath).GetFiles()
+                    //Get the user define Profile path files
+                    var ufiles = (from f in new DirectoryInfo(userProfilePath).GetFiles()
                                   orderby f.CreationTime descending
                                   select f).ToArray();
                     
-                    uProfilePath = sfiles;
+                    uProfilePath = ufiles;
                 }
                 string filepath = string.Empty;
 

@@ -98,13 +98,13 @@ namespace EAObdatoVisioImporter.Model
             // dropped.
             _nodeList = new ObservableCollection<Node>();
 
-            OpenFileDialog diag11 = new OpenFileDialog();
-            diag11.Title = "Open Visio Document";
-            diag11.Filter = "Visio Drawing Files (*.vsdx;*.vsd;)|*.vsdx;*.vsd";
-            if (diag11.ShowDialog() == DialogResult.OK)
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Title = "Open Visio Document";
+            openFileDialog.Filter = "Visio Drawing Files (*.vsdx;*.vsd;)|*.vsdx;*.vsd";
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-                txtFileName.Text = diag11.FileName;
+                txtFileName.Text = openFileDialog.FileName;
                 Session.FileName = txtFileName.Text;
                 MultiSelectCombo.Text = string.Empty;
                 ddlProfile.Text = string.Empty;
@@ -241,7 +241,7 @@ namespace EAObdatoVisioImporter.Model
                         gb.Doc.Saved = true;
                         gb.Doc.Close();
                     }
-                    catch (Exception doc) { ErrorLogs.LogException(doc); }
+                    catch (Exception ex) { ErrorLogs.LogException(ex); }
                     finally
                     {
                         if (Marshal.IsComObject(gb.Doc)) Marshal.ReleaseComObject(gb.Doc);
@@ -641,7 +641,7 @@ namespace EAObdatoVisioImporter.Model
                             string noteText = string.Empty;
                             string Hyperlinks = string.Empty;
                             bool haveParent = false;
-                            string hypeLink = string.Empty;
+                            string parentShapeName = string.Empty;
                             // Get the master name for the shape
                             shapeMasterName = gb.GetVisioShapeType(shape);
                             shapeText = shape.Text;
@@ -666,25 +666,25 @@ namespace EAObdatoVisioImporter.Model
                             // shape gets a key. This key links its element, tag and diagram-object
                             // rows.
                             var shapeGUID = shape.UniqueID[(short)VisUniqueIDArgs.visGetOrMakeGUID];
-                            Shape XMLNode = object.ReferenceEquals(shape, null) ? null : shape as Shape;
-                            ProcessShapeType shapeCheckList = gb.GetProcessShapeType(XMLNode, page);
+                            Shape visioShape = object.ReferenceEquals(shape, null) ? null : shape as Shape;
+                            ProcessShapeType shapeCheckList = gb.GetProcessShapeType(visioShape, page);
                             // Each shape is classed once. Elements and connectors take separate
                             // branches, and any other class is ignored.
                             if (shapeCheckList == ProcessShapeType.StElement)
                             {
                                 ErrorLogs.ImportLog("Element Found: " + shape.Name + " in Page: " + page.Name);
 
-                                string shapeType = gb.GetVisioShapeType(XMLNode);
+                                string shapeType = gb.GetVisioShapeType(visioShape);
                                 string eAElementType = string.Empty;
                                 string sterotypeName = string.Empty;
 
-                                string originalShapeName = gb.GetName(XMLNode);
-                                if (XMLNode.Master != null)
+                                string originalShapeName = gb.GetName(visioShape);
+                                if (visioShape.Master != null)
                                 {
                                     // For these three masters, the category stored in
                                     // User.msvShapeCategories replaces the name, so the shape is
                                     // typed by its category. The surrounding quotes are removed.
-                                    if (XMLNode.Master.Name == "Task" || XMLNode.Master.Name == "activity" || XMLNode.Master.Name == "Sub Process")
+                                    if (visioShape.Master.Name == "Task" || visioShape.Master.Name == "activity" || visioShape.Master.Name == "Sub Process")
                                     {
                                         originalShapeName = Globals.getShapeProperty("User.msvShapeCategories", shape).Replace("\"", string.Empty).Trim();
                                     }
@@ -693,11 +693,11 @@ namespace EAObdatoVisioImporter.Model
 
                                 gb.ShapesList.Add(new VisioShape
                                 {
-                                    ShapeText = XMLNode.Text,
+                                    ShapeText = visioShape.Text,
                                     ShapeDefaultElementtype = eAElementType,
                                     ShapeDefaultStereotype = sterotypeName,
-                                    Name = XMLNode.Name,
-                                    Shape = XMLNode,
+                                    Name = visioShape.Name,
+                                    Shape = visioShape,
                                     ShapeOriginalName = originalShapeName,
                                     PageName = page.Name
                                 });
@@ -706,8 +706,8 @@ namespace EAObdatoVisioImporter.Model
                                 // gets no element row.
                                 DataRow gridrow = dt.NewRow();
                                 gridrow[gb.OriginalShapeName] = originalShapeName;
-                                gridrow[gb.ShapeName] = XMLNode.Name;
-                                gridrow[gb.ShapeText] = XMLNode.Text;
+                                gridrow[gb.ShapeName] = visioShape.Name;
+                                gridrow[gb.ShapeText] = visioShape.Text;
                                 gridrow[gb.ObjectType] = eAElementType;
                                 gridrow[gb.Stereotype] = sterotypeName;
                                 gridrow[gb.ChangeProperty] = sterotypeName;
@@ -738,7 +738,7 @@ namespace EAObdatoVisioImporter.Model
                                         noteText = shape.Text.Replace("\n", "\r\n");
                                     }
                                 }
-                                string relationShips = Globals.getShapeProperty("Relationships", XMLNode);
+                                string relationShips = Globals.getShapeProperty("Relationships", visioShape);
                                 // Group shapes get no parent. Grouping is carried by the Boundary
                                 // element type instead.
                                 if (!relationShips.Contains("Group"))
@@ -749,7 +749,7 @@ namespace EAObdatoVisioImporter.Model
                                         Shape parentShape = ResolveParentShape(shape, shape.ContainingPage.Shapes);
                                         if (parentShape != null)
                                         {
-                                            hypeLink = parentShape.Name;
+                                            parentShapeName = parentShape.Name;
                                             haveParent = true;
                                         }
                                     }
@@ -787,13 +787,13 @@ namespace EAObdatoVisioImporter.Model
                                                             // Cut the name off at the first parenthesis
                                                             beforeLastDot = beforeLastDot.Substring(0, lastParenIndex);
                                                         }
-                                                        hypeLink = beforeLastDot.Trim() + "." + lastPartWithSuffix;
+                                                        parentShapeName = beforeLastDot.Trim() + "." + lastPartWithSuffix;
                                                     }
                                                     else
                                                     {
                                                         // Without a dot the name is cut at its first "(".
                                                         // For example, "Lane (2)" becomes "Lane".
-                                                        hypeLink = fullPath.Split('(')[0].Trim();
+                                                        parentShapeName = fullPath.Split('(')[0].Trim();
                                                     }
                                                     haveParent = true;
                                                     break; // Exit after finding the required parent
@@ -807,7 +807,7 @@ namespace EAObdatoVisioImporter.Model
                                         Shape parentShape = ResolveParentShape(shape, shape.ContainingPage.Shapes);
                                         if (parentShape != null)
                                         {
-                                            hypeLink = parentShape.Name;
+                                            parentShapeName = parentShape.Name;
                                             haveParent = true;
                                         }
                                     }
@@ -853,7 +853,7 @@ namespace EAObdatoVisioImporter.Model
                                 DataRow row = gb.elementTable.NewRow();
                                 row["MasterName"] = shapeType;
                                 row["originalShapeName"] = originalShapeName;
-                                row["ShapeName"] = XMLNode.Name;
+                                row["ShapeName"] = visioShape.Name;
                                 row["Name"] = shapeText;
                                 row["Type"] = eAElementType;
                                 // The stereotype always carries the BPMN2.0 profile prefix. An
@@ -862,7 +862,7 @@ namespace EAObdatoVisioImporter.Model
                                 row["Note"] = noteText;
                                 row["PageName"] = page.Name;
                                 row["uniqueGuid"] = shapeGUID;
-                                row["parentName"] = hypeLink;
+                                row["parentName"] = parentShapeName;
                                 // This value is stored in a string column, so it reads back as
                                 // "True" or "False".
                                 row["haveParent"] = haveParent;
@@ -2455,7 +2455,7 @@ namespace EAObdatoVisioImporter.Model
                 if (ddlProfile.SelectedItem != null)
                 {
                     Session.ProfileName = ddlProfile.SelectedItem.ToString();
-                    var rootPath = string.Empty;
+                    var diagramList = string.Empty;
                     // The profile file is looked for in both profile folders. The page list is
                     // enabled only when a file is also chosen.
                     if (File.Exists(Session.VisioProfileDirPath + (Session.ProfileName + Session.ProfileFileExtension)) ||
@@ -2472,12 +2472,12 @@ namespace EAObdatoVisioImporter.Model
                             var profileObj = new Profile();
                             var profileObjFirst = profileObj.Read(gb.ProfileXML).Select(pro => pro).FirstOrDefault();
                             profile_file_name = profileObjFirst.DocumentPath;
-                            rootPath = profileObjFirst.Diagrams;
-                            if (!string.IsNullOrEmpty(rootPath))
+                            diagramList = profileObjFirst.Diagrams;
+                            if (!string.IsNullOrEmpty(diagramList))
                             {
                                 // The profile lists its pages comma-separated. For example,
                                 // "Page-1, Page-3" becomes ["Page-1", "Page-3"].
-                                gb.selectedItems = rootPath.Contains(",") ? rootPath.Split(',').Select(item => item.Trim()).ToList() : new List<string> { rootPath };
+                                gb.selectedItems = diagramList.Contains(",") ? diagramList.Split(',').Select(item => item.Trim()).ToList() : new List<string> { diagramList };
                             }
                             else
                             {
@@ -2590,13 +2590,13 @@ namespace EAObdatoVisioImporter.Model
                 // It is restored only if that profile still exists.
                 var prevSelection = ddlProfile.SelectedItem?.ToString();
                 ddlProfile.Items.Clear();
-                string userVisioProfileDir = Session.UVisioProfileDirPath;
+                string uVisioProfileDir = Session.UVisioProfileDirPath;
                 string VisioProfileDir = Session.VisioProfileDirPath;
                 string[] uvisioProfileFiles = Array.Empty<string>();
                 string[] visioProfileFiles = Array.Empty<string>();
                 if (Directory.Exists(Session.UVisioProfileDirPath))
                 {
-                    uvisioProfileFiles = Directory.GetFiles(userVisioProfileDir).Select(System.IO.Path.GetFileName).ToArray();
+                    uvisioProfileFiles = Directory.GetFiles(uVisioProfileDir).Select(System.IO.Path.GetFileName).ToArray();
                 }
                 if (Directory.Exists(Session.VisioProfileDirPath))
                 {
