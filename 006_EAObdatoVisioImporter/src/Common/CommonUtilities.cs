@@ -35,8 +35,7 @@ namespace EAObdatoVisioImporter.Common
 
             // The ampersand must be replaced first, or the "&" inside the entities added later
             // would be escaped again. Null gives an empty string.
-            string current = data.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;");
-            return current;
+            return data.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&apos;");
         }
 
         /// <summary>

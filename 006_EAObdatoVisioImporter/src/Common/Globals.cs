@@ -578,8 +578,7 @@ namespace EAObdatoVisioImporter.Common
             // Populate items
             foreach (var node in _nodeList)
             {
-                bool isChecked = node.IsSelected;
-                checkedListBox.Items.Add(node.Title, isChecked);
+                checkedListBox.Items.Add(node.Title, node.IsSelected);
             }
 
             int itemHeight = checkedListBox.ItemHeight;
@@ -965,8 +964,7 @@ namespace EAObdatoVisioImporter.Common
             }
 
             // Initialize the TextBox with all selected items
-            string allSelectedItems = string.Join(", ", _nodeList.Select(node => node.ToString()));
-            textBox.Text = allSelectedItems;
+            textBox.Text = string.Join(", ", _nodeList.Select(node => node.ToString()));
 
         }
 

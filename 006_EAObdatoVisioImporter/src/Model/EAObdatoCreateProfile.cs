@@ -813,8 +813,7 @@ namespace EAObdatoVisioImporter.Model
         private void MultiSelectCombo_TextChanged(object sender, EventArgs e)
         {
             // The "All" entry is left out, so only real page names drive the filter.
-            List<string> Items = this._nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
-            this.gb.selectedItems = Items;
+            this.gb.selectedItems = this._nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
             this.SetText();
 
             // Save stays disabled until at least one page is selected.

@@ -570,8 +570,7 @@ namespace EAObdatoVisioImporter.Model
                 dt.Columns.Add(gb.PageName);
                 gb.ShapesList = new List<VisioShape>();
                 // The "All" pseudo-entry only drives the check list and is never a page name.
-                List<string> pageNames = _nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
-                gb.selectedItems = pageNames;
+                gb.selectedItems = _nodeList.Where(n => n.IsSelected && n.Title != "All").Select(n => n.Title).ToList();
                 ErrorLogs.ImportLog($"Selected Pages Count: {gb.selectedItems.Count}");
 
                 // Pages are matched by display name. A page renamed after the list was filled will
@@ -666,7 +665,7 @@ namespace EAObdatoVisioImporter.Model
                             // shape gets a key. This key links its element, tag and diagram-object
                             // rows.
                             var shapeGUID = shape.UniqueID[(short)VisUniqueIDArgs.visGetOrMakeGUID];
-                            Shape visioShape = object.ReferenceEquals(shape, null) ? null : shape as Shape;
+                            Shape visioShape = object.ReferenceEquals(shape, null) ? null : shape;
                             ProcessShapeType shapeCheckList = gb.GetProcessShapeType(visioShape, page);
                             // Each shape is classed once. Elements and connectors take separate
                             // branches, and any other class is ignored.
@@ -2314,8 +2313,7 @@ namespace EAObdatoVisioImporter.Model
         {
             // Converts a Visio position in internal units (inches) to diagram units at 120 per
             // inch, truncating toward zero. For example, 2.5 becomes 300 and 0.999 becomes 119.
-            int conversion = (int)(visioDiagramPos * 120);
-            return conversion;
+            return (int)(visioDiagramPos * 120);
         }
 
         private int TranslatePointY(double visioDiagramPos)
@@ -2324,8 +2322,7 @@ namespace EAObdatoVisioImporter.Model
             // negative. It depends on Session.PageHeight having been set for the page that owns
             // the point. For example, on an 11-inch page, y = 8 gives -(11 - 8) * 120 = -360, and
             // y = 11 gives 0.
-            int conversion = (int)(-(Session.PageHeight - visioDiagramPos) * 120);
-            return conversion;
+            return (int)(-(Session.PageHeight - visioDiagramPos) * 120);
         }
 
         /// <summary>
@@ -2513,8 +2510,7 @@ namespace EAObdatoVisioImporter.Model
                             }
                             else
                             {
-                                string joinedString = string.Join(",", selectedItems.Select(p => p.ToString()));
-                                MultiSelectCombo.Text = joinedString;
+                                MultiSelectCombo.Text = string.Join(",", selectedItems.Select(p => p.ToString()));
                             }
                             // The profile can also set the skip option. A missing value leaves the
                             // box unticked, as it was reset above.
