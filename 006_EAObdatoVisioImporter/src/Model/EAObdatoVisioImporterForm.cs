@@ -1149,7 +1149,7 @@ namespace EAObdatoVisioImporter.Model
                 int BColList = (int)shape.Cells["FillForegnd"].ResultIU;
                 int LColList = (int)shape.Cells["LineColor"].ResultIU;
                 int Fillpattern = (int)shape.Cells["FillPattern"].ResultIU;
-                int FColList = (int)shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, 0, (short)VisCellIndices.visCharacterColor].ResultIU;
+                int FColList = (int)shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, (short)VisCellIndices.visCharacterColor].ResultIU;
                 string sColor = string.Empty, sFont = string.Empty;
                 Color col = null;
                 // The fill colour is recorded only when a fill pattern is set. Pure white and pure
@@ -1190,9 +1190,9 @@ namespace EAObdatoVisioImporter.Model
                 if(eAElementType == "Text")
                 {
                     sFont = "font=";
-                    Visio.Cell visiofontName = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, 0, (short)VisCellIndices.visCharacterFont];
-                    Visio.Cell visiofontSize = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, 0, (short)VisCellIndices.visCharacterSize];
-                    Visio.Cell visiofontEffects = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, 0, (short)VisCellIndices.visCharacterStyle];
+                    Visio.Cell visiofontName = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, (short)VisCellIndices.visCharacterFont];
+                    Visio.Cell visiofontSize = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, (short)VisCellIndices.visCharacterSize];
+                    Visio.Cell visiofontEffects = shape.CellsSRC[(short)VisSectionIndices.visSectionCharacter, (short)VisRowIndices.visRowCharacter, (short)VisCellIndices.visCharacterStyle];
 
                     if (visiofontName != null)
                     {
