@@ -37,7 +37,7 @@ namespace EAWIExcel
                     // can be written back first.
                     object[,] valueArray = (object[,])usedRange.get_Value(Microsoft.Office.Interop.Excel.XlRangeValueDataType.xlRangeValueDefault);
 
-                    //#38212 - Proposed Header Row can be empty at times.
+                    //Proposed Header Row can be empty at times.
                     for (int i = 1; i <= worksheet.UsedRange?.Columns.Count; i++)
                     {
                         if (valueArray != null)
@@ -84,7 +84,7 @@ namespace EAWIExcel
                             {
                                 try
                                 {
-                                    //Bug#36249-Autofit is not needed For ID and Status columns
+                                    //Autofit is not needed For ID and Status columns
                                     if (col != 1 && col != CommonUtilities.columnDGuidIndex - 1) { values.EntireColumn.AutoFit(); }
                                     values.EntireColumn.VerticalAlignment = XlVAlign.xlVAlignTop;
                                     values.EntireColumn.HorizontalAlignment = XlHAlign.xlHAlignLeft;

@@ -54,7 +54,7 @@ namespace EAWIExcel
 
                         // Re-linking a pair that was removed earlier cancels the pending removal.
                         // SingleOrDefault throws if the list holds the pair twice, which the
-                        // Contains check at 68 is there to prevent.
+                        // Contains check in the else branch is there to prevent.
                         CommonUtilities.RMatrixMapping connector = RemovedConnectorMap.SingleOrDefault(x => x.Source == xlWorkMatrixSheet.Cells[Target.Cells.Row, 2].Value.ToString() && x.Target == xlWorkMatrixSheet.Cells[2, Target.Cells.Column].Value.ToString());
                         if (connector != null)
                         {
