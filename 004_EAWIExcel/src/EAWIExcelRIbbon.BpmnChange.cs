@@ -74,7 +74,7 @@ namespace EAWIExcel
                                 // get "E" IDs.
                                 if (iCell == 5 && xlBpmnWorksheet.Cells[iRow, 3].Value != null)
                                 {
-                                    Int32 dsbLane = xlBpmnWorksheet.UsedRange.Rows.Count;
+                                    Int32 usedRowCount = xlBpmnWorksheet.UsedRange.Rows.Count;
                                     if (xlBpmnWorksheet.Cells[iRow, 5].Value == "Pool" || xlBpmnWorksheet.Cells[iRow, 5].Value == "Lane")
                                     {
                                         Int32 sublane = 0;
@@ -82,7 +82,7 @@ namespace EAWIExcel
                                         // past the used-range row count. A run counts once because
                                         // a row adds to the count only when its ID differs from
                                         // the row above. Three rows SL100, SL100, SL101 give 2.
-                                        for (Int32 i = 4; i <= dsbLane + 1; i++)
+                                        for (Int32 i = 4; i <= usedRowCount + 1; i++)
                                         {
                                             if (Convert.ToString(xlBpmnWorksheet.Cells[i, 3].Value).StartsWith("SL"))
                                             {
@@ -105,7 +105,7 @@ namespace EAWIExcel
                                     else
                                     {
                                         Int32 elc = 0;
-                                        for (Int32 i = 4; i <= dsbLane + 1; i++)
+                                        for (Int32 i = 4; i <= usedRowCount + 1; i++)
                                         {
                                             if (Convert.ToString(xlBpmnWorksheet.Cells[i, 3].Value).StartsWith("E"))
                                             {

@@ -128,16 +128,16 @@ namespace EAWIExcel
                     {
                         for (var i = 0; i < multiSelectForm.multiSelectedListBox.CheckedItems.Count; ++i)
                         {
-                            var isitemalreadypresent = CommonUtilities.lstNxtAction.Where(x => x.ActionID == xlBpmnWorksheet.Cells[TargetRowcount, 3].Text);
+                            var rowActions = CommonUtilities.lstNxtAction.Where(x => x.ActionID == xlBpmnWorksheet.Cells[TargetRowcount, 3].Text);
                             var newCheckedItem = multiSelectForm.multiSelectedListBox.CheckedItems[i].ToString();
-                            var newvaluebool = isitemalreadypresent.Any(x => x.NextActionID == newCheckedItem);
+                            var isAlreadyPresent = rowActions.Any(x => x.NextActionID == newCheckedItem);
                             // The first checked item reuses the row itself when column 8 is still
                             // empty, writing the ID and "SequenceFlow". Every later new item, and
                             // the first item when column 8 is already filled, goes through
                             // CommonmethodforNewrow.
                             if (i == 0)
                             {
-                                if (!newvaluebool)
+                                if (!isAlreadyPresent)
                                 {
                                     if (string.IsNullOrEmpty(
                                         xlBpmnWorksheet.Cells[TargetRowcount, 8].Value))
@@ -166,7 +166,7 @@ namespace EAWIExcel
                             }
                             else
                             {
-                                if (!newvaluebool) CommonmethodforNewrow(TargetRowcount, i);
+                                if (!isAlreadyPresent) CommonmethodforNewrow(TargetRowcount, i);
                             }
 
                             try

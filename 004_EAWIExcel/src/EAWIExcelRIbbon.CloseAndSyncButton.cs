@@ -217,10 +217,10 @@ namespace EAWIExcel
                     }
                     if (!skpPreview.Checked)
                     {
-                        var diagdet = new PreviewForm(dtUpdatedRequirements, dtConnectorDelete, Session.Package.Name);
-                        diagdet.ShowDialog();
+                        var preview = new PreviewForm(dtUpdatedRequirements, dtConnectorDelete, Session.Package.Name);
+                        preview.ShowDialog();
 
-                        if (diagdet.DialogResult == DialogResult.OK)
+                        if (preview.DialogResult == DialogResult.OK)
                         {
                             syncToEA();
                             SetCursorToDefault();

@@ -32,10 +32,10 @@ namespace EAWIExcel
                 // a name without underscores is matched as a whole.
                 if (CredentialsSheet != null && !string.IsNullOrEmpty(CredentialsSheet.Cells[3, 3].Value))
                 {
-                    string getCredentialSheetName = CredentialsSheet.Cells[3, 3].Value;
-                    var result = sheet.Name.Split('_').LastOrDefault();
+                    string listedIds = CredentialsSheet.Cells[3, 3].Value;
+                    var lastPart = sheet.Name.Split('_').LastOrDefault();
 
-                    if (getCredentialSheetName.Contains(result.ToString()))
+                    if (listedIds.Contains(lastPart.ToString()))
                     {
 
                         // The worksheet events are detached and rebound to this sheet, so change

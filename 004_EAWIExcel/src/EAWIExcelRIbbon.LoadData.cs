@@ -35,8 +35,8 @@ namespace EAWIExcel
                     // This takes the text after the last underscore, or the whole name if there is
                     // none. Contains then does a substring match, so "Plan_HR" matches a cell
                     // holding "HR,IT".
-                    string String1 = worksheet.Name.Split('_').LastOrDefault();
-                    if (credentialValue.Contains(String1.ToString()))
+                    string lastPart = worksheet.Name.Split('_').LastOrDefault();
+                    if (credentialValue.Contains(lastPart.ToString()))
                     {
                         xlBpmnWorksheet = worksheet;
                         LoadBPMNData(true);

@@ -42,18 +42,18 @@ namespace EAWIExcel
                             DataRow[] drListArray = dtRequirements.AsEnumerable()
                                                  .Where(x => x[CommonUtilities.CRGuid].ToString() == data.Source)
                                                  .ToArray();
-                            // inti is the matched row, int2 is the first row of the same source.
+                            // matchIndex is the matched row, firstIndex is the first row of the same source.
                             // The source's own data lives only on its first row, so a later row
                             // can be dropped whole without losing it.
-                            int inti = dtRequirements.Rows.IndexOf(drList);
-                            int int2 = dtRequirements.Rows.IndexOf(drListArray[0]);
+                            int matchIndex = dtRequirements.Rows.IndexOf(drList);
+                            int firstIndex = dtRequirements.Rows.IndexOf(drListArray[0]);
                             // more than 1 from row mapped to that to
-                            if (drListArray.Count() > 1 && inti > int2)
+                            if (drListArray.Count() > 1 && matchIndex > firstIndex)
                             {
                                 // Sheet row is DataTable index + 4; the sheet row goes first while
-                                // inti still points at the right row, then the DataRow is deleted
+                                // matchIndex still points at the right row, then the DataRow is deleted
                                 // and committed so later IndexOf calls agree with the sheet.
-                                xlWorkSheet.Rows[inti + 4, Type.Missing].EntireRow.Delete(Excel.XlDeleteShiftDirection.xlShiftUp);
+                                xlWorkSheet.Rows[matchIndex + 4, Type.Missing].EntireRow.Delete(Excel.XlDeleteShiftDirection.xlShiftUp);
                                 drList.Delete();
                                 dtRequirements.AcceptChanges();
                             }
@@ -157,13 +157,13 @@ namespace EAWIExcel
                                         {
                                             if (connectedEndDataRow != null)
                                             {
-                                                int columndata = dtRequirements.Rows.IndexOf(connectedEndDataRow);
+                                                int connectedEndIndex = dtRequirements.Rows.IndexOf(connectedEndDataRow);
                                                 // Target column i maps to the target's row at sheet
                                                 // column i - columnDGuidIndex + 4, which is table
                                                 // column i - columnDGuidIndex + 2. For example, i =
                                                 // columnDGuidIndex - 2 reads sheet column 2, the
                                                 // first column of the table.
-                                                Excel.Range formulaCell = xlWorkSheet.Cells[columndata + 4, i - CommonUtilities.columnDGuidIndex + 4];
+                                                Excel.Range formulaCell = xlWorkSheet.Cells[connectedEndIndex + 4, i - CommonUtilities.columnDGuidIndex + 4];
                                                 // The <>0 test shows an empty string instead of a 0
                                                 // when the referenced cell is blank.
                                                 xlWorkSheet.Cells[insertRowindex + 5, i + 2].Value = @"=IF(" + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>0," + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
@@ -188,8 +188,8 @@ namespace EAWIExcel
                                         {
                                             if (connectedEndDataRow != null)
                                             {
-                                                int columndata = dtRequirements.Rows.IndexOf(connectedEndDataRow);
-                                                Excel.Range connectedEndDataCell = xlWorkSheet.Cells[columndata + 4, i - CommonUtilities.columnDGuidIndex + 4];
+                                                int connectedEndIndex = dtRequirements.Rows.IndexOf(connectedEndDataRow);
+                                                Excel.Range connectedEndDataCell = xlWorkSheet.Cells[connectedEndIndex + 4, i - CommonUtilities.columnDGuidIndex + 4];
                                                 xlWorkSheet.Cells[insertRowindex + 4, i + 2].Value = @"=IF(" + connectedEndDataCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>0," + connectedEndDataCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
                                                 xlWorkSheet.Cells[insertRowindex + 4, i + 2].Style = Globals.ThisAddIn.Application.ActiveWorkbook.Styles[ CommonUtilities.DGuidShadow];
                                                 xlWorkSheet.Cells[insertRowindex + 4, i + 2].Font.Color = Color.Black;
@@ -207,11 +207,11 @@ namespace EAWIExcel
                             // the target's current position.
                             DataRow connectionSourceSameAsDestSourceRow = connectionSourceRow[0];
                             int intconnectionSourceSameAsDestSourceRow = dtRequirements.Rows.IndexOf(connectionSourceSameAsDestSourceRow);
-                            int ttInt2 = dtRequirements.Rows.IndexOf(connectDelRow);
+                            int pairIndex = dtRequirements.Rows.IndexOf(connectDelRow);
                             DataRow connectedEndDataRow = dtRequirements.Select($"{CommonUtilities.CRGuid} = '{data.Target}'").FirstOrDefault();
                             // The pair is on a later row of a multi-row source, so the source
                             // cells are rewritten as formulas pointing to the source's first row.
-                            if (connectionSourceRow.Length > 1 && intconnectionSourceSameAsDestSourceRow != ttInt2)
+                            if (connectionSourceRow.Length > 1 && intconnectionSourceSameAsDestSourceRow != pairIndex)
                             {
                                 if (connectedEndDataRow != null)
                                 {
@@ -224,22 +224,22 @@ namespace EAWIExcel
                                             if (dtRequirements.Columns[i].ColumnName == CommonUtilities.CStatus)
                                             {
                                                 // This clears validation on the row below the first
-                                                // row, not on ttInt2; when ttInt2 is a later row,
-                                                // the two are the same only if ttInt2 is the second
+                                                // row, not on pairIndex; when pairIndex is a later row,
+                                                // the two are the same only if pairIndex is the second
                                                 // row.
                                                 xlWorkSheet.Cells[intconnectionSourceSameAsDestSourceRow + 5, i + 2].Validation.Delete();
                                             }
-                                            xlWorkSheet.Cells[ttInt2 + 4, i + 2].Font.Color = Color.Gray;
-                                            xlWorkSheet.Cells[ttInt2 + 4, i + 2] = @"=IF(" + cell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>""""," + cell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
+                                            xlWorkSheet.Cells[pairIndex + 4, i + 2].Font.Color = Color.Gray;
+                                            xlWorkSheet.Cells[pairIndex + 4, i + 2] = @"=IF(" + cell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>""""," + cell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
                                             connectDelRow[i] = connectionSourceSameAsDestSourceRow[i];
                                         }
                                         else
                                         {
-                                            int columndata = dtRequirements.Rows.IndexOf(connectedEndDataRow);
-                                            Excel.Range formulaCell = xlWorkSheet.Cells[columndata + 4, i - CommonUtilities.columnDGuidIndex + 4];
-                                            xlWorkSheet.Cells[ttInt2 + 4, i + 2].Value = @"=IF(" + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>0," + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
-                                            xlWorkSheet.Cells[ttInt2 + 4, i + 2].Style = Globals.ThisAddIn.Application.ActiveWorkbook.Styles[ CommonUtilities.DGuidShadow];
-                                            xlWorkSheet.Cells[ttInt2 + 4, i + 2].Font.Color = Color.Gray;
+                                            int connectedEndIndex = dtRequirements.Rows.IndexOf(connectedEndDataRow);
+                                            Excel.Range formulaCell = xlWorkSheet.Cells[connectedEndIndex + 4, i - CommonUtilities.columnDGuidIndex + 4];
+                                            xlWorkSheet.Cells[pairIndex + 4, i + 2].Value = @"=IF(" + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>0," + formulaCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
+                                            xlWorkSheet.Cells[pairIndex + 4, i + 2].Style = Globals.ThisAddIn.Application.ActiveWorkbook.Styles[ CommonUtilities.DGuidShadow];
+                                            xlWorkSheet.Cells[pairIndex + 4, i + 2].Font.Color = Color.Gray;
                                             connectDelRow[i] = connectedEndDataRow[i - CommonUtilities.columnDGuidIndex + 2];
                                         }
                                         warns = true;
@@ -255,10 +255,10 @@ namespace EAWIExcel
                                 {
                                     if (connectedEndDataRow != null)
                                     {
-                                        int columndata = dtRequirements.Rows.IndexOf(connectedEndDataRow);
+                                        int connectedEndIndex = dtRequirements.Rows.IndexOf(connectedEndDataRow);
                                         Excel.Range connectData = xlWorkSheet.Cells[intconnectionSourceSameAsDestSourceRow + 4, i];
                                         warns = false;
-                                        Excel.Range connectedEndDataCell = xlWorkSheet.Cells[columndata + 4, i - CommonUtilities.columnDGuidIndex + 2];
+                                        Excel.Range connectedEndDataCell = xlWorkSheet.Cells[connectedEndIndex + 4, i - CommonUtilities.columnDGuidIndex + 2];
                                         connectData.Value = @"=IF(" + connectedEndDataCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @"<>0," + connectedEndDataCell.Address[true, true, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing] + @","""")";
                                         connectData.Style = Globals.ThisAddIn.Application.ActiveWorkbook.Styles[ CommonUtilities.DGuidShadow];
                                         connectData.Font.Color = Color.Black;

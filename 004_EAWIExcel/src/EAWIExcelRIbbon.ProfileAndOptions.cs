@@ -65,7 +65,7 @@ namespace EAWIExcel
                 ProfileComboBox.Items.Clear();
                 foreach (DataRow dr in EAWI.LoadProfilesList().Rows)
                 {
-                    RibbonDropDownItem buttonProperties = Globals.Factory.GetRibbonFactory().CreateRibbonDropDownItem();
+                    RibbonDropDownItem profileItem = Globals.Factory.GetRibbonFactory().CreateRibbonDropDownItem();
 
                     // Group rows from the profile table are relabelled in upper case so the
                     // selection handler can tell headings from real profiles by label alone. A
@@ -73,26 +73,26 @@ namespace EAWIExcel
                     // treated as a heading.
                     if (dr["ProfileName"].ToString() == "System Defined Object Profiles")
                     {
-                        buttonProperties.Label = "SYSTEM DEFINED OBJECT PROFILES";
+                        profileItem.Label = "SYSTEM DEFINED OBJECT PROFILES";
                     }
                     else if (dr["ProfileName"].ToString() == "User Defined Object Profiles")
                     {
-                        buttonProperties.Label = "USER DEFINED OBJECT PROFILES";
+                        profileItem.Label = "USER DEFINED OBJECT PROFILES";
                     }
                     else if (dr["ProfileName"].ToString() == "System Defined Connector Profiles")
                     {
-                        buttonProperties.Label = "SYSTEM DEFINED CONNECTOR PROFILES";
+                        profileItem.Label = "SYSTEM DEFINED CONNECTOR PROFILES";
                     }
                     else if (dr["ProfileName"].ToString() == "User Defined Connector Profiles")
                     {
-                        buttonProperties.Label = "USER DEFINED CONNECTOR PROFILES";
+                        profileItem.Label = "USER DEFINED CONNECTOR PROFILES";
                     }
                     else
                     {
-                        buttonProperties.Label = dr["ProfileName"].ToString();
+                        profileItem.Label = dr["ProfileName"].ToString();
                     }
 
-                    ProfileComboBox.Items.Add(buttonProperties);
+                    ProfileComboBox.Items.Add(profileItem);
                 }
             }
             catch (Exception ex)

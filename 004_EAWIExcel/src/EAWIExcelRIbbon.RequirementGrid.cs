@@ -137,8 +137,8 @@ namespace EAWIExcel
                     }
                     // These throw if the table has no Note or Text column. The outer catch then
                     // returns an empty table.
-                    var hasNote = dataset.AsEnumerable().Any(column => (column["Note"].ToString()).ToUpper() != "");
-                    var hasText = dataset.AsEnumerable().Any(column => (column["Text"].ToString()).ToUpper() != "");
+                    var hasNote = dataset.AsEnumerable().Any(row => (row["Note"].ToString()).ToUpper() != "");
+                    var hasText = dataset.AsEnumerable().Any(row => (row["Text"].ToString()).ToUpper() != "");
 
                     __Excel.Range range4 = worksheet.Cells[3, 4];
                     __Excel.Range range11 = worksheet.Cells[3, 11];
@@ -158,14 +158,14 @@ namespace EAWIExcel
                         range11.EntireColumn.AutoFit();
                     } 
 
-                    __Excel.Range range2 = worksheet.Cells[3, 8];
+                    __Excel.Range range8 = worksheet.Cells[3, 8];
                     if (hasText)
                     {
-                        range2.EntireColumn.WrapText = true;
-                        range2.ColumnWidth = 30;
+                        range8.EntireColumn.WrapText = true;
+                        range8.ColumnWidth = 30;
                     }
                     else
-                        range2.EntireColumn.AutoFit();
+                        range8.EntireColumn.AutoFit();
 
                     if (IsSyncing)
                     {

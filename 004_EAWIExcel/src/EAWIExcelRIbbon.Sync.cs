@@ -26,13 +26,13 @@ namespace EAWIExcel
             try
             {
                 SetCursorToWaiting();
-                string activeWorkbook = xlWorkbook.ActiveSheet.Name;
+                string activeSheetName = xlWorkbook.ActiveSheet.Name;
                 if (SwitchExcelFunctionality.Text == CommonUtilities.SysMLReqtManager)
                 {
                     try
                     {
                         //auto toggle to Matrix Sheet
-                        if (activeWorkbook == CommonUtilities.RequirementMatrixSheet)
+                        if (activeSheetName == CommonUtilities.RequirementMatrixSheet)
                         {
                             xlWorkSheet.Activate();
                         }
@@ -129,9 +129,9 @@ namespace EAWIExcel
                     }
 
                     //check credential sheet exist in workbook and set the diagram
-                    for (int wb = 1; wb <= xlWorkbook?.Sheets?.Count; wb++)
+                    for (int sheetIndex = 1; sheetIndex <= xlWorkbook?.Sheets?.Count; sheetIndex++)
                     {
-                        Excel.Worksheet file = xlWorkbook?.Sheets[wb];
+                        Excel.Worksheet sheet = xlWorkbook?.Sheets[sheetIndex];
                         // This lookup does not depend on the loop index, so it gives the same
                         // sheet on every pass.
                         CredentialsSheet = xlWorkbook.Worksheets.OfType<Excel.Worksheet>().FirstOrDefault(ws => ws.Name == CommonUtilities.CredentialsSheet);
@@ -143,10 +143,10 @@ namespace EAWIExcel
                             // name. For example, "Flow_42" gives "42". A sheet qualifies when the
                             // credentials cell contains that text, so a sheet without an
                             // underscore uses its whole name.
-                            string diagramId = file.Name.Split('_').LastOrDefault();
+                            string diagramId = sheet.Name.Split('_').LastOrDefault();
                             if (credentials.Contains(diagramId.ToString()))
                             {
-                                xlBpmnWorksheet = file;
+                                xlBpmnWorksheet = sheet;
 
                                 int rowCount = xlBpmnWorksheet.UsedRange.Rows.Count;
                                 int colCount = xlBpmnWorksheet.UsedRange.Columns.Count;

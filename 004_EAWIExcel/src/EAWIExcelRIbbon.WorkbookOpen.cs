@@ -108,12 +108,12 @@ namespace EAWIExcel {
                 {
                     for (int p = 1; p <= xlWorkbook?.Sheets?.Count;p++)
                     {
-                        var val = (Worksheet)xlWorkbook.Sheets[p];
+                        var sheet = (Worksheet)xlWorkbook.Sheets[p];
 
                         // The credentials sheet is looked up again on each pass, so every sheet is
                         // checked against the current lookup.
                         CredentialsSheet = xlWorkbook.Worksheets.OfType<Worksheet>().FirstOrDefault(ws => ws.Name == CommonUtilities.CredentialsSheet);
-                        ProcessCredentialSheet(val, true);
+                        ProcessCredentialSheet(sheet, true);
                     }
                     xlBpmnWorksheet = (Worksheet)xlWorkbook.ActiveSheet;
                 
@@ -135,8 +135,8 @@ namespace EAWIExcel {
                             // A model name ending in ".feap" selects the alternate predefined
                             // table. If the extension cannot be read, the catch falls back to
                             // false.
-                            string Path = System.IO.Path.GetExtension(ModelNameTextBox.Text);
-                            if (Path == ".feap")
+                            string extension = System.IO.Path.GetExtension(ModelNameTextBox.Text);
+                            if (extension == ".feap")
                             {
                                 IsfeapBool = true;
                             }
@@ -160,7 +160,7 @@ namespace EAWIExcel {
                     {
                         for (int p = 1; p <= xlWorkbook?.Sheets?.Count; p++)
                         {
-                            var val = (Worksheet)xlWorkbook.Sheets[p];
+                            var sheet = (Worksheet)xlWorkbook.Sheets[p];
                             CredentialsSheet = xlWorkbook.Worksheets.OfType<Worksheet>().FirstOrDefault(ws => ws.Name == CommonUtilities.CredentialsSheet);
                             // Sheet names end in "_<diagram id>". A sheet is bound only when C3
                             // contains that trailing part. For example, "Process_42" gives "42",
@@ -168,12 +168,12 @@ namespace EAWIExcel {
                             // numeric, and that throw reaches the outer catch.
                             if (CredentialsSheet != null && !string.IsNullOrEmpty(CredentialsSheet.Cells[3, 3].Value))
                             { 
-                            if (CredentialsSheet.Cells[3, 3].Value.Contains(System.Linq.Enumerable.LastOrDefault((val.Name.Split('_'))).ToString()))
+                            if (CredentialsSheet.Cells[3, 3].Value.Contains(System.Linq.Enumerable.LastOrDefault((sheet.Name.Split('_'))).ToString()))
                             {
                                 Ischangerestrict = false;
                                 Ischangeset = false;
-                                xlBpmnWorksheet = val;
-                                Session.diagram = Session.Repository.GetDiagramByID(Convert.ToInt32(System.Linq.Enumerable.LastOrDefault((val.Name.Split('_')))));
+                                xlBpmnWorksheet = sheet;
+                                Session.diagram = Session.Repository.GetDiagramByID(Convert.ToInt32(System.Linq.Enumerable.LastOrDefault((sheet.Name.Split('_')))));
 
                                     CommonUtilities.LoadPredefinedBPMNExcelTable(xlBpmnWorksheet.Name);
                                 CommonUtilities.BpmnTable(xlWorkbook, xlBpmnWorksheet, CommonUtilities.dtBPMN);
