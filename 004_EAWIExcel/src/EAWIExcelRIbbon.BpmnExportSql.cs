@@ -46,8 +46,8 @@ namespace EAWIExcel
 							var objectId = 0;
 							// A type with no entry in ElementTypes throws here, which ends the
 							// whole export through the outer catch.
-							var elementTypes = CommonUtilities.ElementTypes[dataRow[CommonUtilities.BAction_Type].ToString()];
-							var BAction_Type = dataRow[CommonUtilities.BAction_Type].ToString();
+							var elementType = CommonUtilities.ElementTypes[dataRow[CommonUtilities.BAction_Type].ToString()];
+							var actionType = dataRow[CommonUtilities.BAction_Type].ToString();
 							var sqlQuery = new StringBuilder();
 							// On non-Oracle databases the database assigns Object_ID, and the
 							// element is then read back by its GUID.
@@ -56,7 +56,7 @@ namespace EAWIExcel
 								sqlQuery = new StringBuilder();
 								sqlQuery.Append(
 									"insert into t_object (Name,Object_Type,Package_ID ,ea_guid,Complexity,Backcolor,Fontcolor,Bordercolor,Status,Abstract,GenType) Values ");
-								sqlQuery.Append("('" + EscapeSql(dataRow[CommonUtilities.BAction_Name].ToString()) + "','" + EscapeSql(elementTypes) + "'," +
+								sqlQuery.Append("('" + EscapeSql(dataRow[CommonUtilities.BAction_Name].ToString()) + "','" + EscapeSql(elementType) + "'," +
 								                Session.Package.PackageID + ",'" + EscapeSql(dataRow[CommonUtilities.BPguid].ToString()) +
 								                "',1,'-1','-1','-1','Proposed',0,'Java')");
 								sqlQuery.Append(";");
@@ -88,7 +88,7 @@ namespace EAWIExcel
 								sqlQuery.Append(
 									"INSERT into t_object (Object_ID,Name,Object_Type,Package_ID ,ea_guid,Complexity,Backcolor,Fontcolor,Bordercolor,Status,Abstract,GenType) Values ");
 								sqlQuery.Append("('" + objectId + "' ,'" + EscapeSql(dataRow[CommonUtilities.BAction_Name].ToString()) + "','" +
-								                EscapeSql(elementTypes) + "'," + Session.Package.PackageID + ",'" +
+								                EscapeSql(elementType) + "'," + Session.Package.PackageID + ",'" +
 								                EscapeSql(dataRow[CommonUtilities.BPguid].ToString()) +
 								                "',1,'-1','-1','-1','Proposed',0,'Java')");
 								sqlQuery.Append(";");
@@ -98,7 +98,7 @@ namespace EAWIExcel
 
 							// The stereotype and the diagram's package are set through the API
 							// after the raw insert, so the stored row carries them.
-							element.Stereotype = "BPMN2.0::" + BAction_Type;
+							element.Stereotype = "BPMN2.0::" + actionType;
 							element.PackageID = Session.diagram.PackageID;
 							element.Update();
 							// Sorting ascending by RectBottom puts the lowest object on the
@@ -139,7 +139,7 @@ namespace EAWIExcel
 									Element parentelement = Session.Repository.GetElementByGuid(parentguid);
 									if (parentelement == null)
 									{
-										string parententelement = fulldtCurrentBPMN.AsEnumerable()
+										string parentActionType = fulldtCurrentBPMN.AsEnumerable()
 											.Where(x => x[CommonUtilities.BAction_ID].ToString() == parentID &&
 											            x[CommonUtilities.BSheetName].ToString() == xlBpmnWorksheet.Name)
 											.Select(y => y[CommonUtilities.BAction_Type].ToString()).FirstOrDefault();
@@ -175,7 +175,7 @@ namespace EAWIExcel
 											parentelement = Session.Repository.GetElementByGuid(parentguid);
 										}
 
-										parentelement.Stereotype = "BPMN2.0::" + parententelement;
+										parentelement.Stereotype = "BPMN2.0::" + parentActionType;
 										parentelement.PackageID = Session.diagram.PackageID;
 										parentelement.Update();
 									}
@@ -225,27 +225,27 @@ namespace EAWIExcel
 								{
 									// A top-level pool or lane uses the same stacking as a new
 									// parent: 50 below the lowest object, 180 tall.
-									DiagramObject newagtw = Session.diagram.DiagramObjects.AddNew("", "");
-									newagtw.top = lastdiagramObject.bottom - 50;
-									newagtw.bottom = newagtw.top - 180;
-									newagtw.left = 55;
-									newagtw.right = 755;
-									newagtw.ElementID = element.ElementID;
-									newagtw.Update();
+									DiagramObject containerDiagram = Session.diagram.DiagramObjects.AddNew("", "");
+									containerDiagram.top = lastdiagramObject.bottom - 50;
+									containerDiagram.bottom = containerDiagram.top - 180;
+									containerDiagram.left = 55;
+									containerDiagram.right = 755;
+									containerDiagram.ElementID = element.ElementID;
+									containerDiagram.Update();
 								}
 								else
 								{
-									DiagramObject dnewagtw = Session.diagram.DiagramObjects.AddNew("", "");
-									dnewagtw.ElementID = element.ElementID;
-									dnewagtw.Update();
+									DiagramObject diagramObject = Session.diagram.DiagramObjects.AddNew("", "");
+									diagramObject.ElementID = element.ElementID;
+									diagramObject.Update();
 								}
 							}
 							else
 							{
 								// On an empty diagram the object is added with default geometry.
-								DiagramObject dnewgtw = Session.diagram.DiagramObjects.AddNew("", "");
-								dnewgtw.ElementID = element.ElementID;
-								dnewgtw.Update();
+								DiagramObject diagramObject = Session.diagram.DiagramObjects.AddNew("", "");
+								diagramObject.ElementID = element.ElementID;
+								diagramObject.Update();
 							}
 						}
 

@@ -36,7 +36,7 @@ namespace EAWIExcel
                             dataTable.Columns.Add(range_headings[1, i]?.ToString());
                     }
 
-                    int rowIndex = 1;
+                    int startColumn = 1;
                     isEditing = false;
                     // Add rows
                     int rowCount = worksheet.UsedRange!.Rows.Count;
@@ -44,7 +44,7 @@ namespace EAWIExcel
                     for (int i = 2; i <= rowCount; i++)
                     {
                         dataTable.Rows.Add();
-                        for (int j = rowIndex; j <= colCount; j++)
+                        for (int j = startColumn; j <= colCount; j++)
                         {
                             Excel.Range cell = worksheet.UsedRange.Cells[i, j];
 
@@ -63,7 +63,7 @@ namespace EAWIExcel
                                 // Sheet row i maps to table row i - 2 because sheet row 1 holds
                                 // the headings. For example, sheet row 5 fills table row 3. Empty
                                 // cells are stored as null rather than as empty strings.
-                                dataTable.Rows[i - 2][j - rowIndex] = string.IsNullOrEmpty(cellValue) ? null : cellValue;
+                                dataTable.Rows[i - 2][j - startColumn] = string.IsNullOrEmpty(cellValue) ? null : cellValue;
 
                                 // Column 5 holds the next action ID. Each non-empty value is
                                 // appended to the shared link list, so reading the sheet twice
@@ -124,7 +124,7 @@ namespace EAWIExcel
                         for (int i = 0; i < dataTable.Rows.Count; i++)
                         {
                             var dr = dataTable.Rows[i];
-                            var Guid = "";
+                            var targetGuid = "";
                             // Action IDs are matched by exact string equality, and only the first
                             // matching row is used. A row with an empty next-action cell compares
                             // against an empty string, so it never matches a row whose Action_ID
@@ -132,9 +132,9 @@ namespace EAWIExcel
                             DataRow foundIDs = dataTable.AsEnumerable().FirstOrDefault(row => row.Field<string>("Action_ID") == dr["Next_Action_IDs"]?.ToString());
                             if (foundIDs != null)
                             {
-                                Guid = foundIDs![CommonUtilities.BPguid]?.ToString()!;
+                                targetGuid = foundIDs![CommonUtilities.BPguid]?.ToString()!;
                             }
-                            dr![CommonUtilities.BTarget] = Guid == string.Empty ? null : Guid;
+                            dr![CommonUtilities.BTarget] = targetGuid == string.Empty ? null : targetGuid;
                             dr![CommonUtilities.BSheetName] = worksheet!.Name;
                         }
                     }

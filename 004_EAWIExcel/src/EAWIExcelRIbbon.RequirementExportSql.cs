@@ -166,8 +166,8 @@ namespace EAWIExcel
                     // happens for them.
                     if (UpdatedRow[CommonUtilities.CRGuid].ToString() != "")
                     {
-                        Element EARequirementType = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
-                        if (EARequirementType == null)
+                        Element requirementElement = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
+                        if (requirementElement == null)
                         {
                             int Requirement_Id = 0;
                             StringBuilder sb = new StringBuilder();
@@ -182,13 +182,13 @@ namespace EAWIExcel
                                 sb.Append("('" + UpdatedRow[CommonUtilities.CName].ToString().Replace("'", "''") + "','Requirement'," + Session.Package.PackageID + ",'" + UpdatedRow[CommonUtilities.CRGuid].ToString().Replace("'", "''") + "',1,'-1','-1','-1','Proposed',0,'Java')");
                                 sb.Append(";");
                                 Session.Repository.Execute(sb.ToString());
-                                EARequirementType = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
+                                requirementElement = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
 
                             }
                             // Oracle, or a non-Oracle insert that produced no element, falls back
                             // to an explicit id: the highest Object_ID plus one. For example, a
                             // highest id of 120 gives 121.
-                            if (isOracle || EARequirementType == null)
+                            if (isOracle || requirementElement == null)
                             {
                                 string sqlquery = "SELECT Object_ID FROM (SELECT Object_ID FROM t_Object ORDER BY Object_ID DESC) WHERE ROWNUM <= 1";
                                 var xmlFile = Session.Repository.SQLQuery(sqlquery);
@@ -211,20 +211,20 @@ namespace EAWIExcel
                                 sb.Append("('" + Requirement_Id + "' , '" + UpdatedRow[CommonUtilities.CName].ToString().Replace("'", "''") + "','Requirement'," + Session.Package.PackageID + ",'" + UpdatedRow[CommonUtilities.CRGuid].ToString().Replace("'", "''") + "',1,'-1','-1','-1','Proposed',0,'Java')");
                                 sb.Append(";");
                                 Session.Repository.Execute(sb.ToString());
-                                EARequirementType = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
+                                requirementElement = Session.Repository.GetElementByGuid(UpdatedRow[CommonUtilities.CRGuid].ToString());
 
                             }
                             // The raw insert sets no stereotype, so it is applied through the API
                             // and saved before syncing.
-                            EARequirementType.Stereotype = "SysML1.4::requirement";
-                            EARequirementType.Update();
+                            requirementElement.Stereotype = "SysML1.4::requirement";
+                            requirementElement.Update();
                         }
                         // Existing and newly created elements both go through the same sync with
                         // the sheet row.
-                        ElementSync(EARequirementType, UpdatedRow);
+                        ElementSync(requirementElement, UpdatedRow);
                         DataRow HistoryRow = CommonUtilities.dtRequirement
                             .Select(CommonUtilities.CRGuid + " = '" + UpdatedRow[CommonUtilities.CRGuid].ToString() + "'").FirstOrDefault();
-                        ErrorLogs.ImportLog(EARequirementType.Name + " --> Element Reflected");
+                        ErrorLogs.ImportLog(requirementElement.Name + " --> Element Reflected");
                     }
                 }
 
@@ -237,8 +237,8 @@ namespace EAWIExcel
                         // Connectors are read by index, which the Delete call relies on.
                         for (short i = 0; i < SourceElement.Connectors.Count; i++)
                         {
-                            Connector ExridgeConnector = SourceElement.Connectors.GetAt(i);
-                            if (ExridgeConnector.SupplierID == TargetElement.ElementID && ExridgeConnector.Stereotype == "deriveReqt") {
+                            Connector existingConnector = SourceElement.Connectors.GetAt(i);
+                            if (existingConnector.SupplierID == TargetElement.ElementID && existingConnector.Stereotype == "deriveReqt") {
                                 // Deleting shifts later indices, so the loop stops after the first
                                 // matching deriveReqt link. Only one link per source and target
                                 // pair is removed.

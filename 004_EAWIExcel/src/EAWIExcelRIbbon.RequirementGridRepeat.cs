@@ -37,15 +37,15 @@ namespace EAWIExcel
                     // The used range is read once into a 1-based array; row 2 holds the headers. A
                     // repeated header is added with a "D" prefix so DataTable does not reject the
                     // duplicate name.
-                    var cell = (object[,])worksheet?.UsedRange?.Value[XlRangeValueDataType.xlRangeValueDefault];
+                    var values = (object[,])worksheet?.UsedRange?.Value[XlRangeValueDataType.xlRangeValueDefault];
                     for (var x = 1; x <= worksheet.UsedRange?.Columns.Count; x++)
-                        if (cell != null)
-                            if (string.IsNullOrEmpty(cell[2, x]?.ToString()))
+                        if (values != null)
+                            if (string.IsNullOrEmpty(values[2, x]?.ToString()))
                                 dt.Columns.Add();
-                            else if (!dt.Columns.Contains(cell[2, x]?.ToString()))
-                                dt.Columns.Add(cell[2, x]?.ToString());
+                            else if (!dt.Columns.Contains(values[2, x]?.ToString()))
+                                dt.Columns.Add(values[2, x]?.ToString());
                             else
-                                dt.Columns.Add("D" + cell[2, x]?.ToString());
+                                dt.Columns.Add("D" + values[2, x]?.ToString());
                     //sets the beginning of the range
                     var startColumn = 1;
 
@@ -133,14 +133,14 @@ namespace EAWIExcel
 
                     // Select throws if the table has no "Note" or "Text" column; the outer catch
                     // then returns an empty table.
-                    var img =dt.Select().ToList().Exists(column => column["Note"].ToString().ToUpper() != "");
-                    var img1 = dt.Select().ToList().Exists(column => column["Text"].ToString().ToUpper() != "");
+                    var hasNote =dt.Select().ToList().Exists(row => row["Note"].ToString().ToUpper() != "");
+                    var hasText = dt.Select().ToList().Exists(row => row["Text"].ToString().ToUpper() != "");
 
                     // Columns 4 and 11 follow whether any Note has content and column 8 follows
                     // Text: with content they wrap at width 30, otherwise they autofit.
                     Range m = worksheet.Cells[3, 4];
                     Range t = worksheet.Cells[3, 11];
-                    if (img)
+                    if (hasNote)
                     {
                         m.EntireColumn.WrapText = true;
                         m.ColumnWidth = 30;
@@ -154,7 +154,7 @@ namespace EAWIExcel
                     }
 
                     m = worksheet.Cells[3, 8];
-                    if (img1)
+                    if (hasText)
                     {
                         m.EntireColumn.WrapText = true;
                         m.ColumnWidth = 30;
@@ -169,11 +169,11 @@ namespace EAWIExcel
                         xlWorkSheet.EnableOutlining = true;
                         // The border range is taken from the used address with a column A start on
                         // row 1 or 2 replaced by $B$2, so column A and row 1 stay without borders.
-                        var xlWorkSheet1 =
+                        var borderAddress =
                             xlWorkSheet.UsedRange.get_Address(true, true, XlReferenceStyle.xlA1,
                                     Type.Missing, Type.Missing)
                                 .Replace("$A$2", "$B$2").Replace("$A$1", "$B$2");
-                        Range r = xlWorkSheet.Range[xlWorkSheet1, Type.Missing];
+                        Range r = xlWorkSheet.Range[borderAddress, Type.Missing];
                         r.Borders.Color = Color.Black;
                         r.Borders.LineStyle = XlLineStyle.xlContinuous;
                         r.Borders.Weight = XlBorderWeight.xlThin;
