@@ -199,8 +199,7 @@ namespace EAWIExcel
                                 DataSet dataSet = new DataSet();
                                 dataSet.ReadXml(xmlReader);
                                 DataTable dataTable = new DataTable();
-                                DataTable t = new DataTable();
-                                dataTable = dataSet.Tables.Contains("Row") ? dataSet.Tables["Row"] : t;
+                                dataTable = dataSet.Tables.Contains("Row") ? dataSet.Tables["Row"] : new DataTable();
                                 // This reads the first "Row" element of the query result XML. With
                                 // no rows, the table has no Row entries and indexing throws into
                                 // the outer catch.
