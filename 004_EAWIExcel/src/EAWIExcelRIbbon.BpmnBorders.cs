@@ -14,7 +14,7 @@ namespace EAWIExcel
                 int Ystart = CommonUtilities.GetRowRange(xlBpmnWorksheet);
                 int Xstart = CommonUtilities.GetColumnRange(xlBpmnWorksheet);
                 Excel.Range rng = xlBpmnWorksheet.Range["B" + Ystart.ToString() + ":I" + Ystart.ToString()];
-                string nname;
+                string borderAddress;
 
                 if (ExtraRow)
                 {
@@ -78,8 +78,8 @@ namespace EAWIExcel
                     }
 
                 }
-                nname = rng.Address[true, true, Excel.XlReferenceStyle.xlA1].Replace("$A$2", "$B$2").Replace("$A$1", "$B$2");
-                Excel.Range targetRange = xlBpmnWorksheet.Range[nname];
+                borderAddress = rng.Address[true, true, Excel.XlReferenceStyle.xlA1].Replace("$A$2", "$B$2").Replace("$A$1", "$B$2");
+                Excel.Range targetRange = xlBpmnWorksheet.Range[borderAddress];
                 targetRange.Borders.Color = System.Drawing.Color.Black;
                 targetRange.Borders.LineStyle = Excel.XlLineStyle.xlContinuous;
                 targetRange.Borders.Weight = Excel.XlBorderWeight.xlThin;
