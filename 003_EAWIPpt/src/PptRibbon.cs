@@ -569,8 +569,7 @@ namespace EAWIPpt
                                                 // treat "\r" as a paragraph break, so the "\r" is
                                                 // removed to avoid doubled breaks; for example
                                                 // "A\r\nB\r\n" becomes "A\nB\n".
-                                                var test2 = elementNames.ToString().Replace("\r", string.Empty);
-                                                shpRange.Text = test2;
+                                                shpRange.Text = elementNames.ToString().Replace("\r", string.Empty);
                                             }
                                         }
                                         else if (type.ToLower() == "diagram")
@@ -602,8 +601,7 @@ namespace EAWIPpt
                                                             elementNames = AppendConnNames(ele, elementNames);
                                                         }
                                                     }
-                                                    var test2 = elementNames.ToString().Replace("\r", string.Empty);
-                                                    shpRange.Text = test2;
+                                                    shpRange.Text = elementNames.ToString().Replace("\r", string.Empty);
                                                 }
                                             }
                                             catch (Exception ex)
@@ -657,8 +655,7 @@ namespace EAWIPpt
                                                     elementNames = AppendEleNames(ele.Stereotype, ele.Name, elementNames);
                                                     elementNames = subPackelementTxt(ele, elementNames);
                                                 }
-                                                var test2 = elementNames.ToString().Replace("\r", string.Empty);
-                                                shpRange.Text = test2;
+                                                shpRange.Text = elementNames.ToString().Replace("\r", string.Empty);
                                             }
                                         }
                                         else if (type.ToLower() == "attribute")
@@ -777,7 +774,6 @@ namespace EAWIPpt
                                 // has the form "D*guid*fileName".
                                 if (item.HasTextFrame != Microsoft.Office.Core.MsoTriState.msoTrue && item.HasTable != Microsoft.Office.Core.MsoTriState.msoTrue && item.HasChart != Microsoft.Office.Core.MsoTriState.msoTrue)
                                 {
-                                    var splcldnum = sld;
                                     string[] splitaddress = new string[0];
                                     var shHlink = item.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                     if (item.Name.Equals("DIAGRAM", StringComparison.InvariantCultureIgnoreCase))
@@ -835,8 +831,8 @@ namespace EAWIPpt
                                                     var p = item.Width;
                                                     var h = item.Height;
                                                     var z = item.ZOrderPosition;
-                                                    var shps = splcldnum.Shapes;
-                                                    var sNew = splcldnum.Shapes.AddPicture(Session.path + guid + name, MsoTriState.msoFalse, MsoTriState.msoTrue, l, t, p, h);
+                                                    var shps = sld.Shapes;
+                                                    var sNew = sld.Shapes.AddPicture(Session.path + guid + name, MsoTriState.msoFalse, MsoTriState.msoTrue, l, t, p, h);
                                                     sNew.Name = "DIAGRAM";
                                                     sNew.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.Address = "D" + "*" + guid + "*" + name;
                                                     var newZOrder = sNew.ZOrderPosition;
@@ -1010,7 +1006,6 @@ namespace EAWIPpt
                     {
                         if (item.HasTable == Microsoft.Office.Core.MsoTriState.msoTrue)
                         {
-                            var splcldnum = sld;
                             string[] splitaddress = new string[0];
                             var shHlink = item.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                             if (shHlink.Address != null)
@@ -1228,7 +1223,7 @@ namespace EAWIPpt
 
                                 // This adds a new table shape to the slide and deletes the old
                                 // one; the loop walks a copy of the shape list taken before.
-                                this.AddtableAddress(splcldnum, item, selectedcolumn, guid, type);
+                                this.AddtableAddress(sld, item, selectedcolumn, guid, type);
                                 ErrorLogs.ImportLog("Table refreshed --> " + type + "*" + guid);
 
                             }
