@@ -492,7 +492,7 @@ namespace EAWIPpt
                                                 // the text is left as it is.
                                                 string[] spstr2 = objHyperlink.Address.Split('*');
 
-                                                string guidagram = spstr2[0];
+                                                string kind = spstr2[0];
                                                 string guid = spstr2[1];
                                                 Element ele = Session.Repository.GetElementByGuid(guid);
                                                 if (ele != null)
@@ -593,9 +593,9 @@ namespace EAWIPpt
                                                     {
 
                                                         spstr1 = objHyperlink.Address.Split('*');
-                                                        string guidagram = spstr1[0];
+                                                        string kind = spstr1[0];
                                                         string guid = spstr1[1];
-                                                        if (guidagram == "D")
+                                                        if (kind == "D")
                                                         {
                                                             // The diagram image is written as "<guid>.jpg" into
                                                             // the folder of the presentation. Validation makes
@@ -823,7 +823,7 @@ namespace EAWIPpt
                                                 // Convert.ToBoolean, as "True" or "False", which is
                                                 // the same form written back below.
                                                 spstr1 = objHyperlink.Address.Split('*');
-                                                string guidtable = spstr1[0];
+                                                string kind = spstr1[0];
                                                 string guid = spstr1[1];
                                                 string subpk = spstr1[2];
                                                 string subele = spstr1[3];
@@ -832,7 +832,7 @@ namespace EAWIPpt
                                                 // so they must be set before those methods run.
                                                 enableIncludeSubPackage = Convert.ToBoolean(subpk);
                                                 enableIncludeSubElements = Convert.ToBoolean(subele);
-                                                if (guidtable == "T")
+                                                if (kind == "T")
                                                 {
                                                     Session.Repository.GetProjectInterface().ReloadProject();
                                                     Package pkgid = Session.Repository.GetPackageByGuid(guid);

@@ -506,11 +506,11 @@ namespace EAWIPpt
             {
                 StringBuilder elementNames = new StringBuilder();
 
-                var oSlide = Globals.ThisAddIn.Application.ActivePresentation;
-                int slidecount = oSlide.Slides.Count;
+                var activeDoc = Globals.ThisAddIn.Application.ActivePresentation;
+                int slidecount = activeDoc.Slides.Count;
                 for (int i = 0; i < slidecount; i++)
                 {
-                    foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in oSlide.Slides[i + 1].Shapes)
+                    foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in activeDoc.Slides[i + 1].Shapes)
                     {
                         // Only shapes that actually contain text are checked. A shape without text
                         // is left alone even if it carries a link.
@@ -740,7 +740,7 @@ namespace EAWIPpt
                         }
                     }
                 }
-                oSlide.Save();
+                activeDoc.Save();
             }
             catch (Exception ex)
             {
@@ -828,18 +828,18 @@ namespace EAWIPpt
                                                     // the same place on the slide.
                                                     var l = item.Left;
                                                     var t = item.Top;
-                                                    var p = item.Width;
+                                                    var w = item.Width;
                                                     var h = item.Height;
                                                     var z = item.ZOrderPosition;
                                                     var shps = sld.Shapes;
-                                                    var sNew = sld.Shapes.AddPicture(Session.path + guid + name, MsoTriState.msoFalse, MsoTriState.msoTrue, l, t, p, h);
+                                                    var sNew = sld.Shapes.AddPicture(Session.path + guid + name, MsoTriState.msoFalse, MsoTriState.msoTrue, l, t, w, h);
                                                     sNew.Name = "DIAGRAM";
                                                     sNew.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.Address = "D" + "*" + guid + "*" + name;
                                                     var newZOrder = sNew.ZOrderPosition;
                                                     sNew.Left = l;
                                                     sNew.Top = t;
                                                     sNew.Height = h;
-                                                    sNew.Width = p;
+                                                    sNew.Width = w;
                                                     foreach (string f in Directory.GetFiles(Session.path, "*" + name))
                                                     {
                                                         var fOnly = Path.GetFileName(f);
@@ -1315,18 +1315,18 @@ namespace EAWIPpt
             // The table is created with one slide row for each DataTable row, header included.
             // Cell indexes are 1-based, so DataTable row r, column c goes to cell (r+1, c+1).
             Microsoft.Office.Interop.PowerPoint.Shape oShape = slide.Shapes.AddTable(dt.Rows.Count, dt.Columns.Count, -1, -1, -1, -1);
-            int tableshape;
-            tableshape = 1; // refers to the table's row
+            int tableRow;
+            tableRow = 1; // refers to the table's row
             for (int dataTableRow = 0; dataTableRow < dt.Rows.Count; dataTableRow++)
             {
                 int s = 1; // refers to th eslide's column
                 for (int dataTableCol = 0; dataTableCol < dt.Columns.Count; dataTableCol++)
                 {
-                    oShape.Table.Cell(tableshape, s).Shape.TextFrame.TextRange.Text = dt.Rows[dataTableRow][dataTableCol].ToString();
+                    oShape.Table.Cell(tableRow, s).Shape.TextFrame.TextRange.Text = dt.Rows[dataTableRow][dataTableCol].ToString();
 
                     s = s + 1;
                 }
-                tableshape = tableshape + 1;
+                tableRow = tableRow + 1;
             }
             // Table link format is
             // "projectGuid*type*guid*includeSubPackages*includeSubElements*columns", e.g.
