@@ -258,7 +258,7 @@ namespace VisioImport
                                             // ObjectID was reset.
                                             var pEAID = FindEAName(peaname, m_Package);
                                             var cEAID = FindEAName(ceaName, m_Package);
-                                            var Eel = m_ImportForm.m_Repository.GetElementByID((int)NoteId);
+                                            var Eel = m_ImportForm.m_Repository.GetElementByID(NoteId);
                                             var WhatLink = new List<int>();
                                             WhatLink.Add(pEAID);
                                             WhatLink.Add(cEAID);
@@ -316,7 +316,7 @@ namespace VisioImport
                                                 {
                                                     NoteId = FindEAID(m_ShapeRects[shapeRectsInd].ShapeName);
                                                     ConnectId = FindEAName(pEAname, m_Package);
-                                                    var Eel = m_ImportForm.m_Repository.GetElementByID((int)NoteId);
+                                                    var Eel = m_ImportForm.m_Repository.GetElementByID(NoteId);
                                                     if (Eel != null)
                                                     {
                                                         try
@@ -909,7 +909,7 @@ namespace VisioImport
                 // to client. The route points are then prepended rather than appended.
                 if (conID > 0)
                 {
-                    conn1 = (EA.Connector)m_ImportForm.m_Repository.GetConnectorByID(conID);
+                    conn1 = m_ImportForm.m_Repository.GetConnectorByID(conID);
                     Debug.Print("CreateConnector: Use Existing " + conn1.Type + " " + conn1.ClientID + " -> " +
                                 conn1.SupplierID);
                     if (conn1.SupplierID == i1)
@@ -2059,11 +2059,11 @@ namespace VisioImport
                 }
 
                 {
-                    int indx = (int)m_ShapeRects.Length;
+                    int indx = m_ShapeRects.Length;
                     Array.Resize(ref m_ShapeRects, indx + 1);
                     m_ShapeRects[indx] = default(ShapeRect);
                     m_ShapeRects[indx].Left_Renamed = HPG;
-                    m_ShapeRects[indx].Bottom = (double)VPG;
+                    m_ShapeRects[indx].Bottom = VPG;
                     m_ShapeRects[indx].Right_Renamed = HPGL;
                     m_ShapeRects[indx].Top = t;
                     m_ShapeRects[indx].ObjectID = elem.ElementID;
@@ -2072,8 +2072,8 @@ namespace VisioImport
                     m_ShapeRects[indx].EAType = objType;
                     dobj = (DiagramObject)diag.DiagramObjects.AddNew("", "");
                     dobj.ElementID = elem.ElementID;
-                    dobj.left = TranslatePointX((double)HPG);
-                    dobj.right = TranslatePointX((double)HPGL);
+                    dobj.left = TranslatePointX(HPG);
+                    dobj.right = TranslatePointX(HPGL);
                     dobj.top = n;
                     dobj.bottom = z;
                     dobj.Sequence = Seq;
@@ -2326,7 +2326,7 @@ namespace VisioImport
                                 // placeholders. A missing recipient becomes a generic phrase,
                                 // while missing content or sender leaves its placeholder in place.
                                 string sMessageDescr =
-                                    (string)m_ImportForm.m_SpecifiedValueMap["BPMN.MessageLetter"];
+                                    m_ImportForm.m_SpecifiedValueMap["BPMN.MessageLetter"];
                                 if (ms.sToType == "Role" && ms.sToRole != "")
                                     sMessageDescr =
                                         sMessageDescr.Replace("#TO#", ms.sToRole);
