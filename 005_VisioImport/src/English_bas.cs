@@ -14,7 +14,6 @@ namespace VisioImport
         {
             string[] Values = new string[3] { Value1, Value2, Value3 };
             string sFormat = "";
-            string FormatString = "";
             sFormat = ResourceString;
             string sRes = "";
             sRes = sFormat;
@@ -22,9 +21,7 @@ namespace VisioImport
                 sRes = string.Format(sFormat, Values[0], Values[1], Values[2]);
             }
             sRes = sRes.Replace("\\n", "\r\n");
-            sFormat = sRes;
-            FormatString = sFormat;
-            return FormatString;
+            return sRes;
         }
     }
 }

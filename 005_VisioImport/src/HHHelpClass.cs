@@ -130,12 +130,10 @@ namespace VisioImport
             Point cursor = new Point();
             System.Drawing.Point p = new System.Drawing.Point();
 
-            var local = ctrl;
-            p = local.PointToScreen(p);
+            p = ctrl.PointToScreen(p);
             cursor.x = p.X;
-            var local1 = ctrl;
             p = new System.Drawing.Point();
-            p = local1.PointToScreen(p);
+            p = ctrl.PointToScreen(p);
             cursor.y = p.Y;
 
             popup.pt = cursor;

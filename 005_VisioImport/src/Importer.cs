@@ -44,8 +44,7 @@ namespace VisioImport
                 {
                     // Resets per-diagram state, because the lookups below must only see shapes
                     // from this page.
-                    var withBlock = m_CurrentDocReport;
-                    withBlock.AddDrawing(VisioPage.Name);
+                    m_CurrentDocReport.AddDrawing(VisioPage.Name);
                     m_DiagramSwimlanePositions = new int[0];
                     m_ShapeNameToEAID = new Dictionary<string, int>();
                     Array.Resize(ref m_EAEmbededElements, 0);
@@ -859,10 +858,9 @@ namespace VisioImport
                     if (shpType == 64 || shpType == 93)
                     {
                         {
-                            var withBlock = EADiagram;
                             int nodeElemID = m_ImportForm.GuidToEAID(tempText.Substring(1, tempText.Length - 2));
                             var nodeElem = m_ImportForm.m_Repository.GetElementByID(nodeElemID);
-                            var newObj = (DiagramObject)withBlock.DiagramObjects.AddNew("", "");
+                            var newObj = (DiagramObject)EADiagram.DiagramObjects.AddNew("", "");
                             newObj.ElementID = nodeElem.ElementID;
                             double BeginX1 = (TranslatePointX(shape["BeginX"].ResultIU) +
                                               TranslatePointX(shape["EndX"].ResultIU)) / 2;
@@ -1960,14 +1958,10 @@ namespace VisioImport
                 TaggedValue tag;
                 Element newE;
                 {
-                    var val = shape.Shapes;
-                    int cnt = val.Count;
-                    if (cnt != 0)
+                    if (shape.Shapes.Count != 0)
                     {
-                        var subShapes = shape.Shapes;
-                        foreach (Shape item in subShapes)
+                        foreach (Shape shp in shape.Shapes)
                         {
-                            Shape shp = (Shape)item;
                             // A Parameters compartment fills attributes on ordinary classes and
                             // template parameters on Utility and Metaclass shapes. It is ignored
                             // when it repeats the whole shape text.
@@ -2576,8 +2570,7 @@ namespace VisioImport
         public bool ImportDocumentXMI(Visio.Application VisioApp, EA.App EAApp, string PackageGuid, bool Unicode)
         {
             if (!Directory.Exists(Globals.VisioTmpXmlPath)) Directory.CreateDirectory(Globals.VisioTmpXmlPath);
-            var visiotoXmi = Globals.VisioTmpXmlPath + "\\visio_test.xml";
-            string filename = visiotoXmi;
+            string filename = Globals.VisioTmpXmlPath + "\\visio_test.xml";
 
             if (System.IO.File.Exists(filename))
                 System.IO.File.Delete(filename);
@@ -2684,8 +2677,7 @@ namespace VisioImport
         /// </summary>
         public string DiagramParent_Package(string ParentName, EA.Package package)
         {
-            var package1 = m_ImportForm.m_Repository.GetPackageByGuid(package.PackageGUID);
-            package = package1;
+            package = m_ImportForm.m_Repository.GetPackageByGuid(package.PackageGUID);
             string[] arr = ParentName.Split('\n');
             // Only ObjectGuid is reset. ObjectID keeps its previous value when nothing matches.
             ObjectGuid = "";
@@ -2700,8 +2692,7 @@ namespace VisioImport
                 if (ParentName.Contains("{"))
                 {
                     string[] parameters = ParentName.Split(new char[] { '{' });
-                    var sName = parameters[0].ToString().TrimStart('\n').TrimEnd('\n');
-                    ParentName = sName;
+                    ParentName = parameters[0].ToString().TrimStart('\n').TrimEnd('\n');
                 }
 
                 if (ParentName.Contains("::"))
@@ -2723,8 +2714,7 @@ namespace VisioImport
                 if (ParentName.Contains("{"))
                 {
                     string[] parameters = ParentName.Split('{');
-                    var sName = parameters[0].ToString().TrimStart('\n').TrimEnd('\n');
-                    ParentName = sName;
+                    ParentName = parameters[0].ToString().TrimStart('\n').TrimEnd('\n');
                 }
             }
 

@@ -44,8 +44,7 @@ namespace VisioImport
 			// submenu array is returned, where "-" is a separator.
 			if (MenuName == "")
 			{
-				MenuName = VisioImport.Properties.Resources.IDS_MNU_ROOT;
-				return MenuName;
+				return VisioImport.Properties.Resources.IDS_MNU_ROOT;
 			}
 			else
 			{
