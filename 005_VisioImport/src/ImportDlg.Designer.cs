@@ -1030,17 +1030,17 @@ namespace VisioImport
                 {
                     xDoc.LoadXml(sXML);
                     string id;
-                    EA.Connector element;
+                    EA.Connector connector;
                     EA.Diagram diagram;
                     EA.DiagramLink diagramLink;
                     System.Xml.XmlNodeList nodeList = xDoc.SelectNodes("//EADATA//Dataset_0//Data//Row");
                     foreach (System.Xml.XmlNode node in nodeList)
                     {
                         id = node.SelectSingleNode("ConnectorID").InnerText;
-                        element = m_Repository.GetConnectorByID(System.Convert.ToInt32(id));
+                        connector = m_Repository.GetConnectorByID(System.Convert.ToInt32(id));
                         string xSql2 = "SELECT t_diagram.Diagram_ID FROM t_diagram, t_diagramobjects src, t_diagramobjects tgt WHERE t_diagram.Diagram_ID=src.Diagram_ID AND src.Object_ID=" +
-                            element.ClientID.ToString() + " AND t_diagram.Diagram_ID=tgt.Diagram_ID AND tgt.Object_ID=" +
-                            element.SupplierID.ToString() + " AND t_diagram.Diagram_ID<>" + theDiagram.ToString();
+                            connector.ClientID.ToString() + " AND t_diagram.Diagram_ID=tgt.Diagram_ID AND tgt.Object_ID=" +
+                            connector.SupplierID.ToString() + " AND t_diagram.Diagram_ID<>" + theDiagram.ToString();
 
                         System.Xml.XmlDocument xDoc2 = new System.Xml.XmlDocument();
                         string sXML2 = m_Repository.SQLQuery(xSql2);

@@ -1337,7 +1337,7 @@ namespace VisioImport
 
                 if (UEAID == 0)
                 {
-                    int a = 0;
+                    int subtype = 0;
                     sType = m_ImportForm.m_defaultTypeMap[m_VisioTemplate].sDefaultElement;
                     shapeType = GetUniqueMasterName(m_VisioTemplate, GlobalUtils.GetVisioShapeType(shape))
                         .TrimStart(' ').TrimEnd(' ');
@@ -1355,7 +1355,7 @@ namespace VisioImport
                         else if (m_ImportForm.m_EATypes.ContainsKey(sStereo))
                         {
                             sType = m_ImportForm.m_EATypes[sStereo].m_apply_type;
-                            a = Convert.ToInt32(m_ImportForm.m_EATypes[sStereo].m_nType);
+                            subtype = Convert.ToInt32(m_ImportForm.m_EATypes[sStereo].m_nType);
                             name = m_ImportForm.m_EATypes[sStereo].m_sType;
                             stereo = m_ImportForm.m_EATypes[sStereo].m_name;
                         }
@@ -1506,18 +1506,18 @@ namespace VisioImport
                             t = shape.Text.Replace("\n", "\r\n");
                             // Replaces each field placeholder character (U+FFFC) in the text with
                             // the matching text-field value, so the note shows the evaluated text.
-                            // Fields are consumed in column order and the scan stops at the first
+                            // Fields are consumed in row order and the scan stops at the first
                             // missing cell or when no placeholder is left.
-                            short crow = (short)VisSectionIndices.visSectionTextField;
-                            short col = 0;
+                            short section = (short)VisSectionIndices.visSectionTextField;
                             short row = 0;
+                            short column = 0;
                             int spos = 0;
 
                             foreach (Shape shp in shape.Shapes)
                             {
-                                while (shp.get_CellsSRCExists(crow, col, row, 0) != 0)
+                                while (shp.get_CellsSRCExists(section, row, column, 0) != 0)
                                 {
-                                    var cll = shp.get_CellsSRC(crow, col, row);
+                                    var cll = shp.get_CellsSRC(section, row, column);
                                     if (cll == null)
                                     {
                                         break;
@@ -1543,7 +1543,7 @@ namespace VisioImport
                                     // replaced and the scan resumes after the inserted value.
                                     t = t.Substring(0, spos) + udcValue + t.Substring(spos + 1);
                                     spos = spos + udcValue.Length;
-                                    col = (short)(col + 1);
+                                    row = (short)(row + 1);
                                 }
                             }
                         }
@@ -1644,9 +1644,9 @@ namespace VisioImport
                         }
 
                         newObj.Stereotype = stereo;
-                        if (a != 0)
+                        if (subtype != 0)
                         {
-                            newObj.Subtype = a;
+                            newObj.Subtype = subtype;
                         }
 
                         if (t != "")
