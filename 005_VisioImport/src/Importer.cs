@@ -1129,7 +1129,7 @@ namespace VisioImport
             // 2 = visCustPropsPrompt - custom property name
             // 0 = visCustPropsValue - custom property value
             short row = 0;
-            while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, 0, 0) != 0)
+            while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, (short)VisCellIndices.visCustPropsValue, 0) != 0)
             {
                 string strPropName = shape.get_CellsSRC((short)VisSectionIndices.visSectionProp, row,
                     (short)VisCellIndices.visCustPropsPrompt)[(object)VisUnitCodes.visNoCast];
@@ -2182,7 +2182,7 @@ namespace VisioImport
         private void SetBPMNElementProps(Shape shape, Element elem, string sType)
         {
             short row = 0;
-            while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, 0, 0) != 0)
+            while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, (short)VisCellIndices.visCustPropsValue, 0) != 0)
             {
                 Cell cel = shape.get_CellsSRC((short)VisSectionIndices.visSectionProp, row,
                     (short)VisCellIndices.visCustPropsValue);
@@ -2267,7 +2267,7 @@ namespace VisioImport
                                 // Consumes the following BpmnMessageRef_ rows into MessageStruct,
                                 // and stops at the first row outside that group, leaving the outer
                                 // loop to read it next.
-                                while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, 0, 0) != 0)
+                                while (shape.get_CellsSRCExists((short)VisSectionIndices.visSectionProp, row, (short)VisCellIndices.visCustPropsValue, 0) != 0)
                                 {
                                     Cell myCell = shape.get_CellsSRC((short)VisSectionIndices.visSectionProp, row,
                                         (short)VisCellIndices.visCustPropsValue);

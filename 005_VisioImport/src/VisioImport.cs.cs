@@ -124,7 +124,7 @@ namespace VisioImport
 			}
 			else if (ItemName == VisioImport.Properties.Resources.IDS_MNU_HELP)
 			{
-				HHHelpClass.HtmlHelp(0, m_HTMLHelp.GetFileName(), 0u, 0u);
+				HHHelpClass.HtmlHelp(0, m_HTMLHelp.GetFileName(), HHHelpClass.HH_DISPLAY_TOPIC, 0u);
 			}
 			else if (ItemName == VisioImport.Properties.Resources.IDS_MNU_ABOUT)
 			{
