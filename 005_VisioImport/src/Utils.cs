@@ -108,7 +108,7 @@ namespace VisioImport
         /// </summary>
         public static string FormatRString(string ResourceString, string[] values)
         {
-            // The REC requires replacing all occurrences of the string '%s' with the 
+            // Every occurrence of the string '%s' is replaced with the 
             // appropriate value in the supplied string array.
 
             // Get a writable copy of the resource string.
