@@ -26,7 +26,7 @@ namespace EAWordImporter
             SGUID = dr[this.SGUID].ToString();
             int Result = 0;
             Connector eaCon = null;
-            Element eaParentEle = null;
+            Element eaTargetEle = null;
             Element eaSourceEle = null;
             // getting from cached (optimized)
             List<string> AllTypes = GetCachedConnectorTypes();
@@ -37,8 +37,8 @@ namespace EAWordImporter
                 if (SGUID == "")
                 {
                     eaSourceEle = Session.Repository.GetElementByGuid(Source);
-                    eaParentEle = Session.Repository.GetElementByGuid(Target);
-                    if (eaSourceEle != null && eaParentEle != null && Source != Target)
+                    eaTargetEle = Session.Repository.GetElementByGuid(Target);
+                    if (eaSourceEle != null && eaTargetEle != null && Source != Target)
                     {
                         string ctype = dr["EAConnectorType"].ToString();
                         // Only "abstraction", in any letter case, is rewritten to "Trace" before
@@ -58,7 +58,7 @@ namespace EAWordImporter
                         // must run before the GUID is read on the next lines, so the connector is
                         // saved first.
                         eaCon.ClientID = eaSourceEle.ElementID;
-                        eaCon.SupplierID = eaParentEle.ElementID;
+                        eaCon.SupplierID = eaTargetEle.ElementID;
                         eaCon.Update();
                         UpdateProcessStatus("Adding Connector(" + eaSourceEle.Name + ")", true);
                         UpdateProcessStatus(" - Success");
@@ -77,13 +77,13 @@ namespace EAWordImporter
                 {
                     eaCon = Session.Repository.GetConnectorByGuid(SGUID);
                     eaSourceEle = Session.Repository.GetElementByGuid(Source);
-                    eaParentEle = Session.Repository.GetElementByGuid(Target);
+                    eaTargetEle = Session.Repository.GetElementByGuid(Target);
                     // The update path rebinds both ends on every run, so a row with a changed
                     // source or target moves the existing connector to the new elements.
-                    if (eaCon != null && eaSourceEle != null && eaParentEle != null  && Source != Target)
+                    if (eaCon != null && eaSourceEle != null && eaTargetEle != null  && Source != Target)
                     {
                         eaCon.ClientID = eaSourceEle.ElementID;
-                        eaCon.SupplierID = eaParentEle.ElementID;
+                        eaCon.SupplierID = eaTargetEle.ElementID;
                         eaCon.Update();
                         UpdateProcessStatus("Updating Connector(" + eaSourceEle.Name + ")", true);
                         UpdateProcessStatus(" - Success");
@@ -612,7 +612,7 @@ namespace EAWordImporter
         {
             try
             {
-                bool B = false;
+                bool isExistingTest = false;
                 Test eaTest;
                 string strParent = ParentGuid;
                 string eleType = CommonUtilities.GetObjectTypeCaseInsensitive(dr["EAElementType"].ToString());
@@ -687,7 +687,7 @@ namespace EAWordImporter
                         if (eaTest.Name == Name)
                         {
                             eaTest.Update();
-                            B = true;
+                            isExistingTest = true;
                             break;
                         }
                     }
@@ -698,7 +698,7 @@ namespace EAWordImporter
                     // When the row has no test type, the test is created with the type "Load".
                     if (taskType == "")
                         taskType = "Load";
-                    if (!B)
+                    if (!isExistingTest)
                     {
                         eaTest = (Test)eaParentEle.Tests.AddNew(Name, taskType);
                         eaTest.Update();
@@ -709,7 +709,7 @@ namespace EAWordImporter
                         RD.Eletype.Elements.Refresh();
                 }
 
-                if (B)
+                if (isExistingTest)
                     UpdateProcessStatus("Updating " + eleType + "(" + Name + ")", true);
                 else
                     UpdateProcessStatus("Adding New " + eleType + "(" + Name + ")", true);

@@ -58,7 +58,7 @@ namespace EAWordImporter
                     strMethodParentGuid = ToGetMethodParentGuid(ParentsMethodParentGuid.Replace("'", "''"), dr.Table);
 
                 thisElement = null;
-                EA.Method tElet = null;
+                EA.Method ownerMethod = null;
 
                 // A GUID cell of the form "<parameterGuid>_<methodId>" splits so that ss[0] is the
                 // parameter GUID and ss[1] the owning operation's ID. With no underscore, ss[1]
@@ -70,21 +70,21 @@ namespace EAWordImporter
                 {
                     ss = strEAElementGUID.Split('_');
                     if (Session.currentImport == Globals.ImportType.itExcel)
-                        tElet = Session.Repository.GetMethodByID(Convert.ToInt32(ss[1]));
+                        ownerMethod = Session.Repository.GetMethodByID(Convert.ToInt32(ss[1]));
                     else if (Session.currentImport == Globals.ImportType.itWord)
-                        tElet =  Session.Repository.GetMethodByID(Convert.ToInt32(ss[1]));
+                        ownerMethod =  Session.Repository.GetMethodByID(Convert.ToInt32(ss[1]));
                 }
 
                 // Falls back to the method-name column when the GUID cell gave no operation. A
                 // Word import wraps the value in braces; an Excel import passes it unchanged. If
-                // no operation is found, tElet stays null and the loop below throws into the outer
+                // no operation is found, ownerMethod stays null and the loop below throws into the outer
                 // catch.
-                if (tElet == null)
+                if (ownerMethod == null)
                 {
                     if (Session.currentImport == Globals.ImportType.itExcel)
-                        tElet = Session.Repository.GetMethodByGuid(strMethodParentGuid);
+                        ownerMethod = Session.Repository.GetMethodByGuid(strMethodParentGuid);
                     else if (Session.currentImport == Globals.ImportType.itWord)             
-                        tElet = (EA.Method)Session.Repository.GetMethodByGuid("{" + strMethodParentGuid.Trim('{', '}') + "}");
+                        ownerMethod = (EA.Method)Session.Repository.GetMethodByGuid("{" + strMethodParentGuid.Trim('{', '}') + "}");
 
                 }
              
@@ -95,7 +95,7 @@ namespace EAWordImporter
                 if (strMP_DataType == "")
                     strMP_DataType = "int";
                
-                foreach (EA.Parameter tel in tElet.Parameters)
+                foreach (EA.Parameter tel in ownerMethod.Parameters)
                 {
 
                     EA.Parameter thelt = (EA.Parameter)tel;
@@ -116,12 +116,12 @@ namespace EAWordImporter
                     UpdateProcessStatus("Adding New " + strETypeProperty + "(" + strNameProperty + ")", true);
 
                 // AddNew must be followed by Update before the parameter exists in the repository.
-                // The Refresh keeps tElet.Parameters in step with the new entry.
+                // The Refresh keeps ownerMethod.Parameters in step with the new entry.
                 if (!bExist)
                 {
-                    thisElement = (EA.Parameter)tElet.Parameters.AddNew(strNameProperty, strMP_DataType);
+                    thisElement = (EA.Parameter)ownerMethod.Parameters.AddNew(strNameProperty, strMP_DataType);
                     thisElement.Update();
-                    tElet.Parameters.Refresh();
+                    ownerMethod.Parameters.Refresh();
                 }
 
                 string newGuid = Guid.NewGuid().ToString();
@@ -268,7 +268,7 @@ namespace EAWordImporter
                 // Records "<parameterGuid>_<methodId>*<name>", the same underscore form that the
                 // GUID column is split on above, so a later import can find both the parameter and
                 // its operation by ID.
-                Session.WordGuid = thisElement.ParameterGUID + "_" + tElet.MethodID.ToString() +"*"+ strNameProperty;
+                Session.WordGuid = thisElement.ParameterGUID + "_" + ownerMethod.MethodID.ToString() +"*"+ strNameProperty;
 
                 return thisElement.ParameterGUID;
             }

@@ -51,10 +51,10 @@ namespace EAWordImporter
                                 var clmn = GetPropertyTempIdById(drd[0]["ColumnName"].ToString());
                                 if (dr.Table.Columns.Contains(clmn))
                                 {
-                                    var colname = dr[clmn].ToString();
+                                    var parentName = dr[clmn].ToString();
                                     // Single quotes are doubled so the value can go inside a
                                     // quoted DataTable filter.
-                                    DataRow[] dre = dtMPN.Select("Name = '" + colname.Replace("'", "''") + "'");
+                                    DataRow[] dre = dtMPN.Select("Name = '" + parentName.Replace("'", "''") + "'");
                                     if (dre.Length > 0)
                                     {
                                         var ParentGUID = dre[0]["EAGuid"].ToString();
@@ -169,9 +169,9 @@ namespace EAWordImporter
                                     }
                                 count1++;
                             }
-                            string NameSeperator = string.Join("::", ns);
-                            Namespaceset.Add(NameSeperator);
-                            dr["DocNameSpace"] = NameSeperator;
+                            string NameSpacePath = string.Join("::", ns);
+                            Namespaceset.Add(NameSpacePath);
+                            dr["DocNameSpace"] = NameSpacePath;
                             if (dtFinal.Columns.Contains(GetPropertyTempIdById(prp)) && prp != "ParentName")
                             {
                                 var p = 0;
@@ -552,79 +552,79 @@ namespace EAWordImporter
                         // are skipped here.
                         if (PropName != "Name" && PropName != "Notes" && PropName != "Connector")
                         {
-                            string DataColumn = dr[ColumnName].ToString();
+                            string ColumnValue = dr[ColumnName].ToString();
                             //BUGZID: 127892, Method to clean a property value depending on sub text/formatting from copying data from excel
                             if (!ISTaggedvalue)
                             {
-                                if (!(string.IsNullOrEmpty(DataColumn)))
+                                if (!(string.IsNullOrEmpty(ColumnValue)))
                                 {
                                     // Multi-line properties keep their formatting. All
                                     // other properties are cleaned of sub-text and
                                     // formatting picked up when the data was copied from
                                     // Excel.
                                     if (!Session.sMultiLineProps.Contains(PropName))
-                                        DataColumn = CleanPropertyValue(DataColumn);
+                                        ColumnValue = CleanPropertyValue(ColumnValue);
 
                                     switch (PropName)
                                     {
                                         case "Scenario_Exception":
-                                            AddElementScenario(element.ElementGUID, "Exception", "Exception", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Exception", "Exception", ColumnValue);
                                             break;
 
                                         case "Scenario_Exception_Structured":
-                                            AddElementScenario(element.ElementGUID, "Scenario_Exception_Structured", "Exception", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Scenario_Exception_Structured", "Exception", ColumnValue);
                                             break;
 
                                         case "Scenario_Alternate":
-                                            AddElementScenario(element.ElementGUID, "Alternate", "Alternate", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Alternate", "Alternate", ColumnValue);
                                             break;
 
                                         case "Scenario_Alternate_Structured":
-                                            AddElementScenario(element.ElementGUID, "Scenario_Alternate_Structured", "Alternate", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Scenario_Alternate_Structured", "Alternate", ColumnValue);
                                             break;
 
                                         case "Scenario_BasicPath":
-                                            AddElementScenario(element.ElementGUID, "Basic Path", "Basic Path", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Basic Path", "Basic Path", ColumnValue);
                                             break;
 
                                         case "Scenario_BasicPath_Structured":
-                                            AddElementScenario(element.ElementGUID, "Scenario_BasicPath_Structured", "Basic Path", DataColumn);
+                                            AddElementScenario(element.ElementGUID, "Scenario_BasicPath_Structured", "Basic Path", ColumnValue);
                                             break;
 
                                         case "Constraint_Precondition":
-                                            AddElementConstraint(element.ElementGUID, "Pre-condition", "Pre-condition", DataColumn);
+                                            AddElementConstraint(element.ElementGUID, "Pre-condition", "Pre-condition", ColumnValue);
                                             break;
 
                                         case "Constraint_Postcondition":
-                                            AddElementConstraint(element.ElementGUID, "Post-condition", "Post-condition", DataColumn);
+                                            AddElementConstraint(element.ElementGUID, "Post-condition", "Post-condition", ColumnValue);
                                             break;
 
                                         case "Constraint_Process":
-                                            AddElementConstraint(element.ElementGUID, "Process", "Process", DataColumn);
+                                            AddElementConstraint(element.ElementGUID, "Process", "Process", ColumnValue);
                                             break;
 
                                         case "Constraint_Invariant":
-                                            AddElementConstraint(element.ElementGUID, "Invariant", "Invariant", DataColumn);
+                                            AddElementConstraint(element.ElementGUID, "Invariant", "Invariant", ColumnValue);
                                             break;
 
                                         case "Complexity":
-                                            element.Complexity = ToAssignComplexity(DataColumn);
+                                            element.Complexity = ToAssignComplexity(ColumnValue);
                                             break;
 
                                         case "Resources":
-                                            AddElementResources(element.ElementGUID, DataColumn);
+                                            AddElementResources(element.ElementGUID, ColumnValue);
                                             break;
 
                                         case "Tag":
-                                            element.Tag = DataColumn;
+                                            element.Tag = ColumnValue;
                                             break;
 
                                         case "GenType":
-                                            element.Gentype = DataColumn;
+                                            element.Gentype = ColumnValue;
                                             break;
 
                                         case "Phase":
-                                            element.Phase = DataColumn;
+                                            element.Phase = ColumnValue;
                                             break;
 
                                         case "Stereotype":
@@ -635,11 +635,11 @@ namespace EAWordImporter
                                                     string stereo = element.Stereotype;
                                                     if (stereo.Contains("::"))
                                                         stereo = stereo.Split(':').LastOrDefault();
-                                                    if (DataColumn.Contains("::"))
+                                                    if (ColumnValue.Contains("::"))
                                                         stereo = element.FQStereotype;
-                                                    if (!CommonUtilities.StereotypeCheckBox && element.Stereotype != "" && stereo.ToLower() != DataColumn.ToLower())
+                                                    if (!CommonUtilities.StereotypeCheckBox && element.Stereotype != "" && stereo.ToLower() != ColumnValue.ToLower())
                                                     {
-                                                        using (StereotypeForm s = new StereotypeForm(element, DataColumn, objectType))
+                                                        using (StereotypeForm s = new StereotypeForm(element, ColumnValue, objectType))
                                                         {
                                                             // Abort is disabled while the modal stereotype
                                                             // dialog is open and re-enabled afterwards. Invoke
@@ -673,7 +673,7 @@ namespace EAWordImporter
                                                     }
                                                 }
 
-                                                string[] Stereotype = DataColumn.Split(',');
+                                                string[] Stereotype = ColumnValue.Split(',');
                                                 // Stereotypes are applied from the last entry to the
                                                 // first, so the first comma-separated entry is
                                                 // written last and ends up as the visible
@@ -691,7 +691,7 @@ namespace EAWordImporter
                                             break;
 
                                         case "Status":
-                                            element.Status = DataColumn;
+                                            element.Status = ColumnValue;
                                             break;
 
                                         default:
@@ -701,13 +701,13 @@ namespace EAWordImporter
                                                 // reflection under the property's own name. One
                                                 // failed set is logged, then retried only if such a
                                                 // public property exists.
-                                                element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
+                                                element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { ColumnValue });
                                             }
                                             catch (Exception ex)
                                             {
                                                 ErrorLogs.LogException(ex);
                                                 if (element.GetType().GetProperty(PropName) != null)
-                                                    element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { DataColumn });
+                                                    element.GetType().InvokeMember(PropName, BindingFlags.SetProperty, null, element, new object[] { ColumnValue });
                                             }
 
                                             break;
@@ -722,19 +722,19 @@ namespace EAWordImporter
                                     {
                                         if (Session.isAutoCounterEnabledinRepository && Session.applyAutoCounterForAlias)
                                         {
-                                            string val = AutoNumberData.GetNextAliasAuto(objectType, subType, DataColumn);
+                                            string val = AutoNumberData.GetNextAliasAuto(objectType, subType, ColumnValue);
                                             if (val != "")
                                                 element.Alias = val;
                                             else
-                                                element.Alias = DataColumn;
+                                                element.Alias = ColumnValue;
                                         }
                                         else
-                                            element.Alias = DataColumn;
+                                            element.Alias = ColumnValue;
                                         element.Update();
                                     }
-                                    else if ((PropName == "Alias" && !Session.applyAutoCounterForAlias) || (Session.applyAutoCounterForAlias && !string.IsNullOrEmpty(DataColumn)))
+                                    else if ((PropName == "Alias" && !Session.applyAutoCounterForAlias) || (Session.applyAutoCounterForAlias && !string.IsNullOrEmpty(ColumnValue)))
                                     {
-                                        element.Alias = DataColumn;
+                                        element.Alias = ColumnValue;
                                     }
                                 }
                             }
@@ -750,11 +750,11 @@ namespace EAWordImporter
                                         // A tagged value over 255 characters is stored as
                                         // the "<memo>" marker, and the full text is kept in
                                         // Notes. Notes is always set, whatever the length.
-                                        if (DataColumn.Length > 255)
+                                        if (ColumnValue.Length > 255)
                                         { t.Value = "<memo>"; }
                                         else
-                                            t.Value = DataColumn;
-                                        t.Notes = DataColumn;
+                                            t.Value = ColumnValue;
+                                        t.Notes = ColumnValue;
                                         t.Update();
                                         refresh = true;
                                     }
@@ -769,11 +769,11 @@ namespace EAWordImporter
                                     try
                                     {
                                         TV.Name = PropName;
-                                        if (DataColumn.Length > 255)
+                                        if (ColumnValue.Length > 255)
                                         { TV.Value = "<memo>"; }
                                         else
-                                            TV.Value = DataColumn;
-                                        TV.Notes = DataColumn;
+                                            TV.Value = ColumnValue;
+                                        TV.Notes = ColumnValue;
                                         TV.Update();
                                         element.TaggedValues.Refresh();
                                     }
