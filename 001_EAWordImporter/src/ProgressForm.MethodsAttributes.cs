@@ -84,7 +84,7 @@ namespace EAWordImporter
                     if (Session.currentImport == Globals.ImportType.itExcel)
                         ownerMethod = Session.Repository.GetMethodByGuid(strMethodParentGuid);
                     else if (Session.currentImport == Globals.ImportType.itWord)             
-                        ownerMethod = (EA.Method)Session.Repository.GetMethodByGuid("{" + strMethodParentGuid.Trim('{', '}') + "}");
+                        ownerMethod = Session.Repository.GetMethodByGuid("{" + strMethodParentGuid.Trim('{', '}') + "}");
 
                 }
              
@@ -98,7 +98,7 @@ namespace EAWordImporter
                 foreach (EA.Parameter tel in ownerMethod.Parameters)
                 {
 
-                    EA.Parameter thelt = (EA.Parameter)tel;
+                    EA.Parameter thelt = tel;
                     // Matches on either the parameter GUID or the name. Every match is renamed,
                     // retyped and saved. If several match, thisElement ends up as the last one.
                     if (thelt.ParameterGUID == ss[0] || thelt.Name == strNameProperty)
@@ -106,7 +106,7 @@ namespace EAWordImporter
                         thelt.Name = strNameProperty;
                         thelt.Type = strMP_DataType;
                         thelt.Update();
-                        thisElement = (EA.Parameter)thelt;
+                        thisElement = thelt;
                         bExist = true;
                     }
                 }
@@ -325,7 +325,7 @@ namespace EAWordImporter
                 if (Session.currentImport == Globals.ImportType.itExcel)
                     thisElement =  Session.Repository.GetMethodByGuid(strEAElementGUID);
                 else if (Session.currentImport == Globals.ImportType.itWord)
-                    thisElement = (EA.Method)Session.Repository.GetMethodByGuid("{" + strEAElementGUID + "}");
+                    thisElement = Session.Repository.GetMethodByGuid("{" + strEAElementGUID + "}");
 
                 if (thisElement != null)
                     bExist = true;
@@ -555,7 +555,7 @@ namespace EAWordImporter
                 if (Session.currentImport == Globals.ImportType.itExcel)
                     thisElement = Session.Repository.GetAttributeByGuid(strEAElementGUID);
                 else if (Session.currentImport == Globals.ImportType.itWord)
-                    thisElement = (EA.Attribute)Session.Repository.GetAttributeByGuid("{" + strEAElementGUID + "}");
+                    thisElement = Session.Repository.GetAttributeByGuid("{" + strEAElementGUID + "}");
                 
                 if (thisElement != null)
                     bExist = true;

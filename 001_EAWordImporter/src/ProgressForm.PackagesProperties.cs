@@ -32,8 +32,7 @@ namespace EAWordImporter
                         DataRow[] drb = dtMPN.Select("HierarchyNamespace = '" + Parameter.TrimStart(':').TrimEnd(':').Replace("'", "''") + "'");
                         if (drb.Length > 0)
                         {
-                            var ParentGUID = drb[0]["EAGuid"].ToString();
-                            return ParentGUID;
+                            return drb[0]["EAGuid"].ToString();
                         }
                     }
                     else
@@ -57,8 +56,7 @@ namespace EAWordImporter
                                     DataRow[] dre = dtMPN.Select("Name = '" + parentName.Replace("'", "''") + "'");
                                     if (dre.Length > 0)
                                     {
-                                        var ParentGUID = dre[0]["EAGuid"].ToString();
-                                        return ParentGUID;
+                                        return dre[0]["EAGuid"].ToString();
                                     }
                                 }
                             }
@@ -233,8 +231,7 @@ namespace EAWordImporter
             // characters. The only caller uses it on names longer than 255 characters, so Weak is
             // positive there.
             int Weak = Name.Length - 225;
-            Name = Name.Substring(0, Name.Length - Weak);
-            return Name;
+            return Name.Substring(0, Name.Length - Weak);
         }
 
         public string GetPropertyTempIdById(string PropertyId)
@@ -374,8 +371,7 @@ namespace EAWordImporter
                 // In debug mode a random GUID is returned, and the repository is never written.
                 if (Globals.DEBUG_MODE)
                 {
-                    Guid guid = Guid.NewGuid();
-                    return guid.ToString();
+                    return Guid.NewGuid().ToString();
                 }
 
                 {

@@ -628,13 +628,12 @@ namespace EAWordImporter
                 aDoc.SaveAs(ref Target, ref FileName, ref ConfirmConversions, ref ReadOnly, ref AddToMRU, ref PasswordDocument, ref PasswordTemplate, ref Revert, ref WritePasswordDocument, ref WritePasswordTemplate, ref Format, ref Encoding, ref Visible, ref OpenAndRepair, ref DocumentDirection, ref NoEncodingDialog);
                 // Marking the Normal template as saved stops Quit from asking whether to save it.
                 appWord.NormalTemplate.Saved = true;
-                Microsoft.Office.Interop.Word.Application app = appWord;
                 NoEncodingDialog = System.Type.Missing;
                 DocumentDirection = System.Type.Missing;
                 OpenAndRepair = System.Type.Missing;
                 // When anything fails before Quit, the Word instance started here stays running;
                 // only the exception is logged.
-                app.Quit(ref NoEncodingDialog, ref DocumentDirection, ref OpenAndRepair);
+                appWord.Quit(ref NoEncodingDialog, ref DocumentDirection, ref OpenAndRepair);
 
                 return true;
             }
