@@ -549,7 +549,7 @@ namespace EAWordImporter
                         if (PropName != "Name" && PropName != "Notes" && PropName != "Connector")
                         {
                             string ColumnValue = dr[ColumnName].ToString();
-                            //BUGZID: 127892, Method to clean a property value depending on sub text/formatting from copying data from excel
+                            //Method to clean a property value depending on sub text/formatting from copying data from excel
                             if (!ISTaggedvalue)
                             {
                                 if (!(string.IsNullOrEmpty(ColumnValue)))
