@@ -71,7 +71,7 @@ namespace EAWordImporter
 
             // Single quotes are doubled so the name can sit inside a quoted DataTable.Select
             // filter. For example, O'Brien becomes O''Brien. The other values put into the filter
-            // at 89 are not escaped.
+            // below are not escaped.
             string ColName = ColumnName.Replace("'", "''");
             // Duplicate checks run when adding a new definition (selectedConColumn is empty) or
             // when an existing one is renamed. Saving a definition under its own unchanged name
@@ -257,7 +257,7 @@ namespace EAWordImporter
                         btnSaveCon.Enabled = false;
                         drpdwnChangesMade = false;
                         // CreateNew ends up false here whichever branch ran above. When the table
-                        // is empty, the check at 257 sets it back to true.
+                        // is empty, the check after this block sets it back to true.
                         CreateNew = false;
                         changesMade = true;
                     }
