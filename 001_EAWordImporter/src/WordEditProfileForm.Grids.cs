@@ -491,16 +491,14 @@ namespace EAWordImporter
                     {
                         String tableStyleId = dr["TableStyleId"].ToString();
                         DataRow[] tableHeaderPropertiesDataRows = dtTableHeaderProperties.Select("TableStyleId = '" + tableStyleId + "'");
-                        string str = tableHeaderPropertiesDataRows[0]["EAElementType"].ToString();
-                        dr["EAElementType"] = str;
+                        dr["EAElementType"] = tableHeaderPropertiesDataRows[0]["EAElementType"].ToString();
                     }
 
                     if (dr["EAElementStereotype"].ToString() == "")
                     {
                         String tableStyleId = dr["TableStyleId"].ToString();
                         DataRow[] tableHeaderPropertiesDataRows = dtTableHeaderProperties.Select("TableStyleId = '" + tableStyleId + "'");
-                        string str = tableHeaderPropertiesDataRows[0]["EAElementStereotype"].ToString();
-                        dr["EAElementStereotype"] = str;
+                        dr["EAElementStereotype"] = tableHeaderPropertiesDataRows[0]["EAElementStereotype"].ToString();
                     }
                 }
 

@@ -18,7 +18,6 @@ namespace EAWordImporter
         /// </summary>
         private string GetProfileXml()
         {
-            var strXml = "";
             EAWIProfile profile = new EAWIProfile()
             {
                 name = ProfileNameTextBox.Text.TrimStart(' ').TrimEnd(' '),
@@ -196,9 +195,7 @@ namespace EAWordImporter
 
             // Styles, properties and table properties are written in the order their rows appear
             // in the three tables.
-            strXml = profile.Create(document, styles, properties, tableProperties);
-
-            return strXml;
+            return profile.Create(document, styles, properties, tableProperties);
         }
 
         #endregion
