@@ -273,10 +273,10 @@ namespace EAWordImporter
                 ToElementStereotype.DataPropertyName = "ToElementStereotype";
                 ToElementStereotype.ReadOnly = true;
 
-                DataGridViewTextBoxColumn ToElementDelimiter = new DataGridViewTextBoxColumn();
-                ToElementDelimiter.Name = "ConnectorDelimiter";
-                ToElementDelimiter.DataPropertyName = "ConnectorDelimiter";
-                ToElementDelimiter.ReadOnly = true;
+                DataGridViewTextBoxColumn ConnectorDelimiter = new DataGridViewTextBoxColumn();
+                ConnectorDelimiter.Name = "ConnectorDelimiter";
+                ConnectorDelimiter.DataPropertyName = "ConnectorDelimiter";
+                ConnectorDelimiter.ReadOnly = true;
 
                 dataGridView1.Columns.Add(ParentElementType);
                 dataGridView1.Columns.Add(ColumnName);
@@ -286,7 +286,7 @@ namespace EAWordImporter
                 dataGridView1.Columns.Add(ColumnValueAttribute);
                 dataGridView1.Columns.Add(ConnectorStereotype);
                 dataGridView1.Columns.Add(ToElementStereotype);
-                dataGridView1.Columns.Add(ToElementDelimiter);
+                dataGridView1.Columns.Add(ConnectorDelimiter);
 
                 // Only columns 0, 1, 4 and 5 get a width, each a quarter of the grid. The other
                 // columns keep their default width.

@@ -138,12 +138,12 @@ namespace EAWordImporter
                 EA.Element eleFrom = GetCachedElement(c.ClientID);
                 EA.Element eleTo = GetCachedElement(c.SupplierID);
 
-                string toElementName = eleFrom.Name;
-                string toElementAlias = eleFrom.Alias;
-                string fromElementName = eleTo.Name;
-                string fromElementAlias = eleTo.Alias;
+                string fromElementName = eleFrom.Name;
+                string fromElementAlias = eleFrom.Alias;
+                string toElementName = eleTo.Name;
+                string toElementAlias = eleTo.Alias;
 
-                string parentElementType = ele.Name;
+                string parentElementName = ele.Name;
                 string connectorDirection = c.Direction;
                 string connectorType = c.Type;
                 string connectorStereotype = c.StereotypeEx;
@@ -248,22 +248,22 @@ namespace EAWordImporter
                                 // value emits nothing.
                                 if (excelPropRow[i]["Direction"].ToString() == "Outgoing")
                                 {
-                                    // fromElementName is read from the supplier element, so an
+                                    // toElementName is read from the supplier element, so an
                                     // outgoing connector writes the name of the element it points
                                     // to.
-                                    if (isFrom) sb.Append(fromElementName).Append(delimeter);
+                                    if (isFrom) sb.Append(toElementName).Append(delimeter);
                                 }
                                 else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                    if (isTo) sb.Append(toElementName).Append(delimeter);
+                                    if (isTo) sb.Append(fromElementName).Append(delimeter);
                             }
                             else if (excelPropRow[i]["ColumnValueAttribute"].ToString() == "Alias")
                             {
                                 if (excelPropRow[i]["Direction"].ToString() == "Outgoing")
                                 {
-                                    if (isFrom) sb.Append(fromElementAlias).Append(delimeter);
+                                    if (isFrom) sb.Append(toElementAlias).Append(delimeter);
                                 }
                                 else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                    if (isTo) sb.Append(toElementAlias).Append(delimeter);
+                                    if (isTo) sb.Append(fromElementAlias).Append(delimeter);
                             }
                         }
                     }
@@ -293,19 +293,19 @@ namespace EAWordImporter
                                     {
                                         // This compares against the renamed connectorType above and
                                         // c.Type as read, matching the names stored in the definitions.
-                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementName).Append(delimeter);
+                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementName).Append(delimeter);
                                     }
                                     else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementName).Append(delimeter);
+                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementName).Append(delimeter);
                                 }
                                 else if (excelPropRow[i]["ColumnValueAttribute"].ToString() == "Alias")
                                 {
                                     if (excelPropRow[i]["Direction"].ToString() == "Outgoing")
                                     {
-                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementAlias).Append(delimeter);
+                                        if (isFrom && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleTo.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementAlias).Append(delimeter);
                                     }
                                     else if (excelPropRow[i]["Direction"].ToString() == "Incoming")
-                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(toElementAlias).Append(delimeter);
+                                        if (isTo && (ConnectorParent == ele.Type || ConnectorParent == "All") && (ConnectorToElement == eleFrom.Type || ConnectorToElement == "All") && (ParentConnectorType == connectorType || ParentConnectorType == c.Type || ParentConnectorType == "All")) sb.Append(fromElementAlias).Append(delimeter);
                                 }
                             }
                         }
