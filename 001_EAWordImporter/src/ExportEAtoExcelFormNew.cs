@@ -32,7 +32,6 @@ namespace EAWordImporter
                         string strPropertyName = dcClassProperty.ColumnName;
                         if (strPropertyName.StartsWith("tag_"))
                         {
-                            string sfd = operation.Name;
                             drExcelClassOperationProperty[strPropertyName] = CommonUtilities.OperationtaggedValue(strPropertyName, operation);
                         }
                         else
