@@ -174,7 +174,10 @@ namespace EAWordImporter
                         }
                         else
                         {
-                            CreateNew = false;
+                            // The edits are dropped and the form switches to create mode, as
+                            // it does with nothing pending.
+                            selectedConColumn = "";
+                            CreateNew = true;
                             clearConValues();
                             btnSaveCon.Enabled = false;
                             btnDelete.Enabled = true;

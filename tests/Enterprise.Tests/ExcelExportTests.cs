@@ -224,6 +224,7 @@ namespace Enterprise.Tests
         [Fact]
         public void ChosenColumnsGiveTheHeadersWithTaggedValuesAndConnectorColumns()
         {
+            List<string> definitions = null;
             Export(f =>
             {
                 Click(f, "buttonBrowse");
@@ -232,22 +233,34 @@ namespace Enterprise.Tests
                 Get<CheckBox>(f, "IncludeOperationChkBox").Checked = false;
                 // A connector column: the names of the customers an order points at.
                 Click(f, "btnNew");
-                Choose(f, "ddlParentElementType", "Class");
-                Get<TextBox>(f, "txtColumnName").Text = "Customers";
-                Choose(f, "ddlConnectorType", "Association");
-                Choose(f, "ddlDirection", "Outgoing");
-                Choose(f, "ddlElement", "All");
-                Choose(f, "ddlColumnValueAttribute", "Name");
-                Click(f, "btnSaveCon");
+                ConnectorColumn(f, "Customers", "Outgoing");
+                // An edit left unsaved when New is answered No is dropped, and the next definition is added beside it.
+                Get<TextBox>(f, "txtColumnName").Text = "Buyers";
+                Click(f, "btnNew");
+                ConnectorColumn(f, "Orders", "Incoming");
+                definitions = Get<System.Data.DataTable>(f, "dtPreviousConnectorDefinition").Rows.Cast<System.Data.DataRow>().Select(r => r["ColumnName"].ToString()).ToList();
                 Click(f, "btnAddCustomTag");
                 CheckOnly(f, "selectedColumnCheckBoxList", "Name", "tag_Owner", "Link :Class/Association/All/Name/-Customers");
                 Click(f, "btnExport");
             }, "Owner");
 
+            Assert.Equal(new[] { "Customers", "Orders" }, definitions);
             var rows = Read("Elements");
             Assert.Equal(new[] { "Name", "Customers", "tag_Owner" }, rows[0]);
             Assert.Equal(new[] { "Customer", "", "Sales team" }, rows[1]);
             Assert.Equal(new[] { "Order", "Customer", "" }, rows[2]);
+        }
+
+        /// <summary>Fills in and saves a connector column of classes: the names of the elements at the other end of their associations.</summary>
+        static void ConnectorColumn(Form f, string name, string direction)
+        {
+            Choose(f, "ddlParentElementType", "Class");
+            Get<TextBox>(f, "txtColumnName").Text = name;
+            Choose(f, "ddlConnectorType", "Association");
+            Choose(f, "ddlDirection", direction);
+            Choose(f, "ddlElement", "All");
+            Choose(f, "ddlColumnValueAttribute", "Name");
+            Click(f, "btnSaveCon");
         }
 
         /// <summary>Saves the test's template: columns Name and Alias, attributes on their sheet, no operations.</summary>
