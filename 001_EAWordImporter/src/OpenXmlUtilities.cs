@@ -141,8 +141,8 @@ namespace EAWordImporter
             }
 
             // i starts at the number of distinct hyperlink URIs found in this paragraph. Each run
-            // styled "Hyperlink" takes hyperlinkList[i - 1] and then counts i down, so the URIs
-            // are used from the end of the list toward the front.
+            // styled "Hyperlink" takes hyperlinkList[i - 1], while any is left, and then counts i
+            // down, so the URIs are used from the end of the list toward the front.
             i = hyperlinkList.Count;
 
             foreach (Run run in Paras.Descendants<Run>())
@@ -183,7 +183,7 @@ namespace EAWordImporter
                     {
                         if (runProperty.RunStyle.Val == "Hyperlink")
                         {
-                            if (hyperlinkList.Count >= i && hyperlinkList.Count != 0)
+                            if (hyperlinkList.Count >= i && i > 0)
                             {
                                 formatting += "<a href=\"" + hyperlinkList[i - 1] + "\">";
                                 i--;

@@ -111,6 +111,14 @@ namespace Enterprise.Tests
             Document("Heading1|Accounts", "Heading2|Open account", "Users open an account online.", new[] { "Priority:|High", "Status:|Approved" },
                 "Heading2|Close account", new[] { "Priority:|Low", "Status:|Proposed" },
                 "Heading1|Billing", "Heading2|Send invoice", new[] { "Priority:|Medium", "Status:|Approved" });
+            // The notes' link, whose text Word split over two runs.
+            using (var doc = WordprocessingDocument.Open(document, true))
+            {
+                string link = doc.MainDocumentPart.AddHyperlinkRelationship(new Uri("guide.html", UriKind.Relative), true).Id;
+                Paragraph notes = doc.MainDocumentPart.Document.Body.Elements<Paragraph>().Single(p => p.InnerText == "Users open an account online.");
+                notes.Append(new Run(new Text(" See ") { Space = SpaceProcessingModeValues.Preserve }),
+                    new Hyperlink(new[] { "the ", "guide" }.Select(t => new Run(new RunProperties(new RunStyle { Val = "Hyperlink" }), new Text(t) { Space = SpaceProcessingModeValues.Preserve }))) { Id = link });
+            }
 
             var (summary, log) = Import("Requirements", document);
 
@@ -119,7 +127,7 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "Open account", "Close account" }, accounts.Elements.Cast<EA.Element>().Select(e => e.Name));
             EA.Element open = accounts.Elements.GetByName("Open account");
             Assert.Equal("Requirement", open.Type);
-            Assert.Equal("Users open an account online.", open.Notes);
+            Assert.Equal("Users open an account online. See <a href=\"guide.html\">the </a>guide", open.Notes);
             Assert.Equal("High", open.Priority);
             Assert.Equal("Approved", open.Status);
             Assert.Equal("Medium", Selected.Packages.GetByName("Billing").Elements.GetByName("Send invoice").Priority);
