@@ -247,9 +247,9 @@ namespace EAWordImporter
                         }
                     }
 
-                    // One column is added per distinct tag that appears on these requirements.
-                    // Checked tags that no requirement carries get no column.
-                    string[] tagDistinctArray = dtTagProperty.AsEnumerable().Select(x => x.Field<string>("Property")).Distinct().ToArray();
+                    // One column is added per distinct tag that appears on these requirements, and
+                    // one per checked tag that none carries, since the sheets read Id and Text.
+                    string[] tagDistinctArray = dtTagProperty.AsEnumerable().Select(x => x.Field<string>("Property")).Concat(lstCheckedtag).Distinct(StringComparer.OrdinalIgnoreCase).ToArray();
                     //Adding columns to dtRequirements
                     for (int counter = 0; counter < tagDistinctArray.Count(); counter++)
                     {

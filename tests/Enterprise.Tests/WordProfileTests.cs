@@ -122,6 +122,9 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { CommonUtilities.CredentialsSheet, "Requirement Matrix", "Requirements" }, workbook.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().Select(w => w.Name).OrderBy(n => n));
             Microsoft.Office.Interop.Excel.Worksheet requirements = workbook.Worksheets["Requirements"];
             Assert.Contains("Login", Enumerable.Range(1, 10).Select(c => Convert.ToString((object)requirements.Cells[4, c].Value)));
+            // Login carries no id tag: the matrix still names it.
+            Microsoft.Office.Interop.Excel.Worksheet matrix = workbook.Worksheets["Requirement Matrix"];
+            Assert.Contains("Login", Enumerable.Range(1, 5).SelectMany(r => Enumerable.Range(1, 5).Select(c => Convert.ToString((object)matrix.Cells[r, c].Value))));
             Microsoft.Office.Interop.Excel.Worksheet credentials = workbook.Worksheets[CommonUtilities.CredentialsSheet];
             Assert.Equal(Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetHidden, credentials.Visible);
             Assert.StartsWith("PackageGUID*", Convert.ToString((object)credentials.Cells[2, 2].Value));
