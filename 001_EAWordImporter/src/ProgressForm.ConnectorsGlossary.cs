@@ -441,16 +441,16 @@ namespace EAWordImporter
             {
                 string[] strTags = CTag.Split(',');
                 // A part with no ':' is treated as a continuation of the value before it, and is
-                // joined on without its comma. For example "A:x,y" becomes "A:xy". A part at index
-                // 0 with no ':' stays as it is.
+                // joined on with its comma into its own slot, so the next part can join on too. For
+                // example "A:x,y,z" becomes "A:x,y,z". A part at index 0 with no ':' stays as it is.
                 for (int j = 0; j < strTags.Length; j++)
                 {
                     if (!strTags[j].Contains(':'))
                     {
                         if (j - 1 >= 0)
                         {
-                            strTags[j - 1] = strTags[j - 1] + strTags[j];
-                            strTags[j] = "";
+                            strTags[j] = strTags[j - 1] + "," + strTags[j];
+                            strTags[j - 1] = "";
                         }
                     }
                 }
@@ -605,8 +605,8 @@ namespace EAWordImporter
 
         /// <summary>
         /// Adds or updates a test on an element, matched by test name, and then applies the mapped
-        /// test properties. Returns an empty string on success, and a new random GUID string in
-        /// debug mode.
+        /// test properties. Returns an empty string on success, a new random GUID string in debug
+        /// mode, and INSERT_FAILED when no parent element is found.
         /// </summary>
         private string AddTestcase(DataRow dr, string ParentGuid)
         {
@@ -725,8 +725,7 @@ namespace EAWordImporter
 
                 // eaTest is not reset after the search loop. If no name matched, it still holds
                 // the last test examined until AddNew replaces it. When no parent element is found
-                // it stays null, the property block is skipped, and an empty string is still
-                // returned.
+                // it stays null, the property block is skipped, and the row fails.
                 if (!(eaTest == null))
                 {
 
@@ -836,6 +835,11 @@ namespace EAWordImporter
                     eaTest.Update();
                     eaParentEle.Tests.Refresh();
 
+                }
+                else
+                {
+                    UpdateProcessStatus(" - Fail");
+                    return INSERT_FAILED;
                 }
                 return "";
             }

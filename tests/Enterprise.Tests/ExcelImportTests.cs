@@ -229,7 +229,7 @@ namespace Enterprise.Tests
         public void AConnectorSheetJoinsTheImportedElements()
         {
             CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
-            CreateProfile(profile + "-links", "excelimport-links.xlsx", true, "Link Type", null, "Source=Source", "Target=Target", "Label=Name");
+            CreateProfile(profile + "-links", "excelimport-links.xlsx", true, "Link Type", null, "Source=Source", "Target=Target", "Label=Name", "Via=#");
             Import("excelimport-elements.xlsx", profile, Ok);
             DataTable shown = null;
 
@@ -240,6 +240,9 @@ namespace Enterprise.Tests
             var connectors = Package.Elements.Cast<EA.Element>().SelectMany(e => e.Elements.Cast<EA.Element>().Prepend(e)).SelectMany(e => e.Connectors.Cast<EA.Connector>()).Distinct()
                 .Select(c => repository.GetElementByID(c.ClientID).Name + "|" + repository.GetElementByID(c.SupplierID).Name + "|" + c.Type + "|" + c.Name);
             Assert.Equal(new[] { "Export|Reports|Realisation|realises", "Lockout|Login|Dependency|extends", "Password|Login|Dependency|refines" }, connectors.Distinct().OrderBy(c => c));
+            // A tagged value keeps its commas.
+            EA.Connector refines = Package.Elements.Cast<EA.Element>().SelectMany(e => e.Elements.Cast<EA.Element>().Prepend(e)).Single(e => e.Name == "Password").Connectors.GetAt(0);
+            Assert.Equal("web, mail, phone", ((EA.ConnectorTag)refines.TaggedValues.GetByName("Via")).Value);
         }
 
         [Fact]

@@ -171,9 +171,9 @@ namespace Enterprise.Tests
         [Fact]
         public void AttributesOperationsParametersAndGlossaryTermsGoToTheirParentsAndARowWithoutParentFails()
         {
-            Document("Field|orphan", "Class|Invoice", "Attribute|amount", "Operation|pay", "Parameter|account",
+            Document("Field|orphan", "Check|orphan check", "Class|Invoice", "Attribute|amount", "Operation|pay", "Parameter|account",
                 "Glossary|Dunning", new[] { "Term:|Dunning", "Meaning:|Reminding a customer to pay." });
-            string profile = Profile(new[] { new[] { "Class", "Class", "" }, new[] { "Attribute", "Attribute", "Class" }, new[] { "Operation", "Operation", "Class" }, new[] { "Parameter", "MethodParameter", "Operation" }, new[] { "Glossary", "Glossary", "" }, new[] { "Field", "Attribute", "" } },
+            string profile = Profile(new[] { new[] { "Class", "Class", "" }, new[] { "Attribute", "Attribute", "Class" }, new[] { "Operation", "Operation", "Class" }, new[] { "Parameter", "MethodParameter", "Operation" }, new[] { "Glossary", "Glossary", "" }, new[] { "Field", "Attribute", "" }, new[] { "Check", "TestScript", "" } },
                 new[] { "Term", "Glossary_Term" }, new[] { "Meaning", "Glossary_Meaning" });
 
             var (summary, log) = Import(profile, document);
@@ -184,7 +184,8 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { "account" }, pay.Parameters.Cast<EA.Parameter>().Select(p => p.Name));
             EA.Term term = repository.Terms.Cast<EA.Term>().Single(t => t.Term == "Dunning");
             Assert.Equal("Reminding a customer to pay.", term.Meaning);
-            Assert.Equal(new[] { "6", "6", "5", "1" }, summary.Split('\n').Where(t => t.All(char.IsDigit) && t != ""));
+            // The attribute and the test without a parent fail.
+            Assert.Equal(new[] { "7", "7", "5", "2" }, summary.Split('\n').Where(t => t.All(char.IsDigit) && t != ""));
             Assert.Contains("Fail", log);
         }
 
