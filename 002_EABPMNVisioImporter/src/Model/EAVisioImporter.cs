@@ -1342,23 +1342,11 @@ namespace EABPMNVisioImporter.Model
 				{// Service Task
 					tagName = "taskType";
 					tagValue = "Service";
-					dr = gb.eleTagTable.NewRow();
-					dr["originalShapeName"] = originalShapeName;
-					dr["TagName"] = tagName;
-					dr["TagValue"] = tagValue;
-					dr["uniqueGuid"] = uniqueGuid;
-					gb.eleTagTable.Rows.Add(dr);
 				}
 				else if (tasktype == "INDEX(2,Prop.BpmnTaskType.Format)")
 				{// receive task
 					tagName = "taskType";
 					tagValue = "Receive";
-					dr = gb.eleTagTable.NewRow();
-					dr["originalShapeName"] = originalShapeName;
-					dr["TagName"] = tagName;
-					dr["TagValue"] = tagValue;
-					dr["uniqueGuid"] = uniqueGuid;
-					gb.eleTagTable.Rows.Add(dr);
 				}
 				else if (tasktype == "INDEX(3,Prop.BpmnTaskType.Format)")
 				{// send task
