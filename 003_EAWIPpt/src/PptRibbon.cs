@@ -1008,7 +1008,8 @@ namespace EAWIPpt
                         {
                             string[] splitaddress = new string[0];
                             var shHlink = item.ActionSettings[Microsoft.Office.Interop.PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
-                            if (shHlink.Address != null)
+                            // Only the add-in's own table links, of five or six parts, are read.
+                            if (shHlink.Address != null && shHlink.Address.Split('*').Length >= 5)
                             {
                                 string selectedcolumn = "";
                                 splitaddress = shHlink.Address.Split('*');
@@ -1145,15 +1146,12 @@ namespace EAWIPpt
                                     // column, showing "Visible" for "False" and "Hidden"
                                     // otherwise.
                                     Dlinks = new Dictionary<int, string>();
-                                    // diag is used here before the null check below. A diagram
-                                    // with no match therefore fails here, and that ends the whole
-                                    // table refresh through the outer catch.
-                                    foreach (DiagramLink dln in diag.DiagramLinks)
-                                    {
-                                        Dlinks.Add(dln.ConnectorID, dln.IsHidden.ToString());
-                                    }
                                     if (diag != null)
                                     {
+                                        foreach (DiagramLink dln in diag.DiagramLinks)
+                                        {
+                                            Dlinks.Add(dln.ConnectorID, dln.IsHidden.ToString());
+                                        }
 
                                         foreach (DiagramObject diobj in diag.DiagramObjects)
                                         {

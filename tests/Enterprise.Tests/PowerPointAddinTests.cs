@@ -334,14 +334,16 @@ namespace Enterprise.Tests
                 "EAT*" + alpha + "*False*False*Name,Type", "AT*" + size + "*False*False*Name", "EMT*" + alpha + "*False*False*Name",
                 "MT*" + run + "*False*False*Name,tag_Owner"
             };
+            // First a table with a web link and one whose diagram is gone: the refresh passes them by.
+            string gone = Guid.NewGuid().ToString("B");
             Slide slide = presentation.Application.ActiveWindow.View.Slide;
-            foreach (string link in links)
-                slide.Shapes.AddTable(1, 1).ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address = project + "*" + link;
+            foreach (string link in new[] { "https://example.com/", project + "*DR*" + gone + "*False*False" }.Concat(links.Select(l => project + "*" + l)))
+                slide.Shapes.AddTable(1, 1).ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink.Address = link;
             presentation.Save();
 
             ribbon.ToRefreshTable();
 
-            Dictionary<string, List<string>> tables = Read().Where(s => s.Kind == "table").ToDictionary(s => s.Type, s => s.Lines);
+            Dictionary<string, List<string>> tables = Read().Where(s => s.Kind == "table" && s.Link.Contains(project) && !s.Link.Contains(gone)).ToDictionary(s => s.Type, s => s.Lines);
             Assert.Equal(new[] { "Name", "Alpha", "Beta" }, tables["T"]);
             Assert.Equal(new[] { "Name|Notes", "Alpha|first" }, tables["TE"]);
             Assert.Equal(new[] { "Name|Source|Target", "uses|Alpha|Beta" }, tables["PR"]);
