@@ -290,7 +290,7 @@ namespace EAWIExcel
                                     if (parentActionType == "Activity" || parentActionType == "BusinessProcess" || parentActionType == "BPELProcess" || parentActionType == "GlobalTask")
                                     {
                                         currentElement.Type = "ObjectNode";
-                                        currentElement.Stereotype = row[CommonUtilities.BAction_Type].ToString();
+                                        currentElement.Stereotype = "BPMN2.0::" + row[CommonUtilities.BAction_Type].ToString();
                                         currentElement.ParentID = parentElement.ElementID;
                                         currentElement.Update();
                                         elementDiagramObj.top = parentLaneElementDiag.top - 15;

@@ -347,6 +347,24 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AnEventMovedIntoAnActivityBecomesItsBoundaryEventWithTheBpmnStereotype()
+        {
+            PickDiagram();
+            Excel.Worksheet sheet = Sheet(DiagramSheet);
+            sheet.Activate();
+            // From the event's name to its parent, which it gets by the parent's action ID.
+            sheet.Cells[6, 4].Select();
+            Type(sheet, 6, 9, "E101");
+
+            Run(Control<RibbonButton>("BtnSync").PerformClick);
+
+            EA.Repository repository = Reopen();
+            EA.Element done = repository.GetElementByGuid(guids["Order done"]);
+            Assert.Equal(("ObjectNode", "BPMN2.0::EndEvent", repository.GetElementByGuid(guids["Check order"]).ElementID), (done.Type, done.Stereotype, done.ParentID));
+            repository.CloseFile();
+        }
+
+        [Fact]
         public void ATypedNextActionIsUndoneAndAClearedActionNameIsRestored()
         {
             PickDiagram();
