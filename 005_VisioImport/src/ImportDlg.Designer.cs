@@ -977,9 +977,6 @@ namespace VisioImport
 
                         if (newDiagram.Type == "Timing")
                             newDiagram.Update();
-
-                        DiagramIDs[k] = newDiagram.DiagramID;
-                        k++;
                     }
 
                     for (m = 0; m < k; m++)

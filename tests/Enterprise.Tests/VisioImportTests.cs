@@ -82,6 +82,33 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ElementsOfEarlierDiagramsAreReusedAndTheirNewFlowIsHiddenThereOnce()
+        {
+            // The drawing's Start and Process shapes were imported before, onto the diagram Overview.
+            EA.Package earlier = ((EA.Package)repository.GetTreeSelectedPackage()).Packages.AddNew("Earlier", "");
+            earlier.Update();
+            EA.Diagram overview = earlier.Diagrams.AddNew("Overview", "Activity");
+            overview.Update();
+            foreach (var (name, guid) in new[] { ("Start", "{6F1B4C2A-0D3E-4C5B-9A7E-1F2D3C4B5A01}"), ("Process order", "{6F1B4C2A-0D3E-4C5B-9A7E-1F2D3C4B5A02}") })
+            {
+                EA.Element e = earlier.Elements.AddNew(name, "Action");
+                e.Update();
+                repository.Execute("UPDATE t_object SET ea_guid = '" + guid + "' WHERE Object_ID = " + e.ElementID);
+                EA.DiagramObject o = overview.DiagramObjects.AddNew("", "");
+                o.ElementID = e.ElementID;
+                o.Update();
+            }
+
+            RunImport(null, "flowchart.vsdx");
+
+            EA.Element start = repository.GetElementByGuid("{6F1B4C2A-0D3E-4C5B-9A7E-1F2D3C4B5A01}");
+            EA.Connector flow = start.Connectors.Cast<EA.Connector>().Single(c => c.ClientID == start.ElementID);
+            Assert.Equal("{6F1B4C2A-0D3E-4C5B-9A7E-1F2D3C4B5A02}", repository.GetElementByID(flow.SupplierID).ElementGUID);
+            EA.DiagramLink hidden = Assert.Single(repository.GetDiagramByID(overview.DiagramID).DiagramLinks.Cast<EA.DiagramLink>(), l => l.ConnectorID == flow.ConnectorID);
+            Assert.True(hidden.IsHidden);
+        }
+
+        [Fact]
         public void UnknownTemplateTakesTheConversionChosenInTheDialog()
         {
             var messages = RunImport(f =>
