@@ -123,8 +123,6 @@ namespace Enterprise.Tests
         EA.Element Element(EA.Package page, string name) =>
             page.Elements.Cast<EA.Element>().SelectMany(e => new[] { e }.Concat(e.Elements.Cast<EA.Element>())).FirstOrDefault(e => e.Name == name);
 
-        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => Nodes(n.Nodes).Prepend(n));
-
         static string Tag(EA.Element e, string name) => ((EA.TaggedValue)e.TaggedValues.GetByName(name))?.Value;
 
         [Fact]
@@ -147,7 +145,7 @@ namespace Enterprise.Tests
         public void ShapesTakeTheStereotypeOfTheirMasterAndLanesHoldTheirShapes()
         {
             List<string> previewed = null;
-            ImportDrawing(f => f is EAVisioImporter d && Import(d, "Orders") && (previewed = Nodes(Get<TreeView>(d, "treeView1").Nodes)
+            ImportDrawing(f => f is EAVisioImporter d && Import(d, "Orders") && (previewed = Ui.Nodes(Get<TreeView>(d, "treeView1").Nodes)
                 .Single(n => n.Text == "Check order").Nodes.Cast<TreeNode>().Single(n => n.Text == "Properties").Nodes.Cast<TreeNode>().Select(n => n.Text).ToList()) != null);
             // The preview lists the service task's type once.
             Assert.Single(previewed, "taskType: Service");

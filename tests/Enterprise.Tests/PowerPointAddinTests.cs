@@ -124,12 +124,9 @@ namespace Enterprise.Tests
         void Insert(string node, Func<Form, bool> answer)
         {
             TreeView tree = Ui.Find<TreeView>(ribbon.myUserControl1);
-            TreeNode found = Nodes(tree.Nodes).First(n => n.Text == node);
+            TreeNode found = Ui.Nodes(tree.Nodes).First(n => n.Text == node);
             Ui.Run(() => ribbon.myUserControl1.InsertIntoSlide(found), answer);
         }
-
-        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
-            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
 
         class Shown
         {
@@ -201,7 +198,7 @@ namespace Enterprise.Tests
             Assert.True(Control("btnRefresh").Enabled);
             Assert.Equal("Project Browser", ribbon.myCustomTaskPane.Title);
             Assert.True(ribbon.myCustomTaskPane.Visible);
-            TreeNode requirements = Nodes(Ui.Find<TreeView>(ribbon.myUserControl1).Nodes).First(n => n.Text == "Requirements");
+            TreeNode requirements = Ui.Nodes(Ui.Find<TreeView>(ribbon.myUserControl1).Nodes).First(n => n.Text == "Requirements");
             Assert.Equal(new[] { "Overview", "Alpha", "Beta" }, requirements.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(new[] { "size", "run()", "uses" }, requirements.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
         }

@@ -43,6 +43,10 @@ namespace Enterprise.Tests
             c.Controls.Cast<Control>().Select(x => x as T != null && (match == null || match((T)x)) ? (T)x : Find(x, match))
                 .FirstOrDefault(x => x != null);
 
+        /// <summary>The tree's nodes, each before its children.</summary>
+        public static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
         /// <summary>Picks the files in an open-file dialog; false when the form is no file dialog.</summary>
         public static bool ChooseFiles(Form f, params string[] paths)
         {
