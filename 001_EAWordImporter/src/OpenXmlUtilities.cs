@@ -504,6 +504,9 @@ namespace EAWordImporter
                     dt.Columns.Remove(dc);
 
                 ErrorLogs.LogException(e);
+                // A sheet read only in part is not imported.
+                if (fromImporter)
+                    return null;
             }
 
             // With sync enabled, a header of the form
@@ -3659,6 +3662,10 @@ namespace EAWordImporter
 
                         dtPropConTempColumnNames.AcceptChanges();
 
+                        // A rule whose column the sheet does not have gives no connector table.
+                        if (!dtPropConTempColumnNames.Columns.Contains("Name"))
+                            continue;
+
                         // re arranging columns
                         dtPropConTempColumnNames.Columns["Name"].SetOrdinal(0);
                         dtPropConTempColumnNames.Columns["Link"].SetOrdinal(1);
@@ -3843,7 +3850,7 @@ namespace EAWordImporter
 
 
                     }
-                    if (!dtTemp.Columns.Contains("EAConnectorType"))
+                    if (!dtTemp.Columns.Contains("ConnectorType"))
                     {
                         DataColumn connectorType = new DataColumn();
                         connectorType.DefaultValue = "Association";

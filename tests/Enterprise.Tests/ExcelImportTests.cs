@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using EAWordImporter;
 using Xunit;
+using Xl = DocumentFormat.OpenXml.Spreadsheet;
 
 namespace Enterprise.Tests
 {
@@ -16,6 +17,7 @@ namespace Enterprise.Tests
         readonly EA.Repository repository;
         readonly EAWordImporter.Addin addin = new EAWordImporter.Addin();
         readonly string profile = "excelimport-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly string copy = Path.Combine(Path.GetTempPath(), "excelimport-" + Guid.NewGuid() + ".xlsx");
 
         /// <summary>The sample's columns: type column, name, notes, status, parent, a tag.</summary>
         static readonly string[] ElementMappings = { "Name=Name", "Notes=Notes", "Status=Status", "Parent=ParentName", "Risk=#" };
@@ -28,6 +30,7 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
+            File.Delete(copy);
             foreach (string f in Directory.GetFiles(Globals.UEProfileDirPath.Replace('\\', '/'), profile + "*")) File.Delete(f);
             repository.CloseFile();
             File.Delete(file);
@@ -276,6 +279,38 @@ namespace Enterprise.Tests
 
             Assert.Contains(LanguageUtilities.GetStringValue("NOTIFY_NO_ELEMENTS_FOR_IMPORTING"), string.Join("\n", messages));
             Assert.Equal(0, Package.Elements.Count);
+        }
+
+        /// <summary>A copy of the sample whose cell takes the change; returns its path.</summary>
+        string Changed(string workbook, string reference, Action<Xl.Cell> change)
+        {
+            File.Copy(Ui.Data(workbook), copy, true);
+            using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(copy, true))
+                change(doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Xl.Cell>().Single(c => c.CellReference == reference));
+            return copy;
+        }
+
+        [Fact]
+        public void ASheetThatCannotBeReadWholeImportsNothing()
+        {
+            CreateProfile(profile, "excelimport-elements.xlsx", false, "Type", null, ElementMappings);
+            string book = Changed("excelimport-elements.xlsx", "F4", c => { c.DataType = Xl.CellValues.Error; c.CellValue = new Xl.CellValue("#N/A"); });
+
+            var messages = Import(book, profile, Ok);
+
+            Assert.Contains(LanguageUtilities.GetStringValue("NOTIFY_NO_ELEMENTS_FOR_IMPORTING"), string.Join("\n", messages));
+            Assert.Equal(0, Package.Elements.Count);
+        }
+
+        [Fact]
+        public void AConnectorColumnTheWorkbookLacksLeavesItsElementsToImport()
+        {
+            string book = Changed("excelimport-elements.xlsx", "E1", c => { c.DataType = Xl.CellValues.String; c.CellValue = new Xl.CellValue("Connector"); });
+            CreateProfile(profile, book, false, "Type", null, "Name=Name", "Connector=#");
+
+            Import("excelimport-elements.xlsx", profile, Ok);
+
+            Assert.Equal(new[] { "Login", "Password", "Lockout", "Reports", "Export" }, Package.Elements.Cast<EA.Element>().Select(e => e.Name));
         }
 
         [Fact]
