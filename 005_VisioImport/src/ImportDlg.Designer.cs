@@ -644,8 +644,8 @@ namespace VisioImport
                     if ((m_VisioAppVersion < 15) && (files[i].Contains("Visio 15 UML")))
                         continue; // do not load this file for a Visio prior than v15
 
-                    if ((m_VisioAppVersion == 15) && (files[i].Contains("Visio 14 UML")))
-                        continue; // do not load this file for Visio v15
+                    if ((m_VisioAppVersion >= 15) && (files[i].Contains("Visio 14 UML")))
+                        continue; // do not load this file for Visio v15 and later
 
                     // multiple try/catch blocks to become language/version independent 
                     try

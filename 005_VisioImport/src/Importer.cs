@@ -2439,9 +2439,10 @@ namespace VisioImport
 
         /// <summary>
         /// Returns an element in m_Package of the given type, either an existing one or a new one.
-        /// With no sValue, an element named sName is reused. With sValue, only one whose notes
-        /// equal sValue is reused, and otherwise a name numbered past the last match is used. For
-        /// example, "Error2" with one non-matching "Error2" becomes "Error4".
+        /// With no sValue, an element named sName is reused. With sValue, only one of the elements
+        /// named sName without its number whose notes equal sValue is reused, and otherwise a name
+        /// numbered past the last match is used, with sValue as its notes. For example, "Error2"
+        /// with one non-matching "Error2" becomes "Error4".
         /// </summary>
         private Element CreateElement(string sName, string sType, string sValue)
         {
@@ -2453,7 +2454,7 @@ namespace VisioImport
                 i = Convert.ToInt32(sName.Substring(name.Length)) + 1;
             foreach (Element elem in m_Package.Elements)
             {
-                if (elem.Name == sName && (elem.Type == sType || elem.Type == "BPMN2.0::" + sType))
+                if ((sValue == "" ? elem.Name == sName : elem.Name.TrimEnd(nums) == name) && (elem.Type == sType || elem.Type == "BPMN2.0::" + sType))
                 {
                     if (sValue == "" || sValue == elem.Notes)
                         return elem;
@@ -2463,6 +2464,7 @@ namespace VisioImport
 
             Element newElem = (Element)m_Package.Elements.AddNew(
                 sValue == "" ? sName : name + i.ToString(), sType);
+            newElem.Notes = sValue;
             newElem.Update();
             return newElem;
         }
