@@ -186,9 +186,11 @@ namespace EAWIExcel
                 Select(f => "(" + string.Join(CommonUtilities.BAction_Delimiter, f) + ")")
                 );
 
-            // The full DataSet is serialized into a single cell so that random_btn_Click can
-            // restore it.
-            xlBkpWorkMatrixSheet.Cells[1, 1].Value = parameter.GetXml();
+            // The full DataSet is serialized along row 1 so that random_btn_Click can restore it. A
+            // cell holds at most 32767 characters, so each cell takes the next part.
+            string backup = parameter.GetXml();
+            for (int part = 0; part * 32767 < backup.Length; part++)
+                xlBkpWorkMatrixSheet.Cells[1, part + 1].Value = backup.Substring(part * 32767, Math.Min(32767, backup.Length - part * 32767));
 
 
             InitializeComponents();
@@ -200,9 +202,12 @@ namespace EAWIExcel
             Excel.Worksheet xlBkpBpmnWorksheet = Globals.EAWIExcel.Application.Worksheets["BPMN_BackUp"];
             Excel.Worksheet xlBkpWorkMatrixSheet = Globals.EAWIExcel.Application.Worksheets["Matrix_BackUp"];
             DataSet ds = new DataSet();
-            // The matrix backup cell holds the whole DataSet as XML, written by Map, so ReadXml
-            // rebuilds the same tables and names.
-            ds.ReadXml(new System.IO.StringReader(xlBkpWorkMatrixSheet.Cells[1, 1].Value));
+            // The matrix backup's row 1 holds the whole DataSet as XML in parts, written by Map, so
+            // ReadXml rebuilds the same tables and names.
+            string backup = "";
+            for (int column = 1; xlBkpWorkMatrixSheet.Cells[1, column].Value != null; column++)
+                backup += xlBkpWorkMatrixSheet.Cells[1, column].Value;
+            ds.ReadXml(new System.IO.StringReader(backup));
             DataTable bpmnTable = (from tab in ds.Tables.Cast<DataTable>() where tab.TableName.Contains(CommonUtilities.BPMNMapSheet) select tab).FirstOrDefault();
             DataTable matricsTable = (from tab in ds.Tables.Cast<DataTable>() where tab.TableName.Contains(CommonUtilities.RuleMatricsSheet) select tab).FirstOrDefault();
             xlBpmnWorksheet = Globals.NewEAWIWorkBook.Worksheets[1];
